@@ -1,0 +1,23 @@
+using MAPIdotnet;
+using Bridezo.Windows;
+using Microsoft.WindowsMobile.PocketOutlook.MessageInterception;
+
+namespace OutlookHub.Models
+{
+    public class Store
+    {
+        public string Name { get; private set; }
+        public IMAPIMsgStoreID Id { get; private set; }
+
+        public Store(IMAPIMsgStore store)
+        {
+            Id = store.StoreID;
+            Name = ((IMAPIProp)store).DisplayName;
+        }
+
+        public IMAPIMsgStore MsgStore
+        {
+            get { return Id.OpenMsgStore(); }
+        }
+    }
+}

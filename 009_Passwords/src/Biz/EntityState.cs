@@ -1,0 +1,10 @@
+namespace Passwords.Biz
+{
+	public enum EntityState
+	{
+		Unchanged,
+		Modified,
+		New,
+		Deleted,
+	}
+}

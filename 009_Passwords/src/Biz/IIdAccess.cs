@@ -1,0 +1,7 @@
+namespace Passwords.Biz
+{
+	public interface IIdAccess
+	{
+		void SetId(int id);
+	}
+}

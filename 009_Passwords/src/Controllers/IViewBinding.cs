@@ -1,0 +1,7 @@
+namespace Passwords.Controllers
+{
+    public interface IViewBinding<M>
+    {
+        void Bind(M model);
+    }
+}

@@ -1,0 +1,8 @@
+namespace Passwords.Pages
+{
+	public enum DatePickerMode
+	{
+		Date,
+		MonthYear,
+	}
+}

@@ -1,0 +1,10 @@
+namespace Passwords.Utils
+{
+	public enum PasswordStrengthLevel
+	{
+		Weak,
+		Medium,
+		Good,
+		Strong,
+	}
+}

@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+using Passwords.Biz;
+using Passwords.ViewModels;
+using Passwords.Pages;
+
+namespace Passwords.Utils
+{
+	public enum PasswordType
+	{
+		Alphanumeric,
+		Alpha,
+		Numeric,
+		Complex,
+	}
+}

@@ -1,0 +1,9 @@
+/*
+ * An empty class with no members.
+ */
+namespace Bridezo.Controls.Classes
+{
+	public class RoutedEventHandler
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Bridezo.Controls {
+    public class NodeEventArgs : EventArgs {
+        public INavigationNode Node {
+            get;
+            set;
+        }
+    }
+}

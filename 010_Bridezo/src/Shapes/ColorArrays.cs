@@ -1,0 +1,103 @@
+using System;
+using System.Drawing;
+
+using Bridezo.Utils;
+
+namespace Bridezo.Shapes
+{
+	public static class ColorArrays
+	{
+		public static int[] Create4QuadArray( Color color, int alpha, RenderStyle style )
+		{
+			Color[] colors = GetColors( style, color );
+			int[] pixels =  
+			new int[]
+			{
+				ColorUtil.AlphaSwapBRColor( colors[0], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[0], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[1], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[1], alpha ).ToArgb(), 
+
+				ColorUtil.AlphaSwapBRColor( colors[0], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[0], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[1], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[1], alpha ).ToArgb(), 
+				
+				ColorUtil.AlphaSwapBRColor( colors[2], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[2], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[3], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[3], alpha ).ToArgb(), 
+
+				ColorUtil.AlphaSwapBRColor( colors[2], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[2], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[3], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colors[3], alpha ).ToArgb()
+			};
+			return pixels;
+		}
+
+		public static Color[] GetColors( RenderStyle style, Color color )
+		{
+			switch( style )
+			{
+				case RenderStyle.Plastic:
+					return ColorUtil.CreatePlasticColors( color );
+
+				case RenderStyle.FlatChrome:
+					return ColorUtil.CreateFlatChromeColors( color );
+
+				case RenderStyle.Gradiented:
+					return ColorUtil.CreateGradientColor( color );
+
+				default:
+					throw new NotSupportedException();
+			}
+		}
+
+		public static int[] Create6QuadArray( Color color, int alpha, OpenGL.Texture texture, int height )
+		{
+			Color[] colorDef = ColorUtil.CreateChromeColors( color );
+			int storedHeight = height;
+
+			if( storedHeight == 0 )
+				storedHeight = int.MaxValue;
+
+			int ignoreHeight = ( null != texture ) ? ( (int)256 * texture.StorageSize.Height / storedHeight ) : (int)128;
+
+			Color lerp1 = ColorUtil.InterpolateColor( colorDef[0], colorDef[1], ignoreHeight );
+			Color lerp2 = ColorUtil.InterpolateColor( colorDef[3], colorDef[2], ignoreHeight );
+			return new int[]
+			{ 
+				ColorUtil.AlphaSwapBRColor( colorDef[0], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[0], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[0], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[0], alpha ).ToArgb(), 
+
+				ColorUtil.AlphaSwapBRColor( lerp1, alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( lerp1, alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( lerp1, alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( lerp1, alpha ).ToArgb(), 
+
+				ColorUtil.AlphaSwapBRColor( colorDef[1], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[1], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[1], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[1], alpha ).ToArgb(), 
+				
+				ColorUtil.AlphaSwapBRColor( colorDef[2], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[2], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[2], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[2], alpha ).ToArgb(), 
+
+				ColorUtil.AlphaSwapBRColor( lerp2, alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( lerp2, alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( lerp2, alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( lerp2, alpha ).ToArgb(), 
+
+				ColorUtil.AlphaSwapBRColor( colorDef[3], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[3], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[3], alpha ).ToArgb(), 
+				ColorUtil.AlphaSwapBRColor( colorDef[3], alpha ).ToArgb(), 
+			};
+		}
+	}
+}

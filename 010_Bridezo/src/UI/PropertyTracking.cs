@@ -1,0 +1,70 @@
+using System;
+
+
+namespace Bridezo.UI
+{
+    /// <summary>
+    /// General interface marking all objects that are property tracking.
+    /// </summary>
+    public interface IPropertyObject
+    {
+        PropertyTracking GetPropertyTracking(PropertyAccessor property);
+        void SetPropertyTracking(PropertyAccessor property,
+                                 PropertyTracking value);
+
+        bool IsDisposed { get; }
+        bool IsInitialized { get; }
+    }
+
+    /// <summary>
+    /// TrackMode determines how the PropertyTracking class behaves when it 
+    /// finds a compassion between the current property value and its stored 
+    /// default value.
+    /// </summary>
+    /// <remarks>
+    /// TrackMode controls how PropertyTracking processes a change between the 
+    /// current property value and its stored default value.
+    /// </remarks>
+    public enum TrackMode : short
+    {
+        /// <summary>
+        /// Reverts the property value back to the default if the user value is
+        /// the same as the default.
+        /// </summary>
+        Reversible = 0,
+        /// <summary>
+        /// Keeps the user value even if it is the same as the default.
+        /// </summary>
+        Keep = 1,
+    }
+
+    [Flags]
+    public enum TransitionMask : int
+    {
+        None = 0x00,
+        Fade = 0x01,
+        Explode = 0x2,
+        Zoom = 0x4,
+        Left = 0x08,
+        Right = 0x10,
+        Top = 0x20,
+        Bottom = 0x40,
+        RotateCenterY = 0x80,
+        RotateTop = 0x100,
+        RotateBottom = 0x200,
+        RotateCenterX = 0x400,
+        RotateLeft = 0x800,
+        RotateRight = 0x1000,
+        Bounce = 0x2000,
+
+        RotateIn = 0x0,
+        RotateOut = 0x4000,
+        RotateLeftIn = RotateLeft,
+        RotateRightIn = RotateRight,
+        RotateLeftOut = RotateLeft | RotateOut,
+        RotateRightOut = RotateRight | RotateOut,
+        RotateCenterXOut = RotateCenterX | RotateOut,
+        RotateCenterYIn = RotateCenterY,
+        RotateCenterYOut = RotateCenterY | RotateOut
+    }
+}
