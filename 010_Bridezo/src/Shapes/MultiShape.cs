@@ -7,6 +7,7 @@
  */
 using System.Collections.Generic;
 using System.Drawing;
+using Bridezo.Controls;
 using Bridezo.Core;
 using Bridezo.Images;
 using Bridezo.OpenGL;

@@ -68,3 +68,19 @@ namespace Bridezo.UI
         RotateCenterYOut = RotateCenterY | RotateOut
     }
 }
+
+namespace Bridezo.UI
+{
+    /// <summary>
+    /// What one object keeps for one animated property: the value it had before its first
+    /// animation, and the animation that runs now with its end value. An animation that tracks
+    /// with Keep makes its end value the kept value; with Reversible the kept value stays, and a
+    /// visual state that no longer animates the property brings it back there.
+    /// </summary>
+    public class PropertyTracking
+    {
+        internal object BaseValue;
+        internal object Target;
+        internal Bridezo.Animations.Timeline Timeline;
+    }
+}

@@ -1,0 +1,620 @@
+/*
+ * The base of everything on the screen. A control has bounds in its parent's coordinates, a list
+ * of shapes it is drawn with (its background first), a chrome drawn over its children, and a
+ * chain of transformations. Changes are collected with Invalidate and handled in one layout pass
+ * a frame: the screen calls OnLayout while any reason is pending and clears the reasons after it
+ * returns. The first layout pass applies the control's style and creates its default background
+ * and chrome.
+ */
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Bridezo.Animations;
+using Bridezo.Core;
+using Bridezo.Shapes;
+using Bridezo.UI;
+using Bridezo.Windows;
+
+namespace Bridezo.Controls
+{
+    public class Control : IPropertyObject, IDisposable
+    {
+        public static readonly PropertyAccessor<Control, int> OpacityProperty = PropertyAccessor.Register<Control, int>(
+            "Opacity", c => c.Opacity, ( c, v ) => c.Opacity = v );
+
+        public static readonly PropertyAccessor<Control, ScaleTransform> ScaleProperty = PropertyAccessor.Register<Control, ScaleTransform>(
+            "Scale",
+            c => new ScaleTransform( c.Projection.Scale.ScaleX, c.Projection.Scale.ScaleY ),
+            ( c, v ) =>
+            {
+                c.Projection.Scale.ScaleX = v.ScaleX;
+                c.Projection.Scale.ScaleY = v.ScaleY;
+                c.Invalidate( InvalidationFlag.Appearance );
+            } );
+
+        public static readonly PropertyAccessor<Control, Color> ColorProperty = PropertyAccessor.Register<Control, Color>(
+            "Color", c => c.Color, ( c, v ) => c.Color = v );
+
+        public static readonly PropertyAccessor<Control, Color> TextColorProperty = PropertyAccessor.Register<Control, Color>(
+            "TextColor", c => c.TextColor, ( c, v ) => c.TextColor = v );
+
+        private Control parent;
+        private Rectangle bounds;
+        private Margin margin;
+        private ControlFlags controlFlags = ControlFlags.HitTestVisible | ControlFlags.StretchHorizontal;
+        private InvalidationFlag invalidation = InvalidationFlag.Layout;
+        private bool visible = true;
+        private int opacity = 255;
+        private Shape background;
+        private Shape chrome;
+        private Color color;
+        private Color textColor;
+        private Color chromeColor;
+        private Transformation transformation;
+        private Projection projection;
+        private readonly LinkedList<Shape> shapes = new LinkedList<Shape>();
+        private Dictionary<PropertyAccessor, PropertyTracking> trackings;
+        private bool isDisposed;
+        private bool isInitialized;
+        internal readonly Dictionary<VisualStateGroup, VisualState> VisualStates = new Dictionary<VisualStateGroup, VisualState>();
+        internal DblLinkedNode<Control> VisibleNode;
+
+        public event EventHandler SizeChanged;
+        public event EventHandler<TapEventArgs> Tap;
+
+        #region Geometry
+
+        public static Rectangle ScaledRect( int x, int y, int width, int height )
+        {
+            return new Rectangle( x, y, width, height );
+        }
+
+        public static Point ScaledPoint( int x, int y )
+        {
+            return new Point( x, y );
+        }
+
+        public static Size ScaledSize( int width, int height )
+        {
+            return new Size( width, height );
+        }
+
+        public Rectangle Bounds
+        {
+            get { return bounds; }
+            set
+            {
+                if ( bounds == value )
+                    return;
+                Rectangle old = bounds;
+                bounds = value;
+                if ( old.Size != value.Size )
+                {
+                    if ( old.Width != value.Width )
+                        Invalidate( InvalidationFlag.Width );
+                    OnSizeChanging( old.Size );
+                    OnSizeChanged();
+                }
+                else
+                {
+                    Screen.Current.Invalidate();
+                }
+            }
+        }
+
+        public Size Size
+        {
+            get { return bounds.Size; }
+            set { Bounds = new Rectangle( bounds.Location, value ); }
+        }
+
+        public Point Location
+        {
+            get { return bounds.Location; }
+            set { Bounds = new Rectangle( value, bounds.Size ); }
+        }
+
+        public int X { get { return bounds.X; } }
+        public int Y { get { return bounds.Y; } }
+        public int Left { get { return bounds.Left; } }
+
+        public int Width
+        {
+            get { return bounds.Width; }
+            set { Size = new Size( value, bounds.Height ); }
+        }
+
+        public int Height
+        {
+            get { return bounds.Height; }
+            set { Size = new Size( bounds.Width, value ); }
+        }
+
+        /// <summary>
+        /// The area, in the control's own coordinates, that its children are laid out in.
+        /// </summary>
+        public virtual Rectangle ClientBounds
+        {
+            get { return new Rectangle( Point.Empty, bounds.Size ); }
+        }
+
+        public Margin Margin
+        {
+            get { return margin; }
+            set
+            {
+                margin = value;
+                Invalidate( InvalidationFlag.Margin );
+                if ( parent != null )
+                    parent.Invalidate( InvalidationFlag.Layout );
+            }
+        }
+
+        public Point PointToScreen( Point point )
+        {
+            for ( Control c = this; c != null; c = c.parent )
+                point.Offset( c.bounds.Location );
+            return point;
+        }
+
+        public Point PointToClient( Point point )
+        {
+            for ( Control c = this; c != null; c = c.parent )
+                point.Offset( -c.bounds.X, -c.bounds.Y );
+            return point;
+        }
+
+        #endregion
+
+        #region Appearance
+
+        public bool Visible
+        {
+            get { return visible; }
+            set
+            {
+                if ( visible != value )
+                {
+                    visible = value;
+                    Invalidate( InvalidationFlag.Appearance );
+                }
+            }
+        }
+
+        /// <summary>
+        /// From 0 (transparent) to 255 (opaque).
+        /// </summary>
+        public int Opacity
+        {
+            get { return opacity; }
+            set
+            {
+                value = ValidateOpacity( value );
+                if ( opacity != value )
+                {
+                    opacity = value;
+                    Invalidate( InvalidationFlag.Appearance );
+                }
+            }
+        }
+
+        protected static int ValidateOpacity( int value )
+        {
+            return value < 0 ? 0 : value > 255 ? 255 : value;
+        }
+
+        /// <summary>
+        /// The color of the background; unset, the background's own color.
+        /// </summary>
+        public Color Color
+        {
+            get { return color.IsEmpty && background != null ? background.Color : color; }
+            set
+            {
+                color = value;
+                if ( background != null )
+                    background.Color = value;
+                Invalidate( InvalidationFlag.Appearance );
+            }
+        }
+
+        public virtual Color TextColor
+        {
+            get { return textColor; }
+            set
+            {
+                textColor = value;
+                Invalidate( InvalidationFlag.Appearance );
+            }
+        }
+
+        public Color ChromeColor
+        {
+            get { return chromeColor; }
+            set
+            {
+                chromeColor = value;
+                if ( chrome != null )
+                    chrome.Color = value;
+                Invalidate( InvalidationFlag.Appearance );
+            }
+        }
+
+        /// <summary>
+        /// The shape under everything else; it is the first of Shapes.
+        /// </summary>
+        public Shape Background
+        {
+            get { return background; }
+            set
+            {
+                if ( background != null )
+                    shapes.Remove( background );
+                background = value;
+                if ( value != null )
+                {
+                    if ( !color.IsEmpty )
+                        value.Color = color;
+                    value.Bounds = ClientBounds;
+                    shapes.AddFirst( value );
+                }
+                Invalidate( InvalidationFlag.Appearance );
+            }
+        }
+
+        /// <summary>
+        /// The shape drawn over the control and its children.
+        /// </summary>
+        public Shape Chrome
+        {
+            get { return chrome; }
+            set
+            {
+                chrome = value;
+                if ( value != null )
+                {
+                    if ( !chromeColor.IsEmpty )
+                        value.Color = chromeColor;
+                    value.Bounds = ClientBounds;
+                }
+                Invalidate( InvalidationFlag.Appearance );
+            }
+        }
+
+        protected internal LinkedList<Shape> Shapes
+        {
+            get { return shapes; }
+        }
+
+        public Transformation Transformation
+        {
+            get { return transformation; }
+            set
+            {
+                transformation = value;
+                Invalidate( InvalidationFlag.Appearance );
+            }
+        }
+
+        /// <summary>
+        /// The scale, rotation and translation of the control, joined to its Transformation when
+        /// first asked for.
+        /// </summary>
+        public Projection Projection
+        {
+            get
+            {
+                if ( projection == null )
+                    projection = new Projection( this );
+                return projection;
+            }
+        }
+
+        public Style Style { get; set; }
+        public string StyleName { get; set; }
+        public VisualStateManager StateManager { get; set; }
+
+        public void SetState( string name )
+        {
+            if ( StateManager != null )
+                StateManager.GoToState( this, name );
+        }
+
+        protected virtual Shape CreateDefaultBackground()
+        {
+            return null;
+        }
+
+        protected virtual Shape CreateDefaultChrome()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Applies the style, then gives the control the default background and chrome that
+        /// neither the style nor the user set.
+        /// </summary>
+        protected virtual void ApplyStyle()
+        {
+            if ( Style != null )
+                Style.Apply( this );
+            if ( background == null )
+                Background = CreateDefaultBackground();
+            if ( chrome == null )
+                Chrome = CreateDefaultChrome();
+        }
+
+        #endregion
+
+        #region Tree
+
+        public Control Parent
+        {
+            get { return parent; }
+            internal set
+            {
+                parent = value;
+                Invalidate( InvalidationFlag.Layout );
+            }
+        }
+
+        public Screen Screen
+        {
+            get { return Screen.Current; }
+        }
+
+        /// <summary>
+        /// The window that holds the control.
+        /// </summary>
+        public Window Window
+        {
+            get
+            {
+                Control c = this;
+                while ( c != null && !( c is Window ) )
+                    c = c.parent;
+                return (Window)c;
+            }
+        }
+
+        public ControlFlags ControlFlags
+        {
+            get { return controlFlags; }
+            set { controlFlags = value; }
+        }
+
+        #endregion
+
+        #region Layout
+
+        public void Invalidate( InvalidationFlag flag )
+        {
+            invalidation |= flag;
+            Screen.Current.Invalidate();
+        }
+
+        /// <summary>
+        /// Whether any of the reasons in mask is pending.
+        /// </summary>
+        protected bool CheckFlag( InvalidationFlag mask )
+        {
+            return ( invalidation & mask ) != 0;
+        }
+
+        /// <summary>
+        /// Lays the control out for what is pending, then its children.
+        /// </summary>
+        internal void PerformLayout()
+        {
+            if ( !isInitialized )
+            {
+                isInitialized = true;
+                ApplyStyle();
+            }
+            if ( invalidation != InvalidationFlag.None )
+            {
+                InvalidationFlag pending = invalidation;
+                OnLayout();
+                invalidation &= ~pending;
+            }
+            foreach ( Control child in LayoutChildren )
+                child.PerformLayout();
+        }
+
+        internal virtual IEnumerable<Control> LayoutChildren
+        {
+            get { return new Control[ 0 ]; }
+        }
+
+        internal bool IsLayoutPending
+        {
+            get
+            {
+                if ( invalidation != InvalidationFlag.None || !isInitialized )
+                    return true;
+                foreach ( Control child in LayoutChildren )
+                {
+                    if ( child.IsLayoutPending )
+                        return true;
+                }
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Sizes the background and chrome to the control.
+        /// </summary>
+        protected virtual void OnLayout()
+        {
+            if ( background != null )
+                background.Bounds = ClientBounds;
+            if ( chrome != null )
+                chrome.Bounds = ClientBounds;
+        }
+
+        /// <summary>
+        /// Called once the new size is in place, with the size before.
+        /// </summary>
+        protected virtual void OnSizeChanging( Size oldValue )
+        {
+        }
+
+        protected virtual void OnSizeChanged()
+        {
+            Invalidate( InvalidationFlag.Size );
+            if ( SizeChanged != null )
+                SizeChanged( this, EventArgs.Empty );
+        }
+
+        /// <summary>
+        /// Scrolls what holds the control until the control can be seen.
+        /// </summary>
+        public virtual void BringIntoView( bool animated )
+        {
+            if ( parent != null )
+                parent.BringIntoView( bounds, animated );
+        }
+
+        /// <summary>
+        /// Scrolls what holds the control until the rectangle, in the control's coordinates, can
+        /// be seen.
+        /// </summary>
+        public virtual void BringIntoView( Rectangle rect, bool animated )
+        {
+            if ( parent != null )
+            {
+                rect.Offset( bounds.Location );
+                parent.BringIntoView( rect, animated );
+            }
+        }
+
+        /// <summary>
+        /// Brings a control that a gesture left between positions back to one.
+        /// </summary>
+        public virtual void EnsureRestState( bool animated )
+        {
+        }
+
+        #endregion
+
+        #region Input
+
+        public virtual bool CanFocus
+        {
+            get { return true; }
+        }
+
+        public void Focus()
+        {
+            if ( CanFocus )
+                Screen.Current.FocusedControl = this;
+        }
+
+        public virtual void OnGotFocus()
+        {
+            Invalidate( InvalidationFlag.Appearance );
+        }
+
+        public virtual void OnLostFocus()
+        {
+            Invalidate( InvalidationFlag.Appearance );
+        }
+
+        protected internal virtual void OnTouchDown( TouchEventArgs e )
+        {
+        }
+
+        /// <summary>
+        /// The touch that began on the control ended, or turned into a pan.
+        /// </summary>
+        protected internal virtual void OnTouchUp( TouchEventArgs e )
+        {
+        }
+
+        protected internal virtual void OnTap( TapEventArgs e )
+        {
+            if ( Tap != null )
+                Tap( this, e );
+        }
+
+        protected internal virtual void OnFlick( TouchEventArgs e )
+        {
+        }
+
+        protected internal virtual void OnBeginPan( PanEventArgs e )
+        {
+        }
+
+        protected internal virtual void OnPan( PanEventArgs e )
+        {
+        }
+
+        protected internal virtual void OnEndPan( EventArgs e )
+        {
+        }
+
+        protected internal virtual void OnKeyDown( System.Windows.Forms.KeyEventArgs e )
+        {
+        }
+
+        protected internal virtual void OnKeyPress( System.Windows.Forms.KeyPressEventArgs e )
+        {
+        }
+
+        #endregion
+
+        #region IPropertyObject
+
+        public PropertyTracking GetPropertyTracking( PropertyAccessor property )
+        {
+            PropertyTracking tracking = null;
+            if ( trackings != null )
+                trackings.TryGetValue( property, out tracking );
+            return tracking;
+        }
+
+        public void SetPropertyTracking( PropertyAccessor property, PropertyTracking value )
+        {
+            if ( trackings == null )
+                trackings = new Dictionary<PropertyAccessor, PropertyTracking>();
+            trackings[ property ] = value;
+        }
+
+        public bool IsDisposed
+        {
+            get { return isDisposed; }
+        }
+
+        public bool IsInitialized
+        {
+            get { return isInitialized; }
+        }
+
+        #endregion
+
+        public void Dispose()
+        {
+            Dispose( true );
+            GC.SuppressFinalize( this );
+        }
+
+        protected virtual void Dispose( bool dispose )
+        {
+            if ( isDisposed )
+                return;
+            isDisposed = true;
+            if ( trackings != null )
+            {
+                foreach ( KeyValuePair<PropertyAccessor, PropertyTracking> pair in trackings )
+                    pair.Key.StopAnimation( this );
+            }
+            if ( Screen.Current.FocusedControl == this )
+                Screen.Current.FocusedControl = null;
+            foreach ( Shape shape in shapes )
+                shape.Dispose();
+            shapes.Clear();
+            if ( chrome != null )
+                chrome.Dispose();
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+
+namespace Bridezo.Controls
+{
+    [Flags]
+    public enum ControlFlags
+    {
+        None = 0,
+        /// <summary>Touches may land on the control.</summary>
+        HitTestVisible = 0x01,
+        /// <summary>The control takes part in pan gestures that begin over it.</summary>
+        CanPan = 0x02,
+        /// <summary>Holding a touch on the control raises a long press.</summary>
+        EnableLongPress = 0x04,
+        /// <summary>The control takes the width its container offers.</summary>
+        StretchHorizontal = 0x08,
+    }
+
+    /// <summary>
+    /// Why a control has to be laid out again; OnLayout tests the reasons with CheckFlag.
+    /// </summary>
+    [Flags]
+    public enum InvalidationFlag
+    {
+        None = 0,
+        Appearance = 0x01,
+        Layout = 0x02,
+        Size = 0x04,
+        Width = 0x08,
+        Text = 0x10,
+        Margin = 0x20,
+        Internal = 0x40,
+        LayoutAppearance = Layout | Appearance,
+    }
+
+    [Flags]
+    public enum PanDirection
+    {
+        None = 0,
+        Left = 0x01,
+        Right = 0x02,
+        Up = 0x04,
+        Down = 0x08,
+    }
+}

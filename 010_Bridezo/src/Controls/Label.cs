@@ -1,0 +1,69 @@
+/*
+ * Text in a control, drawn by one StringShape that fills it.
+ */
+using System.Drawing;
+using Bridezo.OpenGL;
+using Bridezo.Shapes;
+
+namespace Bridezo.Controls
+{
+    public class Label : Control
+    {
+        private readonly StringShape textShape = new StringShape();
+
+        public Label()
+        {
+            Shapes.AddLast( textShape );
+        }
+
+        public string Text
+        {
+            get { return textShape.Text; }
+            set
+            {
+                textShape.Text = value;
+                Invalidate( InvalidationFlag.Text );
+            }
+        }
+
+        public FontSprite Font
+        {
+            get { return textShape.Font; }
+            set { textShape.Font = value; }
+        }
+
+        public Alignment Alignment
+        {
+            get { return textShape.Alignment; }
+            set { textShape.Alignment = value; }
+        }
+
+        public Alignment LineAlignment
+        {
+            get { return textShape.LineAlignment; }
+            set { textShape.LineAlignment = value; }
+        }
+
+        public LineMode LineMode
+        {
+            get { return textShape.LineMode; }
+            set { textShape.LineMode = value; }
+        }
+
+        public override Color TextColor
+        {
+            get { return base.TextColor; }
+            set
+            {
+                base.TextColor = value;
+                textShape.Color = value;
+            }
+        }
+
+        protected override void OnLayout()
+        {
+            base.OnLayout();
+            textShape.Bounds = ClientBounds;
+        }
+    }
+}

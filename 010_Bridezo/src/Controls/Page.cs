@@ -1,0 +1,9 @@
+/*
+ * A window that an application shows as one of its screens.
+ */
+namespace Bridezo.Controls
+{
+    public class Page : Window
+    {
+    }
+}

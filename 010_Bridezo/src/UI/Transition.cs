@@ -1,0 +1,106 @@
+/*
+ * Transitions: how one property is animated, over how long, after what delay and with what
+ * easing. A missing From starts the animation at the property's value of the moment.
+ */
+using System.Drawing;
+using Bridezo.Animations;
+
+namespace Bridezo.UI
+{
+    public abstract class Transition
+    {
+        public PropertyAccessor Property { get; set; }
+        public int Duration { get; set; }
+        public int Delay { get; set; }
+        public EasingFunctionBase EasingFunction { get; set; }
+        public TrackMode Tracking { get; set; }
+
+        protected internal abstract object GetFrom();
+        protected internal abstract object GetTo();
+        protected internal abstract object Interpolate( object from, object to, float progress );
+
+        protected static float Lerp( float from, float to, float progress )
+        {
+            return from + ( to - from ) * progress;
+        }
+    }
+
+    public class FloatTransition : Transition
+    {
+        public float? From { get; set; }
+        public float To { get; set; }
+
+        protected internal override object GetFrom() { return From; }
+        protected internal override object GetTo() { return To; }
+
+        protected internal override object Interpolate( object from, object to, float progress )
+        {
+            return Lerp( (float)from, (float)to, progress );
+        }
+    }
+
+    public class IntTransition : Transition
+    {
+        public int? From { get; set; }
+        public int To { get; set; }
+
+        protected internal override object GetFrom() { return From; }
+        protected internal override object GetTo() { return To; }
+
+        protected internal override object Interpolate( object from, object to, float progress )
+        {
+            return (int)System.Math.Round( Lerp( (int)from, (int)to, progress ) );
+        }
+    }
+
+    /// <summary>
+    /// Animates a scale, the control's own unless given another property.
+    /// </summary>
+    public class ScaleTransition : Transition
+    {
+        public ScaleTransition()
+        {
+            Property = Bridezo.Controls.Control.ScaleProperty;
+        }
+
+        public ScaleTransition( int duration, ScaleTransform from, ScaleTransform to )
+            : this()
+        {
+            Duration = duration;
+            From = from;
+            To = to;
+        }
+
+        public ScaleTransform From { get; set; }
+        public ScaleTransform To { get; set; }
+
+        protected internal override object GetFrom() { return From; }
+        protected internal override object GetTo() { return To; }
+
+        protected internal override object Interpolate( object from, object to, float progress )
+        {
+            ScaleTransform a = (ScaleTransform)from;
+            ScaleTransform b = (ScaleTransform)to;
+            return new ScaleTransform( Lerp( a.ScaleX, b.ScaleX, progress ), Lerp( a.ScaleY, b.ScaleY, progress ) );
+        }
+    }
+
+    public class ColorTransition : Transition
+    {
+        public Color? From { get; set; }
+        public Color To { get; set; }
+
+        protected internal override object GetFrom() { return From; }
+        protected internal override object GetTo() { return To; }
+
+        protected internal override object Interpolate( object from, object to, float progress )
+        {
+            if ( progress >= 1f )
+                return to;
+            Color a = (Color)from;
+            Color b = (Color)to;
+            return Color.FromArgb( (int)Lerp( a.A, b.A, progress ), (int)Lerp( a.R, b.R, progress ),
+                (int)Lerp( a.G, b.G, progress ), (int)Lerp( a.B, b.B, progress ) );
+        }
+    }
+}

@@ -1,0 +1,109 @@
+/*
+ * Visual states. A manager holds groups, a group holds the states a control can be in at one
+ * time, and a state holds the transitions that take the control into it. Entering a state starts
+ * its transitions; a property that the state left behind animated, and the new one does not,
+ * goes back to its value from before, over the new state's duration.
+ */
+using System.Collections.Generic;
+using Bridezo.Controls;
+
+namespace Bridezo.UI
+{
+    public class VisualState
+    {
+        public VisualState( string name, params Transition[] transitions )
+            : this( name, 0, transitions )
+        {
+        }
+
+        public VisualState( string name, int duration, params Transition[] transitions )
+        {
+            Name = name;
+            Duration = duration;
+            Transitions = transitions;
+        }
+
+        public string Name { get; private set; }
+        public int Duration { get; private set; }
+        public Transition[] Transitions { get; private set; }
+
+        private bool Animates( PropertyAccessor property )
+        {
+            foreach ( Transition transition in Transitions )
+            {
+                if ( transition.Property == property )
+                    return true;
+            }
+            return false;
+        }
+
+        internal void Enter( Control control, VisualState previous )
+        {
+            foreach ( Transition transition in Transitions )
+                transition.Property.BeginAnimation( control, transition );
+
+            if ( previous != null )
+            {
+                foreach ( Transition transition in previous.Transitions )
+                {
+                    if ( !Animates( transition.Property ) )
+                        transition.Property.Revert( control, transition, Duration );
+                }
+            }
+        }
+    }
+
+    public class VisualStateGroup
+    {
+        public VisualStateGroup( params VisualState[] states )
+        {
+            States = states;
+        }
+
+        public VisualState[] States { get; private set; }
+
+        internal VisualState Find( string name )
+        {
+            foreach ( VisualState state in States )
+            {
+                if ( state.Name == name )
+                    return state;
+            }
+            return null;
+        }
+    }
+
+    public class VisualStateManager
+    {
+        public VisualStateManager( params VisualStateGroup[] groups )
+        {
+            Groups = groups;
+        }
+
+        public VisualStateGroup[] Groups { get; private set; }
+
+        /// <summary>
+        /// Takes the control into the named state of the group that has it; returns false when no
+        /// group has it.
+        /// </summary>
+        public bool GoToState( Control control, string name )
+        {
+            foreach ( VisualStateGroup group in Groups )
+            {
+                VisualState state = group.Find( name );
+                if ( state != null )
+                {
+                    VisualState previous;
+                    control.VisualStates.TryGetValue( group, out previous );
+                    if ( previous != state )
+                    {
+                        control.VisualStates[ group ] = state;
+                        state.Enter( control, previous );
+                    }
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,112 @@
+using System;
+using System.Linq;
+using Bridezo.Controls;
+using Calculator;
+using Xunit;
+
+namespace Bridezo.Tests
+{
+    /// <summary>
+    /// Each job of the calculator, keyed in on its page as a user taps it.
+    /// </summary>
+    public class CalculatorTests
+    {
+        private readonly CalculatorPage page = TestScreen.Show( new CalculatorPage() );
+
+        private void Press( params string[] labels )
+        {
+            foreach ( string label in labels )
+                TestScreen.Tap( TestScreen.Center( TestScreen.Key( page, label ) ) );
+        }
+
+        private string Formula { get { return TestScreen.Find<Label>( page )[ 0 ].Text; } }
+        private string Result { get { return TestScreen.Find<Label>( page )[ 1 ].Text; } }
+
+        [Fact]
+        public void DigitsPointAndExponentMakeTheNumber()
+        {
+            Press( "1", "2", ".", "5", "E", "3" );
+            Assert.Equal( "12.5E3", Result );
+            Assert.Equal( "12500", Formula );
+        }
+
+        [Fact]
+        public void PiEntersPi()
+        {
+            Press( "π" );
+            Assert.StartsWith( "3.14159", Result );
+        }
+
+        [Fact]
+        public void MultiplicationGoesBeforeAddition()
+        {
+            Press( "1", "2", "+", "3", "×", "4", "=" );
+            Assert.Equal( "24", Result );
+            Assert.Equal( "12 + 3 * 4 =", Formula );
+        }
+
+        [Fact]
+        public void UnaryKeysApplyToTheNumber()
+        {
+            Press( "9", "√" );
+            Assert.Equal( "3", Result );
+            Press( "C", "4", "n!" );
+            Assert.Equal( "24", Result );
+        }
+
+        [Fact]
+        public void InverseSineGivesRadians()
+        {
+            Press( "1", "Inv", "sin" );
+            Assert.Equal( Math.PI / 2, double.Parse( Result ), 10 );
+        }
+
+        [Fact]
+        public void HypAndInvKeysFollowTheMachine()
+        {
+            var hyp = (ToggleButton)TestScreen.Key( page, "Hyp" );
+            Press( "Hyp" );
+            Assert.True( hyp.Checked );
+            Press( "Hyp" );
+            Assert.False( hyp.Checked );
+        }
+
+        [Fact]
+        public void BracketsGoFirst()
+        {
+            Press( "(", "2", "+", "3", ")", "×", "4", "=" );
+            Assert.Equal( "20", Result );
+        }
+
+        [Fact]
+        public void EqualsResultCarriesOn()
+        {
+            Press( "2", "+", "3", "=", "×", "2", "=" );
+            Assert.Equal( "10", Result );
+        }
+
+        [Fact]
+        public void ClearEntryAndClearAll()
+        {
+            Press( "5", "+", "3", "CE" );
+            Assert.Equal( "0", Result );
+            Press( "C" );
+            Assert.Equal( "0", Result );
+            Assert.Equal( "", Formula );
+        }
+
+        [Fact]
+        public void BackspaceDropsTheLastDigit()
+        {
+            Press( "1", "2", "3", "⌫" );
+            Assert.Equal( "12", Result );
+        }
+
+        [Fact]
+        public void PlusMinusNegates()
+        {
+            Press( "5", "±" );
+            Assert.Equal( "-5", Result );
+        }
+    }
+}
