@@ -289,11 +289,12 @@ namespace Calculator
 		void PopStack ()
 		{
 			if (bracketStack.Count > 0) {
+				var bracket = binaryParent;
 				binaryParent.Op = ExpressionOp.Bracket;
 				var parent = bracketStack.Pop ();
 				unaryParent = binaryParent = parent;
 				UpdateFormula ();
-				Result = expression.Value.ToString ();
+				Result = bracket.Calculate (useOrderOfOperations).ToString ();
 			}
 		}
 

@@ -74,7 +74,9 @@ namespace Bridezo.Tests
         [Fact]
         public void BracketsGoFirst()
         {
-            Press( "(", "2", "+", "3", ")", "×", "4", "=" );
+            Press( "(", "2", "+", "3", ")" );
+            Assert.Equal( "5", Result );
+            Press( "×", "4", "=" );
             Assert.Equal( "20", Result );
         }
 
