@@ -24,7 +24,7 @@ namespace Bridezo.Animations
 			if( float.IsNaN( maxParts ) )
 				maxParts = GetMaxParts();
 
-			float portion = (float)maxParts;
+			float portion = 1f / maxParts;
 
 			float curr = 0;
 			float next;
@@ -34,7 +34,7 @@ namespace Bridezo.Animations
 				next = curr + segment.Portions * portion;
 				if( curr <= normalizedTime && next >= normalizedTime )
 				{
-					float time = normalizedTime - curr;
+					float time = ( normalizedTime - curr ) / ( next - curr );
 					return segment.Ease.Ease( time );
 				}
 

@@ -1,7 +1,7 @@
 /*
- * A control with children. Controls holds the children the control owns; VisibleControls holds
- * those it draws, lays out by their margins and passes touches to, in drawing order: everything
- * in Controls, and what a control adds to it alone.
+ * A control with children. Controls holds the children the control owns and lays out by their
+ * margins; VisibleControls holds those it draws and passes touches to, in drawing order:
+ * everything in Controls, and what a control adds to it alone and places itself.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -42,7 +42,7 @@ namespace Bridezo.Controls
         protected override void OnLayout()
         {
             base.OnLayout();
-            foreach ( Control child in visibleControls.ToArray() )
+            foreach ( Control child in controls.ToArray() )
             {
                 System.Drawing.Rectangle bounds = child.Bounds;
                 System.Drawing.Rectangle area = GetLayoutArea( child, ref bounds );

@@ -537,6 +537,13 @@ namespace Bridezo.Controls
                 Tap( this, e );
         }
 
+        /// <summary>
+        /// A touch held still on a control that enables long presses.
+        /// </summary>
+        protected internal virtual void OnLongPress( TouchEventArgs e )
+        {
+        }
+
         protected internal virtual void OnFlick( TouchEventArgs e )
         {
         }

@@ -169,7 +169,7 @@ namespace Bridezo.Controls
 				int index = 0;
 				foreach (HubSection section in Sections)
 				{
-					int left = section.Left + xOffset;
+					int left = section.Left;
 					if (left - halfWidth <= 0 && left + halfWidth >= 0)
 					{
 						return index;

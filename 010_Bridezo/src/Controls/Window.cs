@@ -1,18 +1,41 @@
 /*
- * A control that fills the screen when the screen shows it. A toolbar docked to it takes the
- * bottom of the window, and the client bounds are what the toolbar leaves.
+ * A control that fills the screen when the screen shows it. A toolbar docked to it sits at the
+ * bottom, as high as its CurrentSize; the client bounds are what the collapsed toolbar leaves, so
+ * an expanded toolbar lies over the window's content.
  */
 using System.Drawing;
+using Bridezo.Controls.Interfaces;
 
 namespace Bridezo.Controls
 {
     public class Window : CompositeControlBase
     {
         private Rectangle clientBounds;
+        private ToolbarBase toolbar;
 
         public override Rectangle ClientBounds
         {
             get { return clientBounds; }
+        }
+
+        public ToolbarBase Toolbar
+        {
+            get { return toolbar; }
+            set
+            {
+                if ( toolbar != null )
+                {
+                    VisibleControls.Remove( toolbar );
+                    ( (IToolbar)toolbar ).Window = null;
+                }
+                toolbar = value;
+                if ( value != null )
+                {
+                    VisibleControls.Add( value );
+                    ( (IToolbar)value ).Window = this;
+                }
+                UpdateClientBounds();
+            }
         }
 
         /// <summary>
@@ -20,8 +43,15 @@ namespace Bridezo.Controls
         /// </summary>
         public void UpdateClientBounds()
         {
-            clientBounds = new Rectangle( Point.Empty, Size );
+            clientBounds = new Rectangle( 0, 0, Width, Height - ( toolbar != null ? toolbar.CollapsedSize : 0 ) );
             Invalidate( InvalidationFlag.Layout );
+        }
+
+        protected override void OnLayout()
+        {
+            base.OnLayout();
+            if ( toolbar != null )
+                toolbar.Bounds = new Rectangle( 0, Height - toolbar.CurrentSize, Width, toolbar.CurrentSize );
         }
 
         protected override void OnSizeChanged()

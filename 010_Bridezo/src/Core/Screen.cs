@@ -19,6 +19,7 @@ namespace Bridezo.Core
     public class Screen
     {
         private const int MaxLayoutPasses = 8;
+        private const int LongPressDuration = 800;
         private static Screen current;
 
         private readonly Size size = new Size( 480, 800 );
@@ -151,6 +152,7 @@ namespace Bridezo.Core
         public void Update()
         {
             Animator.Tick( Environment.TickCount );
+            CheckLongPress();
             for ( int pass = 0; pass < MaxLayoutPasses; pass++ )
             {
                 bool pending = false;
@@ -202,6 +204,28 @@ namespace Bridezo.Core
             return ( control.ControlFlags & ControlFlags.HitTestVisible ) != 0 ? control : null;
         }
 
+        /// <summary>
+        /// Raises a long press once a touch has stayed still long enough, on the first control
+        /// under it, or over it, that enables long presses.
+        /// </summary>
+        private void CheckLongPress()
+        {
+            if ( !touch.IsTouched || touch.IsLongPressed || touch.IsMotionDetected )
+                return;
+            touch.ActualizeDuration();
+            if ( touch.Duration < LongPressDuration )
+                return;
+            for ( Control c = touchTarget; c != null; c = c.Parent )
+            {
+                if ( ( c.ControlFlags & ControlFlags.EnableLongPress ) != 0 )
+                {
+                    touch.IsLongPressed = true;
+                    c.OnLongPress( touch );
+                    return;
+                }
+            }
+        }
+
         public void TouchDown( Point point )
         {
             touch.StartPosition = point;
@@ -210,6 +234,7 @@ namespace Bridezo.Core
             touch.Handled = false;
             touch.Cancel = false;
             touch.ControlToPan = null;
+            touch.IsLongPressed = false;
             touchTarget = HitTest( point );
             for ( Control c = touchTarget; c != null && !touch.Handled; c = c.Parent )
                 c.OnTouchDown( touch );
@@ -273,7 +298,7 @@ namespace Bridezo.Core
             if ( touchTarget == null )
                 return;
             touchTarget.OnTouchUp( touch );
-            if ( touch.IsMotionDetected || touch.IsTooTongPressed )
+            if ( touch.IsMotionDetected || touch.IsLongPressed || touch.IsTooTongPressed )
                 return;
             TapEventArgs tap = new TapEventArgs();
             for ( Control c = touchTarget; c != null && !tap.Handled; c = c.Parent )

@@ -370,7 +370,7 @@ namespace Bridezo.Shapes
 				arrowShape.Color = GetArrowColor( SelectedColor );
 				arrowShape.PreLoad();
 				renderer.RenderShape( arrowShape, opacity );
-				arrowShape.Color = ColorUtil.AlphaBlendColor( color, Color.Black, 54 );
+				arrowShape.Color = GetArrowColor( color );
 				arrowShape.PreLoad();
 			}
 

@@ -52,8 +52,8 @@ namespace Bridezo.Shapes
             GradientStop[] stops = GradientStops;
             stops[0].Color = baseColor;
             stops[1].Color = color;
-            stops[2].Color = color;
-            stops[0].Color = baseColor;
+            stops[4].Color = color;
+            stops[5].Color = baseColor;
             Invalidate();
         }
         #endregion

@@ -7,6 +7,7 @@
 using System;
 using System.Drawing;
 
+using Bridezo.Controls.Base;
 using Bridezo.Controls.Classes;
 using Bridezo.Shapes;
 

@@ -1,4 +1,4 @@
-using Bridezo.Animations;
+using Bridezo.UI;
 using System;
 
 namespace Bridezo.Controls.Interfaces
@@ -17,7 +17,7 @@ namespace Bridezo.Controls.Interfaces
         /// Shows the form.
         /// </summary>
         /// <param name="mode">The transition mode.</param>
-        void Show(TransitionMode mode);
+        void Show(TransitionMask mode);
 
         /// <summary>
         /// Hides the form.
@@ -28,7 +28,7 @@ namespace Bridezo.Controls.Interfaces
         /// Hides the form.
         /// </summary>
         /// <param name="mode">The transition mode.</param>
-        void Hide(TransitionMode mode);
+        void Hide(TransitionMask mode);
 
         /// <summary>
         /// Occurs when the form is shown.

@@ -1,0 +1,134 @@
+/*
+ * A speech bubble of buttons: one tile for each button, side by side, and an arrow above or below
+ * them. The bubble is as wide as its buttons, ButtonWidth each, and a pressed button's tile shows
+ * in the selected color.
+ */
+using System;
+using System.Collections.ObjectModel;
+using System.Drawing;
+using Bridezo.Interfaces;
+using Bridezo.OpenGL;
+using Bridezo.Shapes;
+using Bridezo.Windows;
+
+namespace Bridezo.Controls
+{
+    public class Bubble : CompositeControlBase, IBubble
+    {
+        public const int ButtonWidth = 100;
+        public const int ButtonHeight = 64;
+
+        private readonly BubbleShape shape = new BubbleShape();
+        private readonly BubbleButtonCollection buttons;
+
+        public Bubble()
+        {
+            buttons = new BubbleButtonCollection( this );
+            shape.SelectedColor = PhoneColors.Accent;
+            Background = shape;
+            Color = SysColors.DialogColor;
+            OnButtonsChanged();
+        }
+
+        public BubbleButtonCollection Buttons
+        {
+            get { return buttons; }
+        }
+
+        public Placement ArrowPlacement
+        {
+            get { return shape.ArrowPlacement; }
+            set
+            {
+                shape.ArrowPlacement = value;
+                Invalidate( InvalidationFlag.Layout );
+            }
+        }
+
+        public int ArrowOffset
+        {
+            get { return shape.ArrowOffset; }
+            set { shape.ArrowOffset = value; }
+        }
+
+        internal void OnButtonsChanged()
+        {
+            shape.TileCount = buttons.Count;
+            Size = new Size( ButtonWidth * Math.Max( 1, buttons.Count ), ButtonHeight + shape.ArrowSize - 3 );
+            Invalidate( InvalidationFlag.Layout );
+        }
+
+        internal void Select( BubbleButton button )
+        {
+            shape.SelectedTile = buttons.IndexOf( button );
+        }
+
+        protected override void OnLayout()
+        {
+            base.OnLayout();
+            for ( int i = 0; i < buttons.Count; i++ )
+                buttons[ i ].Bounds = shape.GetTileRect( i );
+        }
+    }
+
+    public class BubbleButtonCollection : Collection<BubbleButton>
+    {
+        private readonly Bubble bubble;
+
+        internal BubbleButtonCollection( Bubble bubble )
+        {
+            this.bubble = bubble;
+        }
+
+        protected override void InsertItem( int index, BubbleButton item )
+        {
+            base.InsertItem( index, item );
+            bubble.Controls.Add( item );
+            bubble.OnButtonsChanged();
+        }
+
+        protected override void RemoveItem( int index )
+        {
+            bubble.Controls.Remove( this[ index ] );
+            base.RemoveItem( index );
+            bubble.OnButtonsChanged();
+        }
+
+        protected override void ClearItems()
+        {
+            foreach ( BubbleButton button in this )
+                bubble.Controls.Remove( button );
+            base.ClearItems();
+            bubble.OnButtonsChanged();
+        }
+    }
+
+    /// <summary>
+    /// The text of one tile of a bubble.
+    /// </summary>
+    public class BubbleButton : Control
+    {
+        public BubbleButton( string text )
+        {
+            Shapes.AddLast( new StringShape() { Text = text, Alignment = Alignment.Center, LineAlignment = Alignment.Center } );
+        }
+
+        protected internal override void OnTouchDown( TouchEventArgs e )
+        {
+            ( (Bubble)Parent ).Select( this );
+            base.OnTouchDown( e );
+        }
+
+        protected internal override void OnTouchUp( TouchEventArgs e )
+        {
+            ( (Bubble)Parent ).Select( null );
+            base.OnTouchUp( e );
+        }
+
+        protected override void OnLayout()
+        {
+            base.OnLayout();
+            Shapes.First.Value.Bounds = ClientBounds;
+        }
+    }
+}

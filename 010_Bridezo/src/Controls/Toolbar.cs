@@ -1,0 +1,70 @@
+/*
+ * A toolbar with the "..." button that opens its menu: expanded, the toolbar grows upward by its
+ * menu items' heights, at most MaxMenuHeight, and Transition runs from 0 to 1 as it opens.
+ */
+using System;
+using System.Drawing;
+using Bridezo.Controls.Toolbars;
+using Bridezo.UI;
+
+namespace Bridezo.Controls
+{
+    public class Toolbar : ToolbarBase
+    {
+        public static readonly PropertyAccessor<ToolbarBase, float> TransitionProperty = PropertyAccessor.Register<ToolbarBase, float>(
+            "Transition", t => t.Transition, ( t, v ) => t.Transition = v );
+
+        private static readonly VisualStateManager expansion = new VisualStateManager( new VisualStateGroup(
+            new VisualState( "Collapsed", new FloatTransition { Property = TransitionProperty, To = 0f, Duration = 250, Tracking = TrackMode.Keep } ),
+            new VisualState( "Expanded", new FloatTransition { Property = TransitionProperty, To = 1f, Duration = 250, Tracking = TrackMode.Keep } ) ) );
+
+        private readonly ToolbarMenuButton menuButton = new ToolbarMenuButton();
+        private readonly ListBoxBase menu = new ListBoxBase();
+
+        public Toolbar()
+        {
+            StateManager = expansion;
+            Controls.AddRange( menuButton, menu );
+        }
+
+        /// <summary>
+        /// The menu's items, one under another.
+        /// </summary>
+        public ItemCollection MenuItems
+        {
+            get { return menu.Items; }
+        }
+
+        public override int DesiredSize
+        {
+            get
+            {
+                int height = 0;
+                foreach ( Control item in menu.Items )
+                    height += item.Height;
+                return CollapsedSize + Math.Min( height, MaxMenuHeight );
+            }
+        }
+
+        public override int CurrentSize
+        {
+            get { return CollapsedSize + (int)( ( DesiredSize - CollapsedSize ) * Transition ); }
+        }
+
+        protected override void OnTransitionChanged()
+        {
+            if ( Window != null )
+                Window.UpdateClientBounds();
+            base.OnTransitionChanged();
+        }
+
+        protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
+        {
+            if ( child == menuButton )
+                bounds = new Rectangle( Width - menuButton.Width, 0, menuButton.Width, CollapsedSize );
+            else
+                bounds = new Rectangle( 0, CollapsedSize, Width, DesiredSize - CollapsedSize );
+            return ClientBounds;
+        }
+    }
+}
