@@ -39,6 +39,10 @@ namespace Bridezo.OpenGL
     {
         private const string InstalledFamily = "DejaVu Sans";
         private const int SheetWidth = 512;
+        /// <summary>
+        /// Blank pixels between the cells, so that no glyph shows a part of its neighbour.
+        /// </summary>
+        private const int Gap = 2;
 
         private static readonly Dictionary<string, FontSprite> fonts = new Dictionary<string, FontSprite>();
 
@@ -125,7 +129,7 @@ namespace Bridezo.OpenGL
             if ( !char.IsControl( c ) || c == '\t' )
                 advance = (int)Math.Ceiling( measure.MeasureString( c == '\t' ? " " : c.ToString(), font, PointF.Empty, format ).Width );
             if ( next.X + advance + 2 > sheet.Width )
-                next = new Point( 0, next.Y + charHeight );
+                next = new Point( 0, next.Y + charHeight + Gap );
             if ( next.Y + charHeight > sheet.Height )
                 GrowSheet();
             cell = new Rectangle( next.X, next.Y, advance + 2, charHeight );
@@ -137,7 +141,7 @@ namespace Bridezo.OpenGL
                     g.DrawString( c.ToString(), font, Brushes.White, next.X + 1, next.Y, format );
                 }
             }
-            next.X += cell.Width;
+            next.X += cell.Width + Gap;
             glyphs.Add( c, cell );
             if ( texture != null )
                 texture.Load( sheet );

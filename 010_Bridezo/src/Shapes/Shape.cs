@@ -4,16 +4,16 @@
  *
  * ColorShape draws a texture tinted with a color, in a render style: Simple stretches the texture
  * over the shape; Edged keeps the texture's corners, a half texture each, and stretches the lines
- * between them; the gradient styles shade the color from top to bottom, Plastic, FlatChrome and
- * Gradiented in four quarters of two vertical gradients (ColorArrays.Create4QuadArray),
- * Metalic in six rows of an Edged grid (ColorArrays.Create6QuadArray). Without a texture it is a
- * plain rectangle of its color.
+ * between them; the gradient styles draw as Edged, in six rows that shade the color from top to
+ * bottom, an upper and a lower gradient meeting in the middle (ColorArrays.GetColors, and for
+ * Metalic ColorArrays.Create6QuadArray). Without a texture it is a plain rectangle of its color.
  */
 using System;
 using System.Drawing;
 using Bridezo.Core;
 using Bridezo.OpenGL;
 using Bridezo.OpenGL.Native;
+using Bridezo.Utils;
 
 namespace Bridezo.Shapes
 {
@@ -205,9 +205,6 @@ namespace Bridezo.Shapes
                 case RenderStyle.Plastic:
                 case RenderStyle.FlatChrome:
                 case RenderStyle.Gradiented:
-                    Quarters( w, h, u, v );
-                    break;
-
                 case RenderStyle.Metalic:
                     Grid( new float[] { 0, bx, w - bx, w }, new float[] { 0, by, h / 2, h / 2, h - by, h },
                         new float[] { 0, u / 2, u / 2, u }, new float[] { 0, v / 2, v / 2, v / 2, v / 2, v } );
@@ -248,30 +245,6 @@ namespace Bridezo.Shapes
             }
         }
 
-        /// <summary>
-        /// Four strips, the upper left, upper right, lower left and lower right quarters, each
-        /// from its top left, top right, bottom left and bottom right corners.
-        /// </summary>
-        private void Quarters( int w, int h, float u, float v )
-        {
-            float[] xs = { 0, w / 2, w }, ys = { 0, h / 2, h }, us = { 0, u / 2, u }, vs = { 0, v / 2, v };
-            stripLength = 4;
-            vertices = new float[ 32 ];
-            texCoords = new float[ 32 ];
-            int k = 0;
-            for ( int qy = 0; qy < 2; qy++ )
-                for ( int qx = 0; qx < 2; qx++ )
-                    for ( int r = qy; r <= qy + 1; r++ )
-                        for ( int c = qx; c <= qx + 1; c++ )
-                        {
-                            vertices[ k ] = xs[ c ];
-                            vertices[ k + 1 ] = ys[ r ];
-                            texCoords[ k ] = us[ c ];
-                            texCoords[ k + 1 ] = vs[ r ];
-                            k += 2;
-                        }
-        }
-
         public override void Render( Renderer renderer )
         {
             int alpha = renderer.Alpha * Opacity / 255;
@@ -281,19 +254,31 @@ namespace Bridezo.Shapes
             Texture texture = TextureCore;
             RenderStyle style = texture == null ? RenderStyle.Simple : StyleCore;
             int[] colors = null;
-            if ( style == RenderStyle.Plastic || style == RenderStyle.FlatChrome || style == RenderStyle.Gradiented )
+            if ( style == RenderStyle.Plastic || style == RenderStyle.FlatChrome || style == RenderStyle.Gradiented || style == RenderStyle.Metalic )
             {
-                colors = ColorArrays.Create4QuadArray( color, alpha, style );
-            }
-            else if ( style == RenderStyle.Metalic )
-            {
-                int[] rows = ColorArrays.Create6QuadArray( color, alpha, texture, Height );
+                int[] rows = style == RenderStyle.Metalic ? ColorArrays.Create6QuadArray( color, alpha, texture, Height ) : GradientRows( color, alpha, style, texture );
                 colors = new int[ colorIndex.Length ];
                 for ( int i = 0; i < colors.Length; i++ )
                     colors[ i ] = rows[ colorIndex[ i ] ];
             }
             color = Color.FromArgb( color.A * alpha / 255, color );
             renderer.Draw( PrimitiveType.TriangleStrip, stripLength, vertices, texCoords, texture, AlphaTextureCore, color, colors );
+        }
+
+        /// <summary>
+        /// The colors of the six rows of the grid, four to a row, in GL byte order: the style's
+        /// top and upper middle color shade the upper half, its lower middle and bottom color the
+        /// lower half, and the rows at the texture's edges take the colors the shading has there.
+        /// </summary>
+        private int[] GradientRows( Color color, int alpha, RenderStyle style, Texture texture )
+        {
+            Color[] c = ColorArrays.GetColors( style, color );
+            int weight = 256 * texture.StorageSize.Height / Math.Max( 1, Height );
+            Color[] rows = { c[ 0 ], ColorUtil.InterpolateColor( c[ 0 ], c[ 1 ], weight ), c[ 1 ], c[ 2 ], ColorUtil.InterpolateColor( c[ 3 ], c[ 2 ], weight ), c[ 3 ] };
+            int[] result = new int[ 24 ];
+            for ( int i = 0; i < result.Length; i++ )
+                result[ i ] = ColorUtil.AlphaSwapBRColor( rows[ i / 4 ], alpha ).ToArgb();
+            return result;
         }
     }
 
