@@ -6,7 +6,8 @@
  * over the shape; Edged keeps the texture's corners, a half texture each, and stretches the lines
  * between them; the gradient styles draw as Edged, in six rows that shade the color from top to
  * bottom, an upper and a lower gradient meeting in the middle (ColorArrays.GetColors, and for
- * Metalic ColorArrays.Create6QuadArray). Without a texture it is a plain rectangle of its color.
+ * Metalic ColorArrays.Create6QuadArray). Without a texture it is a plain rectangle of its color. While
+ * the renderer draws shadows, it is drawn in translucent black.
  */
 using System;
 using System.Drawing;
@@ -254,7 +255,9 @@ namespace Bridezo.Shapes
             Texture texture = TextureCore;
             RenderStyle style = texture == null ? RenderStyle.Simple : StyleCore;
             int[] colors = null;
-            if ( style == RenderStyle.Plastic || style == RenderStyle.FlatChrome || style == RenderStyle.Gradiented || style == RenderStyle.Metalic )
+            if ( renderer.Shadowed )
+                color = Color.FromArgb( color.A / 2, Color.Black );
+            else if ( style == RenderStyle.Plastic || style == RenderStyle.FlatChrome || style == RenderStyle.Gradiented || style == RenderStyle.Metalic )
             {
                 int[] rows = style == RenderStyle.Metalic ? ColorArrays.Create6QuadArray( color, alpha, texture, Height ) : GradientRows( color, alpha, style, texture );
                 colors = new int[ colorIndex.Length ];
