@@ -29,14 +29,12 @@ namespace Bridezo.OpenGL.Native
 
     public enum BlendFactor : uint
     {
-        One                 = 1,
         SrcAlpha            = 0x0302,  // GL_SRC_ALPHA
         OneMinusSrcAlpha    = 0x0303,  // GL_ONE_MINUS_SRC_ALPHA
     }
 
     public enum PixelFormat : uint
     {
-        Alpha       = 0x1906,  // GL_ALPHA
         Rgba        = 0x1908,  // GL_RGBA
     }
 

@@ -201,6 +201,30 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void HoldingATouchOnATextboxOffersTheClipboardTipInsteadOfATap()
+        {
+            var page = new Page();
+            var box = new MultilineTextbox { Margin = new Margin( 0, 300, 0, null ), Height = 100 };
+            int taps = 0;
+            box.Tap += delegate { taps++; };
+            page.Controls.Add( box );
+            TestScreen.Show( page );
+            var tip = Bridezo.Controls.Textboxes.CutCopyPasteToolTip.Instance;
+            try
+            {
+                Screen.Current.TouchDown( new Point( 20, 320 ) );
+                Wait( 900 );
+                Assert.True( tip.IsShown );
+                Screen.Current.TouchUp( new Point( 20, 320 ) );
+                Assert.Equal( 0, taps );
+            }
+            finally
+            {
+                tip.Hide( Bridezo.UI.TransitionMask.None );
+            }
+        }
+
+        [Fact]
         public void GridCellAlphaStaysInRange()
         {
             var cell = new GridCell( 0, 0, 1, 1 ) { Alpha = 0 };
