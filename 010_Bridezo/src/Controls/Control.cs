@@ -255,7 +255,7 @@ namespace Bridezo.Controls
                 {
                     if ( !color.IsEmpty )
                         value.Color = color;
-                    value.Bounds = ClientBounds;
+                    value.Bounds = new Rectangle( Point.Empty, Size );
                     shapes.AddFirst( value );
                 }
                 Invalidate( InvalidationFlag.Appearance );
@@ -275,7 +275,7 @@ namespace Bridezo.Controls
                 {
                     if ( !chromeColor.IsEmpty )
                         value.Color = chromeColor;
-                    value.Bounds = ClientBounds;
+                    value.Bounds = new Rectangle( Point.Empty, Size );
                 }
                 Invalidate( InvalidationFlag.Appearance );
             }
@@ -447,9 +447,9 @@ namespace Bridezo.Controls
         protected virtual void OnLayout()
         {
             if ( background != null )
-                background.Bounds = ClientBounds;
+                background.Bounds = new Rectangle( Point.Empty, Size );
             if ( chrome != null )
-                chrome.Bounds = ClientBounds;
+                chrome.Bounds = new Rectangle( Point.Empty, Size );
         }
 
         /// <summary>
