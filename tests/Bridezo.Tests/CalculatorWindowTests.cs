@@ -19,7 +19,7 @@ namespace Bridezo.Tests
         private static void Run( string command )
         {
             using ( Process process = Process.Start( new ProcessStartInfo( "xdotool", command ) { UseShellExecute = false } ) )
-                process.WaitForExit();
+                process.WaitForExit( 20000 );
         }
 
         [Fact]
