@@ -68,7 +68,7 @@ namespace FileExplorer
                             Color = Color.Green,
                             Size = new Size (160, 64),
                             Margin = new Margin(null, null, 16, 16),
-                            Result = DialogResult.Ok
+                            Result = DialogResult.OK
                         };
             Controls.Add(yes);
 

@@ -19,7 +19,6 @@ using Bridezo.Visuals;
 using Bridezo.Sound;
 using Bridezo.Animations;
 using Control = Bridezo.Controls.Control;
-using Rectangle = Bridezo.Windows.Rectangle;
 using Screen = Bridezo.Core.Screen;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;

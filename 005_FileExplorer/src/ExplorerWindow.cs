@@ -119,7 +119,7 @@ namespace FileExplorer
             menu.AddItem( "Preferences..." ).Click += ( s, e ) => { EditPreferences(); };
 
             menu.AddSeparator();
-            menu.AddItem( "Exit" ).Click += ( s, e ) => { Color = Color.White; Hide( SM.TransitionMode.SlideRight | SM.TransitionMode.Height ); };
+            menu.AddItem( "Exit" ).Click += ( s, e ) => { Color = Color.White; Hide( Bridezo.UI.TransitionMask.SlideRight | Bridezo.UI.TransitionMask.Height ); };
             menu.EndInit();
             }
 
@@ -270,7 +270,7 @@ namespace FileExplorer
                 // sure the worker has ended before the event is closed.
                 while ( !resetEvent.WaitOne( 40, false ) )
                     {
-                    Screen.Progess();
+                    Screen.Progress();
                     }
                 thread.Join();
                 }
@@ -319,7 +319,7 @@ namespace FileExplorer
             if (!shown)
             {
                 shown = true;
-                FileUtil.Populate(treeView, @"\");
+                FileUtil.Populate(treeView, System.IO.Path.DirectorySeparatorChar.ToString());
             }
         }
 
@@ -329,7 +329,7 @@ namespace FileExplorer
             Screen.Loaded -= OnScreenLoaded;
 
             shown = true;
-            FileUtil.Populate(treeView, @"\");
+            FileUtil.Populate(treeView, System.IO.Path.DirectorySeparatorChar.ToString());
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 /*
- * Gets small shell icons for paths through the device's SHGetFileInfo and formats byte counts for
- * display. Icons are cached by the shell's icon index, so all paths that map to the same index get
- * the same Icon instance. Access to the cache is locked so that concurrent callers can share it.
+ * Gets small icons for paths, a folder's or a file's, and formats byte counts for display. Icons
+ * are cached by their index, so all paths that map to the same index get the same Icon instance.
+ * Access to the cache is locked so that concurrent callers can share it.
  */
 using System;
 using System.Collections.Generic;
@@ -47,7 +47,7 @@ namespace FileExplorer
         private const uint SHGFI_SMALLICON = 0x000000001;
 
         /// <summary>
-        /// Keyed by the icon index in SHFILEINFO.iIcon, not by path.
+        /// Keyed by the icon index, not by path.
         /// </summary>
         private static Dictionary<uint, Icon> IconCache = new Dictionary<uint, Icon>();
 
@@ -58,50 +58,37 @@ namespace FileExplorer
         /// <returns>Icon for the provided path</returns>
         public static Icon GetIconFromPath( string path )
             {
-            SHFILEINFO shfi = new SHFILEINFO();
-
-            SHGetFileInfo( path,
-                0,
-                ref shfi,
-                (uint)Marshal.SizeOf( shfi ),
-                SHGFI_ICON | SHGFI_SMALLICON );
-
-            // A zero icon handle means the shell gave no icon, and the caller gets null.
-            if ( shfi.hIcon == IntPtr.Zero )
-                {
-                return null;
-                }
+            // This machine has no shell to ask, so a folder gets the folder icon and anything else
+            // the file icon, both embedded in this assembly and keyed 1 and 0.
+            uint index = Directory.Exists( path ) ? 1u : 0u;
             Icon icon;
 
             lock ( IconCache )
                 {
-                if ( IconCache.TryGetValue( shfi.iIcon, out icon ) )
+                if ( IconCache.TryGetValue( index, out icon ) )
                     {
                     return icon;
                     }
 
-                icon = Icon.FromHandle( shfi.hIcon );
-                DestroyIcon( shfi.hIcon );
+                icon = new Icon( typeof( FileIconUtil ).Assembly.GetManifestResourceStream( index == 1 ? "FileExplorer.Images.Folder.ico" : "FileExplorer.Images.File.ico" ) );
 
-                IconCache.Add( shfi.iIcon, icon );
+                IconCache.Add( index, icon );
                 }
             return icon;
             }
 
-        public static string ToFileSize( long size )
+        public static string ToFileSize( this long size )
             {
             // Sizes up to 1000 bytes are shown as whole bytes, so 1000 gives "1000 B".
             if ( size <= 1000 )
                 return string.Format( "{0} B", size );
 
-            // Below 100000 bytes the size is shown in kB after adding 500 first: 1500 gives (1500
-            // + 500) / 1000 = 2, printed with fixed-point decimals.
+            // Below 100000 bytes the size is shown in kB with two decimals: 1500 gives 1.50 kB.
             if ( size < 100000 )
-                return string.Format( "{0:F} kB", ( size + 500f ) / 1000f );
+                return string.Format( "{0:F} kB", size / 1000f );
 
-            // From 100000 bytes upward the size is shown in MB: 250000 gives (250000 + 500) /
-            // 1000000 = 0.2505, formatted with the culture's default number of decimals.
-            return string.Format( "{0:F} MB", ( size + 500f ) / 1000000f );
+            // From 100000 bytes upward the size is shown in MB: 250000 gives 0.25 MB.
+            return string.Format( "{0:F} MB", size / 1000000f );
             }
         }
 }

@@ -24,7 +24,7 @@ using System.Reflection;
 
 namespace FileExplorer
 {
-    public class StartMenuItem : ListViewItem, ILenseItem
+    public class StartMenuItem : ListViewItem, ILensItem
     {
         public StartMenuItem()
         {
@@ -195,20 +195,20 @@ namespace FileExplorer
     		base.OnLayout();
 		}
 
-        #region ILenseItem Members
+        #region ILensItem Members
 
-        ItemBase ILenseItem.LenseItem
+        ItemBase ILensItem.LensItem
         {
             get { return lenseItem; }
         }
 
-        void ILenseItem.AddedToLense()
+        void ILensItem.AddedToLens()
         {
             // The slider is rewound to its first chunk each time the item enters the lense.
             slider.Offset = 0;
         }
 
-        void ILenseItem.RemovedFromLense()
+        void ILensItem.RemovedFromLens()
         {
         }
 

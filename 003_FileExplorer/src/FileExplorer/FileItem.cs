@@ -93,6 +93,21 @@ namespace FileExplorer
 			}
 		}
 
+		int offset = DelBtnSize;
+		/// <summary>
+		/// How far, from 0 to DelBtnSize, the row in edit mode is slid right to show its delete
+		/// button; edit mode slides it in and out.
+		/// </summary>
+		public int Offset
+		{
+			get { return offset; }
+			set
+			{
+				offset = value;
+				Invalidate(InvalidationFlag.Layout);
+			}
+		}
+
 		/// <summary>
 		/// Built once by the static constructor; gridDefinition is the layout the grid starts from,
 		/// and the other four are the states OnLayout moves between.
@@ -583,10 +598,10 @@ namespace FileExplorer
 			var confirmDialog = new ConfirmDialog(
 				"Delete file", "Do you really want to delete " + this.Path + "?");
 
-			confirmDialog.ShowModal(TransitionMode.ScaleFillLeft | TransitionMode.ScaleFillRight,
+			confirmDialog.ShowModal(Bridezo.UI.TransitionMask.ScaleFillLeft | Bridezo.UI.TransitionMask.ScaleFillRight,
 			(s, e) =>
 			{
-				if (e.Result == Bridezo.Controls.Classes.DialogResult.OK)
+				if (e.Result == DialogResult.OK)
 				{
 					// Only after OK: goes back from the detail view, then removes this row from
 					// the list.
@@ -662,6 +677,8 @@ namespace FileExplorer
 			}
 
 			base.OnLayout();
+			if (Mode.EditMode)
+				grid.Bounds = new Rectangle(offset - DelBtnSize, 0, Width + DelBtnSize - offset, Height);
 		}
 
 		void LoadIcon()

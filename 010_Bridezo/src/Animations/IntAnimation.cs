@@ -100,11 +100,23 @@ namespace Bridezo.Animations
             Value = value;
         }
 
+        public AnimEventArgs( T value, bool isCompleted )
+        {
+            Value = value;
+            IsCompleted = isCompleted;
+        }
+
         public T Value { get; private set; }
+
+        /// <summary>
+        /// Set on the last Progress, which comes with the end value.
+        /// </summary>
+        public bool IsCompleted { get; private set; }
     }
 
     /// <summary>
-    /// Counts from one integer to another over a duration, after a delay, and reports each value.
+    /// Counts from one integer to another over a duration, after a delay, and reports each value;
+    /// the end value comes last, once more, as the completed Progress.
     /// </summary>
     public class IntAnimation
     {
@@ -134,6 +146,8 @@ namespace Bridezo.Animations
 
         private void OnCompleted()
         {
+            if ( Progress != null )
+                Progress( this, new AnimEventArgs<int>( to, true ) );
             if ( Completed != null )
                 Completed( this, new AnimEventArgs<int>( to ) );
         }

@@ -72,6 +72,23 @@ namespace Bridezo.Controls
 
     public class Button : ContentButton
     {
+        /// <summary>
+        /// The button's content as text.
+        /// </summary>
+        public string Text
+        {
+            get
+            {
+                StringShape text = Content as StringShape;
+                return text != null ? text.Text : null;
+            }
+            set { Content = value; }
+        }
+
+        /// <summary>
+        /// Whether the text is drawn over a dark shadow.
+        /// </summary>
+        public bool ShadowedText { get; set; }
     }
 
     /// <summary>

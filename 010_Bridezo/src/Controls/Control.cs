@@ -44,6 +44,7 @@ namespace Bridezo.Controls
         private ControlFlags controlFlags = ControlFlags.HitTestVisible | ControlFlags.StretchHorizontal;
         private InvalidationFlag invalidation = InvalidationFlag.Layout;
         private bool visible = true;
+        private bool enabled = true;
         private int opacity = 255;
         private Shape background;
         private Shape chrome;
@@ -182,6 +183,22 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
+        /// A disabled control takes no touches and is drawn half transparent.
+        /// </summary>
+        public bool Enabled
+        {
+            get { return enabled; }
+            set
+            {
+                if ( enabled != value )
+                {
+                    enabled = value;
+                    Invalidate( InvalidationFlag.Appearance );
+                }
+            }
+        }
+
+        /// <summary>
         /// From 0 (transparent) to 255 (opaque).
         /// </summary>
         public int Opacity
@@ -225,6 +242,20 @@ namespace Bridezo.Controls
             {
                 textColor = value;
                 Invalidate( InvalidationFlag.Appearance );
+            }
+        }
+
+        /// <summary>
+        /// The text color, or unset, that of the nearest control around it that has one.
+        /// </summary>
+        protected Color InheritedTextColor
+        {
+            get
+            {
+                Control c = this;
+                while ( c != null && c.textColor.IsEmpty )
+                    c = c.parent;
+                return c != null ? c.textColor : Color.Empty;
             }
         }
 
@@ -318,6 +349,15 @@ namespace Bridezo.Controls
         {
             if ( StateManager != null )
                 StateManager.GoToState( this, name );
+        }
+
+        /// <summary>
+        /// Builds the shapes' elements now rather than at the next frame.
+        /// </summary>
+        public void PreLoad()
+        {
+            foreach ( Shape shape in shapes )
+                shape.PreLoad();
         }
 
         protected virtual Shape CreateDefaultBackground()
@@ -599,7 +639,7 @@ namespace Bridezo.Controls
 
         #endregion
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Dispose( true );
             GC.SuppressFinalize( this );

@@ -30,7 +30,11 @@ namespace Bridezo.Controls
         Text = 0x10,
         Margin = 0x20,
         Internal = 0x40,
+        /// <summary>The children changed.</summary>
+        Controls = 0x80,
         LayoutAppearance = Layout | Appearance,
+        Redraw = Appearance,
+        LayoutMask = Layout | Size | Width | Margin | Controls,
     }
 
     [Flags]

@@ -56,12 +56,21 @@ namespace Bridezo.Controls
 
 
 		public int ModalOpacity { get { return modalOpacity; } set { modalOpacity = ValidateOpacity( value ); } }
+
+		/// <summary>
+		/// The opacity of the dialog's background, 0 to 255.
+		/// </summary>
+		public int Alpha { get; set; }
 		public Color ModalColor { get { return modalColor; } set { modalColor = value; } }
 
 		protected override void ApplyStyle()
 		{
 			base.ApplyStyle();
 
+			if ( Alpha > 0 && Background != null )
+			{
+				Background.Opacity = Alpha;
+			}
 			if ( ChromeColor.IsEmpty )
 			{
 				// Default chrome is white at alpha 160 when no style has supplied a chrome color.
@@ -74,6 +83,15 @@ namespace Bridezo.Controls
 			// Plain Show clears isModal, so OnVisibilityChanged leaves any backdrop alone.
 			isModal = false;
 			base.Show();
+		}
+
+		/// <summary>
+		/// Shows the dialog modally; the handler gets the result once it is closed.
+		/// </summary>
+		public void ShowModal( Bridezo.UI.TransitionMask mode, DialogResultEventHandler handler )
+		{
+			onClose = handler;
+			ShowModal();
 		}
 
 		public virtual void ShowModal()

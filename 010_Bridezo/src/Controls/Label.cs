@@ -1,5 +1,6 @@
 /*
- * Text in a control, drawn by one StringShape that fills it.
+ * Text in a control, drawn by one StringShape that fills it, in the label's text color or, unset,
+ * that of the controls around it; Shadowed puts a dark shadow under the text.
  */
 using System.Drawing;
 using Bridezo.OpenGL;
@@ -9,7 +10,7 @@ namespace Bridezo.Controls
 {
     public class Label : Control
     {
-        private readonly StringShape textShape = new StringShape();
+        private readonly ShadowedStringShape textShape = new ShadowedStringShape();
 
         public Label()
         {
@@ -50,6 +51,47 @@ namespace Bridezo.Controls
             set { textShape.LineMode = value; }
         }
 
+        public bool Shadowed
+        {
+            get { return textShape.Shadowed; }
+            set { textShape.Shadowed = value; }
+        }
+
+        /// <summary>
+        /// The size the text is drawn at, times the font's.
+        /// </summary>
+        public float ScaleFactor
+        {
+            get { return textShape.ScaleFactor; }
+            set { textShape.ScaleFactor = value; }
+        }
+
+        /// <summary>
+        /// The opacity of the text, 0 to 255.
+        /// </summary>
+        public int Alpha
+        {
+            get { return textShape.Opacity; }
+            set { textShape.Opacity = value; }
+        }
+
+        public int Bottom
+        {
+            get { return Bounds.Bottom; }
+        }
+
+        /// <summary>
+        /// The size of the text on one line.
+        /// </summary>
+        public Size TextSize
+        {
+            get
+            {
+                Size size = Font.MeasureString( Text ?? "" );
+                return new Size( (int)( size.Width * ScaleFactor ), (int)( size.Height * ScaleFactor ) );
+            }
+        }
+
         public override Color TextColor
         {
             get { return base.TextColor; }
@@ -64,6 +106,7 @@ namespace Bridezo.Controls
         {
             base.OnLayout();
             textShape.Bounds = ClientBounds;
+            textShape.Color = InheritedTextColor;
         }
     }
 }

@@ -24,6 +24,11 @@ namespace Bridezo.Controls
         {
         }
 
+        public static implicit operator Margin( int all )
+        {
+            return new Margin( all );
+        }
+
         public Margin( int? left, int? top, int? right )
             : this( left, top, right, null )
         {

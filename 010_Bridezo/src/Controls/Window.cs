@@ -1,10 +1,14 @@
 /*
  * A control that fills the screen when the screen shows it. A toolbar docked to it sits at the
  * bottom, as high as its CurrentSize; the client bounds are what the collapsed toolbar leaves, so
- * an expanded toolbar lies over the window's content.
+ * an expanded toolbar lies over the window's content. The older windows have two soft keys
+ * instead, side by side at the bottom, made when first asked for; the right one opens RightMenu.
+ * Show puts a window on the screen over the one shown before, and Hide brings that one back.
  */
+using System;
 using System.Drawing;
 using Bridezo.Controls.Interfaces;
+using Bridezo.UI;
 
 namespace Bridezo.Controls
 {
@@ -12,6 +16,94 @@ namespace Bridezo.Controls
     {
         private Rectangle clientBounds;
         private ToolbarBase toolbar;
+        private Button leftButton;
+        private Button rightButton;
+        private Window previous;
+
+        public const int SoftKeyHeight = 64;
+
+        /// <summary>
+        /// The menu the right soft key opens.
+        /// </summary>
+        public ContextMenu RightMenu { get; set; }
+
+        public Button LeftButton
+        {
+            get
+            {
+                if ( leftButton == null )
+                    leftButton = CreateSoftKey();
+                return leftButton;
+            }
+        }
+
+        public Button RightButton
+        {
+            get
+            {
+                if ( rightButton == null )
+                {
+                    rightButton = CreateSoftKey();
+                    rightButton.Click += OnRightButtonClick;
+                }
+                return rightButton;
+            }
+        }
+
+        private Button CreateSoftKey()
+        {
+            Button key = new Button() { Color = Color.FromArgb( 48, 48, 48 ), TextColor = Color.White };
+            VisibleControls.Add( key );
+            UpdateClientBounds();
+            return key;
+        }
+
+        private void OnRightButtonClick( object sender, EventArgs e )
+        {
+            if ( RightMenu != null )
+                RightMenu.Show( rightButton );
+        }
+
+        public virtual void Show()
+        {
+            Show( TransitionMask.None );
+        }
+
+        public void Show( TransitionMask mode )
+        {
+            if ( Screen.View != this )
+            {
+                previous = Screen.View;
+                Screen.Show( this );
+            }
+            OnShown();
+        }
+
+        public virtual void Hide()
+        {
+            Hide( TransitionMask.None );
+        }
+
+        /// <summary>
+        /// Shows the window that was shown before this one.
+        /// </summary>
+        public void Hide( TransitionMask mode )
+        {
+            if ( previous != null && Screen.View == this )
+                Screen.Show( previous );
+        }
+
+        protected virtual void OnShown()
+        {
+        }
+
+        /// <summary>
+        /// A window whose color is set is filled with it.
+        /// </summary>
+        protected override Bridezo.Shapes.Shape CreateDefaultBackground()
+        {
+            return Color.IsEmpty ? null : new Bridezo.Shapes.BackgroundShape();
+        }
 
         public override Rectangle ClientBounds
         {
@@ -43,7 +135,8 @@ namespace Bridezo.Controls
         /// </summary>
         public void UpdateClientBounds()
         {
-            clientBounds = new Rectangle( 0, 0, Width, Height - ( toolbar != null ? toolbar.CollapsedSize : 0 ) );
+            int bottom = toolbar != null ? toolbar.CollapsedSize : leftButton != null || rightButton != null ? SoftKeyHeight : 0;
+            clientBounds = new Rectangle( 0, 0, Width, Height - bottom );
             Invalidate( InvalidationFlag.Layout );
         }
 
@@ -52,6 +145,10 @@ namespace Bridezo.Controls
             base.OnLayout();
             if ( toolbar != null )
                 toolbar.Bounds = new Rectangle( 0, Height - toolbar.CurrentSize, Width, toolbar.CurrentSize );
+            if ( leftButton != null )
+                leftButton.Bounds = new Rectangle( 0, Height - SoftKeyHeight, Width / 2, SoftKeyHeight );
+            if ( rightButton != null )
+                rightButton.Bounds = new Rectangle( Width / 2, Height - SoftKeyHeight, Width - Width / 2, SoftKeyHeight );
         }
 
         protected override void OnSizeChanged()

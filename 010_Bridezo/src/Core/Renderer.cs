@@ -34,6 +34,11 @@ namespace Bridezo.Core
         }
 
         /// <summary>
+        /// What the screen is cleared to before each frame; black unless set.
+        /// </summary>
+        public Color BackgroundColor { get; set; }
+
+        /// <summary>
         /// Set while a shape draws its own shadow.
         /// </summary>
         public bool Shadowed { get; set; }
@@ -65,7 +70,7 @@ namespace Bridezo.Core
             gl.MatrixMode( MatrixMode.ModelView );
             gl.LoadIdentity();
             gl.Disable( Capability.ScissorTest );
-            gl.ClearColor( 0, 0, 0, 1 );
+            gl.ClearColor( BackgroundColor.R / 255f, BackgroundColor.G / 255f, BackgroundColor.B / 255f, 1 );
             gl.Clear( ClearMask.ColorBuffer );
             gl.Enable( Capability.Blend );
             gl.BlendFunc( BlendFactor.SrcAlpha, BlendFactor.OneMinusSrcAlpha );
@@ -79,7 +84,7 @@ namespace Bridezo.Core
 
         private void RenderControl( Control control, Point origin, Rectangle clip, int parentAlpha )
         {
-            int a = parentAlpha * control.Opacity / 255;
+            int a = parentAlpha * control.Opacity / ( control.Enabled ? 255 : 510 );
             if ( !control.Visible || a == 0 )
                 return;
             origin.Offset( control.Location );

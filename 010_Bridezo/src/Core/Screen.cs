@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Bridezo.Animations;
 using Bridezo.Controls;
+using Bridezo.OpenGL;
 
 namespace Bridezo.Core
 {
@@ -31,10 +32,17 @@ namespace Bridezo.Core
         private PanEventArgs pan;
         private Point panStart;
         private bool invalid = true;
+        private Renderer renderer;
+        private Label busyLabel;
 
         public event EventHandler ViewChanged;
         public event EventHandler Closed;
         internal event EventHandler Paint;
+
+        /// <summary>
+        /// Raised once the host window can draw.
+        /// </summary>
+        public event EventHandler Loaded;
 
         public static Screen Current
         {
@@ -43,6 +51,42 @@ namespace Bridezo.Core
                 if ( current == null )
                     current = new Screen();
                 return current;
+            }
+        }
+
+        /// <summary>
+        /// Binds the screen to the form: the form takes the screen's size, shows it, and hands it
+        /// its mouse and keys.
+        /// </summary>
+        public static Screen Initialize( System.Windows.Forms.Form form )
+        {
+            Screen screen = Current;
+            form.AutoScroll = false;
+            form.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            form.MaximizeBox = false;
+            form.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+            form.Location = Point.Empty;
+            form.ClientSize = screen.size;
+            form.KeyPreview = true;
+            form.KeyDown += delegate( object sender, System.Windows.Forms.KeyEventArgs e ) { screen.KeyDown( e ); };
+            form.KeyPress += delegate( object sender, System.Windows.Forms.KeyPressEventArgs e ) { screen.KeyPress( e ); };
+            form.Controls.Add( new Bridezo.WinControls.ScreenView( screen ) { Dock = System.Windows.Forms.DockStyle.Fill } );
+            return screen;
+        }
+
+        internal void OnLoaded()
+        {
+            if ( Loaded != null )
+                Loaded( this, EventArgs.Empty );
+        }
+
+        public Renderer Renderer
+        {
+            get
+            {
+                if ( renderer == null )
+                    renderer = new Renderer( this );
+                return renderer;
             }
         }
 
@@ -100,6 +144,35 @@ namespace Bridezo.Core
         {
             if ( Paint != null )
                 Paint( this, EventArgs.Empty );
+        }
+
+        public void Render()
+        {
+            Progress();
+        }
+
+        /// <summary>
+        /// While set, a "Please wait..." note lies over the screen.
+        /// </summary>
+        public bool IsBusy
+        {
+            get { return busyLabel != null; }
+            set
+            {
+                if ( value == IsBusy )
+                    return;
+                if ( value )
+                {
+                    busyLabel = new Label() { Text = "Please wait...", Alignment = Alignment.Center, LineAlignment = Alignment.Center, Color = Color.Black, TextColor = Color.White, Opacity = 200, Margin = Margin.Centered, Size = new Size( 240, 64 ) };
+                    busyLabel.Background = new Bridezo.Shapes.BackgroundShape();
+                    Attach( busyLabel );
+                }
+                else
+                {
+                    Detach( busyLabel );
+                    busyLabel = null;
+                }
+            }
         }
 
         public Control FocusedControl
@@ -187,7 +260,7 @@ namespace Bridezo.Core
 
         private static Control HitTest( Control control, Point point )
         {
-            if ( !control.Visible || !control.Bounds.Contains( point ) )
+            if ( !control.Visible || !control.Enabled || control.Opacity == 0 || !control.Bounds.Contains( point ) )
                 return null;
             CompositeControlBase composite = control as CompositeControlBase;
             if ( composite != null )

@@ -30,6 +30,9 @@ namespace Bridezo.Images
         public static readonly Texture Gripper = Round( true, true );
         public static readonly Texture RectBorder = Border();
         public static readonly Texture TextBoxChrome = Border();
+        public static readonly Texture CheckBox = Border();
+        public static readonly Texture Keyboard = Blank();
+        public static readonly Texture MenuBackground = Blank();
         public static readonly Texture BubbleArrow = Draw( 24, 16, delegate( Graphics g, Brush white )
         {
             g.FillPolygon( white, new Point[] { new Point( 0, 0 ), new Point( 24, 0 ), new Point( 12, 16 ) } );

@@ -24,7 +24,11 @@ namespace Bridezo.OpenGL
         Near,
         Center,
         Far,
-        Top = Near
+        Top = Near,
+        Left = Near,
+        Right = Far,
+        Bottom = Far,
+        CenterCenter = Center
     }
 
     [Flags]
@@ -32,7 +36,10 @@ namespace Bridezo.OpenGL
     {
         SingleLine = 0,
         Wrap = 1,
-        Word = 2
+        Word = 2,
+        Wrapped = Wrap,
+        WordWrap = Wrap | Word,
+        Ellipsis = SingleLine
     }
 
     public class FontSprite
@@ -65,6 +72,14 @@ namespace Bridezo.OpenGL
             format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
             charHeight = (int)Math.Ceiling( font.GetHeight() );
             sheet = new Bitmap( SheetWidth, SheetWidth );
+        }
+
+        /// <summary>
+        /// A font of the size and style of a System.Drawing font.
+        /// </summary>
+        public FontSprite( Font font )
+            : this( (int)font.Size, font.Style )
+        {
         }
 
         public static FontSprite FromData( GlFontFamily family, int size, FontStyle style )

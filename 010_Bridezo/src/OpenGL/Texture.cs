@@ -21,10 +21,39 @@ namespace Bridezo.OpenGL
         private Size storageSize;
         private uint id;
         private bool loaded;
+        private Bitmap canvas;
+
+        public Texture()
+        {
+        }
 
         public Texture( Bitmap bitmap )
         {
             Load( bitmap );
+        }
+
+        public void LoadFromStream( Stream stream )
+        {
+            using ( Bitmap bitmap = new Bitmap( stream ) )
+                Load( bitmap );
+        }
+
+        /// <summary>
+        /// A drawing surface of that size; ReleaseGraphics makes what was drawn the texture, with
+        /// the color key, fuchsia, transparent.
+        /// </summary>
+        public Graphics CreateGraphics( int width, int height )
+        {
+            canvas = new Bitmap( width, height );
+            return Graphics.FromImage( canvas );
+        }
+
+        public void ReleaseGraphics()
+        {
+            canvas.MakeTransparent( Color.Fuchsia );
+            Load( canvas );
+            canvas.Dispose();
+            canvas = null;
         }
 
         public static Texture FromStream( Stream stream )

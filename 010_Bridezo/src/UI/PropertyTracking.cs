@@ -65,7 +65,12 @@ namespace Bridezo.UI
         RotateRightOut = RotateRight | RotateOut,
         RotateCenterXOut = RotateCenterX | RotateOut,
         RotateCenterYIn = RotateCenterY,
-        RotateCenterYOut = RotateCenterY | RotateOut
+        RotateCenterYOut = RotateCenterY | RotateOut,
+
+        Height = 0x8000,
+        SlideRight = Right,
+        ScaleFillLeft = Zoom | Left,
+        ScaleFillRight = Zoom | Right
     }
 }
 

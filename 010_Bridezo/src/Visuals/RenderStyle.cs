@@ -6,6 +6,8 @@ namespace Bridezo.Visuals
     public enum RenderStyle
     {
         Plastic,
-        Chrome
+        Chrome,
+        /// <summary>A plain rectangle of the control's color.</summary>
+        Quad
     }
 }

@@ -21,21 +21,10 @@ namespace Bridezo.WinControls
         /// </summary>
         public static void Run<TPage>( string title ) where TPage : Page, new()
         {
-            Screen screen = Screen.Current;
             using ( Form form = new Form() )
-            using ( ScreenView view = new ScreenView( screen ) )
             {
                 form.Text = title;
-                form.FormBorderStyle = FormBorderStyle.FixedSingle;
-                form.MaximizeBox = false;
-                form.StartPosition = FormStartPosition.Manual;
-                form.Location = Point.Empty;
-                form.ClientSize = new Size( screen.Width, screen.Height );
-                form.KeyPreview = true;
-                form.KeyDown += delegate( object sender, KeyEventArgs e ) { screen.KeyDown( e ); };
-                form.KeyPress += delegate( object sender, KeyPressEventArgs e ) { screen.KeyPress( e ); };
-                view.Dock = DockStyle.Fill;
-                form.Controls.Add( view );
+                Screen screen = Screen.Initialize( form );
                 screen.Show( new TPage() );
                 Application.Run( form );
             }
@@ -49,6 +38,7 @@ namespace Bridezo.WinControls
     {
         private readonly Screen screen;
         private readonly Renderer renderer;
+        private bool loaded;
         private readonly Timer timer = new Timer() { Interval = 15 };
         private IntPtr display;
         private IntPtr surface;
@@ -56,7 +46,7 @@ namespace Bridezo.WinControls
         public ScreenView( Screen screen )
         {
             this.screen = screen;
-            renderer = new Renderer( screen );
+            renderer = screen.Renderer;
             SetStyle( ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.Opaque, true );
             screen.Closed += OnScreenClosed;
             screen.Paint += OnFrame;
@@ -79,6 +69,11 @@ namespace Bridezo.WinControls
 
         private void OnFrame( object sender, EventArgs e )
         {
+            if ( !loaded && surface != IntPtr.Zero )
+            {
+                loaded = true;
+                screen.OnLoaded();
+            }
             screen.Update();
             if ( screen.IsInvalid && surface != IntPtr.Zero )
             {

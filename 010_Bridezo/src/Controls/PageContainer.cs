@@ -1,0 +1,9 @@
+namespace Bridezo.Controls
+{
+    /// <summary>
+    /// A control that holds the pages of a window.
+    /// </summary>
+    public class PageContainer : CompositeControlBase
+    {
+    }
+}
