@@ -96,6 +96,7 @@ namespace FileExplorer
                         MenuItem mi = (MenuItem)s;
                         // A null check state stays null; otherwise the check mark flips.
                         mi.Checked = mi.Checked == null ? default( bool? ) : !mi.Checked.Value;
+                        SortFolder( sortMode );
                     };
 
             sortByItem = item;
@@ -197,8 +198,68 @@ namespace FileExplorer
             SortFolder( index );
             }
 
+        /// <summary>
+        /// The sort field last chosen: 0 name, 1 date modified, 2 size.
+        /// </summary>
+        private int sortMode;
+
+        /// <summary>
+        /// Lists the open folder again, folders then files, each sorted by the field and in the
+        /// order that Descending gives.
+        /// </summary>
         private void SortFolder( int sortMode )
             {
+            this.sortMode = sortMode;
+            bool descending = ( (MenuItem)sortByItem.Items[4] ).Checked == true;
+            FileItem folder = treeView.Page as FileItem;
+            List<string> directories = new List<string>();
+            List<string> files = new List<string>();
+            if ( folder == null )
+                {
+                foreach ( FileItem item in treeView.Items.GetAvailableItems().OfType<FileItem>() )
+                    ( item.IsFolder ? directories : files ).Add( item.Path );
+                }
+            else if ( folder.Files != null )
+                {
+                for ( int i = 0; i < folder.Files.Count; i++ )
+                    if ( !folder.Files[i].StartsWith( "?" ) )
+                        ( i < folder.FileOffset ? directories : files ).Add( folder.Files[i] );
+                }
+            else
+                {
+                return;
+                }
+
+            Comparison<string> compare = ( a, b ) =>
+                {
+                int result = 0;
+                if ( sortMode == 1 )
+                    result = System.IO.Directory.GetLastWriteTime( a ).CompareTo( System.IO.Directory.GetLastWriteTime( b ) );
+                else if ( sortMode == 2 && !System.IO.Directory.Exists( a ) )
+                    result = new System.IO.FileInfo( a ).Length.CompareTo( new System.IO.FileInfo( b ).Length );
+                if ( result == 0 )
+                    result = string.Compare( a, b, StringComparison.OrdinalIgnoreCase );
+                return descending ? -result : result;
+                };
+            directories.Sort( compare );
+            files.Sort( compare );
+
+            if ( folder == null )
+                {
+                FileUtil.Populate( treeView, directories.ToArray(), files.ToArray() );
+                return;
+                }
+            // The headers are entries that OnAttachItem turns into ItemHeaders.
+            folder.Files = new List<string>();
+            if ( directories.Count > 0 )
+                folder.Files.Add( "?Folders" );
+            folder.Files.AddRange( directories );
+            folder.FileOffset = folder.Files.Count;
+            if ( files.Count > 0 )
+                folder.Files.Add( "?Files" );
+            folder.Files.AddRange( files );
+            folder.Items.Clear();
+            folder.Items.SetCount( folder.Files.Count );
             }
 
         private void OnAttachItem( object sender, TreeViewItemEventArgs e )
@@ -416,8 +477,21 @@ namespace FileExplorer
             SetButtons( false );
             }
 
+        /// <summary>
+        /// Lists the open folder again from the disk.
+        /// </summary>
         public void Refresh()
             {
+            FileItem folder = treeView.Page as FileItem;
+            if ( folder == null )
+                {
+                FileUtil.Populate( treeView, System.IO.Path.DirectorySeparatorChar.ToString() );
+                }
+            else if ( folder.IsFolder )
+                {
+                PopulateFolder( folder );
+                folder.Items.SetCount( folder.Files.Count );
+                }
             }
         }
     }

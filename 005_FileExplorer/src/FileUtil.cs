@@ -21,7 +21,14 @@ namespace FileExplorer
             string[] files = Directory.GetFiles( path );
             Array.Sort( directories );
             Array.Sort( files );
+            Populate( treeView, directories, files );
+            }
 
+        /// <summary>
+        /// Fills the tree view with the folders and files in the order given.
+        /// </summary>
+        public static void Populate(TreeView treeView, string[] directories, string[] files)
+            {
             // BeginInit and EndInit enclose the clear and all the additions. A header is added
             // only for a non-empty group, so an empty directory leaves the view with no items.
             treeView.BeginInit();

@@ -372,8 +372,8 @@ namespace FileExplorer
 				Button = btn;
 			}
 
-			ToolTip tp;
-			ToolTip = tp = new ToolTip()
+			Bridezo.Controls.Forms.ToolTip tp;
+			ToolTip = tp = new Bridezo.Controls.Forms.ToolTip()
 			{
 				ButtonSize = new Size(64, 64),
 				Enabled = false,
@@ -603,8 +603,9 @@ namespace FileExplorer
 			{
 				if (e.Result == DialogResult.OK)
 				{
-					// Only after OK: goes back from the detail view, then removes this row from
-					// the list.
+					// Only after OK: deletes the file, goes back from the detail view, then
+					// removes this row from the list.
+					System.IO.File.Delete(Path);
 					TreeView.GoBack();
 					ListView.Items.Remove(this);
 				}

@@ -10,6 +10,11 @@ namespace Bridezo.Controls
     {
         private readonly ContextMenu menu = new ContextMenu();
 
+        public DropDownButton()
+        {
+            Color = SysColors.ButtonColor;
+        }
+
         public void AddItems( string[] items )
         {
             foreach ( string text in items )

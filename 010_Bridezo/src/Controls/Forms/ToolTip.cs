@@ -16,6 +16,7 @@ namespace Bridezo.Controls.Forms
 	public class ToolTip : ToolTipBase
 	{
 		private Bubble bubble;
+		private readonly System.Collections.Generic.List<ImageButton> buttons = new System.Collections.Generic.List<ImageButton>();
 
 		public ToolTip()
 		{
@@ -29,6 +30,12 @@ namespace Bridezo.Controls.Forms
 		}
 
 		public BubbleButtonCollection Items { get { return bubble.Buttons; } }
+
+		/// <summary>
+		/// The older windows' image buttons, all of ButtonSize.
+		/// </summary>
+		public System.Collections.Generic.List<ImageButton> Buttons { get { return buttons; } }
+		public Size ButtonSize { get; set; }
 
 		private void OnBubbleSizeChanged( object sender, EventArgs e )
 		{
