@@ -748,8 +748,12 @@ namespace FileExplorer
 				if (IsFile)
 				{
 					// Opens the file with its shell association; any exception is shown in a
-					// message box instead of being thrown.
-					System.Diagnostics.Process.Start(Path, "");
+					// message box instead of being thrown. Mono hands no file that is not a
+					// program to the desktop's opener, so there the opener gets it.
+					if (Environment.OSVersion.Platform == PlatformID.Unix)
+						System.Diagnostics.Process.Start("xdg-open", "\"" + Path + "\"");
+					else
+						System.Diagnostics.Process.Start(Path, "");
 				}
 			}
 			catch (Exception e)
