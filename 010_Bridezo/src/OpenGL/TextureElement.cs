@@ -4,7 +4,8 @@ using System.IO;
 namespace Bridezo.OpenGL
 {
     /// <summary>
-    /// A texture with the size it is drawn at; a Texture converts to one of its own size.
+    /// A texture with the size it is drawn at; a Texture converts to one of its own size, and
+    /// back.
     /// </summary>
     public class TextureElement
     {
@@ -21,6 +22,11 @@ namespace Bridezo.OpenGL
         public static implicit operator TextureElement( Texture texture )
         {
             return texture == null ? null : new TextureElement() { Texture = texture, Size = texture.Size };
+        }
+
+        public static implicit operator Texture( TextureElement element )
+        {
+            return element == null ? null : element.Texture;
         }
     }
 }
