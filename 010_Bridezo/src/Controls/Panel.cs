@@ -1,60 +1,9 @@
-using Bridezo.Shapes;
-
 namespace Bridezo.Controls
 {
     /// <summary>
-    /// A control that holds others, each at its bounds or by its margin; its children take its
-    /// text color unless they have one.
+    /// A control that holds others, each laid out by its margin.
     /// </summary>
     public class Panel : CompositeControlBase
     {
-        public Panel()
-        {
-            Margin = Margin.Zero;
-        }
-    }
-
-    /// <summary>
-    /// A panel filled with its color.
-    /// </summary>
-    public class BackgroundDecorator : Panel
-    {
-        protected override Shape CreateDefaultBackground()
-        {
-            return new BackgroundShape();
-        }
-    }
-
-    /// <summary>
-    /// A panel filled with its color, in a gradient unless Gradianted is off, around one control.
-    /// </summary>
-    public class TextureDecorator : BackgroundDecorator
-    {
-        private Control control;
-
-        public TextureDecorator()
-        {
-            Gradianted = true;
-        }
-
-        public bool Gradianted { get; set; }
-
-        public Control Control
-        {
-            get { return control; }
-            set
-            {
-                if ( control != null )
-                    Controls.Remove( control );
-                control = value;
-                if ( value != null )
-                    Controls.Add( value );
-            }
-        }
-
-        protected override Shape CreateDefaultBackground()
-        {
-            return Gradianted ? new BackgroundShape() { Style = RenderStyle.Gradiented } : base.CreateDefaultBackground();
-        }
     }
 }
