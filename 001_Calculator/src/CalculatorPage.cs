@@ -48,7 +48,7 @@ namespace Calculator
 				Height = 56,
 			};
 			result = new Label {
-				Font = FontSprite.FromData (GlFontFamily.Droid, 24, FontStyle.Regular),
+				Font = FontSprite.FromData (GlFontFamily.Droid, 16, FontStyle.Regular),
 				Alignment = Alignment.Far,
 				LineAlignment = Alignment.Center,
 				Margin = new Margin (16, 72, 16, null),

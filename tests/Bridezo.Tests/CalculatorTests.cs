@@ -110,5 +110,14 @@ namespace Bridezo.Tests
             Press( "5", "±" );
             Assert.Equal( "-5", Result );
         }
+
+        [Fact]
+        public void LongestResultFitsItsLabel()
+        {
+            Press( "1", "÷", "7", "=", "×", "1", "E", "3", "0", "0", "=", "×", "1", "±", "=" );
+            Label result = TestScreen.Find<Label>( page )[ 1 ];
+            Assert.Equal( "-1.42857142857143E+299", result.Text );
+            Assert.InRange( result.Font.MeasureString( result.Text ).Width, 1, result.Width );
+        }
     }
 }
