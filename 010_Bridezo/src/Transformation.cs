@@ -11,7 +11,10 @@ namespace Bridezo
     {
         XAxis,
         YAxis,
-        ZAxis
+        ZAxis,
+        X = XAxis,
+        Y = YAxis,
+        Z = ZAxis
     }
 
     public abstract class Transformation

@@ -57,6 +57,10 @@ namespace Bridezo.Animations
     public class PowerEase : EasingFunctionBase
     {
         public static readonly PowerEase Out = new PowerEase() { Mode = EasingMode.EaseOut };
+        public static readonly PowerEase In = new PowerEase() { Mode = EasingMode.EaseIn };
+        public static readonly PowerEase InOut = new PowerEase() { Mode = EasingMode.EaseInOut };
+        public static readonly PowerEase QuadraticOut = Out;
+        public static readonly PowerEase CubicIn = new PowerEase() { Mode = EasingMode.EaseIn, Power = 3f };
 
         private float power = 2f;
 
@@ -85,12 +89,23 @@ namespace Bridezo.Animations
     public class ExponentialEase : EasingFunctionBase
     {
         public static readonly ExponentialEase In = new ExponentialEase();
+        public static readonly ExponentialEase Out = new ExponentialEase() { Mode = EasingMode.EaseOut };
 
         private const double exponent = 2;
 
         protected override float EaseValue( float t )
         {
             return (float)( ( System.Math.Exp( exponent * t ) - 1 ) / ( System.Math.Exp( exponent ) - 1 ) );
+        }
+    }
+
+    public class LinearEase : EasingFunctionBase
+    {
+        public static readonly LinearEase Instance = new LinearEase();
+
+        protected override float EaseValue( float t )
+        {
+            return t;
         }
     }
 

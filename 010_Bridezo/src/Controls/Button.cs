@@ -24,9 +24,10 @@ namespace Bridezo.Controls
                 if ( content != null )
                     Shapes.Remove( content );
                 string text = value as string;
+                Texture image = value as Texture;
                 content = text != null
                     ? new StringShape() { Text = text, Font = font, Color = TextColor, Alignment = Alignment.Center, LineAlignment = Alignment.Center }
-                    : (Shape)value;
+                    : image != null ? new ImageShape() { Image = image, Size = image.Size } : (Shape)value;
                 if ( content != null )
                     Shapes.AddLast( content );
                 Invalidate( InvalidationFlag.Layout );
@@ -65,7 +66,9 @@ namespace Bridezo.Controls
         protected override void OnLayout()
         {
             base.OnLayout();
-            if ( content != null )
+            if ( content is ImageShape )
+                content.Location = new Point( ( Width - content.Width ) / 2, ( Height - content.Height ) / 2 );
+            else if ( content != null )
                 content.Bounds = ClientBounds;
         }
     }

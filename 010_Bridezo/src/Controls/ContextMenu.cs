@@ -1,16 +1,77 @@
+using System.Drawing;
 using Bridezo.Controls.Base;
 using Bridezo.Shapes;
 
 namespace Bridezo.Controls
 {
     /// <summary>
-    /// A menu of controls in a light gray box with a shadow.
+    /// A menu of controls in a light gray box with a shadow. Shown for a control, it opens under
+    /// the control, or over it where there is no room, passes the commands of its items on to that
+    /// control, and closes when an item or anything outside it is tapped.
     /// </summary>
     public class ContextMenu : ContextMenuBase
     {
+        private const int ItemWidth = 320;
+        private readonly ModalBackground catcher = new ModalBackground() { Opacity = 0 };
+        private Control anchorControl;
+
+        public ContextMenu()
+        {
+            catcher.Tap += delegate { Hide(); };
+            Hidden += delegate { Screen.Detach( catcher ); };
+        }
+
         protected override Shape CreateDefaultBackground()
         {
             return new ContextMenuShape();
+        }
+
+        public Control AnchorControl
+        {
+            get { return anchorControl; }
+        }
+
+        public MenuItem AddItem( string text )
+        {
+            MenuItem item = new MenuItem( text ) { TextColor = Color.Black };
+            item.Tap += delegate { Hide(); };
+            Controls.Add( item );
+            return item;
+        }
+
+        /// <summary>
+        /// Opens the menu for the control.
+        /// </summary>
+        public void Show( Control anchor )
+        {
+            anchorControl = anchor;
+            int height = 0;
+            foreach ( Control item in Controls )
+                height += item.Height;
+            Point location = anchor.PointToScreen( new Point( 24, anchor.Height ) );
+            if ( location.Y + height > Screen.Height )
+                location.Y = System.Math.Max( 0, location.Y - anchor.Height - height );
+            Bounds = new Rectangle( location, new Size( ItemWidth, height ) );
+            Screen.Attach( catcher );
+            Show();
+        }
+
+        internal override Control RoutingParent
+        {
+            get { return anchorControl; }
+        }
+
+        protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
+        {
+            int top = 0;
+            foreach ( Control item in Controls )
+            {
+                if ( item == child )
+                    break;
+                top += item.Height;
+            }
+            bounds = new Rectangle( 0, top, Width, child.Height );
+            return ClientBounds;
         }
     }
 }

@@ -14,6 +14,7 @@ using Bridezo.Core;
 using Bridezo.Shapes;
 using Bridezo.UI;
 using Bridezo.Windows;
+using Bridezo.Windows.Styles;
 
 namespace Bridezo.Controls
 {
@@ -21,6 +22,9 @@ namespace Bridezo.Controls
     {
         public static readonly PropertyAccessor<Control, int> OpacityProperty = PropertyAccessor.Register<Control, int>(
             "Opacity", c => c.Opacity, ( c, v ) => c.Opacity = v );
+
+        public static readonly PropertyAccessor<Control, bool> VisibleProperty = PropertyAccessor.Register<Control, bool>(
+            "Visible", c => c.Visible, ( c, v ) => c.Visible = v );
 
         public static readonly PropertyAccessor<Control, ScaleTransform> ScaleProperty = PropertyAccessor.Register<Control, ScaleTransform>(
             "Scale",
@@ -44,6 +48,9 @@ namespace Bridezo.Controls
         private ControlFlags controlFlags = ControlFlags.HitTestVisible | ControlFlags.StretchHorizontal;
         private InvalidationFlag invalidation = InvalidationFlag.Layout;
         private bool visible = true;
+        private bool enabled = true;
+        private bool isFocusable = true;
+        private StyleDictionary styles;
         private int opacity = 255;
         private Shape background;
         private Shape chrome;
@@ -61,6 +68,9 @@ namespace Bridezo.Controls
 
         public event EventHandler SizeChanged;
         public event EventHandler<TapEventArgs> Tap;
+        public event EventHandler<TouchEventArgs> TouchDown;
+        public event EventHandler<CommandEventArgs> CommandRaised;
+        public event EventHandler Disposed;
 
         #region Geometry
 
@@ -179,6 +189,27 @@ namespace Bridezo.Controls
                     Invalidate( InvalidationFlag.Appearance );
                 }
             }
+        }
+
+        /// <summary>
+        /// Whether the control, and what it holds, takes touches.
+        /// </summary>
+        public bool Enabled
+        {
+            get { return enabled; }
+            set
+            {
+                if ( enabled != value )
+                {
+                    enabled = value;
+                    OnEnabledChanged();
+                }
+            }
+        }
+
+        protected virtual void OnEnabledChanged()
+        {
+            Invalidate( InvalidationFlag.Appearance );
         }
 
         /// <summary>
@@ -311,13 +342,30 @@ namespace Bridezo.Controls
         }
 
         public Style Style { get; set; }
+
+        /// <summary>
+        /// The styles that the control's children, of a class or a style name, take on when they
+        /// have none of their own.
+        /// </summary>
+        public StyleDictionary Styles
+        {
+            get
+            {
+                if ( styles == null )
+                    styles = new StyleDictionary();
+                return styles;
+            }
+            set { styles = value; }
+        }
+
         public string StyleName { get; set; }
         public VisualStateManager StateManager { get; set; }
 
         public void SetState( string name )
         {
-            if ( StateManager != null )
-                StateManager.GoToState( this, name );
+            VisualStateManager manager = StateManager ?? VisualStateManager.GetClassManager( GetType() );
+            if ( manager != null )
+                manager.GoToState( this, name );
         }
 
         protected virtual Shape CreateDefaultBackground()
@@ -336,6 +384,11 @@ namespace Bridezo.Controls
         /// </summary>
         protected virtual void ApplyStyle()
         {
+            for ( Control c = parent; Style == null && c != null; c = c.parent )
+            {
+                if ( c.styles != null )
+                    Style = c.styles.Find( this );
+            }
             if ( Style != null )
                 Style.Apply( this );
             if ( background == null )
@@ -501,7 +554,13 @@ namespace Bridezo.Controls
 
         public virtual bool CanFocus
         {
-            get { return true; }
+            get { return isFocusable; }
+        }
+
+        public bool IsFocusable
+        {
+            get { return isFocusable; }
+            set { isFocusable = value; }
         }
 
         public void Focus()
@@ -522,6 +581,8 @@ namespace Bridezo.Controls
 
         protected internal virtual void OnTouchDown( TouchEventArgs e )
         {
+            if ( TouchDown != null )
+                TouchDown( this, e );
         }
 
         /// <summary>
@@ -566,6 +627,45 @@ namespace Bridezo.Controls
 
         protected internal virtual void OnKeyPress( System.Windows.Forms.KeyPressEventArgs e )
         {
+        }
+
+        #endregion
+
+        #region Commands
+
+        /// <summary>
+        /// Routes the command from the control up through its parents until one handles it, then
+        /// raises the command's Executed.
+        /// </summary>
+        public void RaiseCommand( CommandEventArgs e )
+        {
+            for ( Control c = this; c != null && !e.Handled; c = c.RoutingParent )
+                c.OnCommand( e );
+            Command command = e.Command as Command;
+            if ( command != null )
+                command.OnExecuted( this, e );
+        }
+
+        /// <summary>
+        /// Where a command goes on from the control: its parent, unless it is shown for another.
+        /// </summary>
+        internal virtual Control RoutingParent
+        {
+            get { return parent; }
+        }
+
+        protected virtual void OnCommand( CommandEventArgs e )
+        {
+            if ( CommandRaised != null )
+                CommandRaised( this, e );
+        }
+
+        /// <summary>
+        /// Runs the action on the screen's thread, with its next frame.
+        /// </summary>
+        public void Invoke( Action action )
+        {
+            Screen.Current.Schedule( action );
         }
 
         #endregion
@@ -622,6 +722,8 @@ namespace Bridezo.Controls
             shapes.Clear();
             if ( chrome != null )
                 chrome.Dispose();
+            if ( Disposed != null )
+                Disposed( this, EventArgs.Empty );
         }
     }
 }

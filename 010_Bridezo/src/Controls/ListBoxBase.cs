@@ -99,7 +99,7 @@ namespace Bridezo.Controls
         }
     }
 
-    public class ItemBase : Control
+    public class ItemBase : CompositeControlBase
     {
         private int animatedOffset;
 

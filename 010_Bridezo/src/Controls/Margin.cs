@@ -52,6 +52,14 @@ namespace Bridezo.Controls
         public int Height { get { return ( top ?? 0 ) + ( bottom ?? 0 ); } }
 
         /// <summary>
+        /// The part of the rectangle inside the margin.
+        /// </summary>
+        public Rectangle LayoutChild( Rectangle rect )
+        {
+            return new Rectangle( rect.X + LeftZero, rect.Y + TopZero, System.Math.Max( 0, rect.Width - Width ), System.Math.Max( 0, rect.Height - Height ) );
+        }
+
+        /// <summary>
         /// Places bounds in a container of the client size.
         /// </summary>
         public Rectangle Layout( Rectangle bounds, Size clientSize )

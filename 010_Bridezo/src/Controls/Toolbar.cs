@@ -4,8 +4,12 @@
  */
 using System;
 using System.Drawing;
+using System.Collections.ObjectModel;
+using Bridezo.Controls.Base;
 using Bridezo.Controls.Toolbars;
+using Bridezo.OpenGL;
 using Bridezo.UI;
+using Bridezo.Windows;
 
 namespace Bridezo.Controls
 {
@@ -20,11 +24,45 @@ namespace Bridezo.Controls
 
         private readonly ToolbarMenuButton menuButton = new ToolbarMenuButton();
         private readonly ListBoxBase menu = new ListBoxBase();
+        private readonly ToolbarButtonCollection buttons;
 
         public Toolbar()
         {
             StateManager = expansion;
+            buttons = new ToolbarButtonCollection( this );
             Controls.AddRange( menuButton, menu );
+        }
+
+        /// <summary>
+        /// The buttons, side by side in the middle of the bar.
+        /// </summary>
+        public ToolbarButtonCollection Buttons
+        {
+            get { return buttons; }
+        }
+
+        public ToolbarButton AddButton( Texture image )
+        {
+            return AddButton( image, null );
+        }
+
+        public ToolbarButton AddButton( Texture image, ICommand command )
+        {
+            ToolbarButton button = new ToolbarButton( image, command );
+            buttons.Add( button );
+            return button;
+        }
+
+        public MenuItem AddMenuItem( string text )
+        {
+            return AddMenuItem( text, null );
+        }
+
+        public MenuItem AddMenuItem( string text, ICommand command )
+        {
+            MenuItem item = new MenuItem( text ) { Command = command };
+            menu.Items.Add( item );
+            return item;
         }
 
         /// <summary>
@@ -60,11 +98,42 @@ namespace Bridezo.Controls
 
         protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
         {
+            int index = buttons.IndexOf( child as ButtonBase );
             if ( child == menuButton )
                 bounds = new Rectangle( Width - menuButton.Width, 0, menuButton.Width, CollapsedSize );
+            else if ( index >= 0 )
+                bounds = new Rectangle( ( Width - buttons.Count * CollapsedSize ) / 2 + index * CollapsedSize, 0, CollapsedSize, CollapsedSize );
             else
                 bounds = new Rectangle( 0, CollapsedSize, Width, DesiredSize - CollapsedSize );
             return ClientBounds;
+        }
+    }
+
+    public class ToolbarButtonCollection : Collection<ButtonBase>
+    {
+        private readonly Toolbar toolbar;
+
+        internal ToolbarButtonCollection( Toolbar toolbar )
+        {
+            this.toolbar = toolbar;
+        }
+
+        public void AddRange( params ButtonBase[] buttons )
+        {
+            foreach ( ButtonBase button in buttons )
+                Add( button );
+        }
+
+        protected override void InsertItem( int index, ButtonBase item )
+        {
+            base.InsertItem( index, item );
+            toolbar.Controls.Add( item );
+        }
+
+        protected override void RemoveItem( int index )
+        {
+            toolbar.Controls.Remove( this[ index ] );
+            base.RemoveItem( index );
         }
     }
 }

@@ -18,6 +18,19 @@ namespace Bridezo.Controls
             get { return clientBounds; }
         }
 
+        /// <summary>
+        /// Whether the phone's keyboard is up; on a desktop, the physical keyboard is the phone's.
+        /// </summary>
+        public bool IsKeyboardVisible { get; set; }
+
+        /// <summary>
+        /// How far the keyboard is up, from 0 (down) to 255.
+        /// </summary>
+        public int KeyboardVisibility
+        {
+            get { return IsKeyboardVisible ? 255 : 0; }
+        }
+
         public ToolbarBase Toolbar
         {
             get { return toolbar; }

@@ -31,6 +31,7 @@ namespace Bridezo.Core
         private PanEventArgs pan;
         private Point panStart;
         private bool invalid = true;
+        private readonly List<Action> scheduled = new List<Action>();
 
         public event EventHandler ViewChanged;
         public event EventHandler Closed;
@@ -138,6 +139,16 @@ namespace Bridezo.Core
         }
 
         /// <summary>
+        /// Runs the action, from any thread, on the screen's thread with the next update.
+        /// </summary>
+        public void Schedule( Action action )
+        {
+            lock ( scheduled )
+                scheduled.Add( action );
+            Invalidate();
+        }
+
+        /// <summary>
         /// Whether a frame has to be drawn; drawing one clears it.
         /// </summary>
         public bool IsInvalid
@@ -151,6 +162,14 @@ namespace Bridezo.Core
         /// </summary>
         public void Update()
         {
+            Action[] actions;
+            lock ( scheduled )
+            {
+                actions = scheduled.ToArray();
+                scheduled.Clear();
+            }
+            foreach ( Action action in actions )
+                action();
             Animator.Tick( Environment.TickCount );
             CheckLongPress();
             for ( int pass = 0; pass < MaxLayoutPasses; pass++ )
@@ -187,7 +206,7 @@ namespace Bridezo.Core
 
         private static Control HitTest( Control control, Point point )
         {
-            if ( !control.Visible || !control.Bounds.Contains( point ) )
+            if ( !control.Visible || !control.Enabled || !control.Bounds.Contains( point ) )
                 return null;
             CompositeControlBase composite = control as CompositeControlBase;
             if ( composite != null )
@@ -315,7 +334,7 @@ namespace Bridezo.Core
 
         public void KeyDown( System.Windows.Forms.KeyEventArgs e )
         {
-            for ( Control c = focused; c != null && !e.Handled; c = c.Parent )
+            for ( Control c = focused ?? view; c != null && !e.Handled; c = c.Parent )
                 c.OnKeyDown( e );
         }
 

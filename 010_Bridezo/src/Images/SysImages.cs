@@ -39,6 +39,19 @@ namespace Bridezo.Images
             g.FillEllipse( white, 0, 0, 17, 17 );
         } );
 
+        public static readonly Texture Add = Lines( 24, 8, 24, 40, 8, 24, 40, 24 );
+        public static readonly Texture Cancel = Lines( 12, 12, 36, 36, 36, 12, 12, 36 );
+        public static readonly Texture Ok = Lines( 8, 26, 18, 36, 18, 36, 40, 12 );
+        public static readonly Texture Check = Ok;
+        public static readonly Texture Back = Lines( 8, 24, 40, 24, 8, 24, 20, 12, 8, 24, 20, 36 );
+        public static readonly Texture Edit = Lines( 10, 38, 36, 12, 10, 38, 10, 30, 10, 38, 18, 38 );
+        public static readonly Texture Find = Lines( 28, 28, 40, 40, 12, 12, 28, 12, 28, 12, 28, 28, 28, 28, 12, 28, 12, 28, 12, 12 );
+        public static readonly Texture RecycleBin = Lines( 8, 12, 40, 12, 12, 12, 16, 40, 16, 40, 32, 40, 32, 40, 36, 12, 20, 6, 28, 6 );
+        public static readonly Texture Circle = Draw( 48, 48, delegate( Graphics g, Brush white )
+        {
+            g.DrawEllipse( new Pen( Color.White, 3 ), 2, 2, 43, 43 );
+        } );
+
         private static Texture Draw( int width, int height, DrawHandler draw )
         {
             using ( Bitmap bitmap = new Bitmap( width, height ) )
@@ -50,6 +63,19 @@ namespace Bridezo.Images
                 }
                 return new Texture( bitmap );
             }
+        }
+
+        /// <summary>
+        /// A plain icon of white strokes, given as the ends of each line, 48 px square.
+        /// </summary>
+        private static Texture Lines( params int[] ends )
+        {
+            return Draw( 48, 48, delegate( Graphics g, Brush white )
+            {
+                Pen pen = new Pen( Color.White, 4 );
+                for ( int i = 0; i + 3 < ends.Length; i += 4 )
+                    g.DrawLine( pen, ends[ i ], ends[ i + 1 ], ends[ i + 2 ], ends[ i + 3 ] );
+            } );
         }
 
         private static Texture Blank()

@@ -118,6 +118,14 @@ namespace Bridezo.UI
         }
 
         /// <summary>
+        /// Animates the property of the target as the transition says.
+        /// </summary>
+        public void Animate( C target, Transition transition )
+        {
+            BeginAnimation( target, transition );
+        }
+
+        /// <summary>
         /// The value the property has once its animation ends, or its value now.
         /// </summary>
         public T GetUnanimatedValue( C obj )

@@ -65,7 +65,28 @@ namespace Bridezo.UI
         RotateRightOut = RotateRight | RotateOut,
         RotateCenterXOut = RotateCenterX | RotateOut,
         RotateCenterYIn = RotateCenterY,
-        RotateCenterYOut = RotateCenterY | RotateOut
+        RotateCenterYOut = RotateCenterY | RotateOut,
+
+        Opacity = 0x8000,
+        ScaleY = 0x10000,
+        Page = 0x20000,
+        ControlTransitions = 0x40000,
+        GoingIn = 0x80000,
+        GoingOut = 0x100000,
+        CrossCut = 0x200000,
+        Diamonds = 0x400000,
+        HorizontalFade = 0x800000,
+        DoNothing = 0x1000000,
+        FadeIn = Fade,
+        FadeOut = Fade | GoingOut,
+        FadeOp = Fade | Opacity,
+        Up = Top,
+        SlideUp = Top,
+        SlideDown = Bottom,
+        SlideRight = Right,
+        SlideFromRight = Right,
+        SlideInLeft = Left | GoingIn,
+        SlideOutLeft = Left | GoingOut
     }
 }
 

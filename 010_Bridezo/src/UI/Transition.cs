@@ -27,6 +27,24 @@ namespace Bridezo.UI
 
     public class FloatTransition : Transition
     {
+        public FloatTransition()
+        {
+        }
+
+        public FloatTransition( PropertyAccessor property, int duration, float? from, float to )
+            : this( property, duration, from, to, null )
+        {
+        }
+
+        public FloatTransition( PropertyAccessor property, int duration, float? from, float to, EasingFunctionBase ease )
+        {
+            Property = property;
+            Duration = duration;
+            From = from;
+            To = to;
+            EasingFunction = ease;
+        }
+
         public float? From { get; set; }
         public float To { get; set; }
 
@@ -41,6 +59,24 @@ namespace Bridezo.UI
 
     public class IntTransition : Transition
     {
+        public IntTransition()
+        {
+        }
+
+        public IntTransition( PropertyAccessor property, int duration, int? from, int to )
+            : this( property, duration, from, to, null )
+        {
+        }
+
+        public IntTransition( PropertyAccessor property, int duration, int? from, int to, EasingFunctionBase ease )
+        {
+            Property = property;
+            Duration = duration;
+            From = from;
+            To = to;
+            EasingFunction = ease;
+        }
+
         public int? From { get; set; }
         public int To { get; set; }
 
@@ -87,6 +123,21 @@ namespace Bridezo.UI
 
     public class ColorTransition : Transition
     {
+        public ColorTransition()
+        {
+        }
+
+        /// <summary>
+        /// Animates the control's color, unless given another property.
+        /// </summary>
+        public ColorTransition( int duration, Color? from, Color to )
+        {
+            Property = Bridezo.Controls.Control.ColorProperty;
+            Duration = duration;
+            From = from;
+            To = to;
+        }
+
         public Color? From { get; set; }
         public Color To { get; set; }
 
@@ -101,6 +152,51 @@ namespace Bridezo.UI
             Color b = (Color)to;
             return Color.FromArgb( (int)Lerp( a.A, b.A, progress ), (int)Lerp( a.R, b.R, progress ),
                 (int)Lerp( a.G, b.G, progress ), (int)Lerp( a.B, b.B, progress ) );
+        }
+    }
+
+    public class PointTransition : Transition
+    {
+        public PointTransition()
+        {
+        }
+
+        public PointTransition( PropertyAccessor property, int duration, Point? from, Point to, EasingFunctionBase ease )
+        {
+            Property = property;
+            Duration = duration;
+            From = from;
+            To = to;
+            EasingFunction = ease;
+        }
+
+        public Point? From { get; set; }
+        public Point To { get; set; }
+
+        protected internal override object GetFrom() { return From; }
+        protected internal override object GetTo() { return To; }
+
+        protected internal override object Interpolate( object from, object to, float progress )
+        {
+            Point a = (Point)from;
+            Point b = (Point)to;
+            return new Point( (int)Lerp( a.X, b.X, progress ), (int)Lerp( a.Y, b.Y, progress ) );
+        }
+    }
+
+    /// <summary>
+    /// Keeps a flag at its value until the transition ends, then sets it to To.
+    /// </summary>
+    public class BoolTransition : Transition
+    {
+        public bool To { get; set; }
+
+        protected internal override object GetFrom() { return null; }
+        protected internal override object GetTo() { return To; }
+
+        protected internal override object Interpolate( object from, object to, float progress )
+        {
+            return progress >= 1f ? to : from;
         }
     }
 }

@@ -75,9 +75,39 @@ namespace Bridezo.UI
 
     public class VisualStateManager
     {
+        private static readonly Dictionary<System.Type, VisualStateManager> classManagers = new Dictionary<System.Type, VisualStateManager>();
+
         public VisualStateManager( params VisualStateGroup[] groups )
         {
             Groups = groups;
+        }
+
+        /// <summary>
+        /// A manager with one group of the states.
+        /// </summary>
+        public VisualStateManager( VisualState[] states )
+            : this( new VisualStateGroup( states ) )
+        {
+        }
+
+        /// <summary>
+        /// Gives the controls of the class, and of the classes derived from it that have none of
+        /// their own, the manager when they have none set.
+        /// </summary>
+        public static void RegisterClassManager( System.Type type, VisualStateManager manager )
+        {
+            classManagers[ type ] = manager;
+        }
+
+        internal static VisualStateManager GetClassManager( System.Type type )
+        {
+            VisualStateManager manager;
+            for ( ; type != null; type = type.BaseType )
+            {
+                if ( classManagers.TryGetValue( type, out manager ) )
+                    return manager;
+            }
+            return null;
         }
 
         public VisualStateGroup[] Groups { get; private set; }

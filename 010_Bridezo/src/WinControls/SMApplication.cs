@@ -36,8 +36,11 @@ namespace Bridezo.WinControls
                 form.KeyPress += delegate( object sender, KeyPressEventArgs e ) { screen.KeyPress( e ); };
                 view.Dock = DockStyle.Fill;
                 form.Controls.Add( view );
-                screen.Show( new TPage() );
+                new TPage().Show();
                 Application.Run( form );
+                Page page = screen.View as Page;
+                if ( page != null && !page.IsDisposed )
+                    page.OnExitApplication();
             }
         }
     }

@@ -17,6 +17,18 @@ namespace Bridezo.Controls.Base
         public static readonly PropertyAccessor<FormBase, float> VisibilityProperty = PropertyAccessor.Register<FormBase, float>(
             "Visibility", f => f.Visibility, ( f, v ) => f.Visibility = v );
 
+        public static readonly PropertyAccessor<FormBase, float> TranslateXFactorProperty = PropertyAccessor.Register<FormBase, float>(
+            "TranslateXFactor", f => f.Projection.Translate.X / Math.Max( 1, f.Width ), ( f, v ) => f.Move( v * f.Width, f.Projection.Translate.Y ) );
+
+        public static readonly PropertyAccessor<FormBase, float> TranslateYFactorProperty = PropertyAccessor.Register<FormBase, float>(
+            "TranslateYFactor", f => f.Projection.Translate.Y / Math.Max( 1, f.Height ), ( f, v ) => f.Move( f.Projection.Translate.X, v * f.Height ) );
+
+        public static readonly PropertyAccessor<FormBase, float> RotateVerticalProperty = PropertyAccessor.Register<FormBase, float>(
+            "RotateVertical", f => f.Projection.Rotate.Angle, ( f, v ) => f.Turn( RotateAxis.Y, v ) );
+
+        public static readonly PropertyAccessor<FormBase, float> RotateHorizonProperty = PropertyAccessor.Register<FormBase, float>(
+            "RotateHorizon", f => f.Projection.Rotate.Angle, ( f, v ) => f.Turn( RotateAxis.X, v ) );
+
         private float visibility;
         private bool isShown;
 
@@ -93,6 +105,20 @@ namespace Bridezo.Controls.Base
                 Opacity = (int)( visibility * 255 );
                 Visibility = visibility;
             }
+        }
+
+        private void Move( float x, float y )
+        {
+            Projection.Translate.X = x;
+            Projection.Translate.Y = y;
+            Invalidate( InvalidationFlag.Appearance );
+        }
+
+        private void Turn( RotateAxis axis, float angle )
+        {
+            Projection.Rotate.Axis = axis;
+            Projection.Rotate.Angle = angle;
+            Invalidate( InvalidationFlag.Appearance );
         }
 
         protected virtual void OnVisibilityChanged()

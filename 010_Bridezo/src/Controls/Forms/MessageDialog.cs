@@ -5,6 +5,7 @@
  * ShowMessage builds a dialog, attaches the caller's actions to its Closed event by result and
  * shows it modally.
  */
+using System;
 using System.Drawing;
 using System.Threading;
 using Bridezo.OpenGL;
@@ -86,7 +87,7 @@ namespace Bridezo.Controls.Forms
 			int cw = w / 2;
 			// The buttons sit either side of the centre with an 8 px gap. With width 448, the
 			// centre is 224, OK starts at 100 and Cancel starts at 228.
-			okBtn.Location = new Point( cw - okBtn.Width - 4, h );
+			okBtn.Location = new Point( cancelBtn.Visible ? cw - okBtn.Width - 4 : cw - okBtn.Width / 2, h );
 			cancelBtn.Location = new Point( cw + 4, h );
 
 			base.OnLayout();
@@ -125,9 +126,41 @@ namespace Bridezo.Controls.Forms
 			Size = new Size( w, height );
 		}
 
-		public static void ShowMessage( string title, string message, ThreadStart onOk, ThreadStart onCancel )
+		public static void Show( string title, string message )
+		{
+			Show( title, message, "OK", null, null, null );
+		}
+
+		public static void Show( string title, string message, Action onOk, Action onCancel )
+		{
+			Show( title, message, "OK", "Cancel", onOk, onCancel );
+		}
+
+		public static void Show( string title, string message, string okText, string cancelText, Action onOk )
+		{
+			Show( title, message, okText, cancelText, onOk, null );
+		}
+
+		/// <summary>
+		/// Shows a modal message with buttons of the texts, and no cancel button without its text;
+		/// the action of the button tapped runs once the dialog is hidden.
+		/// </summary>
+		public static void Show( string title, string message, string okText, string cancelText, Action onOk, Action onCancel )
 		{
 			MessageDialog dlg = new MessageDialog( title, message );
+			dlg.okBtn.Content = okText;
+			dlg.cancelBtn.Visible = cancelText != null;
+			dlg.cancelBtn.Content = cancelText;
+			ShowMessage( dlg, onOk == null ? null : new ThreadStart( onOk ), onCancel == null ? null : new ThreadStart( onCancel ) );
+		}
+
+		public static void ShowMessage( string title, string message, ThreadStart onOk, ThreadStart onCancel )
+		{
+			ShowMessage( new MessageDialog( title, message ), onOk, onCancel );
+		}
+
+		private static void ShowMessage( MessageDialog dlg, ThreadStart onOk, ThreadStart onCancel )
+		{
 			// Results other than OK or Cancel run no action, and a null action is skipped.
 			dlg.Closed += ( s, e ) =>
 			                   	{

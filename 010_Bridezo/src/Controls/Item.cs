@@ -1,0 +1,84 @@
+/*
+ * An item of a list: it holds the value it shows, raises its command for that value when tapped,
+ * and opens its context menu on a long press.
+ */
+using System;
+using Bridezo.Controls.Interfaces;
+using Bridezo.Windows;
+
+namespace Bridezo.Controls
+{
+    public class Item : ItemBase, IContextMenuBehavior
+    {
+        private ContextMenu contextMenu;
+        private bool isSelected;
+
+        public event EventHandler SelectionChanged;
+
+        public Item()
+        {
+            Height = 80;
+            IsFocusable = false;
+        }
+
+        public object DataValue { get; set; }
+
+        /// <summary>
+        /// The list the item is in, while it is in one.
+        /// </summary>
+        public ListView Host { get; internal set; }
+
+        /// <summary>
+        /// The command that a tap raises, with the item's value as its object.
+        /// </summary>
+        public ICommand Command { get; set; }
+
+        public bool IsSelected
+        {
+            get { return isSelected; }
+            set
+            {
+                if ( isSelected != value )
+                {
+                    isSelected = value;
+                    Invalidate( InvalidationFlag.Appearance );
+                    if ( SelectionChanged != null )
+                        SelectionChanged( this, EventArgs.Empty );
+                }
+            }
+        }
+
+        public ContextMenu ContextMenu
+        {
+            get { return contextMenu; }
+            set
+            {
+                contextMenu = value;
+                if ( value != null )
+                    ControlFlags |= ControlFlags.EnableLongPress;
+                else
+                    ControlFlags &= ~ControlFlags.EnableLongPress;
+            }
+        }
+
+        protected override void OnSizeChanged()
+        {
+            base.OnSizeChanged();
+            if ( Host != null )
+                Host.Invalidate( InvalidationFlag.Layout );
+        }
+
+        protected internal override void OnTap( TapEventArgs e )
+        {
+            base.OnTap( e );
+            if ( Command != null )
+                RaiseCommand( new CommandEventArgs( Command ) { Object = DataValue } );
+        }
+
+        protected internal override void OnLongPress( TouchEventArgs e )
+        {
+            if ( contextMenu != null )
+                contextMenu.Show( this );
+        }
+    }
+}
