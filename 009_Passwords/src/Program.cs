@@ -8,6 +8,7 @@ using Bridezo.WinControls;
 using Bridezo.Controls;
 using Bridezo.Shapes;
 using Bridezo.Debug;
+using Passwords.Pages;
 
 namespace Passwords
 {

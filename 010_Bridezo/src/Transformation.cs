@@ -87,13 +87,19 @@ namespace Bridezo
         public RotateAxis Axis { get { return axis; } set { axis = value; } }
         public float Angle { get { return angle; } set { angle = value; } }
 
+        /// <summary>
+        /// Where the axis goes through, down the control, from 0 to its height; unset, the middle.
+        /// </summary>
+        public float? OrigY { get; set; }
+
         protected internal override void Apply( float width, float height )
         {
             if ( angle == 0f )
                 return;
-            gl.Translatef( width / 2, height / 2, 0 );
+            float y = OrigY ?? height / 2;
+            gl.Translatef( width / 2, y, 0 );
             gl.Rotatef( angle, axis == RotateAxis.XAxis ? 1 : 0, axis == RotateAxis.YAxis ? 1 : 0, axis == RotateAxis.ZAxis ? 1 : 0 );
-            gl.Translatef( -width / 2, -height / 2, 0 );
+            gl.Translatef( -width / 2, -y, 0 );
         }
     }
 

@@ -2,7 +2,6 @@ using System;
 
 using Bridezo.Controls;
 using Bridezo.Shapes;
-using Bridezo.Graphics;
 using Bridezo.Images;
 using Passwords.Images;
 

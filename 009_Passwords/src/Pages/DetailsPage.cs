@@ -7,7 +7,6 @@ using Bridezo.Controls.Forms;
 using Bridezo.Images;
 using Bridezo.Windows;
 using Bridezo.UI;
-using Passwords.DragDrop;
 using Passwords.Controllers;
 using Passwords.Controls;
 using System.Drawing;

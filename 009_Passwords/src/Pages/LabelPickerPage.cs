@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Bridezo.Controls;
+using Bridezo.Images;
 using Passwords.Biz;
 using Passwords.Controls;
 using Bridezo.Windows.Styles;

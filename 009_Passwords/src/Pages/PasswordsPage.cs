@@ -9,7 +9,6 @@ using Bridezo.Windows.Styles;
 using Passwords.Utils;
 using Passwords.Controllers;
 using Bridezo.Shapes.Effects;
-using Bridezo.Graphics;
 using Bridezo.Images;
 using Bridezo.Debug;
 using Bridezo.Navigation;

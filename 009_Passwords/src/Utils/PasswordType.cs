@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Passwords.Biz;
-using Passwords.ViewModels;
 using Passwords.Pages;
 
 namespace Passwords.Utils

@@ -79,6 +79,11 @@ namespace Bridezo.Controls
             this.owner = owner;
         }
 
+        public void Add( params Control[] controls )
+        {
+            AddRange( controls );
+        }
+
         public void AddRange( params Control[] controls )
         {
             foreach ( Control control in controls )

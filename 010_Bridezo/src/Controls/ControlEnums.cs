@@ -31,6 +31,7 @@ namespace Bridezo.Controls
         Margin = 0x20,
         Internal = 0x40,
         LayoutAppearance = Layout | Appearance,
+        Transformation = 0x80,
     }
 
     [Flags]

@@ -16,6 +16,12 @@ namespace Bridezo.Controls
             Shapes.AddLast( textShape );
         }
 
+        public Label( string text )
+            : this()
+        {
+            Text = text;
+        }
+
         public string Text
         {
             get { return textShape.Text; }
@@ -31,6 +37,24 @@ namespace Bridezo.Controls
             get { return textShape.Font; }
             set { textShape.Font = value; }
         }
+
+        /// <summary>
+        /// How much larger than the font the text is drawn.
+        /// </summary>
+        public float FontScale
+        {
+            get { return textShape.ScaleFactor; }
+            set
+            {
+                textShape.ScaleFactor = value;
+                Invalidate( InvalidationFlag.Text );
+            }
+        }
+
+        /// <summary>
+        /// Whether the label is as large as its text.
+        /// </summary>
+        public bool AutoSize { get; set; }
 
         public Alignment Alignment
         {
@@ -62,6 +86,11 @@ namespace Bridezo.Controls
 
         protected override void OnLayout()
         {
+            if ( AutoSize && Font != null && Text != null )
+            {
+                Size size = Font.MeasureString( Text );
+                Size = new Size( (int)( size.Width * FontScale ) + 1, (int)( size.Height * FontScale ) + 1 );
+            }
             base.OnLayout();
             textShape.Bounds = ClientBounds;
         }

@@ -18,6 +18,7 @@ namespace Bridezo.Controls
         private int? right;
         private int? bottom;
         private bool centered;
+        private bool verticalCentered;
 
         public Margin( int all )
             : this( all, all, all, all )
@@ -36,6 +37,19 @@ namespace Bridezo.Controls
             this.right = right;
             this.bottom = bottom;
             centered = false;
+            verticalCentered = false;
+        }
+
+        public int? Left { get { return left; } set { left = value; } }
+
+        /// <summary>
+        /// Whether the control is placed in the middle, from top to bottom, where its top and
+        /// bottom margins are unset.
+        /// </summary>
+        public bool VerticalCentered
+        {
+            get { return verticalCentered; }
+            set { verticalCentered = value; }
         }
 
         public int LeftZero { get { return left ?? 0; } }
@@ -67,7 +81,10 @@ namespace Bridezo.Controls
             int x = bounds.X, width = bounds.Width;
             Place( left, right, clientSize.Width, ref x, ref width );
             int y = bounds.Y, height = bounds.Height;
-            Place( top, bottom, clientSize.Height, ref y, ref height );
+            if ( VerticalCentered && !top.HasValue && !bottom.HasValue )
+                y = ( clientSize.Height - height ) / 2;
+            else
+                Place( top, bottom, clientSize.Height, ref y, ref height );
             return new Rectangle( x, y, width, height );
         }
 

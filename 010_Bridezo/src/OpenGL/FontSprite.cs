@@ -24,7 +24,10 @@ namespace Bridezo.OpenGL
         Near,
         Center,
         Far,
-        Top = Near
+        Top = Near,
+        Left = Near,
+        Right = Far,
+        Bottom = Far
     }
 
     [Flags]

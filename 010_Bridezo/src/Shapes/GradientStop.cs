@@ -29,6 +29,11 @@ namespace Bridezo.Shapes
     /// </summary>
     public struct GradientStop
     {
+        public GradientStop( int offset, System.Drawing.Color color )
+            : this( offset, color.A, color.R, color.G, color.B )
+        {
+        }
+
         public GradientStop( int offset, int a, int r, int g, int b )
             : this()
         {

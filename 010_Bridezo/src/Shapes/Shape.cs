@@ -147,6 +147,30 @@ namespace Bridezo.Shapes
         {
             return new BackgroundShape() { Color = color };
         }
+
+        /// <summary>
+        /// The image, as large as it is.
+        /// </summary>
+        public static implicit operator Shape( Texture texture )
+        {
+            return new ImageShape() { Image = texture, Size = texture.Size };
+        }
+
+        /// <summary>
+        /// The text, in the regular font.
+        /// </summary>
+        public static explicit operator Shape( string text )
+        {
+            return new StringShape() { Text = text, Alignment = Alignment.Center, LineAlignment = Alignment.Center };
+        }
+
+        /// <summary>
+        /// A shape that draws nothing.
+        /// </summary>
+        public static Shape Empty
+        {
+            get { return EmptyShape.Instance; }
+        }
     }
 
     public class ColorShape : Shape

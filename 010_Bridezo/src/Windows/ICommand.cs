@@ -30,6 +30,7 @@ namespace Bridezo.Windows
     {
         Portrait = 0,
         Landscape = 1,
+        Vertical = 2,
     };
 
     /// <summary>

@@ -1,0 +1,69 @@
+using System;
+using System.Drawing;
+using Bridezo.Shapes;
+using Bridezo.Windows;
+
+namespace Bridezo.Controls
+{
+    /// <summary>
+    /// A bar filled as far as its value lies between its minimum and maximum; unless read-only, a
+    /// touch sets the value where it is.
+    /// </summary>
+    public class Slider : Control
+    {
+        private readonly RectangleShape range = new RectangleShape() { Color = Color.Gray };
+        private readonly RectangleShape fill = new RectangleShape() { Color = PhoneColors.Accent };
+        private int minimum;
+        private int maximum = 100;
+        private int value;
+
+        public Slider()
+        {
+            Height = 32;
+            Shapes.AddLast( range );
+            Shapes.AddLast( fill );
+        }
+
+        public bool Readonly { get; set; }
+
+        public int Minimum
+        {
+            get { return minimum; }
+            set { minimum = value; Invalidate( InvalidationFlag.Layout ); }
+        }
+
+        public int Maximum
+        {
+            get { return maximum; }
+            set { maximum = value; Invalidate( InvalidationFlag.Layout ); }
+        }
+
+        public int Value
+        {
+            get { return value; }
+            set { this.value = Math.Max( minimum, Math.Min( maximum, value ) ); Invalidate( InvalidationFlag.Layout ); }
+        }
+
+        public Color FillColor
+        {
+            get { return fill.Color; }
+            set { fill.Color = value; }
+        }
+
+        protected internal override void OnTouchDown( TouchEventArgs e )
+        {
+            if ( !Readonly && Width > 0 )
+                Value = minimum + ( PointToClient( e.Position ).X * ( maximum - minimum ) ) / Width;
+            base.OnTouchDown( e );
+        }
+
+        protected override void OnLayout()
+        {
+            base.OnLayout();
+            int y = ( Height - 12 ) / 2;
+            range.Bounds = new Rectangle( 0, y, Width, 12 );
+            int span = Math.Max( 1, maximum - minimum );
+            fill.Bounds = new Rectangle( 0, y, Width * ( value - minimum ) / span, 12 );
+        }
+    }
+}

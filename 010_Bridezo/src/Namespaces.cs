@@ -1,0 +1,38 @@
+/*
+ * Namespaces that the programs import and that hold nothing else yet: each gets one empty class
+ * so that its using directives compile.
+ */
+namespace Bridezo.Drawing
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Extensions
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Resources.Shapes
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Shapes.Effects
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Windows.Forms
+{
+    public static class NamespaceDoc
+    {
+    }
+}
