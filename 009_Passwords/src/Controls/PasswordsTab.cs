@@ -33,7 +33,7 @@ namespace Passwords.Controls
 
         private static Label Header( string text )
         {
-            return new Label( text ) { Font = FontCache.BigRegularFont, FontScale = 1.5f };
+            return new Label( text ) { Font = FontCache.BigRegularFont, FontScale = 1.2f };
         }
     }
 }

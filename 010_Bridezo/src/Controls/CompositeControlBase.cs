@@ -87,7 +87,7 @@ namespace Bridezo.Controls
         public void AddRange( params Control[] controls )
         {
             foreach ( Control control in controls )
-                Add( control );
+                base.Add( control );
         }
 
         internal Control[] ToArray()

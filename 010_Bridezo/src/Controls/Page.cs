@@ -169,6 +169,19 @@ namespace Bridezo.Controls
                 obj.Dispose();
         }
 
+        /// <summary>
+        /// Lays out by their margins also the controls that the page only shows.
+        /// </summary>
+        protected override void OnLayout()
+        {
+            base.OnLayout();
+            foreach ( Control child in VisibleControls )
+            {
+                if ( !Controls.Contains( child ) && child != Toolbar )
+                    child.Bounds = child.Margin.Layout( child.Bounds, ClientBounds.Size );
+            }
+        }
+
         protected override void OnCommand( CommandEventArgs e )
         {
             base.OnCommand( e );

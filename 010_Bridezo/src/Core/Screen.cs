@@ -320,9 +320,10 @@ namespace Bridezo.Core
             if ( touch.IsMotionDetected || touch.IsLongPressed || touch.IsTooTongPressed )
                 return;
             TapEventArgs tap = new TapEventArgs();
+            Control before = focused;
             for ( Control c = touchTarget; c != null && !tap.Handled; c = c.Parent )
                 c.OnTap( tap );
-            for ( Control c = touchTarget; c != null; c = c.Parent )
+            for ( Control c = touchTarget; c != null && focused == before; c = c.Parent )
             {
                 if ( c.CanFocus )
                 {
