@@ -138,8 +138,8 @@ namespace Passwords.DAL
         /// </summary>
         static string GetConnectionPath(string databaseName)
         {
-            var root = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            return root + "\\" + databaseName;
+            var root = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
+            return Path.Combine(root, databaseName);
         }
 
         /// <summary>
