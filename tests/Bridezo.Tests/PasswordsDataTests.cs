@@ -25,11 +25,16 @@ namespace Bridezo.Tests
 
     /// <summary>
     /// The password manager's stored data through its DalContext and Context, over the SQL Server
-    /// Compact stand-in.
+    /// Compact stand-in. Each test leaves the shipped database behind.
     /// </summary>
-    public class PasswordsDataTests
+    public class PasswordsDataTests : IDisposable
     {
         public PasswordsDataTests()
+        {
+            PasswordsDatabase.Create();
+        }
+
+        public void Dispose()
         {
             PasswordsDatabase.Create();
         }
