@@ -18,7 +18,7 @@ namespace Bridezo.Controls
         public ContextMenu()
         {
             catcher.Tap += delegate { Hide(); };
-            Hidden += delegate { Screen.Detach( catcher ); };
+            Hiding += delegate { Screen.Detach( catcher ); };
         }
 
         protected override Shape CreateDefaultBackground()

@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Bridezo.Animations;
 using Bridezo.Controls;
+using Bridezo.Controls.Base;
 
 namespace Bridezo.Core
 {
@@ -197,6 +198,9 @@ namespace Bridezo.Core
             List<Control> roots = new List<Control>( Roots );
             for ( int i = roots.Count - 1; i >= 0; i-- )
             {
+                FormBase form = roots[ i ] as FormBase;
+                if ( form != null && !form.IsShown )
+                    continue;
                 Control hit = HitTest( roots[ i ], point );
                 if ( hit != null )
                     return hit;
@@ -335,6 +339,17 @@ namespace Bridezo.Core
 
         public void KeyDown( System.Windows.Forms.KeyEventArgs e )
         {
+            FormBase form = attached.Count > 0 ? attached[ attached.Count - 1 ] as FormBase : null;
+            if ( form != null && ( e.KeyCode == System.Windows.Forms.Keys.Escape || e.KeyCode == System.Windows.Forms.Keys.Return ) )
+            {
+                // The back key closes what is open over the window, Enter answers a dialog OK.
+                DialogBase dialog = form as DialogBase;
+                if ( dialog != null )
+                    dialog.Result = e.KeyCode == System.Windows.Forms.Keys.Return ? DialogResult.OK : DialogResult.Cancel;
+                form.Hide();
+                e.SuppressKeyPress = true;
+                return;
+            }
             for ( Control c = focused ?? view; c != null && !e.Handled; c = c.Parent )
                 c.OnKeyDown( e );
         }

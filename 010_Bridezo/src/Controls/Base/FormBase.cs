@@ -31,6 +31,7 @@ namespace Bridezo.Controls.Base
 
         private float visibility;
         private bool isShown;
+        private bool settled;
 
         public event EventHandler Shown;
         public event EventHandler Hidden;
@@ -52,9 +53,12 @@ namespace Bridezo.Controls.Base
             {
                 visibility = value;
                 OnVisibilityChanged();
-                if ( isShown && value >= 1f )
+                if ( settled || ( isShown ? value < 1f : value > 0f ) )
+                    return;
+                settled = true;
+                if ( isShown )
                     OnShown();
-                else if ( !isShown && value <= 0f )
+                else
                     OnHidden();
             }
         }
@@ -74,6 +78,7 @@ namespace Bridezo.Controls.Base
             if ( isShown )
                 return;
             isShown = true;
+            settled = false;
             if ( Showing != null )
                 Showing( this, EventArgs.Empty );
             Screen.Attach( this );
@@ -90,6 +95,7 @@ namespace Bridezo.Controls.Base
             if ( !isShown )
                 return;
             isShown = false;
+            settled = false;
             if ( Hiding != null )
                 Hiding( this, EventArgs.Empty );
             Change( VState.Hidden, mode, 0f );
