@@ -162,6 +162,7 @@ namespace Bridezo.Tests
             ToolbarButton fave = (ToolbarButton)( (Toolbar)details.Toolbar ).Buttons[ 1 ];
             TestScreen.Tap( TestScreen.Center( fave ) );
             details.GoBack();
+            page = Assert.IsType<PasswordsPage>( Screen.Current.View );
             Assert.Equal( new[] { "Bank" }, Titles( page.TabView.FavesListView ) );
         }
 

@@ -14,7 +14,7 @@ namespace Bridezo.Controls
     {
         public static readonly Command BackCommand = new Command();
 
-        private bool keepAlive = true;
+        private bool keepAlive;
         private bool isPageInitialized;
 
         public string Title { get; set; }
@@ -22,8 +22,8 @@ namespace Bridezo.Controls
         public VisualStateManager TransitionManager { get; set; }
 
         /// <summary>
-        /// Whether the page stays as it is while it is in the back stack; otherwise it is disposed
-        /// and made again from its view state.
+        /// Whether the page stays as it is while it is in the back stack; by default it is disposed
+        /// and made again from its view state when the user comes back to it.
         /// </summary>
         public bool KeepAlive
         {
@@ -72,7 +72,7 @@ namespace Bridezo.Controls
 
         public void NavigateTo( Page page, PageTransition transition )
         {
-            NavigateTo( page, transition.ForwardMode );
+            PageNavigator.NavigateTo( this, page, transition );
         }
 
         public void GoBack()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Bridezo.Controls;
+using Bridezo.UI;
 
 namespace Bridezo.Navigation
 {
@@ -19,6 +20,7 @@ namespace Bridezo.Navigation
         {
             public Page Page;
             public object ViewState;
+            public PageTransition Transition;
             public bool Disposed;
         }
 
@@ -37,21 +39,48 @@ namespace Bridezo.Navigation
         /// </summary>
         public void Show( Page page )
         {
+            Show( page, null );
+        }
+
+        /// <summary>
+        /// Shows the page, and takes it into the state: its transition manager's Shown state
+        /// unless given one.
+        /// </summary>
+        private void Show( Page page, VisualState state )
+        {
             page.Showing();
             page.Screen.Show( page );
+            if ( state != null )
+                state.Enter( page, null );
+            else if ( page.TransitionManager != null )
+                page.TransitionManager.GoToState( page, VState.Shown );
             page.Shown();
         }
 
         public void NavigateTo( Page from, Page to, PageTransitionMode mode )
         {
+            NavigateTo( from, to, mode, null );
+        }
+
+        /// <summary>
+        /// Goes to the page with the transition's forward mode and its ShowTarget state; going
+        /// back, the page before comes back in the transition's ShowCurrent state.
+        /// </summary>
+        public void NavigateTo( Page from, Page to, PageTransition transition )
+        {
+            NavigateTo( from, to, transition.ForwardMode, transition );
+        }
+
+        private void NavigateTo( Page from, Page to, PageTransitionMode mode, PageTransition transition )
+        {
             if ( from.Screen.View != from || to == null )
                 return;
             from.Hiding();
-            Entry entry = new Entry() { Page = from, ViewState = from.OnSaveViewState() };
+            Entry entry = new Entry() { Page = from, ViewState = from.OnSaveViewState(), Transition = transition };
             bool remove = ( mode & PageTransitionMode.RemoveFromStack ) != 0;
             if ( !remove )
                 stack.Add( entry );
-            Show( to );
+            Show( to, transition != null ? transition.ShowTarget : null );
             if ( remove || !from.KeepAlive )
             {
                 entry.Disposed = true;
@@ -80,7 +109,7 @@ namespace Bridezo.Navigation
                 page.OnLoadViewState( entry.ViewState );
             }
             from.Hiding();
-            Show( page );
+            Show( page, entry.Transition != null ? entry.Transition.ShowCurrent : null );
             from.Dispose();
             return true;
         }

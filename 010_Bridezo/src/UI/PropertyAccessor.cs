@@ -26,6 +26,11 @@ namespace Bridezo.UI
             return new PropertyAccessor<C, T>( name, getter, setter );
         }
 
+        /// <summary>
+        /// Whether the object has the property.
+        /// </summary>
+        internal abstract bool Accepts( IPropertyObject obj );
+
         internal abstract object GetValue( IPropertyObject obj );
         internal abstract void SetValue( IPropertyObject obj, object value );
 
@@ -105,6 +110,11 @@ namespace Bridezo.UI
         {
             this.getter = getter;
             this.setter = setter;
+        }
+
+        internal override bool Accepts( IPropertyObject obj )
+        {
+            return obj is C;
         }
 
         internal override object GetValue( IPropertyObject obj )

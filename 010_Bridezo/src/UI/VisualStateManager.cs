@@ -39,14 +39,18 @@ namespace Bridezo.UI
 
         internal void Enter( Control control, VisualState previous )
         {
+            // A transition of a property that the control does not have is left out.
             foreach ( Transition transition in Transitions )
-                transition.Property.BeginAnimation( control, transition );
+            {
+                if ( transition.Property.Accepts( control ) )
+                    transition.Property.BeginAnimation( control, transition );
+            }
 
             if ( previous != null )
             {
                 foreach ( Transition transition in previous.Transitions )
                 {
-                    if ( !Animates( transition.Property ) )
+                    if ( !Animates( transition.Property ) && transition.Property.Accepts( control ) )
                         transition.Property.Revert( control, transition, Duration );
                 }
             }
