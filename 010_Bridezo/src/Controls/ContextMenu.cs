@@ -56,6 +56,13 @@ namespace Bridezo.Controls
             Show();
         }
 
+        protected override void Dispose( bool dispose )
+        {
+            Screen.Detach( catcher );
+            catcher.Dispose();
+            base.Dispose( dispose );
+        }
+
         internal override Control RoutingParent
         {
             get { return anchorControl; }

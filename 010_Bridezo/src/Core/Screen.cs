@@ -337,10 +337,24 @@ namespace Bridezo.Core
             }
         }
 
+        /// <summary>
+        /// The focused control while it is on the screen, else the window.
+        /// </summary>
+        private Control KeyTarget
+        {
+            get
+            {
+                Control root = focused;
+                while ( root != null && root.Parent != null )
+                    root = root.Parent;
+                return root != null && ( root == view || attached.Contains( root ) ) ? focused : view;
+            }
+        }
+
         public void KeyDown( System.Windows.Forms.KeyEventArgs e )
         {
             FormBase form = attached.Count > 0 ? attached[ attached.Count - 1 ] as FormBase : null;
-            if ( form != null && ( e.KeyCode == System.Windows.Forms.Keys.Escape || e.KeyCode == System.Windows.Forms.Keys.Return ) )
+            if ( form != null && form.IsShown && ( e.KeyCode == System.Windows.Forms.Keys.Escape || e.KeyCode == System.Windows.Forms.Keys.Return ) )
             {
                 // The back key closes what is open over the window, Enter answers a dialog OK.
                 DialogBase dialog = form as DialogBase;
@@ -350,13 +364,13 @@ namespace Bridezo.Core
                 e.SuppressKeyPress = true;
                 return;
             }
-            for ( Control c = focused ?? view; c != null && !e.Handled; c = c.Parent )
+            for ( Control c = KeyTarget; c != null && !e.Handled; c = c.Parent )
                 c.OnKeyDown( e );
         }
 
         public void KeyPress( System.Windows.Forms.KeyPressEventArgs e )
         {
-            for ( Control c = focused; c != null && !e.Handled; c = c.Parent )
+            for ( Control c = KeyTarget; c != null && !e.Handled; c = c.Parent )
                 c.OnKeyPress( e );
         }
 

@@ -127,6 +127,15 @@ namespace Bridezo.Controls.Base
             Invalidate( InvalidationFlag.Appearance );
         }
 
+        /// <summary>
+        /// A form disposed while it is on the screen leaves it.
+        /// </summary>
+        protected override void Dispose( bool dispose )
+        {
+            Screen.Detach( this );
+            base.Dispose( dispose );
+        }
+
         protected virtual void OnVisibilityChanged()
         {
             Invalidate( InvalidationFlag.Appearance );
