@@ -54,7 +54,7 @@ namespace Passwords.Pages
             if ( e.KeyChar == '\n' )
             {
                 e.Handled = true;
-                RaiseCommand( new CommandEventArgs( OkCommand ) );
+                RaiseCommand( OkCommand );
             }
         }
     }

@@ -633,6 +633,11 @@ namespace Bridezo.Controls
 
         #region Commands
 
+        public void RaiseCommand( ICommand command )
+        {
+            RaiseCommand( new CommandEventArgs( command ) );
+        }
+
         /// <summary>
         /// Routes the command from the control up through its parents until one handles it, then
         /// raises the command's Executed.
@@ -666,6 +671,11 @@ namespace Bridezo.Controls
         public void Invoke( Action action )
         {
             Screen.Current.Schedule( action );
+        }
+
+        public void Invoke( Delegate method )
+        {
+            Screen.Current.Schedule( delegate { method.DynamicInvoke(); } );
         }
 
         #endregion

@@ -197,7 +197,7 @@ namespace Bridezo.Controls
             if ( e.KeyCode == System.Windows.Forms.Keys.Escape )
             {
                 e.Handled = true;
-                RaiseCommand( new CommandEventArgs( BackCommand ) );
+                RaiseCommand( BackCommand );
             }
         }
     }

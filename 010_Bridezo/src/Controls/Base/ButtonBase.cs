@@ -17,7 +17,7 @@ namespace Bridezo.Controls.Base
         {
             base.OnTap( e );
             if ( Command != null )
-                RaiseCommand( new CommandEventArgs( Command ) );
+                RaiseCommand( Command );
         }
 
         protected override void OnEnabledChanged()
