@@ -37,20 +37,15 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
-        /// The masks of the page's own show and hide transitions, kept for the navigator.
+        /// Chooses the page's own show and hide animations; the navigator plays none of them, and
+        /// the page changes at once.
         /// </summary>
-        public TransitionMask ShowMask { get; private set; }
-        public TransitionMask HideMask { get; private set; }
-
         public void SetTransition( int duration, TransitionMask show, TransitionMask hide )
         {
-            SetTransition( duration, show, duration, hide );
         }
 
         public void SetTransition( int showDuration, TransitionMask show, int hideDuration, TransitionMask hide )
         {
-            ShowMask = show;
-            HideMask = hide;
         }
 
         #region Navigation

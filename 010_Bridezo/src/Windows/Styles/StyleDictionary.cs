@@ -37,11 +37,4 @@ namespace Bridezo.Windows.Styles
             return null;
         }
     }
-
-    /// <summary>
-    /// The dictionary that pages in the phone's own look start from.
-    /// </summary>
-    public class MetroStyles : StyleDictionary
-    {
-    }
 }

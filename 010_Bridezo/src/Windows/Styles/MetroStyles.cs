@@ -1,0 +1,9 @@
+namespace Bridezo.Windows.Styles
+{
+    /// <summary>
+    /// The dictionary that pages in the phone's own look start from.
+    /// </summary>
+    public class MetroStyles : StyleDictionary
+    {
+    }
+}
