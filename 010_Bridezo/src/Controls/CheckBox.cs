@@ -1,61 +1,89 @@
+using System;
 using System.Drawing;
-using Bridezo.OpenGL;
 using Bridezo.Shapes;
+using Bridezo.Windows;
 
 namespace Bridezo.Controls
 {
     /// <summary>
-    /// A box, checked or not, with its text beside it; a tap checks or unchecks it.
+    /// A box that a tap checks and unchecks, with its content beside it: a shape, or a Text in the
+    /// text color of the controls around it.
     /// </summary>
     public class CheckBox : Control
     {
-        private readonly BackgroundShape box = new BackgroundShape() { Texture = Images.SysImages.RectBorder, Style = RenderStyle.Edged, Color = Color.Gray };
-        private readonly StringShape mark = new StringShape() { Text = "\u2713", Alignment = Alignment.Center, LineAlignment = Alignment.Center };
-        private readonly StringShape text = new StringShape() { LineAlignment = Alignment.Center };
+        private readonly RectangleShape box = new RectangleShape() { Color = Color.White };
+        private readonly RectangleShape mark = new RectangleShape() { Color = PhoneColors.Accent };
+        private Shape content;
+        private StringShape text;
         private bool isChecked;
 
-        public event System.EventHandler CheckedChanged;
+        public event EventHandler CheckedChanged;
 
         public CheckBox()
         {
+            Height = 64;
             Shapes.AddLast( box );
             Shapes.AddLast( mark );
-            Shapes.AddLast( text );
+        }
+
+        public Shape Content
+        {
+            get { return content; }
+            set
+            {
+                if ( content != null )
+                    Shapes.Remove( content );
+                content = value;
+                if ( value != null )
+                    Shapes.AddLast( value );
+                Invalidate( InvalidationFlag.Layout );
+            }
         }
 
         public string Text
         {
-            get { return text.Text; }
-            set { text.Text = value; }
+            get { return text != null ? text.Text : null; }
+            set { Content = text = new StringShape() { Text = value, LineAlignment = OpenGL.Alignment.Center }; }
         }
 
         public bool Checked
         {
+            get { return IsChecked; }
+            set { IsChecked = value; }
+        }
+
+        public bool IsChecked
+        {
             get { return isChecked; }
             set
             {
-                isChecked = value;
-                Invalidate( InvalidationFlag.Layout );
-                if ( CheckedChanged != null )
-                    CheckedChanged( this, System.EventArgs.Empty );
+                if ( isChecked != value )
+                {
+                    isChecked = value;
+                    Invalidate( InvalidationFlag.Layout );
+                    if ( CheckedChanged != null )
+                        CheckedChanged( this, EventArgs.Empty );
+                }
             }
         }
 
         protected internal override void OnTap( TapEventArgs e )
         {
-            Checked = !isChecked;
-            e.Handled = true;
+            IsChecked = !isChecked;
             base.OnTap( e );
         }
 
         protected override void OnLayout()
         {
             base.OnLayout();
-            int side = System.Math.Min( Height, 40 );
-            box.Bounds = mark.Bounds = new Rectangle( 0, ( Height - side ) / 2, side, side );
-            text.Bounds = new Rectangle( side + 8, 0, Width - side - 8, Height );
+            int size = Math.Min( Height, 40 );
+            box.Bounds = new Rectangle( 0, ( Height - size ) / 2, size, size );
+            mark.Bounds = Rectangle.Inflate( box.Bounds, -8, -8 );
             mark.Visible = isChecked;
-            mark.Color = text.Color = InheritedTextColor;
+            if ( content != null )
+                content.Bounds = new Rectangle( size + 16, 0, Math.Max( 0, Width - size - 16 ), Height );
+            if ( text != null && content == text )
+                text.Color = InheritedTextColor;
         }
     }
 }

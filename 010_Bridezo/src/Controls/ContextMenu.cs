@@ -1,9 +1,10 @@
 /*
- * A menu of items in a light gray box with a shadow. Shown for a control, it opens above it and
- * right-aligned with it when MenuPosition is Top, else under it; a menu opened from an item of
- * another menu lies over that one. A tap beside the menus closes them all.
+ * A menu of controls in a light gray box with a shadow. Shown for a control, it opens under the
+ * control, or over it where there is no room, or above it and right-aligned with it when
+ * MenuPosition is Top; a menu opened from an item of another menu lies over that one. It passes
+ * the commands of its items on to that control, and an item's tap, or a tap beside the menus,
+ * closes them all.
  */
-using System.Collections.Generic;
 using System.Drawing;
 using Bridezo.Controls.Base;
 using Bridezo.Controls.Classes;
@@ -13,12 +14,24 @@ namespace Bridezo.Controls
 {
     public class ContextMenu : ContextMenuBase
     {
-        private readonly List<Control> items = new List<Control>();
-        private ModalBackground catcher;
+        private readonly ModalBackground catcher = new ModalBackground() { Color = Color.Transparent };
+        private Control anchorControl;
 
         public ContextMenu()
         {
             Width = 320;
+            catcher.Tap += delegate { HideAll(); };
+            Hidden += delegate { Screen.Detach( catcher ); };
+        }
+
+        protected override Shape CreateDefaultBackground()
+        {
+            return new ContextMenuShape();
+        }
+
+        public Control AnchorControl
+        {
+            get { return anchorControl; }
         }
 
         public MenuPosition MenuPosition { get; set; }
@@ -27,14 +40,6 @@ namespace Bridezo.Controls
         /// The menu whose item opened this one.
         /// </summary>
         public ContextMenu Owner { get; set; }
-
-        /// <summary>
-        /// The items and separators, top down.
-        /// </summary>
-        public List<Control> Items
-        {
-            get { return items; }
-        }
 
         public void BeginInit()
         {
@@ -47,40 +52,41 @@ namespace Bridezo.Controls
 
         public MenuItem AddItem( string text )
         {
-            MenuItem item = new MenuItem( text );
-            Add( item );
+            MenuItem item = new MenuItem( text ) { TextColor = Color.Black };
+            Controls.Add( item );
             return item;
         }
 
         public void AddSeparator()
         {
-            Add( new MenuSeparator() );
-        }
-
-        internal void Add( Control item )
-        {
-            items.Add( item );
-            Controls.Add( item );
+            Controls.Add( new MenuSeparator() );
         }
 
         /// <summary>
-        /// Opens the menu beside the control.
+        /// Opens the menu for the control.
         /// </summary>
         public void Show( Control anchor )
         {
+            anchorControl = anchor;
             int height = 0;
-            foreach ( Control item in items )
+            foreach ( Control item in Controls )
                 height += item.Height;
-            Rectangle at = new Rectangle( anchor.PointToScreen( Point.Empty ), anchor.Size );
-            int x = System.Math.Max( 0, at.Right - Width );
-            int y = Owner != null ? System.Math.Max( 0, at.Bottom - height ) : MenuPosition == MenuPosition.Top ? at.Top - height : at.Bottom;
-            Bounds = new Rectangle( x, y, Width, height );
-            if ( Owner == null )
+            Point at = anchor.PointToScreen( Point.Empty );
+            int right = System.Math.Max( 0, at.X + anchor.Width - Width );
+            Point location;
+            if ( Owner != null )
+                location = new Point( right, System.Math.Max( 0, at.Y + anchor.Height - height ) );
+            else if ( MenuPosition == MenuPosition.Top )
+                location = new Point( right, at.Y - height );
+            else
             {
-                catcher = new ModalBackground() { Color = Color.Transparent };
-                catcher.Tap += delegate { HideAll(); };
-                Screen.Attach( catcher );
+                location = new Point( at.X + 24, at.Y + anchor.Height );
+                if ( location.Y + height > Screen.Height )
+                    location.Y = System.Math.Max( 0, location.Y - anchor.Height - height );
             }
+            Bounds = new Rectangle( location, new Size( Width, height ) );
+            if ( Owner == null )
+                Screen.Attach( catcher );
             Screen.Detach( this );
             Show();
         }
@@ -90,42 +96,46 @@ namespace Bridezo.Controls
         /// </summary>
         public void HideAll()
         {
-            foreach ( Control item in items )
+            foreach ( Control item in Controls )
             {
                 MenuItem menuItem = item as MenuItem;
-                if ( menuItem != null )
+                if ( menuItem == null )
+                    continue;
+                foreach ( Control sub in menuItem.Items )
                 {
-                    foreach ( Control sub in menuItem.Items )
-                    {
-                        if ( sub.Parent is ContextMenu && sub.Parent != this )
-                            ( (ContextMenu)sub.Parent ).Hide( UI.TransitionMask.None );
-                    }
+                    ContextMenu subMenu = sub.Parent as ContextMenu;
+                    if ( subMenu != null && subMenu != this )
+                        subMenu.Hide();
                 }
             }
-            Hide( UI.TransitionMask.None );
-            if ( catcher != null )
-            {
-                Screen.Detach( catcher );
-                catcher = null;
-            }
+            Hide();
             if ( Owner != null )
                 Owner.HideAll();
         }
 
-        protected override void OnLayout()
+        protected override void Dispose( bool dispose )
         {
-            base.OnLayout();
-            int y = 0;
-            foreach ( Control item in items )
-            {
-                item.Bounds = new Rectangle( 0, y, Width, item.Height );
-                y += item.Height;
-            }
+            Screen.Detach( catcher );
+            catcher.Dispose();
+            base.Dispose( dispose );
         }
 
-        protected override Shape CreateDefaultBackground()
+        internal override Control RoutingParent
         {
-            return new ContextMenuShape();
+            get { return anchorControl; }
+        }
+
+        protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
+        {
+            int top = 0;
+            foreach ( Control item in Controls )
+            {
+                if ( item == child )
+                    break;
+                top += item.Height;
+            }
+            bounds = new Rectangle( 0, top, Width, child.Height );
+            return ClientBounds;
         }
     }
 }

@@ -33,6 +33,7 @@ namespace Bridezo.Controls
         /// <summary>The children changed.</summary>
         Controls = 0x80,
         LayoutAppearance = Layout | Appearance,
+        Transformation = 0x100,
         Redraw = Appearance,
         LayoutMask = Layout | Size | Width | Margin | Controls,
     }

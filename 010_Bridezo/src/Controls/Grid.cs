@@ -2,9 +2,10 @@
  * A panel that divides its client area into columns and rows. A unit given as an integer is that
  * many pixels and one given as a float a weight: the weights share out what the pixel units leave,
  * and where there is no weight the pixel units share out the whole as weights. A control added for
- * a cell takes the cell's rows and columns, less its margin, at the cell's alpha; a side it had a
- * length for when it was added keeps that length unless its margin stretches it. The grid is laid
- * out by its State, a definition with the same cells in other places, or by its Definition.
+ * a cell takes the cell's rows and columns, less its margin, at the cell's alpha (hidden at 0); a
+ * side it had a length for when it was added keeps that length unless its margin stretches it. The
+ * grid is laid out by its State, a definition with the same cells in other places, or by its
+ * Definition.
  */
 using System;
 using System.Collections.Generic;
@@ -76,6 +77,19 @@ namespace Bridezo.Controls
             GridCell cell = new GridCell( row, col, rowSpan, colSpan );
             cells.Add( cell );
             return cell;
+        }
+
+        /// <summary>
+        /// Makes a cell for each row and column, row by row.
+        /// </summary>
+        public void CreateAutoCells()
+        {
+            cells.Clear();
+            for ( int row = 0; row < rows.Count; row++ )
+            {
+                for ( int col = 0; col < columns.Count; col++ )
+                    cells.Add( new GridCell( row, col, 1, 1 ) );
+            }
         }
 
         internal Rectangle GetCellBounds( GridCell cell, Rectangle client )
@@ -175,6 +189,11 @@ namespace Bridezo.Controls
             base.Controls.Add( control );
         }
 
+        internal void ClearControls()
+        {
+            base.Controls.Clear();
+        }
+
         protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
         {
             GridDefinition layout = state ?? definition;
@@ -182,6 +201,7 @@ namespace Bridezo.Controls
             if ( !cellIndex.TryGetValue( child, out index ) || index >= layout.Cells.Count )
                 return base.GetLayoutArea( child, ref bounds );
             child.Opacity = layout.Cells[ index ].Alpha;
+            child.Visible = child.Opacity > 0;
             Rectangle area = layout.GetCellBounds( layout.Cells[ index ], ClientBounds );
             Size own = ownSizes[ child ];
             bounds = new Rectangle( area.X, area.Y, own.Width > 0 ? own.Width : area.Width, own.Height > 0 ? own.Height : area.Height );
@@ -201,6 +221,11 @@ namespace Bridezo.Controls
         public void Add( int cell, Control control )
         {
             grid.AddControl( cell, control );
+        }
+
+        public void Clear()
+        {
+            grid.ClearControls();
         }
     }
 }

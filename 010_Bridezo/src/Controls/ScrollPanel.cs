@@ -1,36 +1,53 @@
+using System;
 using System.Drawing;
 
 namespace Bridezo.Controls
 {
     /// <summary>
-    /// A panel whose children a vertical pan scrolls, as far as the lowest of them reaches.
+    /// A panel whose content the user pans up and down when it is higher than the panel.
     /// </summary>
     public class ScrollPanel : Panel
     {
-        private int offset;
-        private int panOffset;
+        private int yOffset;
 
         public ScrollPanel()
         {
             ControlFlags |= ControlFlags.CanPan;
         }
 
+        public int YOffset
+        {
+            get { return yOffset; }
+            set
+            {
+                yOffset = Math.Max( 0, value );
+                Invalidate( InvalidationFlag.Layout );
+            }
+        }
+
+        protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
+        {
+            Rectangle area = ClientBounds;
+            area.Offset( 0, -yOffset );
+            return area;
+        }
+
         protected internal override void OnBeginPan( PanEventArgs e )
         {
-            e.Handled = true;
-            panOffset = offset;
-            e.Value = Point.Empty;
+            if ( !e.HorizontalMotion )
+            {
+                e.Handled = true;
+                e.Value = new Point( 0, -yOffset );
+            }
         }
 
         protected internal override void OnPan( PanEventArgs e )
         {
             int bottom = 0;
             foreach ( Control child in Controls )
-                bottom = System.Math.Max( bottom, child.Bounds.Bottom + offset );
-            int value = System.Math.Max( 0, System.Math.Min( panOffset - e.Value.Y, bottom - Height ) );
-            foreach ( Control child in Controls )
-                child.Location = new Point( child.X, child.Y + offset - value );
-            offset = value;
+                bottom = Math.Max( bottom, child.Bounds.Bottom + yOffset );
+            YOffset = Math.Min( -e.Value.Y, Math.Max( 0, bottom - Height ) );
+            e.Handled = true;
         }
     }
 }

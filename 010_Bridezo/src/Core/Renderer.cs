@@ -84,7 +84,7 @@ namespace Bridezo.Core
 
         private void RenderControl( Control control, Point origin, Rectangle clip, int parentAlpha )
         {
-            int a = parentAlpha * control.Opacity / ( control.Enabled ? 255 : 510 );
+            int a = parentAlpha * control.Opacity / 255;
             if ( !control.Visible || a == 0 )
                 return;
             origin.Offset( control.Location );

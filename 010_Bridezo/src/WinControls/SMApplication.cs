@@ -25,8 +25,11 @@ namespace Bridezo.WinControls
             {
                 form.Text = title;
                 Screen screen = Screen.Initialize( form );
-                screen.Show( new TPage() );
+                new TPage().Show();
                 Application.Run( form );
+                Page page = screen.View as Page;
+                if ( page != null && !page.IsDisposed )
+                    page.OnExitApplication();
             }
         }
     }

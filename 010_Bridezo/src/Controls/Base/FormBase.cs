@@ -17,8 +17,21 @@ namespace Bridezo.Controls.Base
         public static readonly PropertyAccessor<FormBase, float> VisibilityProperty = PropertyAccessor.Register<FormBase, float>(
             "Visibility", f => f.Visibility, ( f, v ) => f.Visibility = v );
 
+        public static readonly PropertyAccessor<FormBase, float> TranslateXFactorProperty = PropertyAccessor.Register<FormBase, float>(
+            "TranslateXFactor", f => f.Projection.Translate.X / Math.Max( 1, f.Width ), ( f, v ) => f.Move( v * f.Width, f.Projection.Translate.Y ) );
+
+        public static readonly PropertyAccessor<FormBase, float> TranslateYFactorProperty = PropertyAccessor.Register<FormBase, float>(
+            "TranslateYFactor", f => f.Projection.Translate.Y / Math.Max( 1, f.Height ), ( f, v ) => f.Move( f.Projection.Translate.X, v * f.Height ) );
+
+        public static readonly PropertyAccessor<FormBase, float> RotateVerticalProperty = PropertyAccessor.Register<FormBase, float>(
+            "RotateVertical", f => f.Projection.Rotate.Angle, ( f, v ) => f.Turn( RotateAxis.Y, v ) );
+
+        public static readonly PropertyAccessor<FormBase, float> RotateHorizonProperty = PropertyAccessor.Register<FormBase, float>(
+            "RotateHorizon", f => f.Projection.Rotate.Angle, ( f, v ) => f.Turn( RotateAxis.X, v ) );
+
         private float visibility;
         private bool isShown;
+        private bool settled;
 
         public event EventHandler Shown;
         public event EventHandler Hidden;
@@ -40,9 +53,12 @@ namespace Bridezo.Controls.Base
             {
                 visibility = value;
                 OnVisibilityChanged();
-                if ( isShown && value >= 1f )
+                if ( settled || ( isShown ? value < 1f : value > 0f ) )
+                    return;
+                settled = true;
+                if ( isShown )
                     OnShown();
-                else if ( !isShown && value <= 0f )
+                else
                     OnHidden();
             }
         }
@@ -62,6 +78,7 @@ namespace Bridezo.Controls.Base
             if ( isShown )
                 return;
             isShown = true;
+            settled = false;
             if ( Showing != null )
                 Showing( this, EventArgs.Empty );
             Screen.Attach( this );
@@ -78,6 +95,7 @@ namespace Bridezo.Controls.Base
             if ( !isShown )
                 return;
             isShown = false;
+            settled = false;
             if ( Hiding != null )
                 Hiding( this, EventArgs.Empty );
             Change( VState.Hidden, mode, 0f );
@@ -93,6 +111,29 @@ namespace Bridezo.Controls.Base
                 Opacity = (int)( visibility * 255 );
                 Visibility = visibility;
             }
+        }
+
+        private void Move( float x, float y )
+        {
+            Projection.Translate.X = x;
+            Projection.Translate.Y = y;
+            Invalidate( InvalidationFlag.Appearance );
+        }
+
+        private void Turn( RotateAxis axis, float angle )
+        {
+            Projection.Rotate.Axis = axis;
+            Projection.Rotate.Angle = angle;
+            Invalidate( InvalidationFlag.Appearance );
+        }
+
+        /// <summary>
+        /// A form disposed while it is on the screen leaves it.
+        /// </summary>
+        protected override void Dispose( bool dispose )
+        {
+            Screen.Detach( this );
+            base.Dispose( dispose );
         }
 
         protected virtual void OnVisibilityChanged()
