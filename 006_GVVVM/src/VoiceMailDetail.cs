@@ -47,8 +47,8 @@ namespace GVVVM
             voiceMail = thisVoiceMail;
             if (!voiceMail.IsDownloaded)
             {
-                voiceMail.Download(gvconn.AuthToken);
                 voiceMail.DownloadComplete += new EventHandler(thisVoiceMail_DownloadComplete);
+                voiceMail.Download(gvconn.AuthToken);
                 statusText = "Downloading...";
             }
             else { statusText = ""; }

@@ -1,0 +1,90 @@
+/*
+ * Stand-in for the GoogleVoice library's voicemail: one WAV file of the mailbox folder (see
+ * Connection). Download copies it to the program's local store on a worker thread; Play and Stop
+ * play the local copy through System.Media.SoundPlayer.
+ */
+using System;
+using System.Globalization;
+using System.IO;
+using System.Media;
+using System.Threading;
+
+namespace GoogleVoice
+{
+    /// <summary>
+    /// A voicemail of the mailbox.
+    /// </summary>
+    public class VoiceMail
+    {
+        private string source;
+        private string localPath;
+        private string displayName;
+        private DateTime startDateTime;
+        private SoundPlayer player;
+
+        /// <summary>
+        /// Raised on the worker thread when Download has stored the audio.
+        /// </summary>
+        public event EventHandler DownloadComplete;
+
+        internal VoiceMail(string source, string localPath)
+        {
+            this.source = source;
+            this.localPath = localPath;
+            string name = Path.GetFileNameWithoutExtension(source);
+            startDateTime = DateTime.ParseExact(name.Substring(0, 12), "yyyyMMddHHmm", CultureInfo.InvariantCulture);
+            displayName = name.Substring(13);
+        }
+
+        public string DisplayName
+        {
+            get { return displayName; }
+        }
+
+        public DateTime DisplayStartDateTime
+        {
+            get { return startDateTime; }
+        }
+
+        public bool IsDownloaded
+        {
+            get { return File.Exists(localPath); }
+        }
+
+        /// <summary>
+        /// Copies the audio to the local store on a worker thread, then raises DownloadComplete.
+        /// </summary>
+        public void Download(string authToken)
+        {
+            ThreadPool.QueueUserWorkItem(delegate
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(localPath));
+                // The copy gets its name only when whole, so IsDownloaded never sees half a file.
+                File.Copy(source, localPath + ".part", true);
+                File.Move(localPath + ".part", localPath);
+                EventHandler handler = DownloadComplete;
+                if (handler != null)
+                {
+                    handler(this, EventArgs.Empty);
+                }
+            });
+        }
+
+        public void Play()
+        {
+            if (player == null)
+            {
+                player = new SoundPlayer(localPath);
+            }
+            player.Play();
+        }
+
+        public void Stop()
+        {
+            if (player != null)
+            {
+                player.Stop();
+            }
+        }
+    }
+}
