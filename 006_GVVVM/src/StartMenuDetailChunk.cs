@@ -4,6 +4,7 @@ using Bridezo.OpenGL;
 using Bridezo.Controls;
 using System.Drawing;
 using GoogleVoice;
+using FileExplorer;
 using System;
 
 

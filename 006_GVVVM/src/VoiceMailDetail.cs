@@ -27,7 +27,7 @@ namespace GVVVM
         private void CloseForm()
         {
             // Slide the window upwards with a smooth fading transition.
-            Hide(TransitionMode.SlideUp | TransitionMode.Fade | TransitionMode.SmoothTransition);
+            Hide(Bridezo.UI.TransitionMask.Top | Bridezo.UI.TransitionMask.Fade);
         }
 
         string statusText = "";
@@ -35,7 +35,7 @@ namespace GVVVM
         public VoiceMailDetail(VoiceMail thisVoiceMail, Connection thiscon)
         {
             //standard GUI window format (you should have seen this before)
-            Flags = ControlFlags.NotCloseable;
+            ControlFlags = ControlFlags.NotCloseable;
             background = new BackgroundDecorator();
             background.Color = Color.Silver;
             background.Margin = new Margin(0);
@@ -47,8 +47,6 @@ namespace GVVVM
             voiceMail = thisVoiceMail;
             if (!voiceMail.IsDownloaded)
             {
-                voiceMail.DownloadComplete += new EventHandler(thisVoiceMail_DownloadComplete);
-                voiceMail.Download(gvconn.AuthToken);
                 statusText = "Downloading...";
             }
             else { statusText = ""; }
@@ -104,6 +102,13 @@ namespace GVVVM
 
             Controls.Add(b1);
             Controls.Add(b2);
+
+            // The download starts once the controls that its completion updates exist.
+            if (!voiceMail.IsDownloaded)
+            {
+                voiceMail.DownloadComplete += new EventHandler(thisVoiceMail_DownloadComplete);
+                voiceMail.Download(gvconn.AuthToken);
+            }
         }
 
 

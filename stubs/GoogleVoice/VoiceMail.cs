@@ -1,7 +1,7 @@
 /*
  * Stand-in for the GoogleVoice library's voicemail: one WAV file of the mailbox folder (see
- * Connection). Download copies it to the program's local store on a worker thread; Play and Stop
- * play the local copy through System.Media.SoundPlayer.
+ * Connection). Download copies it to the program's local store on a worker thread, at the pace of
+ * a phone's data link; Play and Stop play the local copy through System.Media.SoundPlayer.
  */
 using System;
 using System.Globalization;
@@ -60,7 +60,18 @@ namespace GoogleVoice
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(localPath));
                 // The copy gets its name only when whole, so IsDownloaded never sees half a file.
-                File.Copy(source, localPath + ".part", true);
+                using (Stream from = File.OpenRead(source))
+                using (Stream to = File.Create(localPath + ".part"))
+                {
+                    byte[] block = new byte[1024];
+                    int count;
+                    while ((count = from.Read(block, 0, block.Length)) > 0)
+                    {
+                        to.Write(block, 0, count);
+                        // About 8 KB a second, as the service sent it to a phone.
+                        Thread.Sleep(125);
+                    }
+                }
                 File.Move(localPath + ".part", localPath);
                 EventHandler handler = DownloadComplete;
                 if (handler != null)

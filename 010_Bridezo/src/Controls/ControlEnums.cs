@@ -14,6 +14,8 @@ namespace Bridezo.Controls
         EnableLongPress = 0x04,
         /// <summary>The control takes the width its container offers.</summary>
         StretchHorizontal = 0x08,
+        /// <summary>The window has no close key of its own: its controls close it.</summary>
+        NotCloseable = 0x10,
     }
 
     /// <summary>
@@ -34,6 +36,8 @@ namespace Bridezo.Controls
         Controls = 0x80,
         LayoutAppearance = Layout | Appearance,
         Redraw = Appearance,
+        InvalidText = Text,
+        InvalidBounds = Size,
         LayoutMask = Layout | Size | Width | Margin | Controls,
     }
 

@@ -22,7 +22,11 @@ namespace Bridezo.Controls
             get { return textShape.Text; }
             set
             {
+                // A label with no size, or with that of its text, takes the size of the new text.
+                bool fitsText = Size.IsEmpty || Size == TextSize;
                 textShape.Text = value;
+                if ( fitsText )
+                    Size = TextSize;
                 Invalidate( InvalidationFlag.Text );
             }
         }

@@ -20,6 +20,7 @@ namespace Bridezo.Controls
 
         private readonly ToolbarMenuButton menuButton = new ToolbarMenuButton();
         private readonly ListBoxBase menu = new ListBoxBase();
+        private Button leftButton;
 
         public Toolbar()
         {
@@ -33,6 +34,23 @@ namespace Bridezo.Controls
         public ItemCollection MenuItems
         {
             get { return menu.Items; }
+        }
+
+        /// <summary>
+        /// The key at the left of the collapsed toolbar, as the older windows have it; made when
+        /// first asked for.
+        /// </summary>
+        public Button LeftButton
+        {
+            get
+            {
+                if ( leftButton == null )
+                {
+                    leftButton = new Button() { Color = Color.FromArgb( 48, 48, 48 ), TextColor = Color.White };
+                    Controls.Add( leftButton );
+                }
+                return leftButton;
+            }
         }
 
         public override int DesiredSize
@@ -60,7 +78,9 @@ namespace Bridezo.Controls
 
         protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
         {
-            if ( child == menuButton )
+            if ( child == leftButton )
+                bounds = new Rectangle( 0, 0, Width / 3, CollapsedSize );
+            else if ( child == menuButton )
                 bounds = new Rectangle( Width - menuButton.Width, 0, menuButton.Width, CollapsedSize );
             else
                 bounds = new Rectangle( 0, CollapsedSize, Width, DesiredSize - CollapsedSize );

@@ -28,7 +28,8 @@ namespace Bridezo.OpenGL
         Left = Near,
         Right = Far,
         Bottom = Far,
-        CenterCenter = Center
+        CenterCenter = Center,
+        TopLeft = Near
     }
 
     [Flags]
@@ -39,7 +40,10 @@ namespace Bridezo.OpenGL
         Word = 2,
         Wrapped = Wrap,
         WordWrap = Wrap | Word,
-        Ellipsis = SingleLine
+        Ellipsis = SingleLine,
+        /// <summary>Lines that do not fit the height are left out.</summary>
+        Truncate = 4,
+        Multiline = WordWrap
     }
 
     public class FontSprite

@@ -22,5 +22,10 @@ namespace Bridezo.OpenGL
         {
             return texture == null ? null : new TextureElement() { Texture = texture, Size = texture.Size };
         }
+
+        public static implicit operator Texture( TextureElement element )
+        {
+            return element == null ? null : element.Texture;
+        }
     }
 }

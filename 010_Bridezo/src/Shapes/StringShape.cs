@@ -108,7 +108,8 @@ namespace Bridezo.Shapes
         private IList<string> GetLines()
         {
             if ( ( lineMode & LineMode.Wrap ) != 0 )
-                return font.WordWrapLines( text, new Size( (int)( Width / scaleFactor ), Height ), 0 );
+                return font.WordWrapLines( text, new Size( (int)( Width / scaleFactor ), Height ),
+                    ( lineMode & LineMode.Truncate ) != 0 ? System.Math.Max( 1, (int)( Height / ( font.CharHeight * scaleFactor ) ) ) : 0 );
             return string.IsNullOrEmpty( text ) ? new string[ 0 ] : new string[] { text };
         }
 
