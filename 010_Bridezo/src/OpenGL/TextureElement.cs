@@ -4,7 +4,8 @@ using System.IO;
 namespace Bridezo.OpenGL
 {
     /// <summary>
-    /// A texture with the size it is drawn at; a Texture converts to one of its own size.
+    /// A texture with the size it is drawn at; a Texture converts to one of its own size, and
+    /// back.
     /// </summary>
     public class TextureElement
     {
