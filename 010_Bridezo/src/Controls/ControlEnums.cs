@@ -14,6 +14,8 @@ namespace Bridezo.Controls
         EnableLongPress = 0x04,
         /// <summary>The control takes the width its container offers.</summary>
         StretchHorizontal = 0x08,
+        /// <summary>The window has no close key of its own: its controls close it.</summary>
+        NotCloseable = 0x10,
     }
 
     /// <summary>
@@ -35,6 +37,8 @@ namespace Bridezo.Controls
         LayoutAppearance = Layout | Appearance,
         Transformation = 0x100,
         Redraw = Appearance,
+        InvalidText = Text,
+        InvalidBounds = Size,
         LayoutMask = Layout | Size | Width | Margin | Controls,
     }
 

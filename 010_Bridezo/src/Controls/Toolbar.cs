@@ -25,6 +25,7 @@ namespace Bridezo.Controls
         private readonly ToolbarMenuButton menuButton = new ToolbarMenuButton();
         private readonly ListBoxBase menu = new ListBoxBase();
         private readonly ToolbarButtonCollection buttons;
+        private Button leftButton;
 
         public Toolbar()
         {
@@ -73,6 +74,23 @@ namespace Bridezo.Controls
             get { return menu.Items; }
         }
 
+        /// <summary>
+        /// The key at the left of the collapsed toolbar, as the older windows have it; made when
+        /// first asked for.
+        /// </summary>
+        public Button LeftButton
+        {
+            get
+            {
+                if ( leftButton == null )
+                {
+                    leftButton = new Button() { Color = Color.FromArgb( 48, 48, 48 ), TextColor = Color.White };
+                    Controls.Add( leftButton );
+                }
+                return leftButton;
+            }
+        }
+
         public override int DesiredSize
         {
             get
@@ -99,7 +117,9 @@ namespace Bridezo.Controls
         protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
         {
             int index = buttons.IndexOf( child as ButtonBase );
-            if ( child == menuButton )
+            if ( child == leftButton )
+                bounds = new Rectangle( 0, 0, Width / 3, CollapsedSize );
+            else if ( child == menuButton )
                 bounds = new Rectangle( Width - menuButton.Width, 0, menuButton.Width, CollapsedSize );
             else if ( index >= 0 )
                 bounds = new Rectangle( ( Width - buttons.Count * CollapsedSize ) / 2 + index * CollapsedSize, 0, CollapsedSize, CollapsedSize );
