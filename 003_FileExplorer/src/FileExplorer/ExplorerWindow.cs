@@ -13,6 +13,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.IO;
 using System.Net;
+using System.Configuration;
 
 using Bridezo;
 using Bridezo.Controls;
@@ -57,11 +58,11 @@ namespace FileExplorer
      private IPage lastPage;
      private BackgroundVisual background;
 
-		 //this is supposed to be the bkapth url 
-		 private string _url = "http://www.espaceclient.bouyguestelecom.fr/WAP/jsf/maConsoNonIdentifie/viewMaConsoImplicite.jsf?details=DETAILS_VOIX&afficher=oui";
+		 //this is supposed to be the bkapth url (setting UsageUrl of app.config)
+		 private string _url = ConfigurationManager.AppSettings["UsageUrl"];
 
 		 //the local path to save the file with 
-		 private string _path = "\\Temp\\";
+		 private string _path = Path.GetTempPath();
 
 		 //the file name to save the html part of the webpage data 
 		 private string _fileName = "outbt.html";
@@ -326,13 +327,13 @@ namespace FileExplorer
         //Displays a general error in a dialog. Only use for fatal errors.
 		public void ErrorBox(String title, String message)
 		{
-			// Modal error dialog; a Yes result makes the tree view go back one page, and any other
+			// Modal error dialog; its OK result makes the tree view go back one page, and any other
 			// result leaves the page as it is.
 			ErrorDialog ed = new ErrorDialog(title, message);
 			ed.ShowModal (Bridezo.Animations.TransitionMode.FadeIn | Bridezo.Animations.TransitionMode.SlideRight,
 				delegate(Object s, DialogEventArgs e) 
 				{
-					if(e.Result == DialogResult.Yes)
+					if(e.Result == DialogResult.Ok)
 					{
 						treeView.GoBack ();
 					}

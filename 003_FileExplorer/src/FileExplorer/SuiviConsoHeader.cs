@@ -1,6 +1,6 @@
 /*
  * A tree-view header row that shows a billing date above an amount, with a 32-pixel icon button.
- * Clicking the icon starts Internet Explorer on the operator's usage page. The constructor only
+ * Clicking the icon opens the operator's usage page in the default browser. The constructor only
  * rebuilds the shared static grid layout. Img, Date and Facture must be set before Display is
  * called, because Display reads them once to fill the labels and to load the icon from an embedded
  * resource. Display adds a new grid every time it runs.
@@ -10,6 +10,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Collections.Generic;
+using System.Configuration;
 using Bridezo;
 using Bridezo.Controls;
 using Bridezo.Controls.Classes;
@@ -28,7 +29,7 @@ namespace FileExplorer
 		/// Shared by every header. Each constructor replaces it with a new, identical definition.
 		/// </summary>
 		private static GridDefinition gridDefinition;
-		private string _url = "http://www.espaceclient.bouyguestelecom.fr/WAP/jsf/maConsoNonIdentifie/viewMaConsoImplicite.jsf?details=DETAILS_VOIX&afficher=oui";
+		private string _url = ConfigurationManager.AppSettings["UsageUrl"];
 		private string _img;
 		private string _date;
 		private string _facture; 
@@ -104,7 +105,7 @@ namespace FileExplorer
 		private void GoToWebSite()
 		{
 			Process proc = new Process();
-			proc.StartInfo.FileName = "IExplore.exe";
+			proc.StartInfo.FileName = "sensible-browser";
 			proc.StartInfo.Arguments = _url;	
 			
 			proc.Start();
