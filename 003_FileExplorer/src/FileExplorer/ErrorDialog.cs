@@ -34,14 +34,14 @@ namespace FileExplorer
 			Height = 340;
 			Margin = new Margin(0, 0, 0);
 			Alpha = 220;
-			HideTransition = TransitionMode.Fade | TransitionMode.Bouncy;
+			HideTransition = Bridezo.UI.TransitionMask.Fade | Bridezo.UI.TransitionMask.Bounce;
 
 			Controls.Add(new DialogButton { 
 				Text    = "OK",
 				Color   = System.Drawing.Color.Green,
 				Size    = new System.Drawing.Size(160, 64),
 				Margin  = new Margin(null, null, 16, 16),
-				Result  = DialogResult.Ok,
+				Result  = DialogResult.OK,
 				Style   = RenderStyle.Raised
 			});
 

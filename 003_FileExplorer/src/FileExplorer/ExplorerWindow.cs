@@ -127,7 +127,7 @@ namespace FileExplorer
                 // OnScreenLoaded unsubscribes itself, so it runs only once.
                 Screen.Loaded += OnScreenLoaded;
 
-                this.Flags = ControlFlags.Fill;
+                this.ControlFlags = ControlFlags.Fill;
                 this.Invalidate(InvalidationFlag.Size | InvalidationFlag.Parent);
         }
 		 
@@ -330,10 +330,10 @@ namespace FileExplorer
 			// Modal error dialog; its OK result makes the tree view go back one page, and any other
 			// result leaves the page as it is.
 			ErrorDialog ed = new ErrorDialog(title, message);
-			ed.ShowModal (Bridezo.Animations.TransitionMode.FadeIn | Bridezo.Animations.TransitionMode.SlideRight,
+			ed.ShowModal (Bridezo.UI.TransitionMask.Fade | Bridezo.UI.TransitionMask.SlideRight,
 				delegate(Object s, DialogEventArgs e) 
 				{
-					if(e.Result == DialogResult.Ok)
+					if(e.Result == DialogResult.OK)
 					{
 						treeView.GoBack ();
 					}

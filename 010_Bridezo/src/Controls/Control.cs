@@ -80,6 +80,11 @@ namespace Bridezo.Controls
             return new Size( width, height );
         }
 
+        public Rectangle Scale( Rectangle rect )
+        {
+            return rect;
+        }
+
         public Rectangle Bounds
         {
             get { return bounds; }
@@ -430,6 +435,8 @@ namespace Bridezo.Controls
         public void Invalidate( InvalidationFlag flag )
         {
             invalidation |= flag;
+            if ( ( flag & InvalidationFlag.Parent ) != 0 && parent != null )
+                parent.Invalidate( InvalidationFlag.Layout );
             Screen.Current.Invalidate();
         }
 

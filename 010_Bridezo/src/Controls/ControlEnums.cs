@@ -14,6 +14,8 @@ namespace Bridezo.Controls
         EnableLongPress = 0x04,
         /// <summary>The control takes the width its container offers.</summary>
         StretchHorizontal = 0x08,
+        /// <summary>The control takes touches and the whole area its container offers.</summary>
+        Fill = HitTestVisible | StretchHorizontal,
     }
 
     /// <summary>
@@ -32,6 +34,10 @@ namespace Bridezo.Controls
         Internal = 0x40,
         /// <summary>The children changed.</summary>
         Controls = 0x80,
+        /// <summary>The control's container has to lay it out again.</summary>
+        Parent = 0x100,
+        /// <summary>The bounds changed size.</summary>
+        Bounds = Size,
         LayoutAppearance = Layout | Appearance,
         Redraw = Appearance,
         LayoutMask = Layout | Size | Width | Margin | Controls,

@@ -51,11 +51,6 @@ namespace Bridezo.Controls
             protected set { visuals = value; }
         }
 
-        public Rectangle Scale( Rectangle rect )
-        {
-            return rect;
-        }
-
         public virtual void OnClick()
         {
             if ( Click != null )

@@ -7,7 +7,7 @@ using Bridezo.Shapes;
 namespace Bridezo.Controls
 {
     /// <summary>
-    /// A bar filled in its color as far as Value goes from 0 to 100, with the value written on it
+    /// A bar filled in its color as far as Value goes from 0 to Maximum, with the value written on it
     /// when DisplayValue is set; GetDisplayText may change that text.
     /// </summary>
     public class ProgressBar : Control
@@ -15,6 +15,7 @@ namespace Bridezo.Controls
         private readonly BackgroundShape fill = new BackgroundShape();
         private readonly StringShape text = new StringShape() { Alignment = Alignment.Center, LineAlignment = Alignment.Center, Color = Color.Black };
         private int value;
+        private int maximum = 100;
         private IntAnimation animation;
 
         public event EventHandler<DisplayTextEventArgs> GetDisplayText;
@@ -34,7 +35,20 @@ namespace Bridezo.Controls
             get { return value; }
             set
             {
-                this.value = Math.Max( 0, Math.Min( 100, value ) );
+                this.value = Math.Max( 0, value );
+                Invalidate( InvalidationFlag.Layout );
+            }
+        }
+
+        /// <summary>
+        /// The value of a full bar, 100 unless set; a larger value fills the bar.
+        /// </summary>
+        public int Maximum
+        {
+            get { return maximum; }
+            set
+            {
+                maximum = value;
                 Invalidate( InvalidationFlag.Layout );
             }
         }
@@ -60,7 +74,7 @@ namespace Bridezo.Controls
         {
             base.OnLayout();
             fill.Color = Color;
-            fill.Bounds = new Rectangle( 2, 2, ( Width - 4 ) * value / 100, Height - 4 );
+            fill.Bounds = new Rectangle( 2, 2, maximum > 0 ? ( Width - 4 ) * Math.Min( value, maximum ) / maximum : 0, Height - 4 );
             DisplayTextEventArgs e = new DisplayTextEventArgs() { Text = value.ToString() };
             if ( GetDisplayText != null )
                 GetDisplayText( this, e );

@@ -6,9 +6,12 @@
  * Show puts a window on the screen over the one shown before, and Hide brings that one back.
  */
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using Bridezo.Controls.Interfaces;
+using Bridezo.Shapes;
 using Bridezo.UI;
+using Bridezo.Visuals;
 
 namespace Bridezo.Controls
 {
@@ -19,6 +22,7 @@ namespace Bridezo.Controls
         private Button leftButton;
         private Button rightButton;
         private Window previous;
+        private readonly List<Shape> visualShapes = new List<Shape>();
 
         public const int SoftKeyHeight = 64;
 
@@ -98,6 +102,26 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
+        /// Called when the on-screen keyboard is shown or hidden.
+        /// </summary>
+        protected virtual void OnShowKeyboardChanged( bool value )
+        {
+        }
+
+        /// <summary>
+        /// The color behind the on-screen keyboard.
+        /// </summary>
+        public Color InputBgColor { get; set; }
+
+        /// <summary>
+        /// What the window draws under its controls, over its background.
+        /// </summary>
+        public virtual IEnumerable<Visual> Visuals
+        {
+            get { return new Visual[ 0 ]; }
+        }
+
+        /// <summary>
         /// A window whose color is set is filled with it.
         /// </summary>
         protected override Bridezo.Shapes.Shape CreateDefaultBackground()
@@ -143,6 +167,13 @@ namespace Bridezo.Controls
         protected override void OnLayout()
         {
             base.OnLayout();
+            foreach ( Shape shape in visualShapes )
+                Shapes.Remove( shape );
+            visualShapes.Clear();
+            foreach ( Visual visual in Visuals )
+                visualShapes.Add( visual.Shape );
+            foreach ( Shape shape in visualShapes )
+                Shapes.AddLast( shape );
             if ( toolbar != null )
                 toolbar.Bounds = new Rectangle( 0, Height - toolbar.CurrentSize, Width, toolbar.CurrentSize );
             if ( leftButton != null )

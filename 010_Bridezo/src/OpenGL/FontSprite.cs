@@ -28,7 +28,9 @@ namespace Bridezo.OpenGL
         Left = Near,
         Right = Far,
         Bottom = Far,
-        CenterCenter = Center
+        CenterCenter = Center,
+        TopLeft = Near,
+        MiddleLeft = Near
     }
 
     [Flags]
@@ -39,7 +41,10 @@ namespace Bridezo.OpenGL
         Word = 2,
         Wrapped = Wrap,
         WordWrap = Wrap | Word,
-        Ellipsis = SingleLine
+        Ellipsis = SingleLine,
+        /// <summary>Lines as long as the width, as many as the text needs.</summary>
+        Auto = WordWrap,
+        TrimWidth = WordWrap
     }
 
     public class FontSprite

@@ -8,6 +8,10 @@ namespace Bridezo.Visuals
         Plastic,
         Chrome,
         /// <summary>A plain rectangle of the control's color.</summary>
-        Quad
+        Quad,
+        /// <summary>Drawn with the control's texture.</summary>
+        Textured,
+        /// <summary>Drawn standing out of the screen.</summary>
+        Raised
     }
 }

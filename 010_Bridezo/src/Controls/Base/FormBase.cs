@@ -19,6 +19,7 @@ namespace Bridezo.Controls.Base
 
         private float visibility;
         private bool isShown;
+        private TransitionMask hideTransition = TransitionMask.Fade;
 
         public event EventHandler Shown;
         public event EventHandler Hidden;
@@ -68,9 +69,18 @@ namespace Bridezo.Controls.Base
             Change( VState.Shown, mode, 1f );
         }
 
+        /// <summary>
+        /// How Hide takes the form away.
+        /// </summary>
+        public TransitionMask HideTransition
+        {
+            get { return hideTransition; }
+            set { hideTransition = value; }
+        }
+
         public virtual void Hide()
         {
-            Hide( TransitionMask.Fade );
+            Hide( hideTransition );
         }
 
         public void Hide( TransitionMask mode )
