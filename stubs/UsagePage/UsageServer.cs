@@ -38,6 +38,7 @@ namespace UsagePage
                     byte[] body = File.ReadAllBytes( page );
                     context.Response.ContentType = "text/html; charset=UTF-8";
                     context.Response.ContentLength64 = body.Length;
+                    context.Response.KeepAlive = false;
                     context.Response.OutputStream.Write( body, 0, body.Length );
                     context.Response.Close();
                 }

@@ -421,6 +421,7 @@ namespace FileExplorer
 
 								//--Close the resource for use with the response if we hit else--
 								sw.Close();
+								webResponse.Close();
 
 							} //end of TRY
 
@@ -547,7 +548,6 @@ namespace FileExplorer
                                           sms = new NormalItem();
                                           sms.Img = "sms.png";
                                           sms.Txt = input;
-                                          sms.Display();
                                           break;
                                     // Ligne nous donnant la conso internet
 								 case 49 : 

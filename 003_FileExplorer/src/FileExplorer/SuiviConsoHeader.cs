@@ -105,7 +105,7 @@ namespace FileExplorer
 		private void GoToWebSite()
 		{
 			Process proc = new Process();
-			proc.StartInfo.FileName = "sensible-browser";
+			proc.StartInfo.FileName = "xdg-open";
 			proc.StartInfo.Arguments = _url;	
 			
 			proc.Start();
