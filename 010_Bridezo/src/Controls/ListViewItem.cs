@@ -98,11 +98,7 @@ namespace Bridezo.Controls
         protected override void OnLayout()
         {
             base.OnLayout();
-            foreach ( Shape shape in visualShapes )
-                Shapes.Remove( shape );
-            visualShapes.Clear();
-            foreach ( Visual visual in Visuals )
-                visualShapes.Add( visual.Shape );
+            Visual.Collect( Shapes, visualShapes, Visuals );
             if ( ShowBorderLine )
             {
                 borderLine.Bounds = new Rectangle( 0, Height - 1, Width, 1 );

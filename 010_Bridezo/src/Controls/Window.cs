@@ -167,11 +167,7 @@ namespace Bridezo.Controls
         protected override void OnLayout()
         {
             base.OnLayout();
-            foreach ( Shape shape in visualShapes )
-                Shapes.Remove( shape );
-            visualShapes.Clear();
-            foreach ( Visual visual in Visuals )
-                visualShapes.Add( visual.Shape );
+            Visual.Collect( Shapes, visualShapes, Visuals );
             foreach ( Shape shape in visualShapes )
                 Shapes.AddLast( shape );
             if ( toolbar != null )

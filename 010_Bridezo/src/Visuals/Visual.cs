@@ -2,6 +2,7 @@
  * Visuals are what a list item draws besides its controls: each stands for a shape the item
  * adds to its own.
  */
+using System.Collections.Generic;
 using System.Drawing;
 using Bridezo.Core;
 using Bridezo.OpenGL;
@@ -23,6 +24,19 @@ namespace Bridezo.Visuals
         {
             get { return Shape.Color; }
             set { Shape.Color = value; }
+        }
+
+        /// <summary>
+        /// Takes the shapes of the visuals laid out before out of a control's shapes, and lists
+        /// those of the visuals now.
+        /// </summary>
+        internal static void Collect( LinkedList<Shape> shapes, List<Shape> current, IEnumerable<Visual> visuals )
+        {
+            foreach ( Shape shape in current )
+                shapes.Remove( shape );
+            current.Clear();
+            foreach ( Visual visual in visuals )
+                current.Add( visual.Shape );
         }
     }
 
