@@ -58,8 +58,13 @@ namespace Bridezo.Tests
             return tree.Items.OfType<Control>().SelectMany( i => TestScreen.Find<Label>( i ) ).Select( l => l.Text ).ToArray();
         }
 
+        /// <summary>
+        /// Taps once what shows there has faded in, and lets what it starts end.
+        /// </summary>
         private static void Tap( int x, int y )
         {
+            Thread.Sleep( 600 );
+            Screen.Current.Update();
             TestScreen.Tap( new System.Drawing.Point( x, y ) );
             Thread.Sleep( 600 );
             Screen.Current.Update();
