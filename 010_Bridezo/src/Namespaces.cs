@@ -1,51 +1,80 @@
 /*
- * Namespaces that the older programs import and that hold nothing they use.
+ * Namespaces that the programs import and that hold nothing else yet: each gets one empty class
+ * so that its using directives compile.
  */
+namespace Bridezo.Drawing
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Extensions
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Resources.Shapes
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Shapes.Effects
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Windows.Forms
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
 namespace Bridezo.Collections
 {
-    internal static class NamespaceDoc
+    public static class NamespaceDoc
     {
     }
 }
 
 namespace Bridezo.Controls.Animations
 {
-    internal static class NamespaceDoc
+    public static class NamespaceDoc
     {
     }
 }
 
 namespace Bridezo.Controls.Layouts
 {
-    internal static class NamespaceDoc
+    public static class NamespaceDoc
     {
     }
 }
 
 namespace Bridezo.Input
 {
-    internal static class NamespaceDoc
+    public static class NamespaceDoc
     {
     }
 }
 
 namespace Bridezo.Traits
 {
-    internal static class NamespaceDoc
+    public static class NamespaceDoc
     {
     }
 }
 
 namespace Bridezo.Sound
 {
-    internal static class NamespaceDoc
-    {
-    }
-}
-
-namespace Bridezo.Debug
-{
-    internal static class NamespaceDoc
+    public static class NamespaceDoc
     {
     }
 }

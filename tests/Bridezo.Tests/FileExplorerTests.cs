@@ -64,7 +64,7 @@ namespace Bridezo.Tests
         private void Menu( params string[] path )
         {
             TestScreen.Tap( TestScreen.Center( window.RightButton ) );
-            var items = window.RightMenu.Items;
+            var items = window.RightMenu.Controls.ToList();
             foreach ( string text in path )
             {
                 Wait( 400 );

@@ -39,6 +39,7 @@ namespace Bridezo.Controls
         /// <summary>The bounds changed size.</summary>
         Bounds = Size,
         LayoutAppearance = Layout | Appearance,
+        Transformation = 0x100,
         Redraw = Appearance,
         LayoutMask = Layout | Size | Width | Margin | Controls,
     }

@@ -18,6 +18,7 @@ namespace Bridezo.Controls
         private int? right;
         private int? bottom;
         private bool centered;
+        private bool verticalCentered;
 
         public Margin( int all )
             : this( all, all, all, all )
@@ -41,6 +42,19 @@ namespace Bridezo.Controls
             this.right = right;
             this.bottom = bottom;
             centered = false;
+            verticalCentered = false;
+        }
+
+        public int? Left { get { return left; } set { left = value; } }
+
+        /// <summary>
+        /// Whether the control is placed in the middle, from top to bottom, where its top and
+        /// bottom margins are unset.
+        /// </summary>
+        public bool VerticalCentered
+        {
+            get { return verticalCentered; }
+            set { verticalCentered = value; }
         }
 
         public int LeftZero { get { return left ?? 0; } }
@@ -57,6 +71,14 @@ namespace Bridezo.Controls
         public int Height { get { return ( top ?? 0 ) + ( bottom ?? 0 ); } }
 
         /// <summary>
+        /// The part of the rectangle inside the margin.
+        /// </summary>
+        public Rectangle LayoutChild( Rectangle rect )
+        {
+            return new Rectangle( rect.X + LeftZero, rect.Y + TopZero, System.Math.Max( 0, rect.Width - Width ), System.Math.Max( 0, rect.Height - Height ) );
+        }
+
+        /// <summary>
         /// Places bounds in a container of the client size.
         /// </summary>
         public Rectangle Layout( Rectangle bounds, Size clientSize )
@@ -64,7 +86,10 @@ namespace Bridezo.Controls
             int x = bounds.X, width = bounds.Width;
             Place( left, right, clientSize.Width, ref x, ref width );
             int y = bounds.Y, height = bounds.Height;
-            Place( top, bottom, clientSize.Height, ref y, ref height );
+            if ( VerticalCentered && !top.HasValue && !bottom.HasValue )
+                y = ( clientSize.Height - height ) / 2;
+            else
+                Place( top, bottom, clientSize.Height, ref y, ref height );
             return new Rectangle( x, y, width, height );
         }
 

@@ -1,7 +1,7 @@
 /*
- * A line of a context menu: its text, a check mark when Checked is true, and an arrow when it
- * has items of its own. A tap on an item with items opens them in a menu of their own; on any
- * other it raises Tap and Click and closes the menus.
+ * A line of a context menu or of a toolbar's menu: its text, a check mark when Checked is true,
+ * and an arrow when it has items of its own. A tap on an item with items opens them in a menu of
+ * their own; on any other it raises Tap, its command and Click, and closes the menus.
  */
 using System;
 using System.Collections.Generic;
@@ -11,38 +11,21 @@ using Bridezo.Shapes;
 
 namespace Bridezo.Controls
 {
-    public class MenuItem : Control
+    public class MenuItem : TextItem
     {
-        public const int ItemHeight = 56;
-
-        private readonly StringShape check = new StringShape() { Text = "\u2713", Alignment = Alignment.Center, LineAlignment = Alignment.Center };
-        private readonly StringShape text = new StringShape() { LineAlignment = Alignment.Center };
-        private readonly StringShape arrow = new StringShape() { Text = "\u25c2", Alignment = Alignment.Center, LineAlignment = Alignment.Center };
+        private readonly StringShape check = new StringShape() { Text = "\u2713", Alignment = Alignment.Center, LineAlignment = Alignment.Center, Color = Color.Black };
+        private readonly StringShape arrow = new StringShape() { Text = "\u25c2", Alignment = Alignment.Center, LineAlignment = Alignment.Center, Color = Color.Black };
         private readonly List<Control> items = new List<Control>();
         private bool? isChecked;
         private ContextMenu subMenu;
 
         public event EventHandler Click;
-        public event EventHandler<TapEventArgs> Tap;
-
-        public MenuItem()
-        {
-            Height = ItemHeight;
-            Shapes.AddLast( check );
-            Shapes.AddLast( text );
-            Shapes.AddLast( arrow );
-        }
 
         public MenuItem( string text )
-            : this()
+            : base( text )
         {
-            Text = text;
-        }
-
-        public string Text
-        {
-            get { return text.Text; }
-            set { text.Text = value; }
+            Shapes.AddLast( check );
+            Shapes.AddLast( arrow );
         }
 
         /// <summary>
@@ -67,7 +50,7 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
-        /// The menu the item is in.
+        /// The context menu the item is in.
         /// </summary>
         public ContextMenu Menu
         {
@@ -79,9 +62,14 @@ namespace Bridezo.Controls
             return AddItem( text, null );
         }
 
+        /// <summary>
+        /// Adds an item of the item's own, with a check state unless that is null.
+        /// </summary>
         public MenuItem AddItem( string text, bool? isChecked )
         {
-            MenuItem item = new MenuItem( text ) { Checked = isChecked };
+            MenuItem item = new MenuItem( text ) { Checked = isChecked, TextColor = Color.Black };
+            if ( isChecked != null )
+                item.Padding = new Margin( 40, 0, 12, 0 );
             items.Add( item );
             return item;
         }
@@ -93,25 +81,29 @@ namespace Bridezo.Controls
 
         protected internal override void OnTap( TapEventArgs e )
         {
-            e.Handled = true;
             if ( items.Count > 0 )
             {
+                e.Handled = true;
                 if ( subMenu == null )
                 {
                     subMenu = new ContextMenu() { Width = Menu.Width, Owner = Menu };
                     foreach ( Control item in items )
-                        subMenu.Add( item );
+                        subMenu.Controls.Add( item );
                 }
                 subMenu.Show( this );
                 return;
             }
-            ContextMenu menu = Menu;
-            if ( menu != null )
-                menu.HideAll();
-            if ( Tap != null )
-                Tap( this, e );
+            base.OnTap( e );
+            for ( Control c = Parent; c != null; c = c.Parent )
+            {
+                Toolbar toolbar = c as Toolbar;
+                if ( toolbar != null )
+                    toolbar.IsExpanded = false;
+            }
             if ( Click != null )
                 Click( this, EventArgs.Empty );
+            if ( Menu != null )
+                Menu.HideAll();
         }
 
         protected override void OnLayout()
@@ -119,10 +111,8 @@ namespace Bridezo.Controls
             base.OnLayout();
             check.Bounds = new Rectangle( 0, 0, 40, Height );
             check.Visible = isChecked == true;
-            text.Bounds = new Rectangle( 40, 0, Width - 80, Height );
             arrow.Bounds = new Rectangle( Width - 40, 0, 40, Height );
             arrow.Visible = items.Count > 0;
-            check.Color = text.Color = arrow.Color = Enabled ? Color.Black : Color.Gray;
         }
     }
 

@@ -14,6 +14,7 @@ using System.Drawing;
 using Bridezo.Animations;
 using Bridezo.Controls;
 using Bridezo.OpenGL;
+using Bridezo.Controls.Base;
 
 namespace Bridezo.Core
 {
@@ -34,6 +35,7 @@ namespace Bridezo.Core
         private bool invalid = true;
         private Renderer renderer;
         private Label busyLabel;
+        private readonly List<Action> scheduled = new List<Action>();
 
         public event EventHandler ViewChanged;
         public event EventHandler Closed;
@@ -211,6 +213,16 @@ namespace Bridezo.Core
         }
 
         /// <summary>
+        /// Runs the action, from any thread, on the screen's thread with the next update.
+        /// </summary>
+        public void Schedule( Action action )
+        {
+            lock ( scheduled )
+                scheduled.Add( action );
+            Invalidate();
+        }
+
+        /// <summary>
         /// Whether a frame has to be drawn; drawing one clears it.
         /// </summary>
         public bool IsInvalid
@@ -224,6 +236,14 @@ namespace Bridezo.Core
         /// </summary>
         public void Update()
         {
+            Action[] actions;
+            lock ( scheduled )
+            {
+                actions = scheduled.ToArray();
+                scheduled.Clear();
+            }
+            foreach ( Action action in actions )
+                action();
             Animator.Tick( Environment.TickCount );
             CheckLongPress();
             for ( int pass = 0; pass < MaxLayoutPasses; pass++ )
@@ -251,6 +271,9 @@ namespace Bridezo.Core
             List<Control> roots = new List<Control>( Roots );
             for ( int i = roots.Count - 1; i >= 0; i-- )
             {
+                FormBase form = roots[ i ] as FormBase;
+                if ( form != null && !form.IsShown )
+                    continue;
                 Control hit = HitTest( roots[ i ], point );
                 if ( hit != null )
                     return hit;
@@ -260,7 +283,7 @@ namespace Bridezo.Core
 
         private static Control HitTest( Control control, Point point )
         {
-            if ( !control.Visible || !control.Enabled || control.Opacity == 0 || !control.Bounds.Contains( point ) )
+            if ( !control.Visible || !control.Enabled || !control.Bounds.Contains( point ) )
                 return null;
             CompositeControlBase composite = control as CompositeControlBase;
             if ( composite != null )
@@ -374,9 +397,10 @@ namespace Bridezo.Core
             if ( touch.IsMotionDetected || touch.IsLongPressed || touch.IsTooTongPressed )
                 return;
             TapEventArgs tap = new TapEventArgs();
+            Control before = focused;
             for ( Control c = touchTarget; c != null && !tap.Handled; c = c.Parent )
                 c.OnTap( tap );
-            for ( Control c = touchTarget; c != null; c = c.Parent )
+            for ( Control c = touchTarget; c != null && focused == before; c = c.Parent )
             {
                 if ( c.CanFocus )
                 {
@@ -386,15 +410,40 @@ namespace Bridezo.Core
             }
         }
 
+        /// <summary>
+        /// The focused control while it is on the screen, else the window.
+        /// </summary>
+        private Control KeyTarget
+        {
+            get
+            {
+                Control root = focused;
+                while ( root != null && root.Parent != null )
+                    root = root.Parent;
+                return root != null && ( root == view || attached.Contains( root ) ) ? focused : view;
+            }
+        }
+
         public void KeyDown( System.Windows.Forms.KeyEventArgs e )
         {
-            for ( Control c = focused; c != null && !e.Handled; c = c.Parent )
+            FormBase form = attached.Count > 0 ? attached[ attached.Count - 1 ] as FormBase : null;
+            if ( form != null && form.IsShown && ( e.KeyCode == System.Windows.Forms.Keys.Escape || e.KeyCode == System.Windows.Forms.Keys.Return ) )
+            {
+                // The back key closes what is open over the window, Enter answers a dialog OK.
+                DialogBase dialog = form as DialogBase;
+                if ( dialog != null )
+                    dialog.Result = e.KeyCode == System.Windows.Forms.Keys.Return ? DialogResult.OK : DialogResult.Cancel;
+                form.Hide();
+                e.SuppressKeyPress = true;
+                return;
+            }
+            for ( Control c = KeyTarget; c != null && !e.Handled; c = c.Parent )
                 c.OnKeyDown( e );
         }
 
         public void KeyPress( System.Windows.Forms.KeyPressEventArgs e )
         {
-            for ( Control c = focused; c != null && !e.Handled; c = c.Parent )
+            for ( Control c = KeyTarget; c != null && !e.Handled; c = c.Parent )
                 c.OnKeyPress( e );
         }
 

@@ -26,6 +26,11 @@ namespace Bridezo.UI
             return new PropertyAccessor<C, T>( name, getter, setter );
         }
 
+        /// <summary>
+        /// Whether the object has the property.
+        /// </summary>
+        internal abstract bool Accepts( IPropertyObject obj );
+
         internal abstract object GetValue( IPropertyObject obj );
         internal abstract void SetValue( IPropertyObject obj, object value );
 
@@ -107,6 +112,11 @@ namespace Bridezo.UI
             this.setter = setter;
         }
 
+        internal override bool Accepts( IPropertyObject obj )
+        {
+            return obj is C;
+        }
+
         internal override object GetValue( IPropertyObject obj )
         {
             return getter( (C)obj );
@@ -115,6 +125,14 @@ namespace Bridezo.UI
         internal override void SetValue( IPropertyObject obj, object value )
         {
             setter( (C)obj, (T)value );
+        }
+
+        /// <summary>
+        /// Animates the property of the target as the transition says.
+        /// </summary>
+        public void Animate( C target, Transition transition )
+        {
+            BeginAnimation( target, transition );
         }
 
         /// <summary>

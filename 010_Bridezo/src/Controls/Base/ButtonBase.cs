@@ -1,10 +1,11 @@
 /*
  * The base of buttons: a touch on one puts it in its Pressed state until the touch ends, and a
- * tap raises Click. A toggle button stays down after a tap until the next one; DownChanged tells
+ * tap raises Click and its Command. A toggle button stays down after a tap until the next one; DownChanged tells
  * of each change of IsDown.
  */
 using System;
 using Bridezo.UI;
+using Bridezo.Windows;
 
 namespace Bridezo.Controls.Base
 {
@@ -15,6 +16,11 @@ namespace Bridezo.Controls.Base
 
         public event EventHandler Click;
         public event EventHandler DownChanged;
+
+        /// <summary>
+        /// The command that a tap raises.
+        /// </summary>
+        public ICommand Command { get; set; }
 
         public bool Toggle { get; set; }
 
@@ -49,6 +55,12 @@ namespace Bridezo.Controls.Base
                 DownChanged( this, EventArgs.Empty );
         }
 
+        protected override void OnEnabledChanged()
+        {
+            Opacity = Enabled ? 255 : 80;
+            base.OnEnabledChanged();
+        }
+
         protected internal override void OnTouchDown( TouchEventArgs e )
         {
             isPressed = true;
@@ -70,6 +82,8 @@ namespace Bridezo.Controls.Base
                 IsDown = !isDown;
             base.OnTap( e );
             e.Handled = true;
+            if ( Command != null )
+                RaiseCommand( Command );
             OnClick();
         }
 
