@@ -16,6 +16,8 @@ namespace Bridezo.Controls
         StretchHorizontal = 0x08,
         /// <summary>The window has no close key of its own: its controls close it.</summary>
         NotCloseable = 0x10,
+        /// <summary>The control takes touches and the whole area its container offers.</summary>
+        Fill = HitTestVisible | StretchHorizontal,
     }
 
     /// <summary>
@@ -34,6 +36,10 @@ namespace Bridezo.Controls
         Internal = 0x40,
         /// <summary>The children changed.</summary>
         Controls = 0x80,
+        /// <summary>The control's container has to lay it out again.</summary>
+        Parent = 0x100,
+        /// <summary>The bounds changed size.</summary>
+        Bounds = Size,
         LayoutAppearance = Layout | Appearance,
         Transformation = 0x100,
         Redraw = Appearance,

@@ -29,7 +29,8 @@ namespace Bridezo.OpenGL
         Right = Far,
         Bottom = Far,
         CenterCenter = Center,
-        TopLeft = Near
+        TopLeft = Near,
+        MiddleLeft = Near
     }
 
     [Flags]
@@ -43,7 +44,10 @@ namespace Bridezo.OpenGL
         Ellipsis = SingleLine,
         /// <summary>Lines that do not fit the height are left out.</summary>
         Truncate = 4,
-        Multiline = WordWrap
+        Multiline = WordWrap,
+        /// <summary>Lines as long as the width, as many as the text needs.</summary>
+        Auto = WordWrap,
+        TrimWidth = WordWrap
     }
 
     public class FontSprite

@@ -31,6 +31,7 @@ namespace Bridezo.Controls.Base
 
         private float visibility;
         private bool isShown;
+        private TransitionMask hideTransition = TransitionMask.Fade;
         private bool settled;
 
         public event EventHandler Shown;
@@ -85,9 +86,18 @@ namespace Bridezo.Controls.Base
             Change( VState.Shown, mode, 1f );
         }
 
+        /// <summary>
+        /// How Hide takes the form away.
+        /// </summary>
+        public TransitionMask HideTransition
+        {
+            get { return hideTransition; }
+            set { hideTransition = value; }
+        }
+
         public virtual void Hide()
         {
-            Hide( TransitionMask.Fade );
+            Hide( hideTransition );
         }
 
         public void Hide( TransitionMask mode )
