@@ -8,7 +8,6 @@ using Bridezo.Controls;
 using Microsoft.WindowsMobile.PocketOutlook;
 using OutlookHub.Models;
 using MAPIdotnet;
-using MAPIdotnet.Extensions;
 
 namespace OutlookHub
 {

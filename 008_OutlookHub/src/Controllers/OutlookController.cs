@@ -14,7 +14,9 @@ namespace OutlookHub.Controllers
 
         private void OnDeleteContact(object sender, CommandEventArgs e)
         {
-            var arg = e.Object as Contact;
+            var arg = e.Object as ContactData;
+            if (arg != null)
+                arg.Contact.Delete();
         }
     }
 }

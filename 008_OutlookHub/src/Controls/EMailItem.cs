@@ -23,8 +23,6 @@ using Bridezo.Controls.Base;
 using Bridezo.Shapes;
 using Bridezo.Widgets;
 
-using WindowState = System.Windows.WindowState;
-
 namespace OutlookHub.Controls
 {
     public class EMailItem : ContainerItem

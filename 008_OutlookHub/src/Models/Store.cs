@@ -1,6 +1,5 @@
 using MAPIdotnet;
 using Bridezo.Windows;
-using Microsoft.WindowsMobile.PocketOutlook.MessageInterception;
 
 namespace OutlookHub.Models
 {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using OutlookHub.Images;
 using OutlookHub.Models;
 using OutlookHub.Utils;
-using OutlookHub.Notification;
 using OutlookHub.Controllers;
 
 using Bridezo;
@@ -30,7 +29,6 @@ using Bridezo.Controls.Base;
 using Bridezo.Shapes;
 using Bridezo.Widgets;
 
-using WindowState = System.Windows.WindowState;
 using Microsoft.WindowsMobile.PocketOutlook;
 
 namespace OutlookHub.Pages

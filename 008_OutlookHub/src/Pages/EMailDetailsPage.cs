@@ -33,7 +33,7 @@ namespace OutlookHub.Pages
         private void InitializePage()
         {
             // Styling
-            this.Styles = Styles.StylePool.EmailDetails;
+            this.Styles = OutlookHub.Styles.StylePool.EmailDetails;
             Title = "EMAIL DETAILS";
 
             this.SetTransition(350, TransitionMask.SlideFromRight, TransitionMask.SlideFromRight);
@@ -120,23 +120,21 @@ namespace OutlookHub.Pages
             {
                 int t = Environment.TickCount;
 
-                ThreadPool.QueueUserWorkItem(new WaitCallback(o =>
-                                                                  {
-                                                                      Thread.CurrentThread.Priority = ThreadPriority.Lowest;
-                                                                      Thread.Sleep(0);
-                                                                      // do long task
-                                                                      string body = msg.Body.HtmlToAscii();
-
-
-                                                                      // Delay to guarantee a more or less fluid transition animation
-                                                                      Thread.Sleep(100);
-
-                                                                      // update UI with final result
-                                                                      Invoke(new ThreadStart(delegate
-                                                                                                 {
-                                                                                                     SetText(body);
-                                                                                                 }));
-                                                                  }));
+                ThreadPool.QueueUserWorkItem(delegate(object o)
+                {
+                    // A message that can't be read shows the error on the UI thread.
+                    try
+                    {
+                        LoadBody(o);
+                    }
+                    catch (Exception ex)
+                    {
+                        Invoke(new ThreadStart(delegate
+                        {
+                            Bridezo.Controls.Forms.MessageDialog.Show("ERROR", ex.Message, GoBack, GoBack);
+                        }));
+                    }
+                });
                 int d = Environment.TickCount - t;
                 Trace.WriteLine("Delay = " + d);
             }

@@ -11,7 +11,7 @@ namespace OutlookHub.Utils
             string sansHTML = htmlContent;
             sansHTML = sansHTML.Replace("<br/>", "\n");
             sansHTML = Regex.Replace(sansHTML, "<(.|\\n)*?>", string.Empty);
-            sansHTML = sansHTML.Replace("&quot;", "\"").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&nbsp;", "\n");
+            sansHTML = sansHTML.Replace("&quot;", "\"").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&nbsp;", " ").Replace("&amp;", "&");
             sansHTML = sansHTML.Trim(new[] { ' ', '\t', '\n', '\r' });
             return sansHTML;
         }
