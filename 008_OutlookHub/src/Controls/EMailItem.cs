@@ -9,11 +9,6 @@ using Bridezo.OpenGL;
 using Bridezo.UI;
 
 using Bridezo.Drawing;
-using Bridezo.Effects;
-using Bridezo.Drawing.Filters;
-
-using Bridezo.Input.Gestures;
-using Bridezo.Controls.Primitives;
 
 using Bridezo.Controls;
 using Bridezo.Windows;
@@ -21,7 +16,6 @@ using Bridezo.Animations;
 using Bridezo.Controls.Base;
 
 using Bridezo.Shapes;
-using Bridezo.Widgets;
 
 namespace OutlookHub.Controls
 {

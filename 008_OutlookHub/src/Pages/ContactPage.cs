@@ -15,11 +15,6 @@ using Bridezo.OpenGL;
 using Bridezo.OpenGL.Native;
 
 using Bridezo.Drawing;
-using Bridezo.Effects;
-using Bridezo.Drawing.Filters;
-
-using Bridezo.Input.Gestures;
-using Bridezo.Controls.Primitives;
 
 using Bridezo.Controls;
 using Bridezo.Windows;
@@ -27,7 +22,6 @@ using Bridezo.Animations;
 using Bridezo.Controls.Base;
 
 using Bridezo.Shapes;
-using Bridezo.Widgets;
 
 using Microsoft.WindowsMobile.PocketOutlook;
 
