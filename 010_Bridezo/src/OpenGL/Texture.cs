@@ -10,6 +10,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using Bridezo.Drawing;
 using Bridezo.OpenGL.Native;
 
 namespace Bridezo.OpenGL
@@ -21,6 +22,13 @@ namespace Bridezo.OpenGL
         private Size storageSize;
         private uint id;
         private bool loaded;
+
+        /// <summary>
+        /// An empty texture, to be drawn on through CreateCanvas.
+        /// </summary>
+        public Texture()
+        {
+        }
 
         public Texture( Bitmap bitmap )
         {
@@ -41,6 +49,26 @@ namespace Bridezo.OpenGL
         {
             using ( Stream stream = Assembly.GetCallingAssembly().GetManifestResourceStream( name ) )
                 return FromStream( stream );
+        }
+
+        /// <summary>
+        /// Loads a PNG embedded in the calling assembly under its manifest name; the pixels are
+        /// kept as RGBA whatever the format, and mask changes nothing here.
+        /// </summary>
+        [MethodImpl( MethodImplOptions.NoInlining )]
+        public static Texture FromResource( string name, TextureFormat format, bool mask )
+        {
+            using ( Stream stream = Assembly.GetCallingAssembly().GetManifestResourceStream( name ) )
+                return FromStream( stream );
+        }
+
+        /// <summary>
+        /// Gives a canvas of the size to draw the texture's new pixels on; the pixels of the color
+        /// key stay transparent. The texture takes the pixels when the canvas is disposed.
+        /// </summary>
+        public DrawingCanvas CreateCanvas( int width, int height, TextureFormat format, Color colorKey )
+        {
+            return new DrawingCanvas( this, width, height, colorKey );
         }
 
         public Size Size { get { return size; } }
