@@ -66,6 +66,14 @@ namespace Bridezo
             this.scaleY = scaleY;
         }
 
+        /// <summary>
+        /// A scale in three dimensions; the screen is flat, so the z factor changes nothing.
+        /// </summary>
+        public ScaleTransform( float scaleX, float scaleY, float scaleZ )
+            : this( scaleX, scaleY )
+        {
+        }
+
         public float ScaleX { get { return scaleX; } set { scaleX = value; } }
         public float ScaleY { get { return scaleY; } set { scaleY = value; } }
 

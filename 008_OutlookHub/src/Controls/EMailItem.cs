@@ -82,7 +82,7 @@ namespace OutlookHub.Controls
             checkBox = new CheckBox { Margin = new Margin(false, true) { Left=5}, Width=0, Visible=false };
             checkBox.CheckedChanged += checkBox_CheckedChanged;
 
-            StackPanel stackRoot = new StackPanel { Margin = Margin.Zero, FillControlIndex = 1, Orientation = StackPanelOrientation.Far};
+            StackPanel stackRoot = new StackPanel { Margin = Margin.Zero, FillControlIndex = 1, Orientation = StackPanelOrientation.Horizontal};
             stackRoot.Controls.Add(checkBox, stackPanel, stackPanel1);
 
             AutoHeight = false;

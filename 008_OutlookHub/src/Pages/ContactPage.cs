@@ -127,7 +127,7 @@ namespace OutlookHub.Pages
             {
                 controller.RemoveValue(contact);
 
-                var window = e.Owner.GetWindow();
+                var window = e.Owner.Window;
                 if (window != null)
                     window.GoBack();
             }

@@ -70,11 +70,11 @@ namespace OutlookHub.Styles
             {
                 TextColor = PhoneColors.Black
             });
-            EMails.SetClass<ScrollViewer>(new ScrollViewerStyle()
+            EMails.SetClass<ScrollPanel>(new ScrollViewerStyle()
             {
                 ScrollbarColor = PhoneColors.Black
             });
-            EmailDetails.SetClass<ScrollViewer>(new ScrollViewerStyle()
+            EmailDetails.SetClass<ScrollPanel>(new ScrollViewerStyle()
             {
                 ScrollbarColor = PhoneColors.Black
             });

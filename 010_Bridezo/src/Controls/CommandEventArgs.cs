@@ -15,6 +15,11 @@ namespace Bridezo.Controls
 
         public ICommand Command { get; private set; }
         public object Object { get; set; }
+
+        /// <summary>
+        /// The control that raised the command.
+        /// </summary>
+        public Control Owner { get; set; }
         public bool Handled { get; set; }
     }
 }

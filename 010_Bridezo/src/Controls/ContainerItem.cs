@@ -23,6 +23,12 @@ namespace Bridezo.Controls
 
         public bool AutoHeight { get; set; }
 
+        internal override void OnChildSizeChanged( Control child )
+        {
+            if ( AutoHeight )
+                Invalidate( InvalidationFlag.Layout );
+        }
+
         protected override void OnLayout()
         {
             if ( AutoHeight && control != null && control.Height > 0 )

@@ -18,6 +18,7 @@ namespace Bridezo.Controls
         public ContextMenu()
         {
             catcher.Tap += delegate { Hide(); };
+            Styles.SetClass<MenuItem>( new Bridezo.Windows.Style() { TextColor = Color.Black } );
             Hidden += delegate { Screen.Detach( catcher ); };
         }
 
@@ -29,6 +30,20 @@ namespace Bridezo.Controls
         public Control AnchorControl
         {
             get { return anchorControl; }
+        }
+
+        /// <summary>
+        /// The menu's items; one that raises a command closes the menu.
+        /// </summary>
+        public ControlCollection Items
+        {
+            get { return Controls; }
+        }
+
+        protected override void OnCommand( CommandEventArgs e )
+        {
+            base.OnCommand( e );
+            Hide();
         }
 
         public MenuItem AddItem( string text )

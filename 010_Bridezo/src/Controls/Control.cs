@@ -436,6 +436,15 @@ namespace Bridezo.Controls
             set { controlFlags = value; }
         }
 
+        /// <summary>
+        /// Whether the control takes pans.
+        /// </summary>
+        public bool CanPan
+        {
+            get { return ( controlFlags & ControlFlags.CanPan ) != 0; }
+            set { controlFlags = value ? controlFlags | ControlFlags.CanPan : controlFlags & ~ControlFlags.CanPan; }
+        }
+
         #endregion
 
         #region Layout
@@ -515,8 +524,18 @@ namespace Bridezo.Controls
         protected virtual void OnSizeChanged()
         {
             Invalidate( InvalidationFlag.Size );
+            if ( parent != null )
+                parent.OnChildSizeChanged( this );
             if ( SizeChanged != null )
                 SizeChanged( this, EventArgs.Empty );
+        }
+
+        /// <summary>
+        /// Called when a child's size changed; a panel that lays its children out by their sizes
+        /// lays them out again.
+        /// </summary>
+        internal virtual void OnChildSizeChanged( Control child )
+        {
         }
 
         /// <summary>
@@ -637,8 +656,15 @@ namespace Bridezo.Controls
         /// Routes the command from the control up through its parents until one handles it, then
         /// raises the command's Executed.
         /// </summary>
+        public void RaiseCommand( ICommand command )
+        {
+            RaiseCommand( new CommandEventArgs( command ) );
+        }
+
         public void RaiseCommand( CommandEventArgs e )
         {
+            if ( e.Owner == null )
+                e.Owner = this;
             for ( Control c = this; c != null && !e.Handled; c = c.RoutingParent )
                 c.OnCommand( e );
             Command command = e.Command as Command;
@@ -666,6 +692,11 @@ namespace Bridezo.Controls
         public void Invoke( Action action )
         {
             Screen.Current.Schedule( action );
+        }
+
+        public void Invoke( Delegate method )
+        {
+            Invoke( delegate { method.DynamicInvoke(); } );
         }
 
         #endregion
@@ -698,6 +729,12 @@ namespace Bridezo.Controls
         }
 
         #endregion
+
+        protected static void DisposeObject( IDisposable obj )
+        {
+            if ( obj != null )
+                obj.Dispose();
+        }
 
         public void Dispose()
         {

@@ -36,5 +36,10 @@ namespace Bridezo.Controls
         {
             get { return touch.HorizontalMotion; }
         }
+
+        public PanDirection Direction
+        {
+            get { return touch.Direction; }
+        }
     }
 }

@@ -21,7 +21,24 @@ namespace Bridezo.Controls
             IsFocusable = false;
         }
 
-        public object DataValue { get; set; }
+        private object dataValue;
+
+        public object DataValue
+        {
+            get { return dataValue; }
+            set
+            {
+                dataValue = value;
+                OnDataChanged();
+            }
+        }
+
+        /// <summary>
+        /// Called when the item is given a value, for it to show.
+        /// </summary>
+        protected virtual void OnDataChanged()
+        {
+        }
 
         /// <summary>
         /// The list the item is in, while it is in one.

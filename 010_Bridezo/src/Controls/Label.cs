@@ -89,7 +89,9 @@ namespace Bridezo.Controls
             if ( AutoSize && Font != null && Text != null )
             {
                 Size size = Font.MeasureString( Text );
-                Size = new Size( (int)( size.Width * FontScale ) + 1, (int)( size.Height * FontScale ) + 1 );
+                if ( ( LineMode & LineMode.Wrap ) != 0 && Width > 0 )
+                    size = new Size( (int)( Width / FontScale ), Font.WordWrapLines( Text, new Size( (int)( Width / FontScale ), 0 ), 0 ).Count * Font.CharHeight );
+                Size = new Size( Margin.StretchesWidth ? Width : (int)( size.Width * FontScale ) + 1, (int)( size.Height * FontScale ) + 1 );
             }
             base.OnLayout();
             textShape.Bounds = ClientBounds;

@@ -53,6 +53,21 @@ namespace Bridezo.Controls
         public int ItemHeight { get; set; }
 
         public bool KeepItems { get; set; }
+
+        /// <summary>
+        /// Whether a controller shows the header of a group that has no values.
+        /// </summary>
+        public bool AlwaysShowGroupHeader { get; set; }
+
+        /// <summary>
+        /// The margin of each item in the list.
+        /// </summary>
+        public Margin ContainerMargin { get; set; }
+
+        /// <summary>
+        /// Whether the items squeeze together when the list is pulled past its end; they don't here.
+        /// </summary>
+        public bool Squeeze { get; set; }
         public bool Multiselect { get; set; }
 
         public int YOffset
@@ -139,7 +154,7 @@ namespace Bridezo.Controls
             if ( item == null || !items.Contains( item ) )
                 return base.GetLayoutArea( child, ref bounds );
             int height = GetItemHeight( item );
-            bounds = new Rectangle( 0, layoutTop, ClientBounds.Width, height );
+            bounds = ContainerMargin.LayoutChild( new Rectangle( 0, layoutTop, ClientBounds.Width, height ) );
             layoutTop += height;
             return bounds;
         }

@@ -2,7 +2,7 @@
  * Shows a sequence of values in a ListView as items of one class: it makes an item for each
  * value, lets InitializeItem set a new item up and UpdateItem fill it from its value, and, with
  * group descriptors, puts the values under a header for the group that GetDescriptorFromValue
- * names for each (groups without values are left out).
+ * names for each (groups without values are left out, unless the list always shows headers).
  */
 using System;
 using System.Collections.Generic;
@@ -84,9 +84,11 @@ namespace Bridezo.Controls
                 {
                     if ( groups.ContainsKey( descriptor ) )
                     {
-                        source.Add( new ListViewGroup( descriptor.Name ) );
+                        source.Add( new ListViewGroup( descriptor.Name ) { ListView = listView } );
                         source.AddRange( groups[ descriptor ] );
                     }
+                    else if ( listView.AlwaysShowGroupHeader )
+                        source.Add( new ListViewGroup( descriptor.Name ) { ListView = listView } );
                 }
             }
             else
@@ -198,5 +200,15 @@ namespace Bridezo.Controls
         }
 
         public string Name { get; private set; }
+
+        internal ListView ListView { get; set; }
+
+        /// <summary>
+        /// Scrolls the list until the group's item of the index can be seen.
+        /// </summary>
+        public void BringItemIntoView( int index, bool animated )
+        {
+            ListView.BringItemIntoView( ListView.ItemsSource.IndexOf( this ) + 1 + index, animated );
+        }
     }
 }

@@ -40,6 +40,16 @@ namespace Bridezo.Controls
             verticalCentered = false;
         }
 
+        /// <summary>
+        /// A margin tied on no side, in the middle across or from top to bottom as asked.
+        /// </summary>
+        public Margin( bool centered, bool verticalCentered )
+            : this( null, null, null, null )
+        {
+            this.centered = centered;
+            this.verticalCentered = verticalCentered;
+        }
+
         public int? Left { get { return left; } set { left = value; } }
 
         /// <summary>
@@ -51,6 +61,11 @@ namespace Bridezo.Controls
             get { return verticalCentered; }
             set { verticalCentered = value; }
         }
+
+        /// <summary>
+        /// Whether the control is stretched between its left and right margins.
+        /// </summary>
+        public bool StretchesWidth { get { return left.HasValue && right.HasValue; } }
 
         public int LeftZero { get { return left ?? 0; } }
         public int TopZero { get { return top ?? 0; } }

@@ -1,3 +1,5 @@
+using Bridezo.Windows;
+
 namespace Bridezo.Controls
 {
     /// <summary>
@@ -8,6 +10,12 @@ namespace Bridezo.Controls
         public MenuItem( string text )
             : base( text )
         {
+        }
+
+        public MenuItem( string text, ICommand command )
+            : base( text )
+        {
+            Command = command;
         }
 
         protected internal override void OnTap( TapEventArgs e )

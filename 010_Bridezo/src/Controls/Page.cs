@@ -16,6 +16,7 @@ namespace Bridezo.Controls
 
         private bool keepAlive = true;
         private bool isPageInitialized;
+        private bool isShown;
 
         public string Title { get; set; }
         public PageTransitionMode BackTransition { get; set; }
@@ -75,7 +76,7 @@ namespace Bridezo.Controls
             NavigateTo( page, transition.ForwardMode );
         }
 
-        public void GoBack()
+        public override void GoBack()
         {
             PageNavigator.GoBack( this );
         }
@@ -97,12 +98,22 @@ namespace Bridezo.Controls
 
         internal void Shown()
         {
+            isShown = true;
             OnShown();
         }
 
         internal void Hiding()
         {
+            isShown = false;
             OnHiding();
+        }
+
+        /// <summary>
+        /// 1 while the page is shown, else 0.
+        /// </summary>
+        public float Visibility
+        {
+            get { return isShown ? 1f : 0f; }
         }
 
         internal void Back( HandledEventArgs e )
@@ -161,12 +172,6 @@ namespace Bridezo.Controls
         public void Schedule( Action action )
         {
             Screen.Schedule( action );
-        }
-
-        protected void DisposeObject( IDisposable obj )
-        {
-            if ( obj != null )
-                obj.Dispose();
         }
 
         protected override void OnCommand( CommandEventArgs e )

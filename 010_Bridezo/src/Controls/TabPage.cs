@@ -5,6 +5,11 @@ namespace Bridezo.Controls
     /// </summary>
     public class TabPage
     {
+        /// <summary>
+        /// The style name of the labels that head the pages.
+        /// </summary>
+        public const string LabelStyleName = "TabPageLabel";
+
         public TabPage( Control header, Control content )
         {
             Header = header;

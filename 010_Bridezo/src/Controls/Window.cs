@@ -31,6 +31,13 @@ namespace Bridezo.Controls
             get { return IsKeyboardVisible ? 255 : 0; }
         }
 
+        /// <summary>
+        /// Goes back to what was shown before the window; a plain window has nothing to go back to.
+        /// </summary>
+        public virtual void GoBack()
+        {
+        }
+
         public ToolbarBase Toolbar
         {
             get { return toolbar; }

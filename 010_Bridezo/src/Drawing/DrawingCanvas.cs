@@ -1,6 +1,5 @@
 /*
- * A bitmap to draw a texture's pixels on with System.Drawing. Disposing it makes the color key's
- * pixels transparent and hands the pixels to the texture.
+ * The graphics a texture is drawn on; disposing the canvas makes what was drawn the texture.
  */
 using System;
 using System.Drawing;
@@ -11,15 +10,11 @@ namespace Bridezo.Drawing
     public class DrawingCanvas : IDisposable
     {
         private readonly Texture texture;
-        private readonly Bitmap bitmap;
-        private readonly Color colorKey;
 
-        public DrawingCanvas( Texture texture, int width, int height, Color colorKey )
+        public DrawingCanvas( Texture texture, Graphics graphics )
         {
             this.texture = texture;
-            this.colorKey = colorKey;
-            bitmap = new Bitmap( width, height );
-            Graphics = Graphics.FromImage( bitmap );
+            Graphics = graphics;
         }
 
         public Graphics Graphics { get; private set; }
@@ -27,9 +22,7 @@ namespace Bridezo.Drawing
         public void Dispose()
         {
             Graphics.Dispose();
-            bitmap.MakeTransparent( colorKey );
-            texture.Load( bitmap );
-            bitmap.Dispose();
+            texture.ReleaseGraphics();
         }
     }
 }

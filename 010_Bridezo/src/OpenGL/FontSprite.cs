@@ -34,8 +34,16 @@ namespace Bridezo.OpenGL
     public enum LineMode
     {
         SingleLine = 0,
+        None = SingleLine,
+        NoBreaks = SingleLine,
         Wrap = 1,
-        Word = 2
+        WrapText = Wrap,
+        BreakByCharacters = Wrap,
+        Word = 2,
+        /// <summary>
+        /// Leaves out the lines below the bottom of the bounds.
+        /// </summary>
+        Clip = 4
     }
 
     public class FontSprite

@@ -22,10 +22,8 @@ namespace Bridezo.OpenGL
         private Size storageSize;
         private uint id;
         private bool loaded;
+        private Bitmap canvas;
 
-        /// <summary>
-        /// An empty texture, to be drawn on through CreateCanvas.
-        /// </summary>
         public Texture()
         {
         }
@@ -33,6 +31,30 @@ namespace Bridezo.OpenGL
         public Texture( Bitmap bitmap )
         {
             Load( bitmap );
+        }
+
+        public void LoadFromStream( Stream stream )
+        {
+            using ( Bitmap bitmap = new Bitmap( stream ) )
+                Load( bitmap );
+        }
+
+        /// <summary>
+        /// A drawing surface of that size; ReleaseGraphics makes what was drawn the texture, with
+        /// the color key, fuchsia, transparent.
+        /// </summary>
+        public Graphics CreateGraphics( int width, int height )
+        {
+            canvas = new Bitmap( width, height );
+            return Graphics.FromImage( canvas );
+        }
+
+        public void ReleaseGraphics()
+        {
+            canvas.MakeTransparent( Color.Fuchsia );
+            Load( canvas );
+            canvas.Dispose();
+            canvas = null;
         }
 
         public static Texture FromStream( Stream stream )
@@ -63,12 +85,12 @@ namespace Bridezo.OpenGL
         }
 
         /// <summary>
-        /// Gives a canvas of the size to draw the texture's new pixels on; the pixels of the color
-        /// key stay transparent. The texture takes the pixels when the canvas is disposed.
+        /// A canvas of that size to draw the texture on, through CreateGraphics; disposing it
+        /// makes what was drawn the texture. The color key is fuchsia, whatever is asked.
         /// </summary>
         public DrawingCanvas CreateCanvas( int width, int height, TextureFormat format, Color colorKey )
         {
-            return new DrawingCanvas( this, width, height, colorKey );
+            return new DrawingCanvas( this, CreateGraphics( width, height ) );
         }
 
         public Size Size { get { return size; } }

@@ -135,6 +135,8 @@ namespace Bridezo.Shapes
             float y = Place( lineAlignment, Height, lines.Count * lineHeight );
             foreach ( string line in lines )
             {
+                if ( ( lineMode & LineMode.Clip ) != 0 && y + lineHeight > Height )
+                    break;
                 float x = Place( alignment, Width, font.MeasureString( line ).Width * scaleFactor );
                 foreach ( char c in line )
                 {

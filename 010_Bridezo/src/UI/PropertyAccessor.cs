@@ -71,7 +71,7 @@ namespace Bridezo.UI
                 {
                     if ( tracking.Timeline == timeline )
                         tracking.Timeline = null;
-                    if ( mode == TrackMode.Keep )
+                    if ( mode != TrackMode.Reversible )
                         tracking.BaseValue = to;
                 } );
             tracking.Timeline = timeline;

@@ -36,6 +36,10 @@ namespace Bridezo.UI
         /// Keeps the user value even if it is the same as the default.
         /// </summary>
         Keep = 1,
+        /// <summary>
+        /// Keeps the value that a control's entrance animates to.
+        /// </summary>
+        Enter = 2,
     }
 
     [Flags]

@@ -107,6 +107,12 @@ namespace Bridezo.UI
             To = to;
         }
 
+        public ScaleTransition( int duration, ScaleTransform from, ScaleTransform to, EasingFunctionBase ease )
+            : this( duration, from, to )
+        {
+            EasingFunction = ease;
+        }
+
         public ScaleTransform From { get; set; }
         public ScaleTransform To { get; set; }
 

@@ -11,6 +11,11 @@ namespace Bridezo.UI
 {
     public class VisualState
     {
+        public VisualState()
+            : this( "", 0 )
+        {
+        }
+
         public VisualState( string name, params Transition[] transitions )
             : this( name, 0, transitions )
         {
@@ -24,7 +29,7 @@ namespace Bridezo.UI
         }
 
         public string Name { get; private set; }
-        public int Duration { get; private set; }
+        public int Duration { get; set; }
         public Transition[] Transitions { get; private set; }
 
         private bool Animates( PropertyAccessor property )

@@ -24,6 +24,11 @@ namespace Bridezo.Windows
         public static readonly Color Green = Color.FromArgb( 51, 153, 51 );
         public static readonly Color Lime = Color.FromArgb( 141, 191, 51 );
 
+        public static Color FromArgb( int alpha, int red, int green, int blue )
+        {
+            return Color.FromArgb( alpha, red, green, blue );
+        }
+
         /// <summary>
         /// The color with the alpha, 0 to 255.
         /// </summary>

@@ -22,6 +22,14 @@ namespace Bridezo.Windows.Styles
         }
 
         /// <summary>
+        /// Sets the style for the style name it carries.
+        /// </summary>
+        public void SetNamed( LabelStyle style )
+        {
+            SetStyle( style.Name, style );
+        }
+
+        /// <summary>
         /// The style for the control's style name, else for its class or the nearest base class.
         /// </summary>
         public Style Find( Control control )
