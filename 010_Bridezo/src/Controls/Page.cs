@@ -174,6 +174,19 @@ namespace Bridezo.Controls
             Screen.Schedule( action );
         }
 
+        /// <summary>
+        /// Lays out by their margins also the controls that the page only shows.
+        /// </summary>
+        protected override void OnLayout()
+        {
+            base.OnLayout();
+            foreach ( Control child in VisibleControls )
+            {
+                if ( !Controls.Contains( child ) && child != Toolbar )
+                    child.Bounds = child.Margin.Layout( child.Bounds, ClientBounds.Size );
+            }
+        }
+
         protected override void OnCommand( CommandEventArgs e )
         {
             base.OnCommand( e );
