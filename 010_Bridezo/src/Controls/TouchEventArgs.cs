@@ -284,9 +284,8 @@ namespace Bridezo.Controls
 		/// <value><c>true</c> if [horizontal motion]; otherwise, <c>false</c>.</value>
 		public bool HorizontalMotion
 		{
-			// True only when X dominates and the Y offset itself exceeds MinMotionDistance. Dx 20
-			// with Dy 2 gives false, while Dx 20 with Dy 5 gives true.
-			get { return AbsX > AbsY && AbsY > MinMotionDistance; }
+			// True when X dominates and the X offset exceeds MinMotionDistance.
+			get { return AbsX > AbsY && AbsX > MinMotionDistance; }
 		}
 		/// <summary>
 		/// Gets a value indicating whether [vertical motion].
@@ -294,9 +293,9 @@ namespace Bridezo.Controls
 		/// <value><c>true</c> if [vertical motion]; otherwise, <c>false</c>.</value>
 		public bool VerticalMotion
 		{
-			// Mirrors HorizontalMotion: Y must dominate and the X offset must exceed
+			// Mirrors HorizontalMotion: Y must dominate and the Y offset must exceed
 			// MinMotionDistance.
-			get { return AbsX < AbsY && AbsX > MinMotionDistance; }
+			get { return AbsX < AbsY && AbsY > MinMotionDistance; }
 		}
 
 		/// <summary>

@@ -1,5 +1,5 @@
 /*
- * Text drawn glyph by glyph from its font's sprite sheet. The text is one line, or, with
+ * Text drawn glyph by glyph from its font's sprite sheet. The text is a line for each line break, or, with
  * LineMode.Wrap, broken into lines at the shape's width; the lines are placed in the shape by
  * Alignment across and LineAlignment down, ScaleFactor times the font's size. With AutoSize the
  * shape takes the size of its text.
@@ -109,7 +109,7 @@ namespace Bridezo.Shapes
         {
             if ( ( lineMode & LineMode.Wrap ) != 0 )
                 return font.WordWrapLines( text, new Size( (int)( Width / scaleFactor ), Height ), 0 );
-            return string.IsNullOrEmpty( text ) ? new string[ 0 ] : new string[] { text };
+            return string.IsNullOrEmpty( text ) ? new string[ 0 ] : text.Split( new string[] { "\r\n", "\n" }, System.StringSplitOptions.None );
         }
 
         private static float Place( Alignment alignment, float space, float length )
