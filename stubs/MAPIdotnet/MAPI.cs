@@ -176,8 +176,8 @@ namespace MAPIdotnet
     }
 
     /// <summary>
-    /// A message file: its headers are read at once, its body when asked for (null when the file
-    /// has none).
+    /// A message file: its headers are read at once, its body when asked for; a file without a
+    /// body can't be read.
     /// </summary>
     internal class FileMessage : IMAPIMessage
     {
@@ -223,7 +223,9 @@ namespace MAPIdotnet
             {
                 string text = File.ReadAllText( file ).Replace( "\r\n", "\n" );
                 int i = text.IndexOf( "\n\n" );
-                return i < 0 ? null : text.Substring( i + 2 );
+                if ( i < 0 )
+                    throw new IOException( "The message has no body." );
+                return text.Substring( i + 2 );
             }
         }
     }
