@@ -19,7 +19,7 @@ namespace Bridezo.Controls
         {
             catcher.Tap += delegate { Hide(); };
             Styles.SetClass<MenuItem>( new Bridezo.Windows.Style() { TextColor = Color.Black } );
-            Hidden += delegate { Screen.Detach( catcher ); };
+            Hiding += delegate { Screen.Detach( catcher ); };
         }
 
         protected override Shape CreateDefaultBackground()
