@@ -76,19 +76,29 @@ namespace Bridezo.Tests
             return TestScreen.Find<TitleDetailsImageItem>( page ).Single( i => i.Title == fileAs );
         }
 
+        private static Hub HubOf( OutlookPanorama page )
+        {
+            return TestScreen.Find<Hub>( page ).Single();
+        }
+
+        private static ListView InboxOf( OutlookPanorama page )
+        {
+            return TestScreen.Find<ListView>( page ).Single();
+        }
+
         private static EMailItem Mail( OutlookPanorama hub, string subject )
         {
-            return hub.Inbox.Items.OfType<EMailItem>().Single( i => ( (Message)i.DataValue ).Subject == subject );
+            return InboxOf( hub ).Items.OfType<EMailItem>().Single( i => ( (Message)i.DataValue ).Subject == subject );
         }
 
         [Fact]
         public void TheHubOpensAndPansToTheInbox()
         {
             OutlookPanorama page = Start();
-            Assert.Equal( 2, page.Hub.Sections.Count );
+            Assert.Equal( 2, HubOf( page ).Sections.Count );
             Drag( new Point( 400, 450 ), new Point( 100, 450 ) );
-            WaitFor( () => page.Hub.CurrentSectionIndex == 1 );
-            Assert.Equal( 1, page.Hub.CurrentSectionIndex );
+            WaitFor( () => HubOf( page ).CurrentSectionIndex == 1 );
+            Assert.Equal( 1, HubOf( page ).CurrentSectionIndex );
         }
 
         [Fact]
@@ -193,7 +203,7 @@ namespace Bridezo.Tests
         public void TappingAnEMailShowsItsBodyAsText()
         {
             OutlookPanorama hub = Start();
-            hub.Hub.Offset = -hub.Hub.MaxXOffset;
+            HubOf( hub ).Offset = -HubOf( hub ).MaxXOffset;
             Screen.Current.Update();
             Tap( Mail( hub, "Lunch on Friday?" ) );
             var page = Assert.IsType<EMailDetailsPage>( Screen.Current.View );
@@ -207,7 +217,7 @@ namespace Bridezo.Tests
         public void AnEMailThatCannotBeReadShowsTheErrorAndGoesBack()
         {
             OutlookPanorama hub = Start();
-            hub.Hub.Offset = -hub.Hub.MaxXOffset;
+            HubOf( hub ).Offset = -HubOf( hub ).MaxXOffset;
             Screen.Current.Update();
             Tap( Mail( hub, "Photos from the trip" ) );
             PropertyInfo roots = typeof( Screen ).GetProperty( "Roots", BindingFlags.NonPublic | BindingFlags.Instance );
@@ -223,8 +233,8 @@ namespace Bridezo.Tests
         public void PanningLeftOnAnEMailLeavesSelectMode()
         {
             OutlookPanorama hub = Start();
-            hub.Hub.Offset = -hub.Hub.MaxXOffset;
-            EMailItem[] items = hub.Inbox.Items.OfType<EMailItem>().ToArray();
+            HubOf( hub ).Offset = -HubOf( hub ).MaxXOffset;
+            EMailItem[] items = InboxOf( hub ).Items.OfType<EMailItem>().ToArray();
             foreach ( EMailItem item in items )
                 item.IsCheckBoxVisible = true;
             Screen.Current.Update();

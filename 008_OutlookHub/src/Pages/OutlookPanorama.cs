@@ -2,7 +2,6 @@
  * The first page: a hub with a section that opens the contact list and a section with the inbox,
  * whose e-mails open their details when tapped.
  */
-using System.Collections.Generic;
 using Bridezo.Controls;
 using Bridezo.Controls.Panoramic;
 using Bridezo.Windows;
@@ -48,16 +47,6 @@ namespace OutlookHub.Pages
 
             showContactsCommand.Executed += (s, e) => NavigateTo(new ContactPage(), PageTransitions.ZoomExplode);
             showEMailCommand.Executed += (s, e) => NavigateTo(new EMailDetailsPage((Message)e.Object), PageTransitions.ShiftLeft);
-        }
-
-        public Hub Hub
-        {
-            get { return hub; }
-        }
-
-        public ListView Inbox
-        {
-            get { return inbox; }
         }
 
         protected override void OnCommand(CommandEventArgs e)
