@@ -24,6 +24,7 @@ namespace OutlookHub.Pages
 
         public OutlookPanorama()
         {
+            KeepAlive = true;
             Styles = StylePool.Outlook;
 
             hub = new Hub { Title = "outlook" };
