@@ -652,15 +652,15 @@ namespace Bridezo.Controls
 
         #region Commands
 
-        /// <summary>
-        /// Routes the command from the control up through its parents until one handles it, then
-        /// raises the command's Executed.
-        /// </summary>
         public void RaiseCommand( ICommand command )
         {
             RaiseCommand( new CommandEventArgs( command ) );
         }
 
+        /// <summary>
+        /// Routes the command from the control up through its parents until one handles it, then
+        /// raises the command's Executed.
+        /// </summary>
         public void RaiseCommand( CommandEventArgs e )
         {
             if ( e.Owner == null )
@@ -696,7 +696,7 @@ namespace Bridezo.Controls
 
         public void Invoke( Delegate method )
         {
-            Invoke( delegate { method.DynamicInvoke(); } );
+            Screen.Current.Schedule( delegate { method.DynamicInvoke(); } );
         }
 
         #endregion
