@@ -9,11 +9,6 @@ using Bridezo.OpenGL;
 using Bridezo.UI;
 
 using Bridezo.Drawing;
-using Bridezo.Effects;
-using Bridezo.Drawing.Filters;
-
-using Bridezo.Input.Gestures;
-using Bridezo.Controls.Primitives;
 
 using Bridezo.Controls;
 using Bridezo.Windows;
@@ -21,9 +16,6 @@ using Bridezo.Animations;
 using Bridezo.Controls.Base;
 
 using Bridezo.Shapes;
-using Bridezo.Widgets;
-
-using WindowState = System.Windows.WindowState;
 
 namespace OutlookHub.Controls
 {
@@ -90,7 +82,7 @@ namespace OutlookHub.Controls
             checkBox = new CheckBox { Margin = new Margin(false, true) { Left=5}, Width=0, Visible=false };
             checkBox.CheckedChanged += checkBox_CheckedChanged;
 
-            StackPanel stackRoot = new StackPanel { Margin = Margin.Zero, FillControlIndex = 1, Orientation = StackPanelOrientation.Far};
+            StackPanel stackRoot = new StackPanel { Margin = Margin.Zero, FillControlIndex = 1, Orientation = StackPanelOrientation.Horizontal};
             stackRoot.Controls.Add(checkBox, stackPanel, stackPanel1);
 
             AutoHeight = false;

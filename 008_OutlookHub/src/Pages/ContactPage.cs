@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using OutlookHub.Images;
 using OutlookHub.Models;
 using OutlookHub.Utils;
-using OutlookHub.Notification;
 using OutlookHub.Controllers;
 
 using Bridezo;
@@ -16,11 +15,6 @@ using Bridezo.OpenGL;
 using Bridezo.OpenGL.Native;
 
 using Bridezo.Drawing;
-using Bridezo.Effects;
-using Bridezo.Drawing.Filters;
-
-using Bridezo.Input.Gestures;
-using Bridezo.Controls.Primitives;
 
 using Bridezo.Controls;
 using Bridezo.Windows;
@@ -28,9 +22,7 @@ using Bridezo.Animations;
 using Bridezo.Controls.Base;
 
 using Bridezo.Shapes;
-using Bridezo.Widgets;
 
-using WindowState = System.Windows.WindowState;
 using Microsoft.WindowsMobile.PocketOutlook;
 
 namespace OutlookHub.Pages
@@ -135,7 +127,7 @@ namespace OutlookHub.Pages
             {
                 controller.RemoveValue(contact);
 
-                var window = e.Owner.GetWindow();
+                var window = e.Owner.Window;
                 if (window != null)
                     window.GoBack();
             }

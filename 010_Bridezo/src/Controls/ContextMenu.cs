@@ -22,6 +22,7 @@ namespace Bridezo.Controls
             Width = 320;
             catcher.Tap += delegate { HideAll(); };
             Hidden += delegate { Screen.Detach( catcher ); };
+            Styles.SetClass<MenuItem>( new Bridezo.Windows.Style() { TextColor = Color.Black } );
         }
 
         protected override Shape CreateDefaultBackground()
@@ -48,6 +49,20 @@ namespace Bridezo.Controls
         public void EndInit()
         {
             Invalidate( InvalidationFlag.Layout );
+        }
+
+        /// <summary>
+        /// The menu's items; one that raises a command closes the menu.
+        /// </summary>
+        public ControlCollection Items
+        {
+            get { return Controls; }
+        }
+
+        protected override void OnCommand( CommandEventArgs e )
+        {
+            base.OnCommand( e );
+            Hide();
         }
 
         public MenuItem AddItem( string text )

@@ -464,6 +464,15 @@ namespace Bridezo.Controls
             set { controlFlags = value; }
         }
 
+        /// <summary>
+        /// Whether the control takes pans.
+        /// </summary>
+        public bool CanPan
+        {
+            get { return ( controlFlags & ControlFlags.CanPan ) != 0; }
+            set { controlFlags = value ? controlFlags | ControlFlags.CanPan : controlFlags & ~ControlFlags.CanPan; }
+        }
+
         #endregion
 
         #region Layout
@@ -545,8 +554,18 @@ namespace Bridezo.Controls
         protected virtual void OnSizeChanged()
         {
             Invalidate( InvalidationFlag.Size );
+            if ( parent != null )
+                parent.OnChildSizeChanged( this );
             if ( SizeChanged != null )
                 SizeChanged( this, EventArgs.Empty );
+        }
+
+        /// <summary>
+        /// Called when a child's size changed; a panel that lays its children out by their sizes
+        /// lays them out again.
+        /// </summary>
+        internal virtual void OnChildSizeChanged( Control child )
+        {
         }
 
         /// <summary>
@@ -674,6 +693,8 @@ namespace Bridezo.Controls
         /// </summary>
         public void RaiseCommand( CommandEventArgs e )
         {
+            if ( e.Owner == null )
+                e.Owner = this;
             for ( Control c = this; c != null && !e.Handled; c = c.RoutingParent )
                 c.OnCommand( e );
             Command command = e.Command as Command;
@@ -738,6 +759,12 @@ namespace Bridezo.Controls
         }
 
         #endregion
+
+        protected static void DisposeObject( IDisposable obj )
+        {
+            if ( obj != null )
+                obj.Dispose();
+        }
 
         public virtual void Dispose()
         {

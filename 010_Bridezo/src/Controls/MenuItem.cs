@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Bridezo.OpenGL;
 using Bridezo.Shapes;
+using Bridezo.Windows;
 
 namespace Bridezo.Controls
 {
@@ -77,6 +78,12 @@ namespace Bridezo.Controls
         public void AddSeparator()
         {
             items.Add( new MenuSeparator() );
+        }
+
+        public MenuItem( string text, ICommand command )
+            : base( text )
+        {
+            Command = command;
         }
 
         protected internal override void OnTap( TapEventArgs e )

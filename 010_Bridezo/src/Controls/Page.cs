@@ -16,6 +16,7 @@ namespace Bridezo.Controls
 
         private bool keepAlive;
         private bool isPageInitialized;
+        private bool isShown;
 
         public string Title { get; set; }
         public PageTransitionMode BackTransition { get; set; }
@@ -70,7 +71,7 @@ namespace Bridezo.Controls
             PageNavigator.NavigateTo( this, page, transition );
         }
 
-        public void GoBack()
+        public override void GoBack()
         {
             PageNavigator.GoBack( this );
         }
@@ -92,12 +93,22 @@ namespace Bridezo.Controls
 
         internal void Shown()
         {
+            isShown = true;
             OnShown();
         }
 
         internal void Hiding()
         {
+            isShown = false;
             OnHiding();
+        }
+
+        /// <summary>
+        /// 1 while the page is shown, else 0.
+        /// </summary>
+        public float Visibility
+        {
+            get { return isShown ? 1f : 0f; }
         }
 
         internal void Back( HandledEventArgs e )
@@ -156,12 +167,6 @@ namespace Bridezo.Controls
         public void Schedule( Action action )
         {
             Screen.Schedule( action );
-        }
-
-        protected void DisposeObject( IDisposable obj )
-        {
-            if ( obj != null )
-                obj.Dispose();
         }
 
         /// <summary>

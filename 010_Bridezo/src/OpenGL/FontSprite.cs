@@ -37,13 +37,18 @@ namespace Bridezo.OpenGL
     public enum LineMode
     {
         SingleLine = 0,
+        None = SingleLine,
+        NoBreaks = SingleLine,
         Wrap = 1,
+        WrapText = Wrap,
+        BreakByCharacters = Wrap,
         Word = 2,
         Wrapped = Wrap,
         WordWrap = Wrap | Word,
         Ellipsis = SingleLine,
         /// <summary>Lines that do not fit the height are left out.</summary>
         Truncate = 4,
+        Clip = Truncate,
         Multiline = WordWrap,
         /// <summary>Lines as long as the width, as many as the text needs.</summary>
         Auto = WordWrap,

@@ -10,6 +10,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using Bridezo.Drawing;
 using Bridezo.OpenGL.Native;
 
 namespace Bridezo.OpenGL
@@ -70,6 +71,26 @@ namespace Bridezo.OpenGL
         {
             using ( Stream stream = Assembly.GetCallingAssembly().GetManifestResourceStream( name ) )
                 return FromStream( stream );
+        }
+
+        /// <summary>
+        /// Loads a PNG embedded in the calling assembly under its manifest name; the pixels are
+        /// kept as RGBA whatever the format, and mask changes nothing here.
+        /// </summary>
+        [MethodImpl( MethodImplOptions.NoInlining )]
+        public static Texture FromResource( string name, TextureFormat format, bool mask )
+        {
+            using ( Stream stream = Assembly.GetCallingAssembly().GetManifestResourceStream( name ) )
+                return FromStream( stream );
+        }
+
+        /// <summary>
+        /// A canvas of that size to draw the texture on, through CreateGraphics; disposing it
+        /// makes what was drawn the texture. The color key is fuchsia, whatever is asked.
+        /// </summary>
+        public DrawingCanvas CreateCanvas( int width, int height, TextureFormat format, Color colorKey )
+        {
+            return new DrawingCanvas( this, CreateGraphics( width, height ) );
         }
 
         public Size Size { get { return size; } }

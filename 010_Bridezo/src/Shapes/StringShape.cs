@@ -1,5 +1,5 @@
 /*
- * Text drawn glyph by glyph from its font's sprite sheet. The text is one line, or, with
+ * Text drawn glyph by glyph from its font's sprite sheet. The text is a line for each line break, or, with
  * LineMode.Wrap, broken into lines at the shape's width; the lines are placed in the shape by
  * Alignment across and LineAlignment down, ScaleFactor times the font's size. With AutoSize the
  * shape takes the size of its text.
@@ -110,7 +110,7 @@ namespace Bridezo.Shapes
             if ( ( lineMode & LineMode.Wrap ) != 0 )
                 return font.WordWrapLines( text, new Size( (int)( Width / scaleFactor ), Height ),
                     ( lineMode & LineMode.Truncate ) != 0 ? System.Math.Max( 1, (int)( Height / ( font.CharHeight * scaleFactor ) ) ) : 0 );
-            return string.IsNullOrEmpty( text ) ? new string[ 0 ] : new string[] { text };
+            return string.IsNullOrEmpty( text ) ? new string[ 0 ] : text.Split( new string[] { "\r\n", "\n" }, System.StringSplitOptions.None );
         }
 
         private static float Place( Alignment alignment, float space, float length )
@@ -136,6 +136,8 @@ namespace Bridezo.Shapes
             float y = Place( lineAlignment, Height, lines.Count * lineHeight );
             foreach ( string line in lines )
             {
+                if ( ( lineMode & LineMode.Clip ) != 0 && y + lineHeight > Height )
+                    break;
                 float x = Place( alignment, Width, font.MeasureString( line ).Width * scaleFactor );
                 foreach ( char c in line )
                 {
