@@ -7,9 +7,9 @@ namespace Testing
 {
     public class Benchmarker
     {
-        private const int max = 10000;
+        const int max = 10000;
 
-        public static Texture Background;
+        public static Bridezo.OpenGL.Texture Background;
 
         public void DoBenchmark()
         {

@@ -100,7 +100,7 @@ namespace Testing
 				Background = new BackgroundShape
 				{
 					Texture = SysImages.LeftRounded,
-					Style = RenderStyle.Tiled
+					Style = RenderStyle.Edged
 				},
 				Color = blueWindow,
 				Content = "White"
@@ -112,7 +112,7 @@ namespace Testing
 				Background = new BackgroundShape
 				{
 					Texture = SysImages.NotRounded,
-					Style = RenderStyle.Tiled
+					Style = RenderStyle.Edged
 				},
 				Color = blueWindow,
 				Content = "Orange"
@@ -125,7 +125,7 @@ namespace Testing
 				Background = new BackgroundShape
 				{
 					Texture = SysImages.NotRounded,
-					Style = RenderStyle.Tiled
+					Style = RenderStyle.Edged
 				},
 				Color = blueWindow,
 				Content = "Blue"
@@ -138,7 +138,7 @@ namespace Testing
 				Background = new BackgroundShape
 				{
 					Texture = SysImages.RightRounded,
-					Style = RenderStyle.Tiled
+					Style = RenderStyle.Edged
 				},
 				Color = blueWindow,
 				Content = "Green"
@@ -308,7 +308,7 @@ namespace Testing
 						Property = Bridezo.Controls.Base.FormBase.VisibilityProperty,
 						From = 0.0f,
 						To = 1.0f,
-						Tracking = TrackMode.StateToControl,
+						Tracking = TrackMode.Keep,
 						EasingFunction = Bridezo.Animations.LinearEase.Instance,
 						Duration = 2750
 					},
@@ -317,8 +317,8 @@ namespace Testing
 						Property = Bridezo.Controls.Base.FormBase.TranslateYFactorProperty,
 						From = 0f - 2.2f + 1.1f,
 						To = 0.0f,
-						Tracking = TrackMode.StateToControl,
-						EasingFunction = new ElasticEase { Mode = EasingMode.In, Oscillations = 5, Springiness = 7.0 },
+						Tracking = TrackMode.Keep,
+						EasingFunction = new ElasticEase { Mode = EasingMode.EaseIn, Oscillations = 5, Springiness = 7.0 },
 						Duration = 2750
 					},
 					new IntTransition
@@ -341,7 +341,7 @@ namespace Testing
 					{
 						Property = Bridezo.Controls.Base.FormBase.VisibilityProperty,
 						To = 0.0f,
-						Tracking = TrackMode.StateToControl,
+						Tracking = TrackMode.Keep,
 						EasingFunction = Bridezo.Animations.LinearEase.Instance,
 						Duration = 500
 					},
@@ -349,7 +349,7 @@ namespace Testing
 					{
 						Property = Bridezo.Controls.Base.FormBase.TranslateYFactorProperty,
 						To = -1.0f,
-						Tracking = TrackMode.StateToControl,
+						Tracking = TrackMode.Keep,
 						EasingFunction = PowerEase.InOut,
 						Duration = 500
 					},

@@ -2,17 +2,13 @@ using System.Collections.Generic;
 
 using Bridezo;
 using Bridezo.Controls;
-using Bridezo.Controls.Commands;
-  using Bridezo.Controls.Triggers;
   using Bridezo.OpenGL;
-  using Bridezo.Rendering;
   using Bridezo.Shapes;
   using Bridezo.Windows;
 
 using SysColor = System.Drawing.Color;
 
-using Testing.Commands;
-using Testing.Models;
+using Passwords.Models;
 
 namespace Testing.Controls
 {

@@ -12,7 +12,7 @@ using Bridezo.Windows;
 using Bridezo.Windows.Styles;
 
 using Testing.Controls;
-using Testing.Models;
+using Passwords.Models;
 
 namespace Testing.Pages
 {

@@ -57,6 +57,7 @@ namespace Bridezo.Animations
     public class PowerEase : EasingFunctionBase
     {
         public static readonly PowerEase Out = new PowerEase() { Mode = EasingMode.EaseOut };
+        public static readonly PowerEase InOut = new PowerEase() { Mode = EasingMode.EaseInOut };
 
         private float power = 2f;
 

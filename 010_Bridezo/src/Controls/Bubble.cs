@@ -51,6 +51,15 @@ namespace Bridezo.Controls
             set { shape.ArrowOffset = value; }
         }
 
+        /// <summary>
+        /// The color a pressed button's tile shows in.
+        /// </summary>
+        public Color ClipColor
+        {
+            get { return shape.SelectedColor; }
+            set { shape.SelectedColor = value; }
+        }
+
         internal void OnButtonsChanged()
         {
             shape.TileCount = buttons.Count;
@@ -104,13 +113,39 @@ namespace Bridezo.Controls
     }
 
     /// <summary>
-    /// The text of one tile of a bubble.
+    /// The text or image of one tile of a bubble, in the bubble's text color.
     /// </summary>
     public class BubbleButton : Control
     {
+        private Shape content;
+
+        public BubbleButton()
+        {
+        }
+
         public BubbleButton( string text )
         {
-            Shapes.AddLast( new StringShape() { Text = text, Alignment = Alignment.Center, LineAlignment = Alignment.Center } );
+            Content = text;
+        }
+
+        /// <summary>
+        /// A string to show as text, or a texture to show as an image at its own size; gives back
+        /// the shape.
+        /// </summary>
+        public object Content
+        {
+            get { return content; }
+            set
+            {
+                if ( content != null )
+                    Shapes.Remove( content );
+                string text = value as string;
+                content = text != null
+                    ? new StringShape() { Text = text, Alignment = Alignment.Center, LineAlignment = Alignment.Center }
+                    : (Shape)new ImageShape() { Image = (Texture)value };
+                Shapes.AddLast( content );
+                Invalidate( InvalidationFlag.Layout );
+            }
         }
 
         protected internal override void OnTouchDown( TouchEventArgs e )
@@ -128,7 +163,12 @@ namespace Bridezo.Controls
         protected override void OnLayout()
         {
             base.OnLayout();
-            Shapes.First.Value.Bounds = ClientBounds;
+            Rectangle bounds = ClientBounds;
+            ImageShape image = content as ImageShape;
+            if ( image != null )
+                bounds.Inflate( ( image.Image.Width - bounds.Width ) / 2, ( image.Image.Height - bounds.Height ) / 2 );
+            content.Bounds = bounds;
+            content.Color = Parent.TextColor;
         }
     }
 }

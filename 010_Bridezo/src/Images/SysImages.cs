@@ -24,6 +24,9 @@ namespace Bridezo.Images
         public static readonly Texture TextBox = Blank();
         public static readonly Texture ItemBackground = Blank();
         public static readonly Texture NotRounded = Blank();
+        public static readonly Texture Cut = Blank();
+        public static readonly Texture Copy = Blank();
+        public static readonly Texture Paste = Blank();
         public static readonly Texture Rounded = Round( true, true );
         public static readonly Texture LeftRounded = Round( true, false );
         public static readonly Texture RightRounded = Round( false, true );

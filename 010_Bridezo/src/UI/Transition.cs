@@ -85,8 +85,16 @@ namespace Bridezo.UI
         }
     }
 
+    /// <summary>
+    /// Animates a color, the control's own unless given another property.
+    /// </summary>
     public class ColorTransition : Transition
     {
+        public ColorTransition()
+        {
+            Property = Bridezo.Controls.Control.ColorProperty;
+        }
+
         public Color? From { get; set; }
         public Color To { get; set; }
 

@@ -21,24 +21,33 @@ namespace Bridezo.WinControls
         /// </summary>
         public static void Run<TPage>( string title ) where TPage : Page, new()
         {
-            Screen screen = Screen.Current;
             using ( Form form = new Form() )
-            using ( ScreenView view = new ScreenView( screen ) )
             {
                 form.Text = title;
-                form.FormBorderStyle = FormBorderStyle.FixedSingle;
-                form.MaximizeBox = false;
-                form.StartPosition = FormStartPosition.Manual;
-                form.Location = Point.Empty;
-                form.ClientSize = new Size( screen.Width, screen.Height );
-                form.KeyPreview = true;
-                form.KeyDown += delegate( object sender, KeyEventArgs e ) { screen.KeyDown( e ); };
-                form.KeyPress += delegate( object sender, KeyPressEventArgs e ) { screen.KeyPress( e ); };
-                view.Dock = DockStyle.Fill;
-                form.Controls.Add( view );
-                screen.Show( new TPage() );
+                Host( form, new TPage() );
                 Application.Run( form );
             }
+        }
+
+        /// <summary>
+        /// Makes the form a window of the phone screen's size that draws the screen, turns its
+        /// mouse into touches and its keys into the focused control's, and shows the window.
+        /// </summary>
+        public static void Host( Form form, Window window )
+        {
+            Screen screen = Screen.Current;
+            ScreenView view = new ScreenView( screen );
+            form.FormBorderStyle = FormBorderStyle.FixedSingle;
+            form.MaximizeBox = false;
+            form.StartPosition = FormStartPosition.Manual;
+            form.Location = Point.Empty;
+            form.ClientSize = new Size( screen.Width, screen.Height );
+            form.KeyPreview = true;
+            form.KeyDown += delegate( object sender, KeyEventArgs e ) { screen.KeyDown( e ); };
+            form.KeyPress += delegate( object sender, KeyPressEventArgs e ) { screen.KeyPress( e ); };
+            view.Dock = DockStyle.Fill;
+            form.Controls.Add( view );
+            screen.Show( window );
         }
     }
 
