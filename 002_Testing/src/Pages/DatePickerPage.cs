@@ -76,8 +76,8 @@ namespace Testing.Pages
             yearPicker.SelectedItemChanged +=OnSelectedItemChanged;
 
             GridDefinition def = new GridDefinition();
-            def.Columns.AddRange(2, 2, 2);
-            def.Rows.AddRange(1);
+            def.Columns.AddRange(new GridUnit[] { 2, 2, 2 });
+            def.Rows.AddRange(new GridUnit[] { 1 });
             def.CreateAutoCells();
             grid = new Grid() { Margin = Margin.Zero, Definition = def };
 

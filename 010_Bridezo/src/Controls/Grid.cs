@@ -38,6 +38,18 @@ namespace Bridezo.Controls
         public List<GridUnit> Rows { get { return rows; } }
         public List<GridCell> Cells { get { return cells; } }
 
+        /// <summary>
+        /// Adds a cell for each column of each row, row by row.
+        /// </summary>
+        public void CreateAutoCells()
+        {
+            for ( int row = 0; row < rows.Count; row++ )
+            {
+                for ( int col = 0; col < columns.Count; col++ )
+                    cells.Add( new GridCell( row, col, 1, 1 ) );
+            }
+        }
+
         internal Rectangle GetCellBounds( GridCell cell, Rectangle client )
         {
             int left = Position( columns, cell.Col, client.Width );

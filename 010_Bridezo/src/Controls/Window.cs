@@ -5,11 +5,15 @@
  */
 using System.Drawing;
 using Bridezo.Controls.Interfaces;
+using Bridezo.UI;
 
 namespace Bridezo.Controls
 {
     public class Window : CompositeControlBase
     {
+        public static readonly PropertyAccessor<Window, Color> ToolbarColorProperty = PropertyAccessor.Register<Window, Color>(
+            "ToolbarColor", w => w.toolbar != null ? w.toolbar.Color : Color.Empty, ( w, v ) => { if ( w.toolbar != null ) w.toolbar.Color = v; } );
+
         private Rectangle clientBounds;
         private ToolbarBase toolbar;
 

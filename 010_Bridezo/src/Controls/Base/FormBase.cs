@@ -17,7 +17,11 @@ namespace Bridezo.Controls.Base
         public static readonly PropertyAccessor<FormBase, float> VisibilityProperty = PropertyAccessor.Register<FormBase, float>(
             "Visibility", f => f.Visibility, ( f, v ) => f.Visibility = v );
 
+        public static readonly PropertyAccessor<FormBase, float> TranslateYFactorProperty = PropertyAccessor.Register<FormBase, float>(
+            "TranslateYFactor", f => f.TranslateYFactor, ( f, v ) => f.TranslateYFactor = v );
+
         private float visibility;
+        private float translateYFactor;
         private bool isShown;
 
         public event EventHandler Shown;
@@ -44,6 +48,20 @@ namespace Bridezo.Controls.Base
                     OnShown();
                 else if ( !isShown && value <= 0f )
                     OnHidden();
+            }
+        }
+
+        /// <summary>
+        /// How far the form is moved down, in its heights: -1 moves it up out of its place.
+        /// </summary>
+        public float TranslateYFactor
+        {
+            get { return translateYFactor; }
+            set
+            {
+                translateYFactor = value;
+                Projection.Translate.Y = value * Height;
+                Invalidate( InvalidationFlag.Appearance );
             }
         }
 
