@@ -79,10 +79,15 @@ namespace Bridezo.Controls
             this.owner = owner;
         }
 
+        public void Add( params Control[] controls )
+        {
+            AddRange( controls );
+        }
+
         public void AddRange( params Control[] controls )
         {
             foreach ( Control control in controls )
-                Add( control );
+                base.Add( control );
         }
 
         internal Control[] ToArray()

@@ -6,12 +6,24 @@ using Bridezo.Utils;
 namespace Bridezo.Shapes
 {
     /// <summary>
-    /// A rectangle shaded from StartColor at the top to EndColor at the bottom.
+    /// A rectangle shaded from StartColor at the top to EndColor at the bottom, or from the left
+    /// to the right when its Orientation is Horizontal.
     /// </summary>
     public class GradientShape : Shape
     {
         private Color startColor;
         private Color endColor;
+        private ColorOrientation orientation;
+
+        public ColorOrientation Orientation
+        {
+            get { return orientation; }
+            set
+            {
+                orientation = value;
+                Invalidate();
+            }
+        }
 
         public Color StartColor
         {
@@ -39,7 +51,8 @@ namespace Bridezo.Shapes
             int top = ColorUtil.AlphaSwapBRColor( startColor, alpha ).ToArgb();
             int bottom = ColorUtil.AlphaSwapBRColor( endColor, alpha ).ToArgb();
             float[] vertices = { 0, 0, Width, 0, 0, Height, Width, Height };
-            renderer.Draw( PrimitiveType.TriangleStrip, 4, vertices, null, null, null, Color.Empty, new int[] { top, top, bottom, bottom } );
+            int[] colors = orientation == ColorOrientation.Vertical ? new int[] { top, top, bottom, bottom } : new int[] { top, bottom, top, bottom };
+            renderer.Draw( PrimitiveType.TriangleStrip, 4, vertices, null, null, null, Color.Empty, colors );
         }
     }
 }
