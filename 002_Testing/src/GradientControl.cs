@@ -21,7 +21,8 @@ namespace Testing
     {
       top = new GradientShape() { Orientation = ColorOrientation.Vertical, StartColor = System.Drawing.Color.Black, EndColor = System.Drawing.Color.DarkBlue };
       bottom = new GradientShape() { Orientation = ColorOrientation.Vertical, EndColor = System.Drawing.Color.Black, StartColor = System.Drawing.Color.DarkBlue };
-      Shapes.AddRange(top, bottom);
+      Shapes.AddLast(top);
+      Shapes.AddLast(bottom);
       Margin = Margin.Zero;
     }
     
