@@ -26,14 +26,17 @@ namespace Bridezo.WinControls
                 form.Text = title;
                 Host( form, new TPage() );
                 Application.Run( form );
+                Page page = Screen.Current.View as Page;
+                if ( page != null && !page.IsDisposed )
+                    page.OnExitApplication();
             }
         }
 
         /// <summary>
         /// Makes the form a window of the phone screen's size that draws the screen, turns its
-        /// mouse into touches and its keys into the focused control's, and shows the window.
+        /// mouse into touches and its keys into the focused control's, and shows the page.
         /// </summary>
-        public static void Host( Form form, Window window )
+        public static void Host( Form form, Page page )
         {
             Screen screen = Screen.Current;
             ScreenView view = new ScreenView( screen );
@@ -47,7 +50,7 @@ namespace Bridezo.WinControls
             form.KeyPress += delegate( object sender, KeyPressEventArgs e ) { screen.KeyPress( e ); };
             view.Dock = DockStyle.Fill;
             form.Controls.Add( view );
-            screen.Show( window );
+            page.Show();
         }
     }
 

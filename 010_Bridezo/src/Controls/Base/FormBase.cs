@@ -17,11 +17,19 @@ namespace Bridezo.Controls.Base
         public static readonly PropertyAccessor<FormBase, float> VisibilityProperty = PropertyAccessor.Register<FormBase, float>(
             "Visibility", f => f.Visibility, ( f, v ) => f.Visibility = v );
 
+        public static readonly PropertyAccessor<FormBase, float> TranslateXFactorProperty = PropertyAccessor.Register<FormBase, float>(
+            "TranslateXFactor", f => f.Projection.Translate.X / Math.Max( 1, f.Width ), ( f, v ) => f.Move( v * f.Width, f.Projection.Translate.Y ) );
+
         public static readonly PropertyAccessor<FormBase, float> TranslateYFactorProperty = PropertyAccessor.Register<FormBase, float>(
-            "TranslateYFactor", f => f.TranslateYFactor, ( f, v ) => f.TranslateYFactor = v );
+            "TranslateYFactor", f => f.Projection.Translate.Y / Math.Max( 1, f.Height ), ( f, v ) => f.Move( f.Projection.Translate.X, v * f.Height ) );
+
+        public static readonly PropertyAccessor<FormBase, float> RotateVerticalProperty = PropertyAccessor.Register<FormBase, float>(
+            "RotateVertical", f => f.Projection.Rotate.Angle, ( f, v ) => f.Turn( RotateAxis.Y, v ) );
+
+        public static readonly PropertyAccessor<FormBase, float> RotateHorizonProperty = PropertyAccessor.Register<FormBase, float>(
+            "RotateHorizon", f => f.Projection.Rotate.Angle, ( f, v ) => f.Turn( RotateAxis.X, v ) );
 
         private float visibility;
-        private float translateYFactor;
         private bool isShown;
 
         public event EventHandler Shown;
@@ -48,20 +56,6 @@ namespace Bridezo.Controls.Base
                     OnShown();
                 else if ( !isShown && value <= 0f )
                     OnHidden();
-            }
-        }
-
-        /// <summary>
-        /// How far the form is moved down, in its heights: -1 moves it up out of its place.
-        /// </summary>
-        public float TranslateYFactor
-        {
-            get { return translateYFactor; }
-            set
-            {
-                translateYFactor = value;
-                Projection.Translate.Y = value * Height;
-                Invalidate( InvalidationFlag.Appearance );
             }
         }
 
@@ -111,6 +105,20 @@ namespace Bridezo.Controls.Base
                 Opacity = (int)( visibility * 255 );
                 Visibility = visibility;
             }
+        }
+
+        private void Move( float x, float y )
+        {
+            Projection.Translate.X = x;
+            Projection.Translate.Y = y;
+            Invalidate( InvalidationFlag.Appearance );
+        }
+
+        private void Turn( RotateAxis axis, float angle )
+        {
+            Projection.Rotate.Axis = axis;
+            Projection.Rotate.Angle = angle;
+            Invalidate( InvalidationFlag.Appearance );
         }
 
         protected virtual void OnVisibilityChanged()
