@@ -45,15 +45,32 @@ namespace Bridezo.Controls
         public void Show( Control anchor )
         {
             anchorControl = anchor;
+            OnShowContextMenu();
+            Size size = MeasureMenu();
+            Point location = anchor.PointToScreen( new Point( 24, anchor.Height ) );
+            if ( location.Y + size.Height > Screen.Height )
+                location.Y = System.Math.Max( 0, location.Y - anchor.Height - size.Height );
+            Bounds = new Rectangle( location, size );
+            Screen.Attach( catcher );
+            Show();
+        }
+
+        /// <summary>
+        /// Called as the menu opens for its AnchorControl, before it is measured.
+        /// </summary>
+        protected virtual void OnShowContextMenu()
+        {
+        }
+
+        /// <summary>
+        /// The menu's size: ItemWidth wide, and as high as its items one under another.
+        /// </summary>
+        protected virtual Size MeasureMenu()
+        {
             int height = 0;
             foreach ( Control item in Controls )
                 height += item.Height;
-            Point location = anchor.PointToScreen( new Point( 24, anchor.Height ) );
-            if ( location.Y + height > Screen.Height )
-                location.Y = System.Math.Max( 0, location.Y - anchor.Height - height );
-            Bounds = new Rectangle( location, new Size( ItemWidth, height ) );
-            Screen.Attach( catcher );
-            Show();
+            return new Size( ItemWidth, height );
         }
 
         internal override Control RoutingParent

@@ -52,6 +52,7 @@ namespace Bridezo.Controls
         private bool isFocusable = true;
         private StyleDictionary styles;
         private int opacity = 255;
+        private ContextMenu contextMenu;
         private Shape background;
         private Shape chrome;
         private Color color;
@@ -599,10 +600,28 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
-        /// A touch held still on a control that enables long presses.
+        /// The menu that a long press on the control opens.
+        /// </summary>
+        public ContextMenu ContextMenu
+        {
+            get { return contextMenu; }
+            set
+            {
+                contextMenu = value;
+                if ( value != null )
+                    ControlFlags |= ControlFlags.EnableLongPress;
+                else
+                    ControlFlags &= ~ControlFlags.EnableLongPress;
+            }
+        }
+
+        /// <summary>
+        /// A touch held still on a control that enables long presses: opens the context menu.
         /// </summary>
         protected internal virtual void OnLongPress( TouchEventArgs e )
         {
+            if ( contextMenu != null )
+                contextMenu.Show( this );
         }
 
         protected internal virtual void OnFlick( TouchEventArgs e )

@@ -10,7 +10,6 @@ namespace Bridezo.Controls
 {
     public class Item : ItemBase, IContextMenuBehavior
     {
-        private ContextMenu contextMenu;
         private bool isSelected;
 
         public event EventHandler SelectionChanged;
@@ -48,19 +47,6 @@ namespace Bridezo.Controls
             }
         }
 
-        public ContextMenu ContextMenu
-        {
-            get { return contextMenu; }
-            set
-            {
-                contextMenu = value;
-                if ( value != null )
-                    ControlFlags |= ControlFlags.EnableLongPress;
-                else
-                    ControlFlags &= ~ControlFlags.EnableLongPress;
-            }
-        }
-
         protected override void OnSizeChanged()
         {
             base.OnSizeChanged();
@@ -73,12 +59,6 @@ namespace Bridezo.Controls
             base.OnTap( e );
             if ( Command != null )
                 RaiseCommand( new CommandEventArgs( Command ) { Object = DataValue } );
-        }
-
-        protected internal override void OnLongPress( TouchEventArgs e )
-        {
-            if ( contextMenu != null )
-                contextMenu.Show( this );
         }
     }
 }

@@ -5,6 +5,10 @@ namespace Bridezo.Controls
     /// </summary>
     public class MenuItem : TextItem
     {
+        public MenuItem()
+        {
+        }
+
         public MenuItem( string text )
             : base( text )
         {
