@@ -68,6 +68,7 @@ namespace Bridezo.Controls
         internal DblLinkedNode<Control> VisibleNode;
 
         public event EventHandler SizeChanged;
+        public event EventHandler LocationChanged;
         public event EventHandler<TapEventArgs> Tap;
         public event EventHandler<TouchEventArgs> TouchDown;
         public event EventHandler<CommandEventArgs> CommandRaised;
@@ -110,6 +111,8 @@ namespace Bridezo.Controls
                 {
                     Screen.Current.Invalidate();
                 }
+                if ( old.Location != value.Location && LocationChanged != null )
+                    LocationChanged( this, EventArgs.Empty );
             }
         }
 
@@ -126,7 +129,13 @@ namespace Bridezo.Controls
         }
 
         public int X { get { return bounds.X; } }
-        public int Y { get { return bounds.Y; } }
+        public int Y
+        {
+            get { return bounds.Y; }
+            set { Location = new Point( bounds.X, value ); }
+        }
+
+        public int Bottom { get { return bounds.Bottom; } }
         public int Left { get { return bounds.Left; } }
 
         public int Width
