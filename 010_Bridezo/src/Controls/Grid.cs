@@ -39,10 +39,11 @@ namespace Bridezo.Controls
         public List<GridCell> Cells { get { return cells; } }
 
         /// <summary>
-        /// Adds a cell for each column of each row, row by row.
+        /// Makes a cell for each row and column, row by row.
         /// </summary>
         public void CreateAutoCells()
         {
+            cells.Clear();
             for ( int row = 0; row < rows.Count; row++ )
             {
                 for ( int col = 0; col < columns.Count; col++ )
