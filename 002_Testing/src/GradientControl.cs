@@ -42,7 +42,7 @@ namespace Testing
         if (TopColor != value)
         {
           top.StartColor = value;
-          Invalidate(InvalidationFlag.Draw);
+          Invalidate(InvalidationFlag.Appearance);
         }
       }
     }
@@ -55,7 +55,7 @@ namespace Testing
         {
           bottom.EndColor = value;
           
-          Invalidate(InvalidationFlag.Draw);
+          Invalidate(InvalidationFlag.Appearance);
         }
       }
     }
@@ -69,7 +69,7 @@ namespace Testing
         {
           top.EndColor = value;
           bottom.StartColor = value;
-          Invalidate(InvalidationFlag.Draw);
+          Invalidate(InvalidationFlag.Appearance);
         }
       }
     }

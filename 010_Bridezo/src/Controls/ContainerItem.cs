@@ -29,18 +29,5 @@ namespace Bridezo.Controls
                 Height = control.Height + control.Margin.Height;
             base.OnLayout();
         }
-
-        /// <summary>
-        /// Lets go of what the item holds for its value.
-        /// </summary>
-        protected virtual void Release()
-        {
-        }
-
-        protected override void Dispose( bool dispose )
-        {
-            Release();
-            base.Dispose( dispose );
-        }
     }
 }

@@ -47,6 +47,14 @@ namespace Bridezo.Controls
             }
         }
 
+        /// <summary>
+        /// Called when the list or picker that asked for the item no longer shows it; an item kept
+        /// for reuse goes back to its pool here.
+        /// </summary>
+        protected internal virtual void Release()
+        {
+        }
+
         protected override void OnSizeChanged()
         {
             base.OnSizeChanged();

@@ -11,7 +11,7 @@ using Bridezo.Shapes;
 using Bridezo.Windows;
 namespace Bridezo.Controls {
     public class MultilineTextbox : TextboxBase {
-        private static readonly Bridezo.Controls.Margin clientMargin = new Bridezo.Controls.Margin(8, 4, 8, 4);
+        private Bridezo.Controls.Margin clientMargin = new Bridezo.Controls.Margin(8, 4, 8, 4);
 
         private static PowerEase accelerationEase = new PowerEase { Mode = EasingMode.EaseOut, Power = 4 };
 
@@ -94,6 +94,17 @@ namespace Bridezo.Controls {
         }
 
         public bool CanScroll { get { return this.TotalHeight > this.Height; } }
+
+        /// <summary>
+        /// The space between the box's edges and its text.
+        /// </summary>
+        public Bridezo.Controls.Margin Padding {
+            get { return this.clientMargin; }
+            set {
+                this.clientMargin = value;
+                Invalidate(InvalidationFlag.Layout);
+            }
+        }
 
         public bool AutoHeight {
             get { return this.autoHeight; }

@@ -97,13 +97,6 @@ namespace Bridezo.Controls
         {
         }
 
-        /// <summary>
-        /// Lets go of what the item holds for its value.
-        /// </summary>
-        protected virtual void Release()
-        {
-        }
-
         protected virtual void OnDataChanged()
         {
             Invalidate( InvalidationFlag.Layout );
@@ -118,12 +111,6 @@ namespace Bridezo.Controls
             base.OnLayout();
             nameShape.Bounds = new Rectangle( rect.X, rect.Y, rect.Width, nameHeight );
             valueShape.Bounds = new Rectangle( rect.X, rect.Y + nameHeight, rect.Width, lines * valueShape.Font.CharHeight );
-        }
-
-        protected override void Dispose( bool dispose )
-        {
-            Release();
-            base.Dispose( dispose );
         }
     }
 }

@@ -42,6 +42,14 @@ namespace Bridezo.Controls
         public TransitionMask ShowMask { get; private set; }
         public TransitionMask HideMask { get; private set; }
 
+        /// <summary>
+        /// Keeps the masks, for the new duration.
+        /// </summary>
+        public void SetTransition( int duration )
+        {
+            SetTransition( duration, ShowMask, HideMask );
+        }
+
         public void SetTransition( int duration, TransitionMask show, TransitionMask hide )
         {
             SetTransition( duration, show, duration, hide );
@@ -63,6 +71,14 @@ namespace Bridezo.Controls
         public void Hide()
         {
             Hiding();
+        }
+
+        /// <summary>
+        /// Shows the page with its own transition, and keeps this one in the back stack.
+        /// </summary>
+        public void NavigateTo( Page page )
+        {
+            NavigateTo( page, PageTransitionMode.None );
         }
 
         public void NavigateTo( Page page, PageTransitionMode mode )

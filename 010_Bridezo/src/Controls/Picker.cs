@@ -7,7 +7,8 @@ namespace Bridezo.Controls
     public enum PickerMode
     {
         Vertical,
-        Stretched
+        Stretched,
+        All
     }
 
     /// <summary>

@@ -1,18 +1,51 @@
 using System;
 using System.Drawing;
+using Bridezo.Shapes;
 
 namespace Bridezo.Controls
 {
     /// <summary>
-    /// A panel whose content the user pans up and down when it is higher than the panel.
+    /// A panel whose content the user pans up and down when it is higher than the panel; a bar at
+    /// its right edge then shows which part of the content is in view.
     /// </summary>
     public class ScrollPanel : Panel
     {
+        private const int ScrollbarWidth = 6;
+        private readonly RectangleShape scrollbar = new RectangleShape() { Color = Color.Gray };
         private int yOffset;
 
         public ScrollPanel()
         {
             ControlFlags |= ControlFlags.CanPan;
+            Shapes.AddLast( scrollbar );
+        }
+
+        public Color ScrollbarColor
+        {
+            get { return scrollbar.Color; }
+            set { scrollbar.Color = value; }
+        }
+
+        /// <summary>
+        /// How high the content is, down to the bottom of its lowest control.
+        /// </summary>
+        public int VirtualHeight
+        {
+            get
+            {
+                int bottom = 0;
+                foreach ( Control child in Controls )
+                    bottom = Math.Max( bottom, child.Bounds.Bottom + yOffset );
+                return bottom;
+            }
+        }
+
+        /// <summary>
+        /// Lays the panel out again once the height of its content changed.
+        /// </summary>
+        public void InvalidateVirtualHeight()
+        {
+            Invalidate( InvalidationFlag.Layout );
         }
 
         public int YOffset
@@ -43,11 +76,17 @@ namespace Bridezo.Controls
 
         protected internal override void OnPan( PanEventArgs e )
         {
-            int bottom = 0;
-            foreach ( Control child in Controls )
-                bottom = Math.Max( bottom, child.Bounds.Bottom + yOffset );
-            YOffset = Math.Min( -e.Value.Y, Math.Max( 0, bottom - Height ) );
+            YOffset = Math.Min( -e.Value.Y, Math.Max( 0, VirtualHeight - Height ) );
             e.Handled = true;
+        }
+
+        protected override void OnLayout()
+        {
+            base.OnLayout();
+            int height = VirtualHeight;
+            scrollbar.Visible = height > Height;
+            if ( height > Height )
+                scrollbar.Bounds = new Rectangle( Width - ScrollbarWidth, Height * yOffset / height, ScrollbarWidth, Height * Height / height );
         }
     }
 }

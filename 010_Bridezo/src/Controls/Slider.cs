@@ -7,7 +7,7 @@ namespace Bridezo.Controls
 {
     /// <summary>
     /// A bar filled as far as its value lies between its minimum and maximum; unless read-only, a
-    /// touch sets the value where it is.
+    /// touch sets the value where it is, and dragging sideways moves it along.
     /// </summary>
     public class Slider : Control
     {
@@ -17,9 +17,12 @@ namespace Bridezo.Controls
         private int maximum = 100;
         private int value;
 
+        public event EventHandler ValueChanged;
+
         public Slider()
         {
             Height = 32;
+            ControlFlags |= ControlFlags.CanPan;
             Shapes.AddLast( range );
             Shapes.AddLast( fill );
         }
@@ -41,7 +44,16 @@ namespace Bridezo.Controls
         public int Value
         {
             get { return value; }
-            set { this.value = Math.Max( minimum, Math.Min( maximum, value ) ); Invalidate( InvalidationFlag.Layout ); }
+            set
+            {
+                value = Math.Max( minimum, Math.Min( maximum, value ) );
+                if ( this.value == value )
+                    return;
+                this.value = value;
+                Invalidate( InvalidationFlag.Layout );
+                if ( ValueChanged != null )
+                    ValueChanged( this, EventArgs.Empty );
+            }
         }
 
         public Color FillColor
@@ -55,6 +67,22 @@ namespace Bridezo.Controls
             if ( !Readonly && Width > 0 )
                 Value = minimum + ( PointToClient( e.Position ).X * ( maximum - minimum ) ) / Width;
             base.OnTouchDown( e );
+        }
+
+        protected internal override void OnBeginPan( PanEventArgs e )
+        {
+            if ( !Readonly && e.HorizontalMotion && maximum > minimum )
+            {
+                e.Handled = true;
+                e.Value = new Point( Width * ( value - minimum ) / ( maximum - minimum ), 0 );
+            }
+        }
+
+        protected internal override void OnPan( PanEventArgs e )
+        {
+            if ( Width > 0 )
+                Value = minimum + ( e.Value.X * ( maximum - minimum ) ) / Width;
+            e.Handled = true;
         }
 
         protected override void OnLayout()

@@ -34,6 +34,15 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
+        /// Whether the "..." button that opens the menu shows.
+        /// </summary>
+        public bool IsMenuButtonVisible
+        {
+            get { return menuButton.Visible; }
+            set { menuButton.Visible = value; }
+        }
+
+        /// <summary>
         /// The buttons, side by side in the middle of the bar.
         /// </summary>
         public ToolbarButtonCollection Buttons

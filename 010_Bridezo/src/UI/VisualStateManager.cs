@@ -85,7 +85,7 @@ namespace Bridezo.UI
         /// <summary>
         /// A manager with one group of the states.
         /// </summary>
-        public VisualStateManager( VisualState[] states )
+        public VisualStateManager( params VisualState[] states )
             : this( new VisualStateGroup( states ) )
         {
         }
@@ -111,6 +111,26 @@ namespace Bridezo.UI
         }
 
         public VisualStateGroup[] Groups { get; private set; }
+
+        /// <summary>
+        /// Takes the control into the named state, its transitions animated, or else at once at
+        /// their ends; returns false when no group has the state.
+        /// </summary>
+        public bool GoTo( Control control, string name, bool animate )
+        {
+            if ( !GoToState( control, name ) )
+                return false;
+            foreach ( VisualStateGroup group in Groups )
+            {
+                VisualState state = group.Find( name );
+                for ( int i = 0; !animate && state != null && i < state.Transitions.Length; i++ )
+                {
+                    state.Transitions[ i ].Property.StopAnimation( control );
+                    state.Transitions[ i ].Property.SetValue( control, state.Transitions[ i ].GetTo() );
+                }
+            }
+            return true;
+        }
 
         /// <summary>
         /// Takes the control into the named state of the group that has it; returns false when no

@@ -23,6 +23,12 @@ namespace Bridezo.Windows
         public static readonly Color Yellow = Color.FromArgb( 227, 200, 0 );
         public static readonly Color Green = Color.FromArgb( 51, 153, 51 );
         public static readonly Color Lime = Color.FromArgb( 141, 191, 51 );
+        public static readonly Color Orange = Color.FromArgb( 240, 150, 9 );
+
+        public static Color FromArgb( int alpha, int red, int green, int blue )
+        {
+            return Color.FromArgb( alpha, red, green, blue );
+        }
 
         /// <summary>
         /// The color with the alpha, 0 to 255.
