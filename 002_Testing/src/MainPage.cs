@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using Bridezo.Controls;
 using Bridezo.OpenGL;
+using Bridezo.Windows;
 using Testing.Pages;
 
 namespace Testing
@@ -16,8 +17,8 @@ namespace Testing
         public MainPage()
         {
             AddEntry("Popup Menu", () => new PopupMenuDemo());
-            AddEntry("Multiline Textbox", () => new TextboxDemo());
-            AddEntry("Textbox in a Scroll Panel", () => new TextBoxDemo2());
+            AddEntry("Textbox", () => new TextboxDemo());
+            AddEntry("Textbox 2", () => new TextBoxDemo2());
             AddEntry("Date Picker", () => new DatePickerPage());
             AddEntry("Stack Panel", () => new StackPanelPage());
             AddEntry("Bubbles", () => new BubbleDemo());
@@ -25,7 +26,7 @@ namespace Testing
 
         private void AddEntry(string text, Func<Page> createPage)
         {
-            var button = new Button { Bounds = new Rectangle(48, 48 + Controls.Count * 112, 384, 88), Content = text, Font = boldFont };
+            var button = new Button { Bounds = new Rectangle(48, 48 + Controls.Count * 112, 384, 88), Content = text, Font = boldFont, Color = PhoneColors.MediumDark };
             button.Tap += (s, e) => NavigateTo(createPage());
             Controls.Add(button);
         }

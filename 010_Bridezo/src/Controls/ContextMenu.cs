@@ -48,6 +48,7 @@ namespace Bridezo.Controls
             OnShowContextMenu();
             Size size = MeasureMenu();
             Point location = anchor.PointToScreen( new Point( 24, anchor.Height ) );
+            location.X = System.Math.Max( 0, System.Math.Min( location.X, Screen.Width - size.Width ) );
             if ( location.Y + size.Height > Screen.Height )
                 location.Y = System.Math.Max( 0, location.Y - anchor.Height - size.Height );
             Bounds = new Rectangle( location, size );

@@ -68,9 +68,13 @@ namespace Bridezo.Controls
             PageNavigator.Show( this );
         }
 
+        /// <summary>
+        /// Takes the page off the screen, back to the page before it when there is one.
+        /// </summary>
         public void Hide()
         {
-            Hiding();
+            if ( !PageNavigator.GoBack( this ) )
+                Hiding();
         }
 
         /// <summary>

@@ -98,6 +98,14 @@ namespace Bridezo.Controls
             get { return CollapsedSize + (int)( ( DesiredSize - CollapsedSize ) * Transition ); }
         }
 
+        /// <summary>
+        /// The bar and its open menu are dark unless given a color.
+        /// </summary>
+        protected override Shapes.Shape CreateDefaultBackground()
+        {
+            return PhoneColors.Dark;
+        }
+
         protected override void OnTransitionChanged()
         {
             if ( Window != null )

@@ -68,7 +68,13 @@ namespace Bridezo.Controls
         {
             base.OnLayout();
             if ( toolbar != null )
+            {
+                // The toolbar stays over the content that was added after it, its menu too.
+                Control[] visible = VisibleControls.ToArray();
+                if ( visible[ visible.Length - 1 ] != toolbar )
+                    VisibleControls.Add( toolbar );
                 toolbar.Bounds = new Rectangle( 0, Height - toolbar.CurrentSize, Width, toolbar.CurrentSize );
+            }
         }
 
         protected override void OnSizeChanged()
