@@ -10,6 +10,7 @@ namespace Bridezo.Controls
 {
     public class Item : ItemBase, IContextMenuBehavior
     {
+        private object dataValue;
         private bool isSelected;
 
         public event EventHandler SelectionChanged;
@@ -20,7 +21,18 @@ namespace Bridezo.Controls
             IsFocusable = false;
         }
 
-        public object DataValue { get; set; }
+        /// <summary>
+        /// The value the item shows; setting it calls OnDataChanged.
+        /// </summary>
+        public object DataValue
+        {
+            get { return dataValue; }
+            set
+            {
+                dataValue = value;
+                OnDataChanged();
+            }
+        }
 
         /// <summary>
         /// The list the item is in, while it is in one.
@@ -45,6 +57,14 @@ namespace Bridezo.Controls
                         SelectionChanged( this, EventArgs.Empty );
                 }
             }
+        }
+
+        /// <summary>
+        /// Called when DataValue changed, for the item to show the new value.
+        /// </summary>
+        protected virtual void OnDataChanged()
+        {
+            Invalidate( InvalidationFlag.Layout );
         }
 
         /// <summary>

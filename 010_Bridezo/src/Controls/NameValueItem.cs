@@ -15,6 +15,7 @@ namespace Bridezo.Controls
 
         public NameValueItem()
         {
+            AutoHeight = true;
             Shapes.AddLast( nameShape );
             Shapes.AddLast( valueShape );
         }
@@ -25,7 +26,7 @@ namespace Bridezo.Controls
             set
             {
                 nameShape.Text = value;
-                OnDataChanged();
+                Invalidate( InvalidationFlag.Layout );
             }
         }
 
@@ -35,11 +36,15 @@ namespace Bridezo.Controls
             set
             {
                 valueShape.Text = value;
-                OnDataChanged();
+                Invalidate( InvalidationFlag.Layout );
             }
         }
 
         public bool IsReadonly { get; set; }
+
+        /// <summary>
+        /// Whether the item is as high as its name and value; otherwise its container sizes it.
+        /// </summary>
         public bool AutoHeight { get; set; }
 
         public float NameFontScaleFactor
@@ -97,17 +102,13 @@ namespace Bridezo.Controls
         {
         }
 
-        protected virtual void OnDataChanged()
-        {
-            Invalidate( InvalidationFlag.Layout );
-        }
-
         protected override void OnLayout()
         {
             Rectangle rect = padding.LayoutChild( new Rectangle( Point.Empty, Size ) );
             int nameHeight = string.IsNullOrEmpty( Name ) ? 0 : nameShape.Font.CharHeight;
             int lines = string.IsNullOrEmpty( Value ) ? 1 : valueShape.Font.WordWrapLines( Value, new Size( rect.Width, 10000 ), 0 ).Count;
-            Height = padding.Height + nameHeight + lines * valueShape.Font.CharHeight;
+            if ( AutoHeight )
+                Height = padding.Height + nameHeight + lines * valueShape.Font.CharHeight;
             base.OnLayout();
             nameShape.Bounds = new Rectangle( rect.X, rect.Y, rect.Width, nameHeight );
             valueShape.Bounds = new Rectangle( rect.X, rect.Y + nameHeight, rect.Width, lines * valueShape.Font.CharHeight );

@@ -96,6 +96,20 @@ namespace Bridezo.Windows.Styles
         public Shape Lense { get; set; }
         public bool IsCyclic { get; set; }
         public PickerMode Mode { get; set; }
+
+        public override void Apply( Control control )
+        {
+            base.Apply( control );
+            Picker picker = control as Picker;
+            if ( picker == null )
+                return;
+            if ( ItemHeight > 0 )
+                picker.ItemHeight = ItemHeight;
+            if ( Lense != null )
+                picker.Lense = Lense;
+            picker.IsCyclic = IsCyclic;
+            picker.Mode = Mode;
+        }
     }
 
     /// <summary>
