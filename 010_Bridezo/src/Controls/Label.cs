@@ -16,10 +16,14 @@ namespace Bridezo.Controls
             Shapes.AddLast( textShape );
         }
 
+        /// <summary>
+        /// A label of the text, a line of its font high.
+        /// </summary>
         public Label( string text )
             : this()
         {
             Text = text;
+            Height = Font.CharHeight;
         }
 
         public string Text
