@@ -7,7 +7,7 @@ namespace Bridezo.Controls
 {
     /// <summary>
     /// A bar filled as far as its value lies between its minimum and maximum; unless read-only, a
-    /// touch sets the value where it is, and dragging sideways moves it along.
+    /// touch sets the value where it is, and dragging moves it along.
     /// </summary>
     public class Slider : Control
     {
@@ -71,7 +71,7 @@ namespace Bridezo.Controls
 
         protected internal override void OnBeginPan( PanEventArgs e )
         {
-            if ( !Readonly && e.HorizontalMotion && maximum > minimum )
+            if ( !Readonly && maximum > minimum )
             {
                 e.Handled = true;
                 e.Value = new Point( Width * ( value - minimum ) / ( maximum - minimum ), 0 );

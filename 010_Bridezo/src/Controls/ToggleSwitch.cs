@@ -13,8 +13,8 @@ namespace Bridezo.Controls
 {
     public class ToggleSwitch : Control
     {
-        private const int TrackWidth = 96;
-        private const int ThumbSize = 40;
+        private const int TrackWidth = 72;
+        private const int ThumbSize = 36;
 
         private readonly StringShape text = new StringShape() { LineAlignment = Alignment.Center };
         private readonly RectBorderShape track = new RectBorderShape();
