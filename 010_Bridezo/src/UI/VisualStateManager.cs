@@ -77,6 +77,14 @@ namespace Bridezo.UI
     {
         private static readonly Dictionary<System.Type, VisualStateManager> classManagers = new Dictionary<System.Type, VisualStateManager>();
 
+        /// <summary>
+        /// A manager with no states.
+        /// </summary>
+        public VisualStateManager()
+            : this( new VisualStateGroup[ 0 ] )
+        {
+        }
+
         public VisualStateManager( params VisualStateGroup[] groups )
         {
             Groups = groups;
