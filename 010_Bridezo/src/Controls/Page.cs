@@ -19,6 +19,9 @@ namespace Bridezo.Controls
 
         public string Title { get; set; }
         public PageTransitionMode BackTransition { get; set; }
+        /// <summary>
+        /// The Shown and Hidden states that take the page onto the screen and off it again.
+        /// </summary>
         public VisualStateManager TransitionManager { get; set; }
 
         /// <summary>
@@ -55,10 +58,14 @@ namespace Bridezo.Controls
             SetTransition( duration, show, duration, hide );
         }
 
+        /// <summary>
+        /// Keeps the masks, and makes the page's TransitionManager their Shown and Hidden states.
+        /// </summary>
         public void SetTransition( int showDuration, TransitionMask show, int hideDuration, TransitionMask hide )
         {
             ShowMask = show;
             HideMask = hide;
+            TransitionManager = MaskTransitions.Create( showDuration, show, hideDuration, hide );
         }
 
         #region Navigation

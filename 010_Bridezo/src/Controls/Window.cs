@@ -4,12 +4,13 @@
  * an expanded toolbar lies over the window's content.
  */
 using System.Drawing;
+using Bridezo.Controls.Base;
 using Bridezo.Controls.Interfaces;
 using Bridezo.UI;
 
 namespace Bridezo.Controls
 {
-    public class Window : CompositeControlBase
+    public class Window : FormBase
     {
         public static readonly PropertyAccessor<Window, Color> ToolbarColorProperty = PropertyAccessor.Register<Window, Color>(
             "ToolbarColor", w => w.toolbar != null ? w.toolbar.Color : Color.Empty, ( w, v ) => { if ( w.toolbar != null ) w.toolbar.Color = v; } );

@@ -83,6 +83,13 @@ namespace Bridezo.Core
             if ( !control.Visible || a == 0 )
                 return;
             origin.Offset( control.Location );
+            // A control moved by a translation is clipped where it is moved to.
+            for ( Transformation t = control.Transformation; t != null; t = t.Next )
+            {
+                TranslateTransform move = t as TranslateTransform;
+                if ( move != null )
+                    origin.Offset( (int)move.X, (int)move.Y );
+            }
             Rectangle box = Rectangle.Intersect( clip, new Rectangle( origin, control.Size ) );
             if ( box.Width <= 0 || box.Height <= 0 )
                 return;

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using Bridezo.Animations;
 using Bridezo.Controls;
+using Bridezo.UI;
 
 namespace Bridezo.Navigation
 {
@@ -39,7 +41,39 @@ namespace Bridezo.Navigation
         {
             page.Showing();
             page.Screen.Show( page );
+            if ( page.TransitionManager != null )
+                page.TransitionManager.GoToState( page, VState.Shown );
             page.Shown();
+        }
+
+        /// <summary>
+        /// Takes the page that was on the screen off it, over the one now shown, through its
+        /// Hidden state, and disposes it once that has run.
+        /// </summary>
+        private void Leave( Page page )
+        {
+            int duration = 0;
+            VisualStateManager manager = page.TransitionManager;
+            if ( manager != null && manager.GoToState( page, VState.Hidden ) )
+            {
+                foreach ( VisualStateGroup group in manager.Groups )
+                {
+                    VisualState state = group.Find( VState.Hidden );
+                    for ( int i = 0; state != null && i < state.Transitions.Length; i++ )
+                        duration = Math.Max( duration, state.Transitions[ i ].Delay + state.Transitions[ i ].Duration );
+                }
+            }
+            if ( duration == 0 )
+            {
+                page.Dispose();
+                return;
+            }
+            page.Screen.Attach( page );
+            new Timeline( duration, 0, null, delegate { }, delegate
+            {
+                page.Screen.Detach( page );
+                page.Dispose();
+            } ).Start();
         }
 
         public void NavigateTo( Page from, Page to, PageTransitionMode mode )
@@ -81,7 +115,7 @@ namespace Bridezo.Navigation
             }
             from.Hiding();
             Show( page );
-            from.Dispose();
+            Leave( from );
             return true;
         }
 
