@@ -24,6 +24,7 @@ namespace Bridezo.Controls
         public Bubble()
         {
             buttons = new BubbleButtonCollection( this );
+            IsFocusable = false;
             shape.SelectedColor = PhoneColors.Accent;
             Background = shape;
             Color = SysColors.DialogColor;
@@ -113,7 +114,8 @@ namespace Bridezo.Controls
     }
 
     /// <summary>
-    /// The text or image of one tile of a bubble, in the bubble's text color.
+    /// The text or image of one tile of a bubble, in the bubble's text color; a tap on it leaves
+    /// the focus where it was.
     /// </summary>
     public class BubbleButton : Control
     {
@@ -121,9 +123,11 @@ namespace Bridezo.Controls
 
         public BubbleButton()
         {
+            IsFocusable = false;
         }
 
         public BubbleButton( string text )
+            : this()
         {
             Content = text;
         }

@@ -10,6 +10,14 @@ namespace Bridezo.Controls.Base
     {
         private Control anchorControl;
 
+        /// <summary>
+        /// A tip leaves the focus with its anchor.
+        /// </summary>
+        protected ToolTipBase()
+        {
+            IsFocusable = false;
+        }
+
         public Control AnchorControl
         {
             get { return anchorControl; }
