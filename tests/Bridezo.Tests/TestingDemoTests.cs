@@ -24,7 +24,7 @@ namespace Bridezo.Tests
     /// </summary>
     public class TestingDemoTests
     {
-        private readonly MainPage main = new MainPage();
+        private MainPage main = new MainPage();
 
         public TestingDemoTests()
         {
@@ -88,12 +88,12 @@ namespace Bridezo.Tests
         }
 
         /// <summary>
-        /// The main page is back on the screen, and the page left takes its transition away
+        /// A main page is back on the screen, and the page left takes its transition away
         /// over it before it is disposed.
         /// </summary>
         private void AssertLeftForMain( Page page )
         {
-            Assert.Same( main, Screen.Current.View );
+            main = Assert.IsType<MainPage>( Screen.Current.View );
             Assert.False( page.IsDisposed );
             Wait( 600 );
             Assert.True( page.IsDisposed );
@@ -108,11 +108,11 @@ namespace Bridezo.Tests
         public void EachEntryOpensItsDemoAndHomeTakesItAwayWithItsTransition()
         {
             var demos = new[] { typeof( PopupMenuDemo ), typeof( TextboxDemo ), typeof( TextBoxDemo2 ), typeof( DatePickerPage ), typeof( StackPanelPage ), typeof( BubbleDemo ) };
-            var entries = TestScreen.Find<Button>( main );
+            var entries = TestScreen.Find<Button>( main ).Select( b => ( (StringShape)b.Content ).Text ).ToArray();
             Assert.Equal( demos.Length, entries.Length );
             for ( int i = 0; i < demos.Length; i++ )
             {
-                Page page = Open( ( (StringShape)entries[ i ].Content ).Text );
+                Page page = Open( entries[ i ] );
                 Assert.IsType( demos[ i ], page );
                 var home = TestScreen.Find<ToolbarButton>( page );
                 Tap( home.Length > 0 ? home[ 0 ] : Key( page, "Done" ) );

@@ -14,7 +14,7 @@ namespace Bridezo.Controls
     {
         public static readonly Command BackCommand = new Command();
 
-        private bool keepAlive = true;
+        private bool keepAlive;
         private bool isPageInitialized;
 
         public string Title { get; set; }
@@ -25,8 +25,8 @@ namespace Bridezo.Controls
         public VisualStateManager TransitionManager { get; set; }
 
         /// <summary>
-        /// Whether the page stays as it is while it is in the back stack; otherwise it is disposed
-        /// and made again from its view state.
+        /// Whether the page stays as it is while it is in the back stack; by default it is disposed
+        /// and made again from its view state when the user comes back to it.
         /// </summary>
         public bool KeepAlive
         {
@@ -99,7 +99,7 @@ namespace Bridezo.Controls
 
         public void NavigateTo( Page page, PageTransition transition )
         {
-            NavigateTo( page, transition.ForwardMode );
+            PageNavigator.NavigateTo( this, page, transition );
         }
 
         public void GoBack()

@@ -21,6 +21,7 @@ namespace Bridezo.Navigation
         {
             public Page Page;
             public object ViewState;
+            public PageTransition Transition;
             public bool Disposed;
         }
 
@@ -39,11 +40,79 @@ namespace Bridezo.Navigation
         /// </summary>
         public void Show( Page page )
         {
+            Show( page, null );
+        }
+
+        /// <summary>
+        /// Shows the page, and takes it into the state: its transition manager's Shown state
+        /// unless given one.
+        /// </summary>
+        private void Show( Page page, VisualState state )
+        {
             page.Showing();
             page.Screen.Show( page );
-            if ( page.TransitionManager != null )
+            if ( state != null )
+                state.Enter( page, null );
+            else if ( page.TransitionManager != null )
                 page.TransitionManager.GoToState( page, VState.Shown );
             page.Shown();
+        }
+
+        public void NavigateTo( Page from, Page to, PageTransitionMode mode )
+        {
+            NavigateTo( from, to, mode, null );
+        }
+
+        /// <summary>
+        /// Goes to the page with the transition's forward mode and its ShowTarget state; going
+        /// back, the page before comes back in the transition's ShowCurrent state.
+        /// </summary>
+        public void NavigateTo( Page from, Page to, PageTransition transition )
+        {
+            NavigateTo( from, to, transition.ForwardMode, transition );
+        }
+
+        private void NavigateTo( Page from, Page to, PageTransitionMode mode, PageTransition transition )
+        {
+            if ( from.Screen.View != from || to == null )
+                return;
+            from.Hiding();
+            Entry entry = new Entry() { Page = from, ViewState = from.OnSaveViewState(), Transition = transition };
+            bool remove = ( mode & PageTransitionMode.RemoveFromStack ) != 0;
+            if ( !remove )
+                stack.Add( entry );
+            Show( to, transition != null ? transition.ShowTarget : null );
+            if ( remove || !from.KeepAlive )
+            {
+                entry.Disposed = true;
+                from.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Goes back from the page to the one before it, unless the page handles its OnBack;
+        /// false when there is none.
+        /// </summary>
+        public bool GoBack( Page from )
+        {
+            if ( from.Screen.View != from || stack.Count == 0 )
+                return false;
+            HandledEventArgs e = new HandledEventArgs();
+            from.Back( e );
+            if ( e.Handled )
+                return true;
+            Entry entry = stack[ stack.Count - 1 ];
+            stack.RemoveAt( stack.Count - 1 );
+            Page page = entry.Page;
+            if ( entry.Disposed )
+            {
+                page = (Page)Activator.CreateInstance( page.GetType(), true );
+                page.OnLoadViewState( entry.ViewState );
+            }
+            from.Hiding();
+            Show( page, entry.Transition != null ? entry.Transition.ShowCurrent : null );
+            Leave( from );
+            return true;
         }
 
         /// <summary>
@@ -74,49 +143,6 @@ namespace Bridezo.Navigation
                 page.Screen.Detach( page );
                 page.Dispose();
             } ).Start();
-        }
-
-        public void NavigateTo( Page from, Page to, PageTransitionMode mode )
-        {
-            if ( from.Screen.View != from || to == null )
-                return;
-            from.Hiding();
-            Entry entry = new Entry() { Page = from, ViewState = from.OnSaveViewState() };
-            bool remove = ( mode & PageTransitionMode.RemoveFromStack ) != 0;
-            if ( !remove )
-                stack.Add( entry );
-            Show( to );
-            if ( remove || !from.KeepAlive )
-            {
-                entry.Disposed = true;
-                from.Dispose();
-            }
-        }
-
-        /// <summary>
-        /// Goes back from the page to the one before it, unless the page handles its OnBack;
-        /// false when there is none.
-        /// </summary>
-        public bool GoBack( Page from )
-        {
-            if ( from.Screen.View != from || stack.Count == 0 )
-                return false;
-            HandledEventArgs e = new HandledEventArgs();
-            from.Back( e );
-            if ( e.Handled )
-                return true;
-            Entry entry = stack[ stack.Count - 1 ];
-            stack.RemoveAt( stack.Count - 1 );
-            Page page = entry.Page;
-            if ( entry.Disposed )
-            {
-                page = (Page)Activator.CreateInstance( page.GetType(), true );
-                page.OnLoadViewState( entry.ViewState );
-            }
-            from.Hiding();
-            Show( page );
-            Leave( from );
-            return true;
         }
 
         /// <summary>
