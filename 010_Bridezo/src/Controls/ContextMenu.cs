@@ -74,6 +74,13 @@ namespace Bridezo.Controls
             return new Size( ItemWidth, height );
         }
 
+        protected override void Dispose( bool dispose )
+        {
+            Screen.Detach( catcher );
+            catcher.Dispose();
+            base.Dispose( dispose );
+        }
+
         internal override Control RoutingParent
         {
             get { return anchorControl; }
