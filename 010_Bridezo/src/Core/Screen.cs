@@ -199,7 +199,7 @@ namespace Bridezo.Core
             for ( int i = roots.Count - 1; i >= 0; i-- )
             {
                 FormBase form = roots[ i ] as FormBase;
-                if ( form != null && !form.IsShown )
+                if ( form != null && form != view && !form.IsShown )
                     continue;
                 Control hit = HitTest( roots[ i ], point );
                 if ( hit != null )
