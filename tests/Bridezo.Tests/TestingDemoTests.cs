@@ -135,6 +135,8 @@ namespace Bridezo.Tests
             Tap( menu.Items[ 3 ] );
             Assert.False( menu.IsShown );
             Wait( 400 );
+            page.GoBack();
+            AssertLeftForMain( page );
         }
 
         [Fact]
@@ -209,6 +211,8 @@ namespace Bridezo.Tests
             Point middle = TestScreen.Center( day );
             Drag( middle, new Point( middle.X, middle.Y + day.ItemHeight ) );
             Assert.Equal( ( before + 28 ) % 29, day.SelectedItemIndex );
+            page.GoBack();
+            AssertLeftForMain( page );
         }
 
         [Fact]
@@ -231,6 +235,8 @@ namespace Bridezo.Tests
             foreach ( char c in "hi" )
                 Screen.Current.KeyPress( new KeyPressEventArgs( c ) );
             Assert.Equal( "hi", info.Text );
+            page.GoBack();
+            AssertLeftForMain( page );
         }
 
         [Fact]

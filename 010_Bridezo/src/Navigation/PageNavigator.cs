@@ -36,10 +36,11 @@ namespace Bridezo.Navigation
         }
 
         /// <summary>
-        /// Shows the page on the screen.
+        /// Shows the page on the screen, the first of a new back stack.
         /// </summary>
         public void Show( Page page )
         {
+            stack.Clear();
             Show( page, null );
         }
 
