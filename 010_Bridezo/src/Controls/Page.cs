@@ -40,7 +40,7 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
-        /// The masks of the page's own show and hide transitions, kept for the navigator.
+        /// The masks of the page's own show and hide transitions.
         /// </summary>
         public TransitionMask ShowMask { get; private set; }
         public TransitionMask HideMask { get; private set; }
@@ -224,7 +224,7 @@ namespace Bridezo.Controls
             if ( e.KeyCode == System.Windows.Forms.Keys.Escape )
             {
                 e.Handled = true;
-                RaiseCommand( new CommandEventArgs( BackCommand ) );
+                RaiseCommand( BackCommand );
             }
         }
     }
