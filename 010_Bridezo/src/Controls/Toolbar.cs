@@ -25,6 +25,7 @@ namespace Bridezo.Controls
         private readonly ToolbarMenuButton menuButton = new ToolbarMenuButton();
         private readonly ListBoxBase menu = new ListBoxBase();
         private readonly ToolbarButtonCollection buttons;
+        private bool? isMenuButtonVisible;
 
         public Toolbar()
         {
@@ -34,12 +35,16 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
-        /// Whether the "..." button that opens the menu shows.
+        /// Whether the "..." button that opens the menu shows; unset, while the menu has items.
         /// </summary>
         public bool IsMenuButtonVisible
         {
-            get { return menuButton.Visible; }
-            set { menuButton.Visible = value; }
+            get { return isMenuButtonVisible ?? menu.Items.Count > 0; }
+            set
+            {
+                isMenuButtonVisible = value;
+                Invalidate( InvalidationFlag.Layout );
+            }
         }
 
         /// <summary>
@@ -71,6 +76,7 @@ namespace Bridezo.Controls
         {
             MenuItem item = new MenuItem( text ) { Command = command };
             menu.Items.Add( item );
+            Invalidate( InvalidationFlag.Layout );
             return item;
         }
 
@@ -117,7 +123,10 @@ namespace Bridezo.Controls
         {
             int index = buttons.IndexOf( child as ButtonBase );
             if ( child == menuButton )
+            {
+                menuButton.Visible = IsMenuButtonVisible;
                 bounds = new Rectangle( Width - menuButton.Width, 0, menuButton.Width, CollapsedSize );
+            }
             else if ( index >= 0 )
                 bounds = new Rectangle( ( Width - buttons.Count * CollapsedSize ) / 2 + index * CollapsedSize, 0, CollapsedSize, CollapsedSize );
             else
