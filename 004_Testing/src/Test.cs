@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Bridezo.WinControls;
 
 namespace Testing
 {
@@ -11,7 +10,8 @@ namespace Testing
         public Test()
         {
             Text = "Testing";
-            SMApplication.Host(this, new MainPage());
+            Bridezo.Core.Screen.Initialize(this);
+            new MainPage().Show();
         }
     }
 }

@@ -36,3 +36,45 @@ namespace Bridezo.Windows.Forms
     {
     }
 }
+
+namespace Bridezo.Collections
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Controls.Animations
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Controls.Layouts
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Input
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Traits
+{
+    public static class NamespaceDoc
+    {
+    }
+}
+
+namespace Bridezo.Sound
+{
+    public static class NamespaceDoc
+    {
+    }
+}

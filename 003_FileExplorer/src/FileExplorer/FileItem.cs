@@ -93,6 +93,21 @@ namespace FileExplorer
 			}
 		}
 
+		int offset = DelBtnSize;
+		/// <summary>
+		/// How far, from 0 to DelBtnSize, the row in edit mode is slid right to show its delete
+		/// button; edit mode slides it in and out.
+		/// </summary>
+		public int Offset
+		{
+			get { return offset; }
+			set
+			{
+				offset = value;
+				Invalidate(InvalidationFlag.Layout);
+			}
+		}
+
 		/// <summary>
 		/// Built once by the static constructor; gridDefinition is the layout the grid starts from,
 		/// and the other four are the states OnLayout moves between.
@@ -357,8 +372,8 @@ namespace FileExplorer
 				Button = btn;
 			}
 
-			ToolTip tp;
-			ToolTip = tp = new ToolTip()
+			Bridezo.Controls.Forms.ToolTip tp;
+			ToolTip = tp = new Bridezo.Controls.Forms.ToolTip()
 			{
 				ButtonSize = new Size(64, 64),
 				Enabled = false,
@@ -583,13 +598,14 @@ namespace FileExplorer
 			var confirmDialog = new ConfirmDialog(
 				"Delete file", "Do you really want to delete " + this.Path + "?");
 
-			confirmDialog.ShowModal(TransitionMode.ScaleFillLeft | TransitionMode.ScaleFillRight,
+			confirmDialog.ShowModal(Bridezo.UI.TransitionMask.ScaleFillLeft | Bridezo.UI.TransitionMask.ScaleFillRight,
 			(s, e) =>
 			{
-				if (e.Result == Bridezo.Controls.Classes.DialogResult.OK)
+				if (e.Result == DialogResult.OK)
 				{
-					// Only after OK: goes back from the detail view, then removes this row from
-					// the list.
+					// Only after OK: deletes the file, goes back from the detail view, then
+					// removes this row from the list.
+					System.IO.File.Delete(Path);
 					TreeView.GoBack();
 					ListView.Items.Remove(this);
 				}
@@ -662,6 +678,8 @@ namespace FileExplorer
 			}
 
 			base.OnLayout();
+			if (Mode.EditMode)
+				grid.Bounds = new Rectangle(offset - DelBtnSize, 0, Width + DelBtnSize - offset, Height);
 		}
 
 		void LoadIcon()
@@ -730,8 +748,12 @@ namespace FileExplorer
 				if (IsFile)
 				{
 					// Opens the file with its shell association; any exception is shown in a
-					// message box instead of being thrown.
-					System.Diagnostics.Process.Start(Path, "");
+					// message box instead of being thrown. Mono hands no file that is not a
+					// program to the desktop's opener, so there the opener gets it.
+					if (Environment.OSVersion.Platform == PlatformID.Unix)
+						System.Diagnostics.Process.Start("xdg-open", "\"" + Path + "\"");
+					else
+						System.Diagnostics.Process.Start(Path, "");
 				}
 			}
 			catch (Exception e)

@@ -6,13 +6,15 @@ using Bridezo.Windows;
 namespace Bridezo.Controls
 {
     /// <summary>
-    /// A box that a tap checks and unchecks, with its content beside it.
+    /// A box that a tap checks and unchecks, with its content beside it: a shape, or a Text in the
+    /// text color of the controls around it.
     /// </summary>
     public class CheckBox : Control
     {
         private readonly RectangleShape box = new RectangleShape() { Color = Color.White };
         private readonly RectangleShape mark = new RectangleShape() { Color = PhoneColors.Accent };
         private Shape content;
+        private StringShape text;
         private bool isChecked;
 
         public event EventHandler CheckedChanged;
@@ -36,6 +38,18 @@ namespace Bridezo.Controls
                     Shapes.AddLast( value );
                 Invalidate( InvalidationFlag.Layout );
             }
+        }
+
+        public string Text
+        {
+            get { return text != null ? text.Text : null; }
+            set { Content = text = new StringShape() { Text = value, LineAlignment = OpenGL.Alignment.Center }; }
+        }
+
+        public bool Checked
+        {
+            get { return IsChecked; }
+            set { IsChecked = value; }
         }
 
         public bool IsChecked
@@ -68,6 +82,8 @@ namespace Bridezo.Controls
             mark.Visible = isChecked;
             if ( content != null )
                 content.Bounds = new Rectangle( size + 16, 0, Math.Max( 0, Width - size - 16 ), Height );
+            if ( text != null && content == text )
+                text.Color = InheritedTextColor;
         }
     }
 }

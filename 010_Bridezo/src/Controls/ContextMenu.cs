@@ -1,24 +1,27 @@
+/*
+ * A menu of controls in a light gray box with a shadow. Shown for a control, it opens under the
+ * control, or over it where there is no room, or above it and right-aligned with it when
+ * MenuPosition is Top; a menu opened from an item of another menu lies over that one. It passes
+ * the commands of its items on to that control, and an item's tap, or a tap beside the menus,
+ * closes them all.
+ */
 using System.Drawing;
 using Bridezo.Controls.Base;
+using Bridezo.Controls.Classes;
 using Bridezo.Shapes;
 
 namespace Bridezo.Controls
 {
-    /// <summary>
-    /// A menu of controls in a light gray box with a shadow. Shown for a control, it opens under
-    /// the control, or over it where there is no room, passes the commands of its items on to that
-    /// control, and closes when an item or anything outside it is tapped.
-    /// </summary>
     public class ContextMenu : ContextMenuBase
     {
-        private const int ItemWidth = 320;
-        private readonly ModalBackground catcher = new ModalBackground() { Opacity = 0 };
+        private readonly ModalBackground catcher = new ModalBackground() { Color = Color.Transparent };
         private Control anchorControl;
 
         public ContextMenu()
         {
-            catcher.Tap += delegate { Hide(); };
-            Hiding += delegate { Screen.Detach( catcher ); };
+            Width = 320;
+            catcher.Tap += delegate { HideAll(); };
+            Hidden += delegate { Screen.Detach( catcher ); };
         }
 
         protected override Shape CreateDefaultBackground()
@@ -31,12 +34,32 @@ namespace Bridezo.Controls
             get { return anchorControl; }
         }
 
+        public MenuPosition MenuPosition { get; set; }
+
+        /// <summary>
+        /// The menu whose item opened this one.
+        /// </summary>
+        public ContextMenu Owner { get; set; }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+            Invalidate( InvalidationFlag.Layout );
+        }
+
         public MenuItem AddItem( string text )
         {
             MenuItem item = new MenuItem( text ) { TextColor = Color.Black };
-            item.Tap += delegate { Hide(); };
             Controls.Add( item );
             return item;
+        }
+
+        public void AddSeparator()
+        {
+            Controls.Add( new MenuSeparator() );
         }
 
         /// <summary>
@@ -47,12 +70,25 @@ namespace Bridezo.Controls
             anchorControl = anchor;
             OnShowContextMenu();
             Size size = MeasureMenu();
-            Point location = anchor.PointToScreen( new Point( 24, anchor.Height ) );
+            int height = size.Height;
+            Point at = anchor.PointToScreen( Point.Empty );
+            int right = System.Math.Max( 0, at.X + anchor.Width - Width );
+            Point location;
+            if ( Owner != null )
+                location = new Point( right, System.Math.Max( 0, at.Y + anchor.Height - height ) );
+            else if ( MenuPosition == MenuPosition.Top )
+                location = new Point( right, at.Y - height );
+            else
+            {
+                location = new Point( at.X + 24, at.Y + anchor.Height );
+                if ( location.Y + height > Screen.Height )
+                    location.Y = System.Math.Max( 0, location.Y - anchor.Height - height );
+            }
             location.X = System.Math.Max( 0, System.Math.Min( location.X, Screen.Width - size.Width ) );
-            if ( location.Y + size.Height > Screen.Height )
-                location.Y = System.Math.Max( 0, location.Y - anchor.Height - size.Height );
             Bounds = new Rectangle( location, size );
-            Screen.Attach( catcher );
+            if ( Owner == null )
+                Screen.Attach( catcher );
+            Screen.Detach( this );
             Show();
         }
 
@@ -64,14 +100,36 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
-        /// The menu's size: ItemWidth wide, and as high as its items one under another.
+        /// The menu's size: Width wide, and as high as its items one under another.
         /// </summary>
         protected virtual Size MeasureMenu()
         {
             int height = 0;
             foreach ( Control item in Controls )
                 height += item.Height;
-            return new Size( ItemWidth, height );
+            return new Size( Width, height );
+        }
+
+        /// <summary>
+        /// Closes the menu, the one it was opened from and those opened from it.
+        /// </summary>
+        public void HideAll()
+        {
+            foreach ( Control item in Controls )
+            {
+                MenuItem menuItem = item as MenuItem;
+                if ( menuItem == null )
+                    continue;
+                foreach ( Control sub in menuItem.Items )
+                {
+                    ContextMenu subMenu = sub.Parent as ContextMenu;
+                    if ( subMenu != null && subMenu != this )
+                        subMenu.Hide();
+                }
+            }
+            Hide();
+            if ( Owner != null )
+                Owner.HideAll();
         }
 
         protected override void Dispose( bool dispose )

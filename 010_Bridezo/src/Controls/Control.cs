@@ -269,6 +269,20 @@ namespace Bridezo.Controls
             }
         }
 
+        /// <summary>
+        /// The text color, or unset, that of the nearest control around it that has one.
+        /// </summary>
+        protected Color InheritedTextColor
+        {
+            get
+            {
+                Control c = this;
+                while ( c != null && c.textColor.IsEmpty )
+                    c = c.parent;
+                return c != null ? c.textColor : Color.Empty;
+            }
+        }
+
         public Color ChromeColor
         {
             get { return chromeColor; }
@@ -376,6 +390,15 @@ namespace Bridezo.Controls
             VisualStateManager manager = StateManager ?? VisualStateManager.GetClassManager( GetType() );
             if ( manager != null )
                 manager.GoToState( this, name );
+        }
+
+        /// <summary>
+        /// Builds the shapes' elements now rather than at the next frame.
+        /// </summary>
+        public void PreLoad()
+        {
+            foreach ( Shape shape in shapes )
+                shape.PreLoad();
         }
 
         protected virtual Shape CreateDefaultBackground()
@@ -737,7 +760,7 @@ namespace Bridezo.Controls
 
         #endregion
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Dispose( true );
             GC.SuppressFinalize( this );

@@ -70,7 +70,7 @@ namespace Bridezo.Controls
 
         #region Navigation
 
-        public void Show()
+        public override void Show()
         {
             PageNavigator.Show( this );
         }
@@ -78,7 +78,7 @@ namespace Bridezo.Controls
         /// <summary>
         /// Takes the page off the screen, back to the page before it when there is one.
         /// </summary>
-        public void Hide()
+        public override void Hide()
         {
             if ( !PageNavigator.GoBack( this ) )
                 Hiding();
@@ -145,7 +145,7 @@ namespace Bridezo.Controls
         {
         }
 
-        protected virtual void OnShown()
+        protected override void OnShown()
         {
         }
 

@@ -1,6 +1,6 @@
 /*
  * A context menu that pops up from nothing to its full size. Its Items lie one under another
- * inside its Padding, as wide as the menu's Width, and a tap on one closes it. ShowContextMenu is
+ * inside its Padding, as wide as the menu's Width. ShowContextMenu is
  * raised as it opens, once AnchorControl is the control it opens for, so that the menu can be
  * fitted to that control.
  */
@@ -59,7 +59,7 @@ namespace Bridezo.Controls
         protected override Size MeasureMenu()
         {
             Size size = base.MeasureMenu();
-            return new Size( Width > 0 ? Width : size.Width, size.Height + padding.Height );
+            return new Size( size.Width, size.Height + padding.Height );
         }
 
         protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
@@ -67,12 +67,6 @@ namespace Bridezo.Controls
             Rectangle area = base.GetLayoutArea( child, ref bounds );
             bounds = padding.LayoutChild( new Rectangle( bounds.X, bounds.Y, bounds.Width, bounds.Height + padding.Height ) );
             return area;
-        }
-
-        protected internal override void OnTap( TapEventArgs e )
-        {
-            base.OnTap( e );
-            Hide();
         }
     }
 }

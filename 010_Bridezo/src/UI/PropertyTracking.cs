@@ -77,6 +77,7 @@ namespace Bridezo.UI
         Diamonds = 0x400000,
         HorizontalFade = 0x800000,
         DoNothing = 0x1000000,
+        Height = 0x2000000,
         FadeIn = Fade,
         FadeOut = Fade | GoingOut,
         FadeOp = Fade | Opacity,
@@ -86,7 +87,9 @@ namespace Bridezo.UI
         SlideRight = Right,
         SlideFromRight = Right,
         SlideInLeft = Left | GoingIn,
-        SlideOutLeft = Left | GoingOut
+        SlideOutLeft = Left | GoingOut,
+        ScaleFillLeft = Zoom | Left,
+        ScaleFillRight = Zoom | Right
     }
 }
 

@@ -24,33 +24,13 @@ namespace Bridezo.WinControls
             using ( Form form = new Form() )
             {
                 form.Text = title;
-                Host( form, new TPage() );
+                Screen screen = Screen.Initialize( form );
+                new TPage().Show();
                 Application.Run( form );
-                Page page = Screen.Current.View as Page;
+                Page page = screen.View as Page;
                 if ( page != null && !page.IsDisposed )
                     page.OnExitApplication();
             }
-        }
-
-        /// <summary>
-        /// Makes the form a window of the phone screen's size that draws the screen, turns its
-        /// mouse into touches and its keys into the focused control's, and shows the page.
-        /// </summary>
-        public static void Host( Form form, Page page )
-        {
-            Screen screen = Screen.Current;
-            ScreenView view = new ScreenView( screen );
-            form.FormBorderStyle = FormBorderStyle.FixedSingle;
-            form.MaximizeBox = false;
-            form.StartPosition = FormStartPosition.Manual;
-            form.Location = Point.Empty;
-            form.ClientSize = new Size( screen.Width, screen.Height );
-            form.KeyPreview = true;
-            form.KeyDown += delegate( object sender, KeyEventArgs e ) { screen.KeyDown( e ); };
-            form.KeyPress += delegate( object sender, KeyPressEventArgs e ) { screen.KeyPress( e ); };
-            view.Dock = DockStyle.Fill;
-            form.Controls.Add( view );
-            page.Show();
         }
     }
 
@@ -61,6 +41,7 @@ namespace Bridezo.WinControls
     {
         private readonly Screen screen;
         private readonly Renderer renderer;
+        private bool loaded;
         private readonly Timer timer = new Timer() { Interval = 15 };
         private IntPtr display;
         private IntPtr surface;
@@ -68,7 +49,7 @@ namespace Bridezo.WinControls
         public ScreenView( Screen screen )
         {
             this.screen = screen;
-            renderer = new Renderer( screen );
+            renderer = screen.Renderer;
             SetStyle( ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.Opaque, true );
             screen.Closed += OnScreenClosed;
             screen.Paint += OnFrame;
@@ -91,6 +72,11 @@ namespace Bridezo.WinControls
 
         private void OnFrame( object sender, EventArgs e )
         {
+            if ( !loaded && surface != IntPtr.Zero )
+            {
+                loaded = true;
+                screen.OnLoaded();
+            }
             screen.Update();
             if ( screen.IsInvalid && surface != IntPtr.Zero )
             {
