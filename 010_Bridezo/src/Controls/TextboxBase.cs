@@ -286,6 +286,16 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
+        /// A box that goes takes its cut, copy and paste tip with it.
+        /// </summary>
+        protected override void Dispose( bool dispose )
+        {
+            if ( CutCopyPasteToolTip.Instance.AnchorControl == this )
+                CutCopyPasteToolTip.Instance.Hide( UI.TransitionMask.None );
+            base.Dispose( dispose );
+        }
+
+        /// <summary>
         /// Shows the cut, copy and paste tip at the selection, or at the caret.
         /// </summary>
         private void ShowClipboardTip()
