@@ -26,6 +26,7 @@ namespace Bridezo.Controls
         private readonly ListBoxBase menu = new ListBoxBase();
         private readonly ToolbarButtonCollection buttons;
         private bool? isMenuButtonVisible;
+        private Button leftButton;
 
         public Toolbar()
         {
@@ -88,6 +89,23 @@ namespace Bridezo.Controls
             get { return menu.Items; }
         }
 
+        /// <summary>
+        /// The key at the left of the collapsed toolbar, as the older windows have it; made when
+        /// first asked for.
+        /// </summary>
+        public Button LeftButton
+        {
+            get
+            {
+                if ( leftButton == null )
+                {
+                    leftButton = new Button() { Color = Color.FromArgb( 48, 48, 48 ), TextColor = Color.White };
+                    Controls.Add( leftButton );
+                }
+                return leftButton;
+            }
+        }
+
         public override int DesiredSize
         {
             get
@@ -122,7 +140,9 @@ namespace Bridezo.Controls
         protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
         {
             int index = buttons.IndexOf( child as ButtonBase );
-            if ( child == menuButton )
+            if ( child == leftButton )
+                bounds = new Rectangle( 0, 0, Width / 3, CollapsedSize );
+            else if ( child == menuButton )
             {
                 menuButton.Visible = IsMenuButtonVisible;
                 bounds = new Rectangle( Width - menuButton.Width, 0, menuButton.Width, CollapsedSize );
