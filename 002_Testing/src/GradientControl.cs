@@ -21,7 +21,8 @@ namespace Testing
     {
       top = new GradientShape() { Orientation = ColorOrientation.Vertical, StartColor = System.Drawing.Color.Black, EndColor = System.Drawing.Color.DarkBlue };
       bottom = new GradientShape() { Orientation = ColorOrientation.Vertical, EndColor = System.Drawing.Color.Black, StartColor = System.Drawing.Color.DarkBlue };
-      Shapes.AddRange(top, bottom);
+      Shapes.AddLast(top);
+      Shapes.AddLast(bottom);
       Margin = Margin.Zero;
     }
     
@@ -41,7 +42,7 @@ namespace Testing
         if (TopColor != value)
         {
           top.StartColor = value;
-          Invalidate(InvalidationFlag.Draw);
+          Invalidate(InvalidationFlag.Appearance);
         }
       }
     }
@@ -54,7 +55,7 @@ namespace Testing
         {
           bottom.EndColor = value;
           
-          Invalidate(InvalidationFlag.Draw);
+          Invalidate(InvalidationFlag.Appearance);
         }
       }
     }
@@ -68,7 +69,7 @@ namespace Testing
         {
           top.EndColor = value;
           bottom.StartColor = value;
-          Invalidate(InvalidationFlag.Draw);
+          Invalidate(InvalidationFlag.Appearance);
         }
       }
     }

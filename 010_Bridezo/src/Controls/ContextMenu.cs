@@ -83,9 +83,9 @@ namespace Bridezo.Controls
         public void Show( Control anchor )
         {
             anchorControl = anchor;
-            int height = 0;
-            foreach ( Control item in Controls )
-                height += item.Height;
+            OnShowContextMenu();
+            Size size = MeasureMenu();
+            int height = size.Height;
             Point at = anchor.PointToScreen( Point.Empty );
             int right = System.Math.Max( 0, at.X + anchor.Width - Width );
             Point location;
@@ -99,11 +99,30 @@ namespace Bridezo.Controls
                 if ( location.Y + height > Screen.Height )
                     location.Y = System.Math.Max( 0, location.Y - anchor.Height - height );
             }
-            Bounds = new Rectangle( location, new Size( Width, height ) );
+            location.X = System.Math.Max( 0, System.Math.Min( location.X, Screen.Width - size.Width ) );
+            Bounds = new Rectangle( location, size );
             if ( Owner == null )
                 Screen.Attach( catcher );
             Screen.Detach( this );
             Show();
+        }
+
+        /// <summary>
+        /// Called as the menu opens for its AnchorControl, before it is measured.
+        /// </summary>
+        protected virtual void OnShowContextMenu()
+        {
+        }
+
+        /// <summary>
+        /// The menu's size: Width wide, and as high as its items one under another.
+        /// </summary>
+        protected virtual Size MeasureMenu()
+        {
+            int height = 0;
+            foreach ( Control item in Controls )
+                height += item.Height;
+            return new Size( Width, height );
         }
 
         /// <summary>

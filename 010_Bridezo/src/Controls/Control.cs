@@ -52,6 +52,7 @@ namespace Bridezo.Controls
         private bool isFocusable = true;
         private StyleDictionary styles;
         private int opacity = 255;
+        private ContextMenu contextMenu;
         private Shape background;
         private Shape chrome;
         private Color color;
@@ -67,6 +68,7 @@ namespace Bridezo.Controls
         internal DblLinkedNode<Control> VisibleNode;
 
         public event EventHandler SizeChanged;
+        public event EventHandler LocationChanged;
         public event EventHandler<TapEventArgs> Tap;
         public event EventHandler<TouchEventArgs> TouchDown;
         public event EventHandler<CommandEventArgs> CommandRaised;
@@ -114,6 +116,8 @@ namespace Bridezo.Controls
                 {
                     Screen.Current.Invalidate();
                 }
+                if ( old.Location != value.Location && LocationChanged != null )
+                    LocationChanged( this, EventArgs.Empty );
             }
         }
 
@@ -130,7 +134,13 @@ namespace Bridezo.Controls
         }
 
         public int X { get { return bounds.X; } }
-        public int Y { get { return bounds.Y; } }
+        public int Y
+        {
+            get { return bounds.Y; }
+            set { Location = new Point( bounds.X, value ); }
+        }
+
+        public int Bottom { get { return bounds.Bottom; } }
         public int Left { get { return bounds.Left; } }
 
         public int Width
@@ -648,10 +658,28 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
-        /// A touch held still on a control that enables long presses.
+        /// The menu that a long press on the control opens.
+        /// </summary>
+        public ContextMenu ContextMenu
+        {
+            get { return contextMenu; }
+            set
+            {
+                contextMenu = value;
+                if ( value != null )
+                    ControlFlags |= ControlFlags.EnableLongPress;
+                else
+                    ControlFlags &= ~ControlFlags.EnableLongPress;
+            }
+        }
+
+        /// <summary>
+        /// A touch held still on a control that enables long presses: opens the context menu.
         /// </summary>
         protected internal virtual void OnLongPress( TouchEventArgs e )
         {
+            if ( contextMenu != null )
+                contextMenu.Show( this );
         }
 
         protected internal virtual void OnFlick( TouchEventArgs e )

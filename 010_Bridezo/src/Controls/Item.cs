@@ -10,7 +10,7 @@ namespace Bridezo.Controls
 {
     public class Item : ItemBase, IContextMenuBehavior
     {
-        private ContextMenu contextMenu;
+        private object dataValue;
         private bool isSelected;
 
         public event EventHandler SelectionChanged;
@@ -21,8 +21,9 @@ namespace Bridezo.Controls
             IsFocusable = false;
         }
 
-        private object dataValue;
-
+        /// <summary>
+        /// The value the item shows; setting it calls OnDataChanged.
+        /// </summary>
         public object DataValue
         {
             get { return dataValue; }
@@ -31,13 +32,6 @@ namespace Bridezo.Controls
                 dataValue = value;
                 OnDataChanged();
             }
-        }
-
-        /// <summary>
-        /// Called when the item is given a value, for it to show.
-        /// </summary>
-        protected virtual void OnDataChanged()
-        {
         }
 
         /// <summary>
@@ -65,17 +59,20 @@ namespace Bridezo.Controls
             }
         }
 
-        public ContextMenu ContextMenu
+        /// <summary>
+        /// Called when DataValue changed, for the item to show the new value.
+        /// </summary>
+        protected virtual void OnDataChanged()
         {
-            get { return contextMenu; }
-            set
-            {
-                contextMenu = value;
-                if ( value != null )
-                    ControlFlags |= ControlFlags.EnableLongPress;
-                else
-                    ControlFlags &= ~ControlFlags.EnableLongPress;
-            }
+            Invalidate( InvalidationFlag.Layout );
+        }
+
+        /// <summary>
+        /// Called when the list or picker that asked for the item no longer shows it; an item kept
+        /// for reuse goes back to its pool here.
+        /// </summary>
+        protected internal virtual void Release()
+        {
         }
 
         protected override void OnSizeChanged()
@@ -90,12 +87,6 @@ namespace Bridezo.Controls
             base.OnTap( e );
             if ( Command != null )
                 RaiseCommand( new CommandEventArgs( Command ) { Object = DataValue } );
-        }
-
-        protected internal override void OnLongPress( TouchEventArgs e )
-        {
-            if ( contextMenu != null )
-                contextMenu.Show( this );
         }
     }
 }

@@ -22,6 +22,11 @@ namespace Bridezo.Controls
 
         public event EventHandler Click;
 
+        public MenuItem()
+            : this( null )
+        {
+        }
+
         public MenuItem( string text )
             : base( text )
         {

@@ -20,6 +20,9 @@ namespace Bridezo.Controls
 
         public string Title { get; set; }
         public PageTransitionMode BackTransition { get; set; }
+        /// <summary>
+        /// The Shown and Hidden states that take the page onto the screen and off it again.
+        /// </summary>
         public VisualStateManager TransitionManager { get; set; }
 
         /// <summary>
@@ -38,15 +41,32 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
-        /// Chooses the page's own show and hide animations; the navigator plays none of them, and
-        /// the page changes at once.
+        /// The masks of the page's own show and hide transitions.
         /// </summary>
-        public void SetTransition( int duration, TransitionMask show, TransitionMask hide )
+        public TransitionMask ShowMask { get; private set; }
+        public TransitionMask HideMask { get; private set; }
+
+        /// <summary>
+        /// Keeps the masks, for the new duration.
+        /// </summary>
+        public void SetTransition( int duration )
         {
+            SetTransition( duration, ShowMask, HideMask );
         }
 
+        public void SetTransition( int duration, TransitionMask show, TransitionMask hide )
+        {
+            SetTransition( duration, show, duration, hide );
+        }
+
+        /// <summary>
+        /// Keeps the masks, and makes the page's TransitionManager their Shown and Hidden states.
+        /// </summary>
         public void SetTransition( int showDuration, TransitionMask show, int hideDuration, TransitionMask hide )
         {
+            ShowMask = show;
+            HideMask = hide;
+            TransitionManager = MaskTransitions.Create( showDuration, show, hideDuration, hide );
         }
 
         #region Navigation
@@ -56,9 +76,21 @@ namespace Bridezo.Controls
             PageNavigator.Show( this );
         }
 
+        /// <summary>
+        /// Takes the page off the screen, back to the page before it when there is one.
+        /// </summary>
         public override void Hide()
         {
-            Hiding();
+            if ( !PageNavigator.GoBack( this ) )
+                Hiding();
+        }
+
+        /// <summary>
+        /// Shows the page with its own transition, and keeps this one in the back stack.
+        /// </summary>
+        public void NavigateTo( Page page )
+        {
+            NavigateTo( page, PageTransitionMode.None );
         }
 
         public void NavigateTo( Page page, PageTransitionMode mode )

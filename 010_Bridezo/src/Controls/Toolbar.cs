@@ -25,6 +25,7 @@ namespace Bridezo.Controls
         private readonly ToolbarMenuButton menuButton = new ToolbarMenuButton();
         private readonly ListBoxBase menu = new ListBoxBase();
         private readonly ToolbarButtonCollection buttons;
+        private bool? isMenuButtonVisible;
         private Button leftButton;
 
         public Toolbar()
@@ -32,6 +33,19 @@ namespace Bridezo.Controls
             StateManager = expansion;
             buttons = new ToolbarButtonCollection( this );
             Controls.AddRange( menuButton, menu );
+        }
+
+        /// <summary>
+        /// Whether the "..." button that opens the menu shows; unset, while the menu has items.
+        /// </summary>
+        public bool IsMenuButtonVisible
+        {
+            get { return isMenuButtonVisible ?? menu.Items.Count > 0; }
+            set
+            {
+                isMenuButtonVisible = value;
+                Invalidate( InvalidationFlag.Layout );
+            }
         }
 
         /// <summary>
@@ -63,6 +77,7 @@ namespace Bridezo.Controls
         {
             MenuItem item = new MenuItem( text ) { Command = command };
             menu.Items.Add( item );
+            Invalidate( InvalidationFlag.Layout );
             return item;
         }
 
@@ -107,6 +122,14 @@ namespace Bridezo.Controls
             get { return CollapsedSize + (int)( ( DesiredSize - CollapsedSize ) * Transition ); }
         }
 
+        /// <summary>
+        /// The bar and its open menu are dark unless given a color.
+        /// </summary>
+        protected override Shapes.Shape CreateDefaultBackground()
+        {
+            return PhoneColors.Dark;
+        }
+
         protected override void OnTransitionChanged()
         {
             if ( Window != null )
@@ -120,7 +143,10 @@ namespace Bridezo.Controls
             if ( child == leftButton )
                 bounds = new Rectangle( 0, 0, Width / 3, CollapsedSize );
             else if ( child == menuButton )
+            {
+                menuButton.Visible = IsMenuButtonVisible;
                 bounds = new Rectangle( Width - menuButton.Width, 0, menuButton.Width, CollapsedSize );
+            }
             else if ( index >= 0 )
                 bounds = new Rectangle( ( Width - buttons.Count * CollapsedSize ) / 2 + index * CollapsedSize, 0, CollapsedSize, CollapsedSize );
             else

@@ -8,6 +8,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Bridezo.Controls.Base;
 using Bridezo.Controls.Interfaces;
 using Bridezo.Shapes;
 using Bridezo.UI;
@@ -15,8 +16,11 @@ using Bridezo.Visuals;
 
 namespace Bridezo.Controls
 {
-    public class Window : CompositeControlBase
+    public class Window : FormBase
     {
+        public static readonly PropertyAccessor<Window, Color> ToolbarColorProperty = PropertyAccessor.Register<Window, Color>(
+            "ToolbarColor", w => w.toolbar != null ? w.toolbar.Color : Color.Empty, ( w, v ) => { if ( w.toolbar != null ) w.toolbar.Color = v; } );
+
         private Rectangle clientBounds;
         private ToolbarBase toolbar;
         private Button leftButton;
@@ -68,12 +72,12 @@ namespace Bridezo.Controls
                 RightMenu.Show( rightButton );
         }
 
-        public virtual void Show()
+        public override void Show()
         {
             Show( TransitionMask.None );
         }
 
-        public void Show( TransitionMask mode )
+        public new void Show( TransitionMask mode )
         {
             if ( Screen.View != this )
             {
@@ -83,7 +87,7 @@ namespace Bridezo.Controls
             OnShown();
         }
 
-        public virtual void Hide()
+        public override void Hide()
         {
             Hide( TransitionMask.None );
         }
@@ -91,14 +95,15 @@ namespace Bridezo.Controls
         /// <summary>
         /// Shows the window that was shown before this one.
         /// </summary>
-        public void Hide( TransitionMask mode )
+        public new void Hide( TransitionMask mode )
         {
             if ( previous != null && Screen.View == this )
                 Screen.Show( previous );
         }
 
-        protected virtual void OnShown()
+        protected override void OnShown()
         {
+            base.OnShown();
         }
 
         /// <summary>
@@ -191,7 +196,13 @@ namespace Bridezo.Controls
             foreach ( Shape shape in visualShapes )
                 Shapes.AddLast( shape );
             if ( toolbar != null )
+            {
+                // The toolbar stays over the content that was added after it, its menu too.
+                Control[] visible = VisibleControls.ToArray();
+                if ( visible[ visible.Length - 1 ] != toolbar )
+                    VisibleControls.Add( toolbar );
                 toolbar.Bounds = new Rectangle( 0, Height - toolbar.CurrentSize, Width, toolbar.CurrentSize );
+            }
             if ( leftButton != null )
                 leftButton.Bounds = new Rectangle( 0, Height - SoftKeyHeight, Width / 2, SoftKeyHeight );
             if ( rightButton != null )

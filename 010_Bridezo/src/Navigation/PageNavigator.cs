@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Bridezo.Animations;
 using Bridezo.Controls;
 using Bridezo.UI;
 
@@ -35,10 +36,11 @@ namespace Bridezo.Navigation
         }
 
         /// <summary>
-        /// Shows the page on the screen.
+        /// Shows the page on the screen, the first of a new back stack.
         /// </summary>
         public void Show( Page page )
         {
+            stack.Clear();
             Show( page, null );
         }
 
@@ -110,8 +112,38 @@ namespace Bridezo.Navigation
             }
             from.Hiding();
             Show( page, entry.Transition != null ? entry.Transition.ShowCurrent : null );
-            from.Dispose();
+            Leave( from );
             return true;
+        }
+
+        /// <summary>
+        /// Takes the page that was on the screen off it, over the one now shown, through its
+        /// Hidden state, and disposes it once that has run.
+        /// </summary>
+        private void Leave( Page page )
+        {
+            int duration = 0;
+            VisualStateManager manager = page.TransitionManager;
+            if ( manager != null && manager.GoToState( page, VState.Hidden ) )
+            {
+                foreach ( VisualStateGroup group in manager.Groups )
+                {
+                    VisualState state = group.Find( VState.Hidden );
+                    for ( int i = 0; state != null && i < state.Transitions.Length; i++ )
+                        duration = Math.Max( duration, state.Transitions[ i ].Delay + state.Transitions[ i ].Duration );
+                }
+            }
+            if ( duration == 0 )
+            {
+                page.Dispose();
+                return;
+            }
+            page.Screen.Attach( page );
+            new Timeline( duration, 0, null, delegate { }, delegate
+            {
+                page.Screen.Detach( page );
+                page.Dispose();
+            } ).Start();
         }
 
         /// <summary>
