@@ -19,6 +19,9 @@ namespace Bridezo.Controls
 
         public string Title { get; set; }
         public PageTransitionMode BackTransition { get; set; }
+        /// <summary>
+        /// The Shown and Hidden states that take the page onto the screen and off it again.
+        /// </summary>
         public VisualStateManager TransitionManager { get; set; }
 
         /// <summary>
@@ -40,6 +43,10 @@ namespace Bridezo.Controls
         /// Chooses the page's own show and hide animations; the navigator plays none of them, and
         /// the page changes at once.
         /// </summary>
+        public void SetTransition( int duration )
+        {
+        }
+
         public void SetTransition( int duration, TransitionMask show, TransitionMask hide )
         {
         }
@@ -55,9 +62,21 @@ namespace Bridezo.Controls
             PageNavigator.Show( this );
         }
 
+        /// <summary>
+        /// Takes the page off the screen, back to the page before it when there is one.
+        /// </summary>
         public void Hide()
         {
-            Hiding();
+            if ( !PageNavigator.GoBack( this ) )
+                Hiding();
+        }
+
+        /// <summary>
+        /// Shows the page with its own transition, and keeps this one in the back stack.
+        /// </summary>
+        public void NavigateTo( Page page )
+        {
+            NavigateTo( page, PageTransitionMode.None );
         }
 
         public void NavigateTo( Page page, PageTransitionMode mode )

@@ -34,6 +34,15 @@ namespace Bridezo.Controls
         }
 
         /// <summary>
+        /// Whether the "..." button that opens the menu shows.
+        /// </summary>
+        public bool IsMenuButtonVisible
+        {
+            get { return menuButton.Visible; }
+            set { menuButton.Visible = value; }
+        }
+
+        /// <summary>
         /// The buttons, side by side in the middle of the bar.
         /// </summary>
         public ToolbarButtonCollection Buttons
@@ -87,6 +96,14 @@ namespace Bridezo.Controls
         public override int CurrentSize
         {
             get { return CollapsedSize + (int)( ( DesiredSize - CollapsedSize ) * Transition ); }
+        }
+
+        /// <summary>
+        /// The bar and its open menu are dark unless given a color.
+        /// </summary>
+        protected override Shapes.Shape CreateDefaultBackground()
+        {
+            return PhoneColors.Dark;
         }
 
         protected override void OnTransitionChanged()

@@ -4,12 +4,17 @@
  * an expanded toolbar lies over the window's content.
  */
 using System.Drawing;
+using Bridezo.Controls.Base;
 using Bridezo.Controls.Interfaces;
+using Bridezo.UI;
 
 namespace Bridezo.Controls
 {
-    public class Window : CompositeControlBase
+    public class Window : FormBase
     {
+        public static readonly PropertyAccessor<Window, Color> ToolbarColorProperty = PropertyAccessor.Register<Window, Color>(
+            "ToolbarColor", w => w.toolbar != null ? w.toolbar.Color : Color.Empty, ( w, v ) => { if ( w.toolbar != null ) w.toolbar.Color = v; } );
+
         private Rectangle clientBounds;
         private ToolbarBase toolbar;
 
@@ -64,7 +69,13 @@ namespace Bridezo.Controls
         {
             base.OnLayout();
             if ( toolbar != null )
+            {
+                // The toolbar stays over the content that was added after it, its menu too.
+                Control[] visible = VisibleControls.ToArray();
+                if ( visible[ visible.Length - 1 ] != toolbar )
+                    VisibleControls.Add( toolbar );
                 toolbar.Bounds = new Rectangle( 0, Height - toolbar.CurrentSize, Width, toolbar.CurrentSize );
+            }
         }
 
         protected override void OnSizeChanged()

@@ -121,18 +121,19 @@ namespace Bridezo.UI
         }
     }
 
+    /// <summary>
+    /// Animates a color, the control's own unless given another property.
+    /// </summary>
     public class ColorTransition : Transition
     {
         public ColorTransition()
         {
+            Property = Bridezo.Controls.Control.ColorProperty;
         }
 
-        /// <summary>
-        /// Animates the control's color, unless given another property.
-        /// </summary>
         public ColorTransition( int duration, Color? from, Color to )
+            : this()
         {
-            Property = Bridezo.Controls.Control.ColorProperty;
             Duration = duration;
             From = from;
             To = to;
