@@ -81,7 +81,7 @@ namespace Passwords.Biz
             passwords = context.GetPasswords().ToList();
             passwordCategories = context.GetPasswordCategories().ToList();
             categoryLabels = context.GetCategoryLabels().ToList();
-            labels = context.GetLabels().ToList();
+            labels = context.GetLabels().OrderBy(l => l.DisplayIndex).ToList();
         }
 
         /// <summary>
@@ -454,6 +454,9 @@ namespace Passwords.Biz
                 DisplayIndexChanged(label, label.DisplayIndex);
                 context.UpdateLabels(labels);
             }
+
+            label.EntityState = EntityState.Unchanged;
+            label.IsIndexModified = false;
         }
 
         /// <summary>

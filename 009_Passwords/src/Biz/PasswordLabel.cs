@@ -56,7 +56,7 @@ namespace Passwords.Biz
 		public bool IsIndexModified
 		{
 			get;
-			private set;
+			internal set;
 		}
 
 		/// <summary>

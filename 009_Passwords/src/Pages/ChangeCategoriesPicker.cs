@@ -10,7 +10,20 @@ namespace Passwords.Pages
 	/// </summary>
 	public class ChangeCategoriesPicker : NewPasswordCategoriesPage
 	{
-		public PasswordItem PasswordItem { get; set; }
+		private PasswordItem passwordItem;
+
+		/// <summary>
+		/// Setting it selects the password's present categories.
+		/// </summary>
+		public PasswordItem PasswordItem
+		{
+			get { return passwordItem; }
+			set
+			{
+				passwordItem = value;
+				controller.DataSource = GetSource();
+			}
+		}
 
 		protected override IEnumerable<CategorySelection> GetSource()
 		{
@@ -26,7 +39,10 @@ namespace Passwords.Pages
 		protected override void OnSelect(object sender, EventArgs e)
 		{
 			if (PasswordItem != null)
+			{
 				PasswordItem.Password.Categories = (from s in Selection where s.IsSelected select s.Category).ToArray();
+				PasswordItem.Password.OnPropertyChanged("Categories");
+			}
 			GoBack();
 		}
 	}

@@ -1,10 +1,13 @@
+using System.Linq;
 using Bridezo.Controls;
+using Bridezo.Images;
 using Passwords.Biz;
 
 namespace Passwords.Pages
 {
 	/// <summary>
-	/// Chooses the place of a label among the others; a tap on a place moves it there.
+	/// Chooses the place of a label among the others; a tap on a place moves it there and saves
+	/// the labels renumbered.
 	/// </summary>
 	public class LabelIndexPicker : Page
 	{
@@ -12,19 +15,25 @@ namespace Passwords.Pages
 
 		public LabelIndexPicker()
 		{
-			Title = "CHOOSE INDEX";
+			Title = "MOVE LABEL";
+			Styles = StylePool.Metro;
 			Style = StylePool.EditWindow;
 			Controls.Add(listView);
 			listView.GetVirtualItem += (s, e) =>
 			{
-				var item = new TextItem(e.Value.ToString());
+				var label = (PasswordLabel)e.Value;
+				var item = new TextItem(label.DisplayIndex + "  " + label.Name) { IsSelected = label == Label };
 				item.Tap += (o, a) =>
 				{
-					Context.Current.DisplayIndexChanged(Label, (int)((Item)o).DataValue);
+					Label.DisplayIndex = label.DisplayIndex;
+					Context.Current.Save(Label);
 					GoBack();
 				};
 				e.Item = item;
 			};
+			var toolbar = new Toolbar();
+			toolbar.AddButton(SysImages.Cancel, BackCommand);
+			Toolbar = toolbar;
 		}
 
 		public PasswordLabel Label { get; set; }
@@ -32,10 +41,7 @@ namespace Passwords.Pages
 		protected override void OnShowing()
 		{
 			base.OnShowing();
-			var places = new System.Collections.ArrayList();
-			for (int i = 0; i < Context.Current.Labels.Count; i++)
-				places.Add(i);
-			listView.ItemsSource = places;
+			listView.ItemsSource = Context.Current.Labels.OrderBy(l => l.DisplayIndex).ToList();
 		}
 	}
 }
