@@ -74,6 +74,16 @@ namespace Bridezo.Controls
             }
         }
 
+        /// <summary>
+        /// Gives the headers their styles first, so that they are measured in their own fonts.
+        /// </summary>
+        protected override void OnLayout()
+        {
+            foreach ( TabPage p in pages )
+                p.Header.PerformLayout();
+            base.OnLayout();
+        }
+
         protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
         {
             int x = 0;
