@@ -18,6 +18,7 @@ namespace Bridezo.Controls
         private int layoutTop;
         private int totalHeight;
         private int selectedItemIndex = -1;
+        private int pendingIndex = -1;
 
         public event EventHandler<ItemEventArgs> GetVirtualItem;
 
@@ -112,6 +113,12 @@ namespace Bridezo.Controls
         /// </summary>
         public void BringItemIntoView( int index, bool animated )
         {
+            if ( Height == 0 )
+            {
+                // not laid out yet: done at the layout
+                pendingIndex = index;
+                return;
+            }
             int top = 0;
             for ( int i = 0; i < index && i < items.Count; i++ )
                 top += GetItemHeight( items[ i ] );
@@ -129,6 +136,11 @@ namespace Bridezo.Controls
             totalHeight = 0;
             foreach ( Item item in items )
                 totalHeight += GetItemHeight( item );
+            if ( pendingIndex >= 0 && Height > 0 )
+            {
+                BringItemIntoView( pendingIndex, false );
+                pendingIndex = -1;
+            }
             layoutTop = -yOffset;
             base.OnLayout();
         }
