@@ -28,7 +28,7 @@ namespace Bridezo.Tests
             File.Copy( orig, db, true );
         }
 
-        private static bool Pump( Func<bool> done )
+        internal static bool Pump( Func<bool> done )
         {
             for ( int i = 0; i < 100 && !done(); i++ )
             {
@@ -54,7 +54,7 @@ namespace Bridezo.Tests
             return page;
         }
 
-        private static PasswordsPage LoggedIn()
+        internal static PasswordsPage LoggedIn()
         {
             Login( "master" );
             Assert.True( Pump( () => Screen.Current.View is PasswordsPage ) );
@@ -80,7 +80,7 @@ namespace Bridezo.Tests
             Assert.NotNull( LoggedIn().TabView );
         }
 
-        private static void Press( System.Windows.Forms.Keys key )
+        internal static void Press( System.Windows.Forms.Keys key )
         {
             Screen.Current.KeyDown( new System.Windows.Forms.KeyEventArgs( key ) );
             Pump( () => false );

@@ -494,6 +494,10 @@ namespace Passwords.Biz
 
             // merge our local lists
             labels.Remove(label);
+
+            // and the passwords' fields of it
+            foreach (var p in passwords)
+                p.Items = p.Items.Where(i => i.LabelId != label.Id).ToArray();
         }
 
         #endregion
