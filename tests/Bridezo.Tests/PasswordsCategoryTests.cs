@@ -26,30 +26,30 @@ namespace Bridezo.Tests
             PasswordsDatabase.Create();
         }
 
-        private static void Tap( Control control )
+        internal static void Tap( Control control )
         {
             TestScreen.Tap( TestScreen.Center( control ) );
         }
 
-        private static T Shown<T>() where T : Page
+        internal static T Shown<T>() where T : Page
         {
             Assert.True( PasswordsTests.Pump( () => Screen.Current.View is T ) );
             Screen.Current.Update();
             return (T)Screen.Current.View;
         }
 
-        private static void Type( string text )
+        internal static void Type( string text )
         {
             foreach ( char c in text )
                 Screen.Current.KeyPress( new System.Windows.Forms.KeyPressEventArgs( c ) );
         }
 
-        private static void Press( Page page, int index )
+        internal static void Press( Page page, int index )
         {
             Tap( ( (Toolbar)page.Toolbar ).Buttons[ index ] );
         }
 
-        private static void Menu( Page page, string text )
+        internal static void Menu( Page page, string text )
         {
             Toolbar toolbar = (Toolbar)page.Toolbar;
             toolbar.IsExpanded = true;
@@ -67,7 +67,7 @@ namespace Bridezo.Tests
         /// <summary>
         /// Answers the question on the screen with its OK button.
         /// </summary>
-        private static void Answer( Func<bool> done )
+        internal static void Answer( Func<bool> done )
         {
             Screen.Current.KeyDown( new System.Windows.Forms.KeyEventArgs( System.Windows.Forms.Keys.Return ) );
             Assert.True( PasswordsTests.Pump( done ) );
@@ -79,7 +79,7 @@ namespace Bridezo.Tests
             return TestScreen.Find<TabControl>( page ).Single().Page.Container;
         }
 
-        private static T Row<T>( Page page, Func<T, bool> match ) where T : Control
+        internal static T Row<T>( Page page, Func<T, bool> match ) where T : Control
         {
             return TestScreen.Find<T>( page ).First( match );
         }

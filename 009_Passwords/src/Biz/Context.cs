@@ -235,6 +235,9 @@ namespace Passwords.Biz
 
             context.DeletePassword(password);
 
+            passwords.Remove(password);
+            UpdateLocalData();
+
             OnPasswordDeleted(password);
         }
 

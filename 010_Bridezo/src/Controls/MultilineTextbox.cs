@@ -455,7 +455,7 @@ namespace Bridezo.Controls {
             }
             string text = this.lines.Count > 0 ? this.lines[y] : string.Empty;
             int lineLength = text.Length;
-            if ((lineLength) > 0 && y < this.lines.Count) {
+            if ((lineLength) > 0 && y < this.lines.Count - 1) {
                 lineLength--;
             }
             int x2;

@@ -28,12 +28,11 @@ namespace Bridezo.Controls
     }
 
     /// <summary>
-    /// Shows the selected one of its values, as GetVirtualItem makes it. In the All mode the values
-    /// before and after it show above and below it, ItemHeight high each, around again when the
-    /// picker is cyclic; a vertical drag turns them and the value that stops in the middle, under
-    /// the Lense, is selected, and a tap selects the value tapped. In the other modes the selected
-    /// value fills the picker, and a tap on its upper half selects the value before, on its lower
-    /// half the one after. An item that no longer shows is released to its pool.
+    /// Shows the selected one of its values, as GetVirtualItem makes it, with the values before and
+    /// after it above and below it, ItemHeight high each, around again when the picker is cyclic; a
+    /// vertical drag turns them and the value that stops in the middle, under the Lense, is
+    /// selected, and a tap selects the value tapped. Outside the All mode the values fill the
+    /// picker's width, with no margin. An item that no longer shows is released to its pool.
     /// </summary>
     public class Picker : CompositeControlBase
     {
@@ -117,17 +116,12 @@ namespace Bridezo.Controls
             get { return itemsSource == null ? 0 : itemsSource.Count; }
         }
 
-        private int RowHeight
-        {
-            get { return Mode == PickerMode.All ? itemHeight : Height; }
-        }
-
         /// <summary>
         /// The top of the selected value's row.
         /// </summary>
         private int SelectedTop
         {
-            get { return ( Height - RowHeight ) / 2 + offset; }
+            get { return ( Height - itemHeight ) / 2 + offset; }
         }
 
         /// <summary>
@@ -162,7 +156,7 @@ namespace Bridezo.Controls
         protected override void OnLayout()
         {
             int first = 0, last = 0;
-            if ( Mode == PickerMode.All && itemHeight > 0 && selectedItemIndex >= 0 )
+            if ( itemHeight > 0 && selectedItemIndex >= 0 )
             {
                 first = -( SelectedTop + itemHeight - 1 ) / itemHeight;
                 last = ( Height - SelectedTop - 1 ) / itemHeight;
@@ -189,7 +183,7 @@ namespace Bridezo.Controls
                 Controls.Add( control );
             }
             if ( lense != null )
-                lense.Bounds = new Rectangle( 0, ( Height - RowHeight ) / 2, Width, RowHeight );
+                lense.Bounds = new Rectangle( 0, ( Height - itemHeight ) / 2, Width, itemHeight );
             base.OnLayout();
         }
 
@@ -198,7 +192,7 @@ namespace Bridezo.Controls
             foreach ( KeyValuePair<int, Control> row in rows )
             {
                 if ( row.Value == child )
-                    bounds = new Rectangle( 0, SelectedTop + row.Key * RowHeight, Width, RowHeight );
+                    bounds = new Rectangle( 0, SelectedTop + row.Key * itemHeight, Width, itemHeight );
             }
             return bounds;
         }
@@ -213,16 +207,11 @@ namespace Bridezo.Controls
 
         protected internal override void OnTap( TapEventArgs e )
         {
-            if ( Count > 0 && Mode == PickerMode.All )
+            if ( Count > 0 )
             {
                 int row = (int)Math.Floor( ( lastTouchY - SelectedTop ) / (float)itemHeight );
                 if ( IndexAt( row ) >= 0 )
                     SelectedItemIndex = IndexAt( row );
-            }
-            else if ( Count > 0 )
-            {
-                int step = lastTouchY < Height / 2 ? Count - 1 : 1;
-                SelectedItemIndex = ( Math.Max( 0, selectedItemIndex ) + step ) % Count;
             }
             e.Handled = true;
             base.OnTap( e );
@@ -230,7 +219,7 @@ namespace Bridezo.Controls
 
         protected internal override void OnBeginPan( PanEventArgs e )
         {
-            if ( Mode == PickerMode.All && !e.HorizontalMotion && Count > 0 )
+            if ( !e.HorizontalMotion && Count > 0 )
             {
                 e.Handled = true;
                 e.Value = Point.Empty;
