@@ -7,6 +7,7 @@ using Bridezo.Core;
 using Bridezo.WinControls;
 using Passwords;
 using Passwords.Biz;
+using Passwords.Controls;
 using Passwords.Pages;
 using Passwords.Utils;
 using Xunit;
@@ -110,6 +111,23 @@ namespace Bridezo.Tests
                 edit = PasswordsCategoryTests.Shown<EditDetailsPage>();
                 Assert.Equal( button == 0 ? "11:30" : "10:30", Value( bank, "Time" ) );
             }
+        }
+
+        [Fact]
+        public void AFieldAddedFarDownTheListIsBroughtWhollyIntoView()
+        {
+            PasswordsPage page = PasswordsTests.LoggedIn();
+            Password mail = new Password() { Name = "Mail" };
+            mail.Categories = Context.Current.Categories.ToArray();
+            page.NavigateTo( new EditDetailsPage() { Password = mail }, PageTransitions.DetailsEditFlip );
+            PasswordsCategoryTests.Press( PasswordsCategoryTests.Shown<EditDetailsPage>(), 1 );
+            LabelPickerPage picker = PasswordsCategoryTests.Shown<LabelPickerPage>();
+            PasswordsCategoryTests.Tap( TestScreen.Find<IndexItem>( picker ).First( i => i.Name == "Date" ) );
+            PasswordsCategoryTests.Press( PasswordsCategoryTests.Shown<DatePickerPage>(), 2 );
+            EditDetailsPage edit = PasswordsCategoryTests.Shown<EditDetailsPage>();
+            ListView list = TestScreen.Find<ListView>( edit ).Single();
+            Item date = PasswordsCategoryTests.Row<TitleDetailsImageItem>( edit, i => i.Title == "Date" );
+            Assert.InRange( date.Bounds.Bottom + date.Margin.Height, date.Height, list.Height );
         }
 
         [Fact]

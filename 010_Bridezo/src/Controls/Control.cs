@@ -508,11 +508,7 @@ namespace Bridezo.Controls
         /// </summary>
         internal void PerformLayout()
         {
-            if ( !isInitialized )
-            {
-                isInitialized = true;
-                ApplyStyle();
-            }
+            ApplyStyleOnce();
             if ( invalidation != InvalidationFlag.None )
             {
                 InvalidationFlag pending = invalidation;
@@ -521,6 +517,18 @@ namespace Bridezo.Controls
             }
             foreach ( Control child in LayoutChildren )
                 child.PerformLayout();
+        }
+
+        /// <summary>
+        /// Applies the style at the first layout, or before it when a parent needs the styled size.
+        /// </summary>
+        internal void ApplyStyleOnce()
+        {
+            if ( !isInitialized )
+            {
+                isInitialized = true;
+                ApplyStyle();
+            }
         }
 
         internal virtual IEnumerable<Control> LayoutChildren

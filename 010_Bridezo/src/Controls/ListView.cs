@@ -150,7 +150,11 @@ namespace Bridezo.Controls
         {
             totalHeight = 0;
             foreach ( Item item in items )
+            {
+                // the styled margins count in the heights that bring an item into view
+                item.ApplyStyleOnce();
                 totalHeight += GetItemHeight( item );
+            }
             if ( pendingIndex >= 0 && Height > 0 )
             {
                 BringItemIntoView( pendingIndex, false );
