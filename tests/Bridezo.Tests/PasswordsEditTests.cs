@@ -236,7 +236,7 @@ namespace Bridezo.Tests
                 PasswordsCategoryTests.Type( "you" );
                 form.Close();
             } );
-            ui.Join( 5000 );
+            Assert.True( ui.Join( 10000 ) );
             Assert.Equal( "you", Value( bank, "User Name" ) );
         }
 
