@@ -59,11 +59,6 @@ namespace Bridezo.Tests
             return PasswordsCategoryTests.Shown<T>();
         }
 
-        private static string[] Titles( ListView list )
-        {
-            return list.Items.OfType<TitleDetailsImageItem>().Select( i => i.Title ).ToArray();
-        }
-
         [Fact]
         public void TheRowMenuEditsThePasswordAndItsNewNameIsSavedAndListed()
         {
@@ -80,7 +75,7 @@ namespace Bridezo.Tests
             PasswordsCategoryTests.Type( "2" );
             PasswordsCategoryTests.Press( edit, 0 );
             page = PasswordsCategoryTests.Shown<PasswordsPage>();
-            Assert.Equal( new[] { "Bank2" }, Titles( page.TabView.AllListView ) );
+            Assert.Equal( new[] { "Bank2" }, PasswordsTests.Titles( page.TabView.AllListView ) );
             Assert.Equal( "Bank2", Context.Create( "master" ).Passwords.Single().Name );
         }
 
@@ -168,7 +163,7 @@ namespace Bridezo.Tests
             PasswordsCategoryTests.Tap( TestScreen.Find<CheckBox>( edit ).Single() );
             PasswordsCategoryTests.Press( edit, 0 );
             PasswordsPage page = PasswordsCategoryTests.Shown<PasswordsPage>();
-            Assert.Equal( new[] { "Bank" }, Titles( page.TabView.FavesListView ) );
+            Assert.Equal( new[] { "Bank" }, PasswordsTests.Titles( page.TabView.FavesListView ) );
             Assert.True( Context.Create( "master" ).Passwords.Single().IsFavorite );
         }
 
@@ -203,7 +198,7 @@ namespace Bridezo.Tests
             page.RaiseCommand( new CommandEventArgs( PasswordCommands.FilterPasswords ) );
             page.RaiseCommand( new CommandEventArgs( PasswordCommands.FilterPasswords ) );
             Screen.Current.Update();
-            Assert.Equal( new[] { "Mail" }, Titles( page.TabView.AllListView ) );
+            Assert.Equal( new[] { "Mail" }, PasswordsTests.Titles( page.TabView.AllListView ) );
             Assert.Equal( "Mail", Context.Create( "master" ).Passwords.Single().Name );
         }
 

@@ -69,7 +69,7 @@ namespace Bridezo.Tests
             return password;
         }
 
-        private static string[] Titles( ListView list )
+        internal static string[] Titles( ListView list )
         {
             return list.Items.OfType<TitleDetailsImageItem>().Select( i => i.Title ).ToArray();
         }
