@@ -2,13 +2,6 @@
  * Namespaces that the programs import and that hold nothing else yet: each gets one empty class
  * so that its using directives compile.
  */
-namespace Bridezo.Drawing
-{
-    public static class NamespaceDoc
-    {
-    }
-}
-
 namespace Bridezo.Extensions
 {
     public static class NamespaceDoc

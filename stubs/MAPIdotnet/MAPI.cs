@@ -3,9 +3,8 @@
  * Message stores, folders and messages are folders and files under one folder: each store is a
  * folder (stores in name order, named by their folder), each mail folder a folder inside it, the
  * receive folder is "Inbox", and each message is a file of "Name: value" header lines (From,
- * Subject, Date, and "Status: R" once read), a blank line, then the body. The folder is the
- * environment variable MAPI_STORES, else stubs/MAPIdotnet/Stores of the checkout that holds the
- * running program.
+ * Subject, Date, and "Status: R" once read), a blank line, then the body. The folder is
+ * stubs/MAPIdotnet/Stores of the checkout that holds the running program.
  */
 using System;
 using System.Collections.Generic;
@@ -73,14 +72,10 @@ namespace MAPIdotnet
         /// </summary>
         public MAPI()
         {
-            string folder = Environment.GetEnvironmentVariable( "MAPI_STORES" );
-            if ( string.IsNullOrEmpty( folder ) )
-            {
-                string dir = AppDomain.CurrentDomain.BaseDirectory;
-                while ( dir != null && !Directory.Exists( Path.Combine( dir, "stubs" ) ) )
-                    dir = Path.GetDirectoryName( dir.TrimEnd( Path.DirectorySeparatorChar ) );
-                folder = Path.Combine( Path.Combine( Path.Combine( dir ?? ".", "stubs" ), "MAPIdotnet" ), "Stores" );
-            }
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while ( dir != null && !Directory.Exists( Path.Combine( dir, "stubs" ) ) )
+                dir = Path.GetDirectoryName( dir.TrimEnd( Path.DirectorySeparatorChar ) );
+            string folder = Path.Combine( Path.Combine( Path.Combine( dir ?? ".", "stubs" ), "MAPIdotnet" ), "Stores" );
             string[] dirs = Sorted( Directory.GetDirectories( folder ) );
             stores = new IMAPIMsgStore[ dirs.Length ];
             for ( int i = 0; i < dirs.Length; i++ )

@@ -24,7 +24,7 @@ namespace Bridezo.Tests
         public void KeyFrameEaseRunsEachFrameInItsShareOfTheTime()
         {
             var linear = new PowerEase { Power = 1 };
-            var ease = new KeyFrameEase( new KeyFrame( 1, linear ), new KeyFrame( 3, PowerEase.Out ) );
+            var ease = new KeyFrameEase( new KeyFrame { Portions = 1, Ease = linear }, new KeyFrame { Portions = 3, Ease = PowerEase.Out } );
             Assert.Equal( 0.5f, ease.Ease( 0.125f ), 3 );
             Assert.Equal( 1f, ease.Ease( 0.25f ), 3 );
             Assert.Equal( 0f, ease.Ease( 0.26f ), 1 );

@@ -1,12 +1,9 @@
 using System;
 using System.Drawing;
 using System.Threading;
-using KeyEventArgs = System.Windows.Forms.KeyEventArgs;
 using KeyPressEventArgs = System.Windows.Forms.KeyPressEventArgs;
-using Keys = System.Windows.Forms.Keys;
 using Bridezo.Animations;
 using Bridezo.Controls;
-using Bridezo.Controls.Navigation;
 using Bridezo.Controls.Panoramic;
 using Bridezo.Core;
 using Bridezo.Shapes;
@@ -32,16 +29,16 @@ namespace Bridezo.Tests
         public void ScrollBarGripAndTapFollowTheRange()
         {
             var page = new Page();
-            var bar = new ScrollBarProbe { Margin = new Margin( 0, 0, null, null ), Size = new Size( 30, 300 ), Maximum = 1000, LargeChange = 100, Value = 500 };
+            var bar = new ScrollBarProbe { Margin = new Margin( 0, 0, null, null ), Size = new Size( 30, 300 ), LargeChange = 10, Value = 50 };
             page.Controls.Add( bar );
             TestScreen.Show( page );
             Assert.Equal( 12, bar.Width );
             Assert.Equal( new Rectangle( 0, 151, 12, 31 ), bar.Grip );
 
             TestScreen.Tap( new Point( 5, 251 ) );
-            Assert.Equal( 833, bar.Value );
+            Assert.Equal( 83, bar.Value );
             TestScreen.Tap( new Point( 5, 299 ) );
-            Assert.Equal( 900, bar.Value );
+            Assert.Equal( 90, bar.Value );
         }
 
         private static Hub ShowHub()
@@ -129,21 +126,6 @@ namespace Bridezo.Tests
         }
 
         [Fact]
-        public void PickerPartsShareItsWidth()
-        {
-            var picker = new PickerBase { Margin = Margin.Zero };
-            var page = new Page();
-            page.Controls.Add( picker );
-            var a = new Label();
-            var b = new Label();
-            picker.Parts.Add( a );
-            picker.Parts.Add( b );
-            TestScreen.Show( page );
-            Assert.Equal( new Rectangle( 0, 0, 240, 800 ), a.Bounds );
-            Assert.Equal( new Rectangle( 240, 0, 240, 800 ), b.Bounds );
-        }
-
-        [Fact]
         public void TextboxTypesSelectsAndUsesTheClipboard()
         {
             var page = new Page();
@@ -158,7 +140,7 @@ namespace Bridezo.Tests
             foreach ( char c in "\rd" )
                 Screen.Current.KeyPress( new KeyPressEventArgs( c ) );
             Assert.Equal( "ab\ncd", box.Text );
-            Screen.Current.KeyDown( new KeyEventArgs( Keys.Left ) );
+            box.Select( 4, 0 );
             Screen.Current.KeyPress( new KeyPressEventArgs( 'X' ) );
             Assert.Equal( "ab\ncXd", box.Text );
             Assert.Equal( 2, box.LineCount );

@@ -114,12 +114,6 @@ namespace Bridezo.Animations
     /// </summary>
     public class KeyFrame
     {
-        public KeyFrame( float portions, EasingFunctionBase ease )
-        {
-            Portions = portions;
-            Ease = ease;
-        }
-
         public float Portions { get; set; }
         public EasingFunctionBase Ease { get; set; }
     }

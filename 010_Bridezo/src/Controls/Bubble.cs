@@ -6,14 +6,13 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
-using Bridezo.Interfaces;
 using Bridezo.OpenGL;
 using Bridezo.Shapes;
 using Bridezo.Windows;
 
 namespace Bridezo.Controls
 {
-    public class Bubble : CompositeControlBase, IBubble
+    public class Bubble : CompositeControlBase
     {
         public const int ButtonWidth = 100;
         public const int ButtonHeight = 64;

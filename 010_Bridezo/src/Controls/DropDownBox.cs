@@ -21,7 +21,6 @@ namespace Bridezo.Controls
         private int lastTouchY;
 
         public event EventHandler<ItemEventArgs> GetVirtualItem;
-        public event EventHandler SelectedItemChanged;
 
         public DropDownBox()
         {
@@ -51,8 +50,6 @@ namespace Bridezo.Controls
                     return;
                 selectedItemIndex = value;
                 Fill();
-                if ( SelectedItemChanged != null )
-                    SelectedItemChanged( this, EventArgs.Empty );
             }
         }
 

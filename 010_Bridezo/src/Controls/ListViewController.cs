@@ -26,11 +26,6 @@ namespace Bridezo.Controls
             listView.GetVirtualItem += OnGetVirtualItem;
         }
 
-        public ListView ListView
-        {
-            get { return listView; }
-        }
-
         /// <summary>
         /// The values shown; setting it shows the values it has now.
         /// </summary>

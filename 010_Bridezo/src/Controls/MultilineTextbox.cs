@@ -5,7 +5,10 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Bridezo.Animations;
+using Bridezo.Drawing;
+using Bridezo.Extensions;
 using Bridezo.Images;
+using Bridezo.Input;
 using Bridezo.OpenGL;
 using Bridezo.Shapes;
 using Bridezo.Windows;

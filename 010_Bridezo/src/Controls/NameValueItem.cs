@@ -95,13 +95,6 @@ namespace Bridezo.Controls
             }
         }
 
-        /// <summary>
-        /// Lets go of the items kept for reuse; this class keeps none.
-        /// </summary>
-        public static void DisposeItems()
-        {
-        }
-
         protected override void OnLayout()
         {
             Rectangle rect = padding.LayoutChild( new Rectangle( Point.Empty, Size ) );

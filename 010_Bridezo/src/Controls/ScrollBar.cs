@@ -13,16 +13,6 @@ namespace Bridezo.Controls
         protected int position;
         protected int largeChange = 10;
 
-        public int Maximum
-        {
-            get { return maximum; }
-            set
-            {
-                maximum = value;
-                Invalidate( InvalidationFlag.Layout );
-            }
-        }
-
         public int LargeChange
         {
             get { return largeChange; }

@@ -198,45 +198,6 @@ namespace Bridezo.Controls
             e.Handled = true;
         }
 
-        protected internal override void OnKeyDown( KeyEventArgs e )
-        {
-            switch ( e.KeyCode )
-            {
-                case Keys.Left:
-                    Select( selectionAnchor - 1, 0 );
-                    break;
-                case Keys.Right:
-                    Select( selectionAnchor + 1, 0 );
-                    break;
-                case Keys.Up:
-                    UpKey();
-                    break;
-                case Keys.Down:
-                    DownKey();
-                    break;
-                case Keys.Delete:
-                    if ( selectionLength == 0 )
-                        Select( selectionStart, 1 );
-                    Replace( string.Empty );
-                    break;
-                case Keys.C:
-                case Keys.X:
-                case Keys.V:
-                    if ( !e.Control )
-                        return;
-                    if ( e.KeyCode == Keys.C )
-                        Copy();
-                    else if ( e.KeyCode == Keys.X )
-                        Cut();
-                    else
-                        Paste();
-                    break;
-                default:
-                    return;
-            }
-            e.Handled = true;
-        }
-
         protected internal override void OnTouchDown( TouchEventArgs e )
         {
             Focus();

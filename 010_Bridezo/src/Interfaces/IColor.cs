@@ -1,6 +1,3 @@
-using System.Drawing;
-using Bridezo.Shapes;
-
 namespace Bridezo.Interfaces
 {
     /// <summary>
@@ -8,7 +5,6 @@ namespace Bridezo.Interfaces
     /// </summary>
     public interface IColor
     {
-        Color Color { get; set; }
     }
 
     /// <summary>
@@ -16,11 +12,5 @@ namespace Bridezo.Interfaces
     /// </summary>
     public interface IBubble
     {
-        Placement ArrowPlacement { get; set; }
-
-        /// <summary>
-        /// How far the arrow sits from the middle of the bubble's side.
-        /// </summary>
-        int ArrowOffset { get; set; }
     }
 }

@@ -101,8 +101,7 @@ namespace Bridezo.OpenGL
         }
 
         /// <summary>
-        /// Gets the font of that family, size and style; with preload, the sheet holds the printable
-        /// ASCII characters at once rather than each on its first use.
+        /// Gets the font of that family, size and style; its sheet draws each character on its first use.
         /// </summary>
         public static FontSprite FromData( GlFontFamily family, int size, FontStyle style, bool preload )
         {
@@ -112,11 +111,6 @@ namespace Bridezo.OpenGL
             {
                 sprite = new FontSprite( size, style );
                 fonts.Add( key, sprite );
-            }
-            if ( preload )
-            {
-                for ( char c = ' '; c < '\x7f'; c++ )
-                    sprite.GetGlyph( c );
             }
             return sprite;
         }

@@ -9,21 +9,9 @@ namespace Bridezo.UI
 {
     public abstract class PropertyAccessor
     {
-        private readonly string name;
-
-        protected PropertyAccessor( string name )
-        {
-            this.name = name;
-        }
-
-        public string Name
-        {
-            get { return name; }
-        }
-
         public static PropertyAccessor<C, T> Register<C, T>( string name, ValueGetterDelegate<C, T> getter, ValueSetterDelegate<C, T> setter ) where C : IPropertyObject
         {
-            return new PropertyAccessor<C, T>( name, getter, setter );
+            return new PropertyAccessor<C, T>( getter, setter );
         }
 
         /// <summary>
@@ -105,8 +93,7 @@ namespace Bridezo.UI
         private readonly ValueGetterDelegate<C, T> getter;
         private readonly ValueSetterDelegate<C, T> setter;
 
-        internal PropertyAccessor( string name, ValueGetterDelegate<C, T> getter, ValueSetterDelegate<C, T> setter )
-            : base( name )
+        internal PropertyAccessor( ValueGetterDelegate<C, T> getter, ValueSetterDelegate<C, T> setter )
         {
             this.getter = getter;
             this.setter = setter;

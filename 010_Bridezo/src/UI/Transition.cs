@@ -164,10 +164,6 @@ namespace Bridezo.UI
 
     public class PointTransition : Transition
     {
-        public PointTransition()
-        {
-        }
-
         public PointTransition( PropertyAccessor property, int duration, Point? from, Point to, EasingFunctionBase ease )
         {
             Property = property;

@@ -44,11 +44,6 @@ namespace Bridezo.Controls.Base
         /// </summary>
         internal TreeViewItem Node { get; set; }
 
-        public ListViewItem SelectedItem
-        {
-            get { return selected; }
-        }
-
         /// <summary>
         /// Makes the item at the index; the collection keeps it.
         /// </summary>
