@@ -1,11 +1,12 @@
 -- Passwords.sdf as shipped: the schema that DalContext's SQL implies, the labels and the
 -- categories that a new password's fields come from, and the master password "master" as the
--- SQL Server Compact stand-in (stubs/SqlServerCe) keeps it: its SHA-256 hash.
+-- SQL Server Compact stand-in (stubs/SqlServerCe) keeps it: its SHA-256 hash. Names compare
+-- without regard to case (collate nocase), as SQL Server Compact compares text.
 create table SqlCePassword (Hash nvarchar not null);
 insert into SqlCePassword values ('fc613b4dfd6736a7bd268c8a0e74ed0d1c04a959f59dd74ef2874983fd443fc9');
 
-create table Category (Id integer primary key autoincrement, Name nvarchar not null, Modified datetime);
-create table Password (Id integer primary key autoincrement, Name nvarchar not null, IsFavorite bit not null, Modified datetime);
+create table Category (Id integer primary key autoincrement, Name nvarchar not null collate nocase, Modified datetime);
+create table Password (Id integer primary key autoincrement, Name nvarchar not null collate nocase, IsFavorite bit not null, Modified datetime);
 create table Label (Id integer primary key autoincrement, Name nvarchar not null, Type smallint not null, [Index] smallint not null, Modified datetime);
 create table PasswordItem (PasswordId int not null, LabelId int not null, Value nvarchar not null, Modified datetime);
 create table PasswordCategory (PasswordId int not null, CategoryId int not null);

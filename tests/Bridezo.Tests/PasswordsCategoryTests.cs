@@ -191,6 +191,23 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void ADeletedCategoryLeavesTheListedPasswordsAndIsNotSavedBack()
+        {
+            PasswordsPage page = PasswordsTests.LoggedIn();
+            Password mail = Add( "Mail", "E-Mail" );
+            mail.Save();
+            Menu( page, "Edit Categories" );
+            CategoryPickerPage picker = Shown<CategoryPickerPage>();
+            LongPressMenu( Row<IndexItem>( picker, i => i.Name == "E-Mail" ) );
+            Answer( () => Context.Current.Categories.Count == 3 );
+            picker.GoBack();
+            Assert.Equal( "", Shown<PasswordsPage>().TabView.AllListView.Items.OfType<TitleDetailsImageItem>().Single().Details );
+            mail.IsFavorite = true;
+            mail.Save();
+            Assert.Empty( Context.Create( "master" ).Passwords.Single().Categories );
+        }
+
+        [Fact]
         public void LabelsAreListedAToZAndByIndex()
         {
             Menu( PasswordsTests.LoggedIn(), "Edit Labels" );

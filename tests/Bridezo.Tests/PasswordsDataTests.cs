@@ -60,6 +60,15 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void NamesKeepTheirOrderWhateverTheirCaseAfterARestart()
+        {
+            Context context = Context.Create( "master" );
+            new Password() { Name = "Zeta" }.Save();
+            new Password() { Name = "alpha mail" }.Save();
+            Assert.Equal( context.Passwords.Select( p => p.Name ), Context.Create( "master" ).Passwords.Select( p => p.Name ) );
+        }
+
+        [Fact]
         public void AChangedPasswordOpensTheDatabaseAndTheOldOneNoLonger()
         {
             Assert.False( DalContext.ChangedPassword( "wrong", "new" ) );

@@ -109,6 +109,28 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void TheMonthYearEditorTakesTodayForAnEmptyField()
+        {
+            PasswordsTests.LoggedIn();
+            Password visa = new Password() { Name = "Visa" };
+            visa.Categories = new[] { Context.Current.Categories.Single( c => c.Name == "Bank Cards" ) };
+            visa.Save();
+            PasswordsCategoryTests.Press( EditField<DatePickerPage>( Edit( visa ), "Expiry Date" ), 0 );
+            PasswordsCategoryTests.Shown<EditDetailsPage>();
+            Assert.Equal( ValueUtil.MonthYearToString( DateTime.Now ), Value( visa, "Expiry Date" ) );
+        }
+
+        [Fact]
+        public void APasswordWithoutCategoriesShowsNoCategoriesAfterARestart()
+        {
+            PasswordsTests.LoggedIn();
+            Stored( "Bank", "User Name", "me" );
+            DetailsPage details = new DetailsPage() { Password = Context.Create( "master" ).Passwords.Single() };
+            ( (Page)Screen.Current.View ).NavigateTo( details, PageTransitions.PasswordsDetailsFlip );
+            Assert.Equal( new[] { "User Name" }, TestScreen.Find<NameValueItem>( PasswordsCategoryTests.Shown<DetailsPage>() ).Select( i => i.Name ) );
+        }
+
+        [Fact]
         public void AFieldAddedFarDownTheListIsBroughtWhollyIntoView()
         {
             PasswordsPage page = PasswordsTests.LoggedIn();

@@ -8,6 +8,7 @@ using Bridezo.Core;
 using Bridezo.Debug;
 using Passwords;
 using Passwords.Biz;
+using Passwords.Controls;
 using Passwords.Pages;
 using Xunit;
 
@@ -148,6 +149,56 @@ namespace Bridezo.Tests
             TitleDetailsImageItem item = page.TabView.AllListView.Items.OfType<TitleDetailsImageItem>().Single();
             Assert.Equal( "Bank", item.Title );
             Assert.Equal( "an", item.Highlight );
+        }
+
+        private static SearchPicker Filter( PasswordsPage page )
+        {
+            page.RaiseCommand( new CommandEventArgs( PasswordCommands.FilterPasswords ) );
+            Thread.Sleep( 600 );
+            Screen.Current.Update();
+            return TestScreen.Find<SearchPicker>( page ).Single();
+        }
+
+        [Fact]
+        public void TheFilterOpensAgainAfterItClosed()
+        {
+            PasswordsPage page = LoggedIn();
+            Filter( page );
+            Filter( page );
+            Assert.True( Filter( page ).Visible );
+        }
+
+        [Fact]
+        public void TheFilterOpenedFromAnotherTabStaysOpenOverAll()
+        {
+            PasswordsPage page = LoggedIn();
+            page.TabView.Page = page.TabView.Pages[ 2 ];
+            Assert.True( Filter( page ).IsShowing );
+            Assert.Same( page.TabView.Pages[ 0 ], page.TabView.Page );
+        }
+
+        [Fact]
+        public void TheFirstMatchShowsBelowTheOpenFilter()
+        {
+            PasswordsPage page = LoggedIn();
+            Add( "Bank", false );
+            SearchPicker picker = Filter( page );
+            Screen.Current.KeyPress( new System.Windows.Forms.KeyPressEventArgs( 'a' ) );
+            Screen.Current.Update();
+            Item row = page.TabView.AllListView.Items.OfType<TitleDetailsImageItem>().Single();
+            Assert.InRange( row.PointToScreen( Point.Empty ).Y, picker.PointToScreen( new Point( 0, picker.Height ) ).Y, 800 );
+        }
+
+        [Fact]
+        public void ARowShowsALineForEachOfItsCategories()
+        {
+            PasswordsPage page = LoggedIn();
+            Password bank = new Password() { Name = "Bank" };
+            bank.Categories = Context.Current.Categories.Where( c => c.Name.StartsWith( "Bank" ) ).ToArray();
+            bank.Save();
+            Screen.Current.Update();
+            TitleDetailsImageItem row = page.TabView.AllListView.Items.OfType<TitleDetailsImageItem>().Single();
+            Assert.InRange( row.Height, 8 + row.TitleFont.CharHeight + 4 + 2 * row.DetailsFont.CharHeight + 8, 800 );
         }
 
         [Fact]

@@ -370,6 +370,10 @@ namespace Passwords.Biz
             passwordCategories.RemoveAll(p => p.CategoryId == category.Id);
 
             Categories.Remove(category);
+
+            // and the passwords' links to it
+            foreach (var p in passwords)
+                p.Categories = p.Categories.Where(c => c.Id != category.Id).ToArray();
         }
 
         #endregion

@@ -170,7 +170,7 @@ namespace Passwords.Biz
 
     internal IEnumerable<PasswordItem> GetItemsToView()
     {
-      return Items;
+      return Items.Where(i => !i.IsEmpty);
     }
 
     /// <summary>

@@ -60,7 +60,7 @@ namespace Passwords.Biz
 		{
 			get
 			{
-				return string.IsNullOrEmpty(value);
+				return string.IsNullOrEmpty(Value);
 			}
 			set
 			{

@@ -82,7 +82,6 @@ namespace Passwords.Controllers
         private static ListViewController<TitleDetailsImageItem, T> CreateController<T>( ListView listView )
         {
             var controller = new ListViewController<TitleDetailsImageItem, T>( listView );
-            controller.ItemHeight = 96;
             controller.InitializeItem += OnInitializeItem;
             controller.UpdateItem += OnUpdateItem;
             return controller;
@@ -103,6 +102,8 @@ namespace Passwords.Controllers
             TitleDetailsImageItem item = e.Item;
             item.Title = password.Name;
             item.Details = password.CategoriesToString();
+            // the title and a line for each category inside the item's padding and gap, at least 96
+            item.Height = Math.Max(96, 20 + item.TitleFont.CharHeight + password.Categories.Count * item.DetailsFont.CharHeight);
             item.Image = e.Value is CategorizedPassword ? ImagePool.CategoryItem : password.IsFavorite ? ImagePool.FaveItem : ImagePool.Item;
             item.Highlight = TextToHighlight;
         }

@@ -227,6 +227,7 @@ namespace Passwords.Pages
 
 		protected override void OnPasswordItemChanged(PasswordItem item)
 		{
+			base.OnPasswordItemChanged(item);
 			if (item != null)
 			{
 				switch (mode)
@@ -247,8 +248,6 @@ namespace Passwords.Pages
 			{
 				Date = DateTime.Now;
 			}
-
-			base.OnPasswordItemChanged(item);
 		}
 
 		protected override void OnOK(object sender, CommandEventArgs e)

@@ -162,12 +162,19 @@ namespace Passwords.Pages
 
         private void OnFilterChanged(object sender, EventArgs e)
         {
-            searchPicker.IsShowing = !searchPicker.IsShowing;
-
-            // swtich to search page
-            if (searchPicker.IsShowing)
+            // switch to the search page before the filter opens, as leaving another page closes it
+            if (!searchPicker.IsShowing)
             {
                 TabView.GotoSearchPage();
+            }
+
+            searchPicker.IsShowing = !searchPicker.IsShowing;
+
+            // the list starts below the open filter, which covers the page's headers
+            TabView.AllListView.Margin = new Margin(0, searchPicker.IsShowing ? searchPicker.Height - TabControl.HeaderHeight : 0, 0, 0);
+
+            if (searchPicker.IsShowing)
+            {
                 controller.AllPasswordsController.GroupDescriptors.Clear();
                 controller.AllPasswordsController.DataSource = Biz.Context.Current.Passwords;
             }

@@ -45,12 +45,15 @@ namespace Bridezo.UI
         }
 
         /// <summary>
-        /// Animates the property back to the value it had before it was first animated.
+        /// Animates the property back to the value it had before it was first animated; a property
+        /// that the transition keeps stays as it is, also when code has set it since.
         /// </summary>
         internal void Revert( IPropertyObject obj, Transition transition, int duration )
         {
             PropertyTracking tracking = obj.GetPropertyTracking( this );
-            if ( tracking != null )
+            if ( transition.Tracking != TrackMode.Reversible )
+                StopAnimation( obj );
+            else if ( tracking != null )
                 Animate( obj, transition, GetValue( obj ), tracking.BaseValue, duration, 0, null, TrackMode.Keep );
         }
 

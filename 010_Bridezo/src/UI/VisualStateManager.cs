@@ -1,8 +1,8 @@
 /*
  * Visual states. A manager holds groups, a group holds the states a control can be in at one
  * time, and a state holds the transitions that take the control into it. Entering a state starts
- * its transitions; a property that the state left behind animated, and the new one does not,
- * goes back to its value from before, over the new state's duration.
+ * its transitions; a property that the state left behind animated reversibly, and the new one
+ * does not, goes back to its value from before, over the new state's duration; one it kept stays.
  */
 using System.Collections.Generic;
 using Bridezo.Controls;
