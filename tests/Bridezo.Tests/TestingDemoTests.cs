@@ -184,6 +184,20 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void TextBoxDemo2PlusScrolledDownShowsTheShorterTextFromTheTop()
+        {
+            Page page = Open( "Textbox 2" );
+            var panel = TestScreen.Find<ScrollPanel>( page ).Single();
+            Wait( 400 );
+            // beside the text box, at the panel's right edge
+            Drag( panel.PointToScreen( new Point( panel.Width - 5, 600 ) ), panel.PointToScreen( new Point( panel.Width - 5, 100 ) ) );
+            Assert.True( panel.YOffset > 0 );
+            Tap( TestScreen.Find<ToolbarButton>( page )[ 1 ] );
+            Screen.Current.Update();
+            Assert.Equal( 0, panel.YOffset );
+        }
+
+        [Fact]
         public void DatePickerStartsOnTodayAndRefillsTheDaysForTheMonthAndYear()
         {
             Page page = Open( "Date Picker" );

@@ -160,6 +160,7 @@ namespace Bridezo.Controls
                 BringItemIntoView( pendingIndex, false );
                 pendingIndex = -1;
             }
+            yOffset = Math.Min( yOffset, Math.Max( 0, totalHeight - Height ) );
             layoutTop = -yOffset;
             base.OnLayout();
         }

@@ -58,6 +58,11 @@ namespace Bridezo.Controls
             }
         }
 
+        internal override void OnChildSizeChanged( Control child )
+        {
+            Invalidate( InvalidationFlag.Layout );
+        }
+
         protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
         {
             Rectangle area = ClientBounds;
@@ -84,6 +89,12 @@ namespace Bridezo.Controls
         {
             base.OnLayout();
             int height = VirtualHeight;
+            if ( yOffset > Math.Max( 0, height - Height ) )
+            {
+                // the content got shorter: no further down than its end
+                yOffset = Math.Max( 0, height - Height );
+                base.OnLayout();
+            }
             scrollbar.Visible = height > Height;
             if ( height > Height )
                 scrollbar.Bounds = new Rectangle( Width - ScrollbarWidth, Height * yOffset / height, ScrollbarWidth, Height * Height / height );

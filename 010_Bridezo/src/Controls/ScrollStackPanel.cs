@@ -7,11 +7,6 @@ namespace Bridezo.Controls
     /// </summary>
     public class ScrollStackPanel : ScrollPanel
     {
-        internal override void OnChildSizeChanged( Control child )
-        {
-            Invalidate( InvalidationFlag.Layout );
-        }
-
         protected override Rectangle GetLayoutArea( Control child, ref Rectangle bounds )
         {
             int top = -YOffset;
