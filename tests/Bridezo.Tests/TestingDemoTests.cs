@@ -198,6 +198,15 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void DatePickerToolbarButtonsTakeTheWidthTheyAreGiven()
+        {
+            Page page = Open( "Date Picker" );
+            ContentButton done = Key( page, "Done" ), cancel = Key( page, "Cancel" );
+            Assert.Equal( 200, done.Width );
+            Assert.Equal( done.X + 200, cancel.X );
+        }
+
+        [Fact]
         public void DatePickerStartsOnTodayAndRefillsTheDaysForTheMonthAndYear()
         {
             Page page = Open( "Date Picker" );

@@ -148,7 +148,17 @@ namespace Bridezo.Controls
                 bounds = new Rectangle( Width - menuButton.Width, 0, menuButton.Width, CollapsedSize );
             }
             else if ( index >= 0 )
-                bounds = new Rectangle( ( Width - buttons.Count * CollapsedSize ) / 2 + index * CollapsedSize, 0, CollapsedSize, CollapsedSize );
+            {
+                // a button keeps the width it was given, a square otherwise
+                int left = 0, total = 0;
+                for ( int i = 0; i < buttons.Count; i++ )
+                {
+                    if ( i == index )
+                        left = total;
+                    total += buttons[ i ].Width > 0 ? buttons[ i ].Width : CollapsedSize;
+                }
+                bounds = new Rectangle( ( Width - total ) / 2 + left, 0, child.Width > 0 ? child.Width : CollapsedSize, CollapsedSize );
+            }
             else
                 bounds = new Rectangle( 0, CollapsedSize, Width, DesiredSize - CollapsedSize );
             return ClientBounds;
