@@ -263,6 +263,20 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void StackPanelTextBoxWithTallPaddingDrawsItsLastLine()
+        {
+            Page page = Open( "Stack Panel" );
+            var info = TestScreen.Find<TextBox>( page )[ 0 ];
+            Wait( 400 );
+            Tap( info );
+            foreach ( char c in "a\rb\rc" )
+                Screen.Current.KeyPress( new KeyPressEventArgs( c ) );
+            Screen.Current.Update();
+            var drawn = (System.Collections.Generic.IEnumerable<Shape>)typeof( Control ).GetProperty( "Shapes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance ).GetValue( info, null );
+            Assert.Contains( "c", drawn.OfType<StringShape>().Select( s => s.Text ) );
+        }
+
+        [Fact]
         public void BubbleDemoDropsInAndItsButtonsSliderAndSwitchWork()
         {
             Page page = Open( "Bubbles" );

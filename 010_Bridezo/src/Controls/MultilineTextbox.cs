@@ -202,7 +202,7 @@ namespace Bridezo.Controls {
         }
         private void CreateLabels() {
             int charHeight = Font.CharHeight;
-            int lineCount = (this.TotalHeight - clientMargin.Height) / charHeight + 1;
+            int lineCount = this.TotalHeight / charHeight + 1;
             if (lineCount < 1) {
                 lineCount = 1;
             }
