@@ -197,6 +197,7 @@ namespace Bridezo.Tests
             Label[] read = TestScreen.Find<Label>( Mail( hub, "Newsletter December" ) );
             Assert.Equal( "{no sender}", read[ 0 ].Text );
             Assert.Same( FontPool.MediumRegularFont, read[ 0 ].Font );
+            Assert.InRange( read[ 2 ].TextSize.Width, 1, read[ 2 ].Width );
         }
 
         [Fact]

@@ -153,7 +153,7 @@ namespace Bridezo.Tests
             Menu( page, "Single Line" );
             Point line = text.PointToScreen( new Point( 8, 4 + text.Font.CharHeight / 2 ) );
             Tap( text );
-            Drag( line, new Point( line.X + text.Font.MeasureString( "Single" ).Width - 1, line.Y ) );
+            Drag( line, new Point( line.X + text.Font.MeasureString( "Single" ).Width - 8, line.Y ) );
             Assert.Equal( 6, text.SelectionLength );
             TapTip( "Cut" );
             Assert.Equal( " Line", text.Text );

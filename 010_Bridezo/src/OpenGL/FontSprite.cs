@@ -1,8 +1,8 @@
 /*
  * A font as a sprite sheet: each character is drawn once with System.Drawing into a sheet that
  * becomes a texture, and text is measured and drawn glyph by glyph from it. Every GlFontFamily
- * is drawn with the installed DejaVu Sans; a size is in points on the phone's screen, two
- * pixels a point.
+ * is drawn with the installed Liberation Sans, whose widths are Arial's, as on the phone; a size
+ * is in points on the phone's screen, two pixels a point.
  */
 using System;
 using System.Collections.Generic;
@@ -57,7 +57,7 @@ namespace Bridezo.OpenGL
 
     public class FontSprite
     {
-        private const string InstalledFamily = "DejaVu Sans";
+        private const string InstalledFamily = "Liberation Sans";
         private const int SheetWidth = 512;
         /// <summary>
         /// Blank pixels between the cells, so that no glyph shows a part of its neighbour.
