@@ -212,6 +212,7 @@ namespace Bridezo.Tests
             WaitFor( () => !string.IsNullOrEmpty( body.Text ) );
             Assert.Equal( "Hi,lunch on Friday at 12?\nFish & chips at the harbour.Anna", body.Text );
             Assert.Contains( "Anna Berg", TestScreen.Find<Label>( page ).Select( l => l.Text ) );
+            Assert.Equal( Bridezo.Windows.PhoneColors.White.ToArgb(), page.Color.ToArgb() );
         }
 
         [Fact]

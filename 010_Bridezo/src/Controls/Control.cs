@@ -373,8 +373,8 @@ namespace Bridezo.Controls
         public Style Style { get; set; }
 
         /// <summary>
-        /// The styles that the control's children, of a class or a style name, take on when they
-        /// have none of their own.
+        /// The styles that the control and its children, of a class or a style name, take on when
+        /// they have none of their own.
         /// </summary>
         public StyleDictionary Styles
         {
@@ -422,7 +422,7 @@ namespace Bridezo.Controls
         /// </summary>
         protected virtual void ApplyStyle()
         {
-            for ( Control c = parent; Style == null && c != null; c = c.parent )
+            for ( Control c = this; Style == null && c != null; c = c.parent )
             {
                 if ( c.styles != null )
                     Style = c.styles.Find( this );

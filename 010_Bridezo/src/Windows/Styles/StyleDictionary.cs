@@ -5,7 +5,7 @@ using Bridezo.Controls;
 namespace Bridezo.Windows.Styles
 {
     /// <summary>
-    /// Styles by control class and by style name, for the controls that a control holds.
+    /// Styles by control class and by style name, for a control and the controls it holds.
     /// </summary>
     public class StyleDictionary
     {
