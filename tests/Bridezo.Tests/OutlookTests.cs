@@ -197,6 +197,7 @@ namespace Bridezo.Tests
             Label[] read = TestScreen.Find<Label>( Mail( hub, "Newsletter December" ) );
             Assert.Equal( "{no sender}", read[ 0 ].Text );
             Assert.Same( FontPool.MediumRegularFont, read[ 0 ].Font );
+            Assert.InRange( read[ 2 ].TextSize.Width, 1, read[ 2 ].Width );
         }
 
         [Fact]
@@ -211,6 +212,7 @@ namespace Bridezo.Tests
             WaitFor( () => !string.IsNullOrEmpty( body.Text ) );
             Assert.Equal( "Hi,lunch on Friday at 12?\nFish & chips at the harbour.Anna", body.Text );
             Assert.Contains( "Anna Berg", TestScreen.Find<Label>( page ).Select( l => l.Text ) );
+            Assert.Equal( Bridezo.Windows.PhoneColors.White.ToArgb(), page.Color.ToArgb() );
         }
 
         [Fact]

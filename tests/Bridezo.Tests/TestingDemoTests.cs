@@ -153,7 +153,7 @@ namespace Bridezo.Tests
             Menu( page, "Single Line" );
             Point line = text.PointToScreen( new Point( 8, 4 + text.Font.CharHeight / 2 ) );
             Tap( text );
-            Drag( line, new Point( line.X + text.Font.MeasureString( "Single" ).Width - 1, line.Y ) );
+            Drag( line, new Point( line.X + text.Font.MeasureString( "Single" ).Width - 8, line.Y ) );
             Assert.Equal( 6, text.SelectionLength );
             TapTip( "Cut" );
             Assert.Equal( " Line", text.Text );
@@ -181,6 +181,29 @@ namespace Bridezo.Tests
             Assert.StartsWith( "Lorem ipsum dolor sit amet", box.Text );
             Menu( page, "Exit" );
             AssertLeftForMain( page );
+        }
+
+        [Fact]
+        public void TextBoxDemo2PlusScrolledDownShowsTheShorterTextFromTheTop()
+        {
+            Page page = Open( "Textbox 2" );
+            var panel = TestScreen.Find<ScrollPanel>( page ).Single();
+            Wait( 400 );
+            // beside the text box, at the panel's right edge
+            Drag( panel.PointToScreen( new Point( panel.Width - 5, 600 ) ), panel.PointToScreen( new Point( panel.Width - 5, 100 ) ) );
+            Assert.True( panel.YOffset > 0 );
+            Tap( TestScreen.Find<ToolbarButton>( page )[ 1 ] );
+            Screen.Current.Update();
+            Assert.Equal( 0, panel.YOffset );
+        }
+
+        [Fact]
+        public void DatePickerToolbarButtonsTakeTheWidthTheyAreGiven()
+        {
+            Page page = Open( "Date Picker" );
+            ContentButton done = Key( page, "Done" ), cancel = Key( page, "Cancel" );
+            Assert.Equal( 200, done.Width );
+            Assert.Equal( done.X + 200, cancel.X );
         }
 
         [Fact]
@@ -237,6 +260,20 @@ namespace Bridezo.Tests
             Assert.Equal( "hi", info.Text );
             page.GoBack();
             AssertLeftForMain( page );
+        }
+
+        [Fact]
+        public void StackPanelTextBoxWithTallPaddingDrawsItsLastLine()
+        {
+            Page page = Open( "Stack Panel" );
+            var info = TestScreen.Find<TextBox>( page )[ 0 ];
+            Wait( 400 );
+            Tap( info );
+            foreach ( char c in "a\rb\rc" )
+                Screen.Current.KeyPress( new KeyPressEventArgs( c ) );
+            Screen.Current.Update();
+            var drawn = (System.Collections.Generic.IEnumerable<Shape>)typeof( Control ).GetProperty( "Shapes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance ).GetValue( info, null );
+            Assert.Contains( "c", drawn.OfType<StringShape>().Select( s => s.Text ) );
         }
 
         [Fact]
