@@ -16,7 +16,7 @@ namespace Bridezo.Tests
     /// </summary>
     public class CalculatorWindowTests
     {
-        private static void Run( string command )
+        internal static void Run( string command )
         {
             using ( Process process = Process.Start( new ProcessStartInfo( "xdotool", command ) { UseShellExecute = false } ) )
                 process.WaitForExit( 20000 );

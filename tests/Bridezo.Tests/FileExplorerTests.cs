@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -233,6 +234,23 @@ namespace Bridezo.Tests
             tree.GoBack();
             tree.GoBack();
             Assert.Null( tree.Page.ParentPage );
+        }
+
+        [Fact]
+        public void MyDeviceOpensTheRootInTheProgramsOwnWindow()
+        {
+            using ( Process explorer = Process.Start( new ProcessStartInfo( "mono", "\"" + Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "FileExplorer.exe" ) + "\"" ) { UseShellExecute = false } ) )
+            {
+                // The window has no manager to move it: it opens at the screen's corner.
+                CalculatorWindowTests.Run( "search --sync --pid " + explorer.Id );
+                Thread.Sleep( 2000 );
+                CalculatorWindowTests.Run( "mousemove 90 45 click 1" );
+                Thread.Sleep( 1000 );
+                CalculatorWindowTests.Run( "mousemove 200 170 click 1" );
+                Thread.Sleep( 3000 );
+                Assert.False( explorer.HasExited );
+                explorer.Kill();
+            }
         }
 
         [Fact]

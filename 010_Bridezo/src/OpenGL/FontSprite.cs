@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Text;
+using System.Runtime.CompilerServices;
 
 namespace Bridezo.OpenGL
 {
@@ -136,6 +137,7 @@ namespace Bridezo.OpenGL
 
         internal Texture Texture
         {
+            [MethodImpl( MethodImplOptions.Synchronized )]
             get
             {
                 if ( texture == null )
@@ -146,8 +148,10 @@ namespace Bridezo.OpenGL
 
         /// <summary>
         /// The glyph's cell in the sheet; the cell is one pixel wider on each side than the
-        /// character's advance, which is Width - 2.
+        /// character's advance, which is Width - 2. Any thread may measure a text: one at a time
+        /// draws into the sheet.
         /// </summary>
+        [MethodImpl( MethodImplOptions.Synchronized )]
         internal Rectangle GetGlyph( char c )
         {
             Rectangle cell;

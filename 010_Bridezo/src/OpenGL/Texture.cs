@@ -99,8 +99,10 @@ namespace Bridezo.OpenGL
         public int Height { get { return size.Height; } }
 
         /// <summary>
-        /// Takes the bitmap's pixels, as RGBA bytes, for the next bind to send to GL.
+        /// Takes the bitmap's pixels, as RGBA bytes, for the next bind to send to GL; one thread
+        /// may load while another binds, so the two take turns.
         /// </summary>
+        [MethodImpl( MethodImplOptions.Synchronized )]
         internal void Load( Bitmap bitmap )
         {
             size = bitmap.Size;
@@ -132,6 +134,7 @@ namespace Bridezo.OpenGL
             return result;
         }
 
+        [MethodImpl( MethodImplOptions.Synchronized )]
         internal void Bind()
         {
             if ( id == 0 )
