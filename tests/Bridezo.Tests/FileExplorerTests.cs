@@ -254,6 +254,20 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void AFolderThatCannotBeReadOpensEmpty()
+        {
+            FileUtil.Populate( tree, new[] { "/proc/1/map_files" }, new string[ 0 ] );
+            Screen.Current.Update();
+            // Before, the listing's worker died and the tap waited for it for ever.
+            Thread tap = new Thread( () => TestScreen.Tap( TestScreen.Center( Row( "map_files" ) ) ) ) { IsBackground = true };
+            tap.Start();
+            Assert.True( tap.Join( 5000 ) );
+            Assert.Equal( "map_files", tree.Page.Title );
+            Assert.Empty( ( (FileItem)tree.Page ).Files );
+            Assert.False( Screen.Current.IsBusy );
+        }
+
+        [Fact]
         public void EditModeIgnoresTheTopPageAndEndsOnlyWhenTheSlideEnds()
         {
             Menu( "Edit Mode" );

@@ -799,8 +799,17 @@ namespace FileExplorer
 		{
 			string path = Path;
 
-			string[] directories = System.IO.Directory.GetDirectories(path);
-			string[] files = System.IO.Directory.GetFiles(path);
+			// A folder the user may not read opens empty.
+			string[] directories = new string[0];
+			string[] files = directories;
+			try
+			{
+				directories = System.IO.Directory.GetDirectories(path);
+				files = System.IO.Directory.GetFiles(path);
+			}
+			catch (UnauthorizedAccessException)
+			{
+			}
 			// Files are sorted first so letter headers follow their order; folders are sorted at
 			// the end with the case-insensitive comparer.
 			Array.Sort(files);
