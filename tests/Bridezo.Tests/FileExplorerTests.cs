@@ -268,6 +268,22 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void DeleteInEditModeDeletesTheFile()
+        {
+            OpenSub();
+            FileItem a = Row( "a.txt" );
+            Menu( "Edit Mode" );
+            TestScreen.Tap( TestScreen.Center( a ) );
+            TestScreen.Tap( TestScreen.Center( TestScreen.Find<ImageButton>( a ).Single() ) );
+            Wait( 400 );
+            TestScreen.Tap( TestScreen.Center( TestScreen.Find<Button>( a ).Single( b => b.Text == "Delete?" ) ) );
+            Assert.False( File.Exists( a.Path ) );
+            Menu( "Edit Mode" );
+            Menu( "Refresh" );
+            Assert.Equal( new[] { "b.txt" }, TestScreen.Find<FileItem>( tree ).Select( i => Path.GetFileName( i.Path ) ).ToArray() );
+        }
+
+        [Fact]
         public void EditModeIgnoresTheTopPageAndEndsOnlyWhenTheSlideEnds()
         {
             Menu( "Edit Mode" );

@@ -318,9 +318,11 @@ namespace FileExplorer
 				Margin = new Margin(-4, 16, null, 16),
 				Size = new Size(96, 48),
 			};
-			// Removes the row at once, without the dialog that the detail view's Delete button
-			// shows.
+			// Deletes the file and removes the row at once, without the dialog that the detail
+			// view's Delete button shows; a folder's row is only removed.
 			confirmDelBtn.Click += (sender, e) => {
+				if (IsFile)
+					System.IO.File.Delete(Path);
 				ListView.Items.Remove(this);
 			};
 
