@@ -478,7 +478,7 @@ namespace FileExplorer
             }
 
         /// <summary>
-        /// Lists the open folder again from the disk.
+        /// Lists the open folder again from the disk, in the order the Sort by menu checks.
         /// </summary>
         public void Refresh()
             {
@@ -492,6 +492,7 @@ namespace FileExplorer
                 PopulateFolder( folder );
                 folder.Items.SetCount( folder.Files.Count );
                 }
+            SortFolder( sortMode );
             }
         }
     }

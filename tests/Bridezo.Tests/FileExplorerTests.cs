@@ -284,6 +284,16 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void RefreshKeepsTheChosenSort()
+        {
+            FileItem sub = OpenSub();
+            File.WriteAllText( Path.Combine( folder, "sub", "c.txt" ), "cc" );
+            Menu( "Sort by", "Size" );
+            Menu( "Refresh" );
+            Assert.Equal( new[] { "a.txt", "c.txt", "b.txt" }, sub.Files.Skip( 1 ).Select( Path.GetFileName ).ToArray() );
+        }
+
+        [Fact]
         public void EditModeIgnoresTheTopPageAndEndsOnlyWhenTheSlideEnds()
         {
             Menu( "Edit Mode" );
