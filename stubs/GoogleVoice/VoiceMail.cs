@@ -21,6 +21,7 @@ namespace GoogleVoice
         private string displayName;
         private DateTime startDateTime;
         private SoundPlayer player;
+        private bool downloading;
 
         /// <summary>
         /// Raised on the worker thread when Download has stored the audio.
@@ -53,9 +54,15 @@ namespace GoogleVoice
 
         /// <summary>
         /// Copies the audio to the local store on a worker thread, then raises DownloadComplete.
+        /// A download already running is not started again: its end raises DownloadComplete.
         /// </summary>
         public void Download(string authToken)
         {
+            if (downloading)
+            {
+                return;
+            }
+            downloading = true;
             ThreadPool.QueueUserWorkItem(delegate
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(localPath));
@@ -73,6 +80,7 @@ namespace GoogleVoice
                     }
                 }
                 File.Move(localPath + ".part", localPath);
+                downloading = false;
                 EventHandler handler = DownloadComplete;
                 if (handler != null)
                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -96,6 +97,23 @@ namespace Bridezo.Tests
             VoiceMailDetail again = new VoiceMailDetail( Chunks[ 1 ].VoiceMail, null );
             Assert.Equal( "", Status( again ) );
             Assert.True( Key( again, "Play" ).Enabled && Key( again, "Stop" ).Enabled );
+        }
+
+        [Fact]
+        public void OpeningAgainDuringTheDownloadGoesOnInTheProgramsOwnWindow()
+        {
+            ProcessStartInfo start = new ProcessStartInfo( "mono", "\"" + Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "GVVVM.exe" ) + "\"" ) { UseShellExecute = false };
+            start.EnvironmentVariables[ "XDG_DATA_HOME" ] = store;
+            using ( Process viewer = Process.Start( start ) )
+            {
+                CalculatorWindowTests.Run( "search --sync --pid " + viewer.Id );
+                Thread.Sleep( 2000 );
+                // Alice Smith's voicemail, Back and the voicemail again, all in its 0.4 s download.
+                CalculatorWindowTests.Run( "mousemove 100 120 click 1 sleep 0.1 mousemove 80 760 click 1 sleep 0.1 mousemove 100 120 click 1" );
+                Thread.Sleep( 2000 );
+                Assert.False( viewer.HasExited );
+                viewer.Kill();
+            }
         }
 
         [Fact]
