@@ -126,8 +126,10 @@ namespace Bridezo.Tests
             Assert.Same( ImagePool.Address, rows[ 3 ].Image );
         }
 
-        [Fact]
-        public void DeletingAContactFromItsMenuTakesItOutOfTheListAndTheStore()
+        /// <summary>
+        /// A copy of the sample contacts that the stand-in reads instead of the samples.
+        /// </summary>
+        private static string CopyContacts()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while ( !Directory.Exists( Path.Combine( dir, "stubs" ) ) )
@@ -137,6 +139,13 @@ namespace Bridezo.Tests
             foreach ( string file in Directory.GetFiles( Path.Combine( dir, "stubs/PocketOutlook/Contacts" ) ) )
                 File.Copy( file, Path.Combine( folder, Path.GetFileName( file ) ) );
             Environment.SetEnvironmentVariable( "POCKETOUTLOOK_CONTACTS", folder );
+            return folder;
+        }
+
+        [Fact]
+        public void DeletingAContactFromItsMenuTakesItOutOfTheListAndTheStore()
+        {
+            string folder = CopyContacts();
             try
             {
                 ContactPage page = OpenContacts( Start() );
@@ -171,6 +180,25 @@ namespace Bridezo.Tests
             ContactPage page = OpenContacts( Start() );
             Tap( TestScreen.Find<ToolbarButton>( page )[ 1 ] );
             Assert.True( TestScreen.Find<ListView>( page ).Single().YOffset > 0 );
+        }
+
+        [Fact]
+        public void TheCheckButtonBringsTheThirdContactOfGroupCIntoView()
+        {
+            string folder = CopyContacts();
+            File.WriteAllText( Path.Combine( folder, "al.txt" ), "FileAs=Abel, Al" );
+            try
+            {
+                ContactPage page = OpenContacts( Start() );
+                Tap( TestScreen.Find<ToolbarButton>( page )[ 1 ] );
+                Rectangle cruz = ContactItem( page, "Cruz, Eva" ).Bounds;
+                Assert.InRange( cruz.Top, 0, TestScreen.Find<ListView>( page ).Single().Height - cruz.Height );
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable( "POCKETOUTLOOK_CONTACTS", null );
+                Directory.Delete( folder, true );
+            }
         }
 
         [Fact]

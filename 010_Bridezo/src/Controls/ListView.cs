@@ -103,7 +103,15 @@ namespace Bridezo.Controls
             items.Clear();
             if ( itemsSource != null )
             {
+                // a group is its header, then its values
+                List<object> values = new List<object>();
                 foreach ( object value in itemsSource )
+                {
+                    values.Add( value );
+                    if ( value is ListViewGroup )
+                        values.AddRange( ( (ListViewGroup)value ).Values );
+                }
+                foreach ( object value in values )
                 {
                     ItemEventArgs e = new ItemEventArgs( value );
                     if ( GetVirtualItem != null )

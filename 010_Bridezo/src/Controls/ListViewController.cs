@@ -84,8 +84,9 @@ namespace Bridezo.Controls
                 {
                     if ( groups.ContainsKey( descriptor ) )
                     {
-                        source.Add( new ListViewGroup( descriptor.Name ) { ListView = listView } );
-                        source.AddRange( groups[ descriptor ] );
+                        ListViewGroup group = new ListViewGroup( descriptor.Name ) { ListView = listView };
+                        group.Values.AddRange( groups[ descriptor ] );
+                        source.Add( group );
                     }
                     else if ( listView.AlwaysShowGroupHeader )
                         source.Add( new ListViewGroup( descriptor.Name ) { ListView = listView } );
@@ -190,16 +191,19 @@ namespace Bridezo.Controls
     }
 
     /// <summary>
-    /// The header of a group in a list's ItemsSource.
+    /// A group in a list's ItemsSource: the list shows its header, then its values.
     /// </summary>
     public class ListViewGroup
     {
         public ListViewGroup( string name )
         {
             Name = name;
+            Values = new List<object>();
         }
 
         public string Name { get; private set; }
+
+        public List<object> Values { get; private set; }
 
         internal ListView ListView { get; set; }
 
@@ -208,7 +212,10 @@ namespace Bridezo.Controls
         /// </summary>
         public void BringItemIntoView( int index, bool animated )
         {
-            ListView.BringItemIntoView( ListView.ItemsSource.IndexOf( this ) + 1 + index, animated );
+            int header = 0;
+            while ( ListView.Items[ header ].DataValue != this )
+                header++;
+            ListView.BringItemIntoView( header + 1 + index, animated );
         }
     }
 }
