@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -233,6 +234,63 @@ namespace Bridezo.Tests
             tree.GoBack();
             tree.GoBack();
             Assert.Null( tree.Page.ParentPage );
+        }
+
+        [Fact]
+        public void MyDeviceOpensTheRootInTheProgramsOwnWindow()
+        {
+            using ( Process explorer = Process.Start( new ProcessStartInfo( "mono", "\"" + Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "FileExplorer.exe" ) + "\"" ) { UseShellExecute = false } ) )
+            {
+                // The window has no manager to move it: it opens at the screen's corner.
+                CalculatorWindowTests.Run( "search --sync --pid " + explorer.Id );
+                Thread.Sleep( 2000 );
+                CalculatorWindowTests.Run( "mousemove 90 45 click 1" );
+                Thread.Sleep( 1000 );
+                CalculatorWindowTests.Run( "mousemove 200 170 click 1" );
+                Thread.Sleep( 3000 );
+                Assert.False( explorer.HasExited );
+                explorer.Kill();
+            }
+        }
+
+        [Fact]
+        public void AFolderThatCannotBeReadOpensEmpty()
+        {
+            FileUtil.Populate( tree, new[] { "/proc/1/map_files" }, new string[ 0 ] );
+            Screen.Current.Update();
+            // Before, the listing's worker died and the tap waited for it for ever.
+            Thread tap = new Thread( () => TestScreen.Tap( TestScreen.Center( Row( "map_files" ) ) ) ) { IsBackground = true };
+            tap.Start();
+            Assert.True( tap.Join( 5000 ) );
+            Assert.Equal( "map_files", tree.Page.Title );
+            Assert.Empty( ( (FileItem)tree.Page ).Files );
+            Assert.False( Screen.Current.IsBusy );
+        }
+
+        [Fact]
+        public void DeleteInEditModeDeletesTheFile()
+        {
+            OpenSub();
+            FileItem a = Row( "a.txt" );
+            Menu( "Edit Mode" );
+            TestScreen.Tap( TestScreen.Center( a ) );
+            TestScreen.Tap( TestScreen.Center( TestScreen.Find<ImageButton>( a ).Single() ) );
+            Wait( 400 );
+            TestScreen.Tap( TestScreen.Center( TestScreen.Find<Button>( a ).Single( b => b.Text == "Delete?" ) ) );
+            Assert.False( File.Exists( a.Path ) );
+            Menu( "Edit Mode" );
+            Menu( "Refresh" );
+            Assert.Equal( new[] { "b.txt" }, TestScreen.Find<FileItem>( tree ).Select( i => Path.GetFileName( i.Path ) ).ToArray() );
+        }
+
+        [Fact]
+        public void RefreshKeepsTheChosenSort()
+        {
+            FileItem sub = OpenSub();
+            File.WriteAllText( Path.Combine( folder, "sub", "c.txt" ), "cc" );
+            Menu( "Sort by", "Size" );
+            Menu( "Refresh" );
+            Assert.Equal( new[] { "a.txt", "c.txt", "b.txt" }, sub.Files.Skip( 1 ).Select( Path.GetFileName ).ToArray() );
         }
 
         [Fact]

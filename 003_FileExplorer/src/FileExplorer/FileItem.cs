@@ -318,9 +318,11 @@ namespace FileExplorer
 				Margin = new Margin(-4, 16, null, 16),
 				Size = new Size(96, 48),
 			};
-			// Removes the row at once, without the dialog that the detail view's Delete button
-			// shows.
+			// Deletes the file and removes the row at once, without the dialog that the detail
+			// view's Delete button shows; a folder's row is only removed.
 			confirmDelBtn.Click += (sender, e) => {
+				if (IsFile)
+					System.IO.File.Delete(Path);
 				ListView.Items.Remove(this);
 			};
 
@@ -799,8 +801,17 @@ namespace FileExplorer
 		{
 			string path = Path;
 
-			string[] directories = System.IO.Directory.GetDirectories(path);
-			string[] files = System.IO.Directory.GetFiles(path);
+			// A folder the user may not read opens empty.
+			string[] directories = new string[0];
+			string[] files = directories;
+			try
+			{
+				directories = System.IO.Directory.GetDirectories(path);
+				files = System.IO.Directory.GetFiles(path);
+			}
+			catch (UnauthorizedAccessException)
+			{
+			}
 			// Files are sorted first so letter headers follow their order; folders are sorted at
 			// the end with the case-insensitive comparer.
 			Array.Sort(files);
