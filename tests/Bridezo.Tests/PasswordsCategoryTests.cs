@@ -164,6 +164,18 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void ACategoryPageSetToNoCategoryClearsItsLists()
+        {
+            Menu( PasswordsTests.LoggedIn(), "Edit Categories" );
+            Tap( Row<IndexItem>( Shown<CategoryPickerPage>(), i => i.Name == "E-Mail" ) );
+            EditCategoryPage edit = Shown<EditCategoryPage>();
+            Assert.NotEmpty( TestScreen.Find<PickerItem>( edit ) );
+            edit.Category = null;
+            Screen.Current.Update();
+            Assert.Empty( TestScreen.Find<PickerItem>( edit ) );
+        }
+
+        [Fact]
         public void UncheckAllLabelsLeavesTheCategoryNone()
         {
             Menu( PasswordsTests.LoggedIn(), "Edit Categories" );

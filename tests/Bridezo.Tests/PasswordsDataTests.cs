@@ -75,6 +75,8 @@ namespace Bridezo.Tests
             Assert.True( DalContext.ChangedPassword( "master", "new" ) );
             Assert.False( DalContext.CheckPassword( "master" ) );
             Assert.NotEmpty( Context.Create( "new" ).Labels );
+            Assert.True( DalContext.ChangedPassword( "new", "say \"hi\"; now" ) );
+            Assert.True( DalContext.CheckPassword( "say \"hi\"; now" ) );
         }
 
         [Fact]

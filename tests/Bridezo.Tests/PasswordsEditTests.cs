@@ -290,6 +290,11 @@ namespace Bridezo.Tests
             string numeric = PasswordUtility.GeneratePassword( PasswordType.Numeric, 12 );
             Assert.Equal( 12, numeric.Length );
             Assert.True( numeric.All( char.IsDigit ) );
+            // Each character of a set is drawn once in its share: zero a tenth of the digits, z
+            // among the letters and digits, lower case 26 of the 76 complex characters.
+            Assert.InRange( PasswordUtility.GeneratePassword( PasswordType.Numeric, 10000 ).Count( c => c == '0' ), 800, 1200 );
+            Assert.Contains( 'z', PasswordUtility.GeneratePassword( PasswordType.Alphanumeric, 2000 ) );
+            Assert.InRange( PasswordUtility.GeneratePassword( PasswordType.Complex, 10000 ).Count( char.IsLower ), 3000, 3850 );
         }
     }
 }

@@ -135,6 +135,10 @@ namespace Bridezo.Tests
             Assert.Equal( new[] { "alpha", "Bank" }, Titles( page.TabView.AllListView ) );
             Assert.Equal( new[] { "A", "B" }, page.TabView.AllListView.Items.OfType<TextItem>().Select( i => i.Text ).ToArray() );
             Assert.Equal( new[] { "Bank" }, Titles( page.TabView.FavesListView ) );
+            Password unlisted = new Password( 0, "Gone", true );
+            unlisted.IsFavorite = false;
+            unlisted.Save();
+            Assert.Equal( new[] { "Bank" }, Titles( page.TabView.FavesListView ) );
         }
 
         [Fact]

@@ -126,6 +126,13 @@ using Bridezo.Windows;
 
         protected virtual void OnModelChanged(M oldModel)
         {
+            var oldInpc = oldModel as INotifyPropertyChanged;
+
+            if (oldInpc != null)
+            {
+                oldInpc.PropertyChanged -= OnModelPropertyChangedInternal;
+            }
+
             var inpc = model as INotifyPropertyChanged;
 
             if (inpc != null)

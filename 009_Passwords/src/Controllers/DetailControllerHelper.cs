@@ -18,7 +18,10 @@ namespace Passwords.Controllers
 			SetStyles(controller);
 
 			controller.UpdateItem += controller_UpdateItem;
-			controller.InitializeItem += controller_InitializeItemReadonly;
+			if (isReadOnly)
+			{
+				controller.InitializeItem += controller_InitializeItemReadonly;
+			}
 
 			if (password != null)
 			{

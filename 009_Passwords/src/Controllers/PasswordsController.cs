@@ -68,7 +68,7 @@ namespace Passwords.Controllers
         void OnFavoriteRemoved(object sender, PasswordEventArgs e)
         {
             int id = e.Password.Id;
-            var p = FavesPasswordsController.DataSource.First(d => d.Id == id);
+            var p = FavesPasswordsController.DataSource.FirstOrDefault(d => d.Id == id);
             
             if (p != null)
             {
@@ -81,7 +81,7 @@ namespace Passwords.Controllers
             int id = e.Password.Id;
 
             FavesPasswordsController.DataSource = Context.Current.Favorites;
-            var p = FavesPasswordsController.DataSource.First(d => d.Id == id);
+            var p = FavesPasswordsController.DataSource.FirstOrDefault(d => d.Id == id);
 
             if (p != null)
             {

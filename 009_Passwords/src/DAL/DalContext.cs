@@ -144,14 +144,15 @@ namespace Passwords.DAL
 
         /// <summary>
         /// Produces the form Data Source =&lt;path&gt;; Password="&lt;password&gt;", with the
-        /// password inserted verbatim between double quotes.
+        /// password between double quotes and each double quote in it doubled, as the
+        /// connection-string syntax escapes it.
         /// </summary>
         static string CreateConnectionString(string password, string databaseName)
         {
         
             string connectionstring = 
                 "Data Source =" + GetConnectionPath(databaseName)
-                + "; Password=\"" + password + "\"";
+                + "; Password=\"" + password.Replace("\"", "\"\"") + "\"";
 
             return connectionstring;
         }

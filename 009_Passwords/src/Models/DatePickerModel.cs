@@ -104,7 +104,7 @@ namespace Passwords.Models
                 return 0;
             }
             
-            if (dIndex >= yIndex)
+            if (dIndex >= yIndex && dIndex >= mIndex)
             {
                 return 2;
             }
@@ -125,7 +125,7 @@ namespace Passwords.Models
                 return 0;
             }
             
-            if (yIndex >= mIndex)
+            if (yIndex >= mIndex && yIndex >= dIndex)
             {
                 return 2;
             }

@@ -85,7 +85,7 @@ namespace Passwords.Pages
 				checkedLabels = null;
 			}
 			azController.DataSource = checkedLabels;
-			idxController.DataSource = checkedLabels.OrderBy(c => c.Label.DisplayIndex);
+			idxController.DataSource = checkedLabels != null ? checkedLabels.OrderBy(c => c.Label.DisplayIndex) : null;
 		}
 
 		private void InitializePage()

@@ -21,7 +21,7 @@ namespace Passwords.Utils
       int len = password.Length;
       // Example: "abc123" uses digits and lower case, a pool of 36; 6 × log2(36) ≈ 31.02, which
       // rounds to 31. An empty string gives 0.
-      double entropy = Math.Log(Math.Pow(charsetUsed, len)) /
+      double entropy = charsetUsed == 0 ? 0 : len * Math.Log(charsetUsed) /
                         Math.Log(2);
       return (int)(entropy + 0.5);
     }
@@ -63,21 +63,23 @@ namespace Passwords.Utils
     /// </summary>
     private static bool containsPunctuation(string str) { Regex r = new Regex("[\\W|_]"); return r.IsMatch(str); }
 
-    private static string alnum = "01234567890abcdefghijklmnopqrstuvwxy";
-    private static string numeric = "01234567890";
+    private static string alnum = "0123456789abcdefghijklmnopqrstuvwxyz";
+    private static string numeric = "0123456789";
     private static string alpha = "abcdefghijklmnopqrstuvwxyz";
-    private static string complex = "01234567890abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ.,;:!#*+-?=%$&abcdefghijklmnopqrstuvwxy";
+    private static string complex = "0123456789abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ.,;:!#*+-?=%$&";
 
     public static string GeneratePassword(PasswordType passwordType, int len)
     {
       string str = GetFromType(passwordType);
       StringBuilder sb = new StringBuilder();
-      RandomNumberGenerator rand = new RNGCryptoServiceProvider();
-      // A len of zero or less yields an empty string.
-      for (int i = 0; i < len; i++)
+      using (RandomNumberGenerator rand = new RNGCryptoServiceProvider())
       {
-        int index = NextIndex(rand, str.Length);
-        sb.Append(str[index]);
+        // A len of zero or less yields an empty string.
+        for (int i = 0; i < len; i++)
+        {
+          int index = NextIndex(rand, str.Length);
+          sb.Append(str[index]);
+        }
       }
       return sb.ToString();
     }
