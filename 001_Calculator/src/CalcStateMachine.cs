@@ -13,7 +13,7 @@ namespace Calculator
 		Expression binaryParent;
 		bool useOrderOfOperations = true;
 		Stack<Expression> bracketStack = new Stack<Expression>();
-		readonly string LocalizedPoint = CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator;
+		readonly string LocalizedPoint = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 
 		public CalcStateMachine ()
 		{
@@ -216,7 +216,7 @@ namespace Calculator
 			if (token == ".")
 				token = LocalizedPoint;
 
-			var appending = IsAppending ();
+			var appending = IsAppending () && !Formula.EndsWith (" =");
 			if (appending) {
 				if (token == LocalizedPoint && Result.Contains (token))
 					return;
@@ -269,7 +269,7 @@ namespace Calculator
 		{
 			while (bracketStack.Count > 0) {
 				binaryParent.Op = ExpressionOp.Bracket;
-				bracketStack.Pop ();
+				binaryParent = bracketStack.Pop ();
 			}
 			unaryParent = binaryParent = expression;
 			UpdateFormula ();
@@ -372,6 +372,10 @@ namespace Calculator
 		{
 			if (Result.Length > 0)
 				Result = Result.Substring (0, Result.Length - 1);
+			if (IsAppending ()) {
+				Unary = new Expression (Result.Length > 0 ? ResultValue : 0);
+				UpdateFormula ();
+			}
 		}
 
 		void ClearAll ()

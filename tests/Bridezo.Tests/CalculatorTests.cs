@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Bridezo.Controls;
 using Calculator;
 using Xunit;
@@ -43,6 +45,8 @@ namespace Bridezo.Tests
             Press( "1", "2", "+", "3", "×", "4", "=" );
             Assert.Equal( "24", Result );
             Assert.Equal( "12 + 3 * 4 =", Formula );
+            Press( "C", "1", "+", "2", "×", "3", "×", "4", "=" );
+            Assert.Equal( "25", Result );
         }
 
         [Fact]
@@ -85,6 +89,8 @@ namespace Bridezo.Tests
         {
             Press( "2", "+", "3", "=", "×", "2", "=" );
             Assert.Equal( "10", Result );
+            Press( "3", "+", "1", "=" );
+            Assert.Equal( "4", Result );
         }
 
         [Fact]
@@ -102,6 +108,28 @@ namespace Bridezo.Tests
         {
             Press( "1", "2", "3", "⌫" );
             Assert.Equal( "12", Result );
+            Press( "+", "1", "=" );
+            Assert.Equal( "13", Result );
+        }
+
+        [Fact]
+        public void PointIsTheNumberCulturesPoint()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo( "de-DE" );
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo( "en-US" );
+            try
+            {
+                var german = TestScreen.Show( new CalculatorPage() );
+                foreach ( string label in new[] { "1", ".", "5", "+", "1", "=" } )
+                    TestScreen.Tap( TestScreen.Center( TestScreen.Key( german, label ) ) );
+                Assert.Equal( "2,5", TestScreen.Find<Label>( german )[ 1 ].Text );
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = uiCulture;
+            }
         }
 
         [Fact]

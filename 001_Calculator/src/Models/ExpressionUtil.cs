@@ -29,12 +29,12 @@ namespace Calculator.Models
 			if (e.IsConstant)
 				return;
 			
+			if (e.Left != null)
+				MulDivOverAddSub (e.Left);
 			while (MustReorderExpression (e)) {
 				Swap (e, e.Left);
 			}
 
-			if (e.Left != null)
-				MulDivOverAddSub (e.Left);
 			if (e.Right != null)
 				MulDivOverAddSub (e.Right);
 		}
