@@ -88,7 +88,10 @@ namespace GVVVM
                     throw new ArgumentNullException("ImageResourcePath");
                 }
                 
-                texture.LoadFromStream(stream);
+                using (stream)
+                {
+                    texture.LoadFromStream(stream);
+                }
 
                 Image = texture;
             }
