@@ -284,6 +284,22 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void DeletingAFileRowKeepsTheFoldersBeforeItFolders()
+        {
+            Directory.CreateDirectory( Path.Combine( folder, "sub", "d" ) );
+            FileItem sub = OpenSub();
+            FileItem a = Row( "a.txt" );
+            Menu( "Edit Mode" );
+            TestScreen.Tap( TestScreen.Center( a ) );
+            TestScreen.Tap( TestScreen.Center( TestScreen.Find<ImageButton>( a ).Single() ) );
+            Wait( 400 );
+            TestScreen.Tap( TestScreen.Center( TestScreen.Find<Button>( a ).Single( b => b.Text == "Delete?" ) ) );
+            Menu( "Edit Mode" );
+            Menu( "Sort by", "Name" );
+            Assert.Equal( new[] { "?Folders", "d", "?Files", "b.txt" }, sub.Files.Select( Path.GetFileName ).ToArray() );
+        }
+
+        [Fact]
         public void RefreshKeepsTheChosenSort()
         {
             FileItem sub = OpenSub();

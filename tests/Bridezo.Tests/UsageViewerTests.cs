@@ -2,6 +2,7 @@ extern alias SuiviConso;
 
 using System;
 using System.Configuration;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -137,6 +138,20 @@ namespace Bridezo.Tests
         {
             Start( Sample.Replace( "\t<div class=\"date\">", "\t \t\n\nx\n\t<div class=\"date\">" ).Replace( "Le   14/12/2026  a", "\tLe \t 14/12/2026\t \ta" ) );
             Assert.Equal( "Mon compte au 14/12/2026 à 18h32", Texts()[ 0 ] );
+        }
+
+        [Fact]
+        public void ADateLineTooShortShowsTheErrorAndLeavesNoFileOpen()
+        {
+            Start( Sample.Replace( "Le   14/12/2026  a 18h32*", "Le 18h32*" ) );
+            // The process's open files, read before the collector can close what was left open.
+            string open;
+            using ( Process ls = Process.Start( new ProcessStartInfo( "ls", "-l /proc/" + Process.GetCurrentProcess().Id + "/fd/" ) { UseShellExecute = false, RedirectStandardOutput = true } ) )
+                open = ls.StandardOutput.ReadToEnd();
+            Tap( 384, 292 );
+            Tap( 432, 33 );
+            Assert.Equal( "About", tree.Page.Title );
+            Assert.DoesNotContain( "f_outbt.html", open );
         }
 
         [Fact]

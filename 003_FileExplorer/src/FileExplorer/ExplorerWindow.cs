@@ -111,7 +111,8 @@ namespace FileExplorer
                 // The icon is read from a resource embedded in the assembly, and the same texture
                 // serves as both the normal and the pressed image.
                 stream = Assembly.GetCallingAssembly().GetManifestResourceStream("Demo.Images.help-icon.png");
-                texture.LoadFromStream(stream);
+                using (stream)
+                    texture.LoadFromStream(stream);
 
                 ImageButton setinfbutton = new ImageButton()
                 {
@@ -357,8 +358,11 @@ namespace FileExplorer
 	     {
                           // Any failure in the request, the read or the file write is caught here.
                           // The error box is shown and PopulateContacts then continues with
-                          // whatever raw file an earlier run left. If there is none, FormatOneFile
-                          // throws and PopulateContacts shows its own error box.
+                          // whatever raw file is left: an earlier run's, or this one's as far as it
+                          // was read. If there is none, FormatOneFile throws and PopulateContacts
+                          // shows its own error box.
+                          HttpWebResponse webResponse = null;
+                          StreamWriter sw = null;
                           try 
 							{
 								//--Creation of an instance of StringBuilder to read all of the HTML to it--
@@ -371,7 +375,7 @@ namespace FileExplorer
 								HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.Create(uri);
 
 								//--Create an instance of the HttpWebResponse class to display the information of the opened URL--
-								HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
+								webResponse = (HttpWebResponse)webRequest.GetResponse();
 
 								//--Create an instance of a Stream class, and initialize it with the webResponse
 								Stream resStream;
@@ -393,7 +397,7 @@ namespace FileExplorer
 								String strRead = null;
 
 								//--Write the received data to the file--
-								StreamWriter sw = new StreamWriter(_path + _fileName);
+								sw = new StreamWriter(_path + _fileName);
 
 								//--Read the data from the stream--
 								do
@@ -419,16 +423,18 @@ namespace FileExplorer
 								
 								while (count > 0);
 
-								//--Close the resource for use with the response if we hit else--
-								sw.Close();
-								webResponse.Close();
-
 							} //end of TRY
 
 							catch (Exception)
 							{
 										ErrorBox("Error receiving datas","Displayed informations will not be up to date");
 										return;
+							}
+							finally
+							{
+								//--Close the file and the response, whether or not the read got through--
+								if (sw != null) sw.Close();
+								if (webResponse != null) webResponse.Close();
 							}
 		  }
 		  
@@ -495,88 +501,95 @@ namespace FileExplorer
 		    private void ReadFile(string filename)
         {
             treeView.BeginInit();
-            // Removes the WaitItem or earlier results before the new values are read.
-            treeView.Items.Clear();
-            int linenbr = 0;
-
-            // A missing cleaned file shows the error box and leaves every item field as it was.
-            if (!File.Exists(filename))           
+            StreamReader re = null;
+            try
             {
-                ErrorBox("Error receiving datas","Displayed informations will not be up to date");
-               return;
-            }
-            else
-            {               
-                StreamReader re = File.OpenText(filename);
+                // Removes the WaitItem or earlier results before the new values are read.
+                treeView.Items.Clear();
+                int linenbr = 0;
 
-                svch = new SuiviConsoHeader();
-                svch.Img = "ie-icon.png";
-
-
-                string input = null;
-                while ((input = re.ReadLine()) != null)
+                // A missing cleaned file shows the error box and leaves every item field as it was.
+                if (!File.Exists(filename))           
                 {
- 						 linenbr++;
- 						 // Lines without a matching case are skipped. Order matters here: case 27
- 						 // indexes the list created at case 23, and case 62 uses the object
- 						 // created at case 49.
- 						 switch (linenbr)
-						 {
-                                // Ligne où figure la date de la conso
-						     case 16 : 
-                                    // Takes the third and the fifth space-separated tokens, the
-                                    // latter cut at its first '*'. An indented line keeps one
-                                    // leading space after cleaning, so its first token is empty.
-                                    string[] arrval = input.Split(' ');
-                                 svch.Date = "Mon compte au " + arrval[2] + " à " + arrval[4].Split('*')[0];
-							     break;         
-							
-								// Ligne où figure le numero de telephone
-							     
-                                 case 23: forfait = new List<Forfait>();
-                                          // The whole line becomes the main plan's consumed value;
-                                          // Total and Description are added by GetForfait at case
-                                          // 27.
-                                          forfait.Add(new Forfait { Curent = input, Type = "voice", Img = "phone.png" });
-                                          break;
-                                
-                                 case 27 : GetForfait(input);                                 
-							    break;
-							
-                                    // Ligne nous informant du nombre de sms
-								 case 36 : 
-                                          sms = new NormalItem();
-                                          sms.Img = "sms.png";
-                                          sms.Txt = input;
-                                          break;
-                                    // Ligne nous donnant la conso internet
-								 case 49 : 
-                                          consoInternet = new Forfait { Curent = input , Type = "internet", Img = "globe.png"};
-                                    break;
-                                    // Ligne nous donnant le forfait total internet
-								case 62 : consoInternet.Total = input;							
-                                    break;
-
-                                //    Ligne nous donnant le forfait Hors forfait
-								case 74 : 
-                                          horsForfait = new NormalItem();
-                                          horsForfait.Img = "hf.png";
-                                          // Second space-separated token followed by a euro sign.
-                                          horsForfait.Txt = input.Split(' ')[1] + " €";
-                                    break;
-                                    
-                            case 81 : 
-									      // Fourth space-separated token of the line.
-									      svch.Facture = "Prochaine facture : " + input.Split(' ')[3];
-							    break;
-
-                        }
+                    ErrorBox("Error receiving datas","Displayed informations will not be up to date");
+                   return;
                 }
+                else
+                {               
+                    re = File.OpenText(filename);
 
-                re.Close();
+                    svch = new SuiviConsoHeader();
+                    svch.Img = "ie-icon.png";
+
+
+                    string input = null;
+                    while ((input = re.ReadLine()) != null)
+                    {
+     						 linenbr++;
+     						 // Lines without a matching case are skipped. Order matters here: case 27
+     						 // indexes the list created at case 23, and case 62 uses the object
+     						 // created at case 49.
+     						 switch (linenbr)
+    						 {
+                                    // Ligne où figure la date de la conso
+    						     case 16 : 
+                                        // Takes the third and the fifth space-separated tokens, the
+                                        // latter cut at its first '*'. An indented line keeps one
+                                        // leading space after cleaning, so its first token is empty.
+                                        string[] arrval = input.Split(' ');
+                                     svch.Date = "Mon compte au " + arrval[2] + " à " + arrval[4].Split('*')[0];
+    							     break;         
+							
+    								// Ligne où figure le numero de telephone
+							     
+                                     case 23: forfait = new List<Forfait>();
+                                              // The whole line becomes the main plan's consumed value;
+                                              // Total and Description are added by GetForfait at case
+                                              // 27.
+                                              forfait.Add(new Forfait { Curent = input, Type = "voice", Img = "phone.png" });
+                                              break;
+                                
+                                     case 27 : GetForfait(input);                                 
+    							    break;
+							
+                                        // Ligne nous informant du nombre de sms
+    								 case 36 : 
+                                              sms = new NormalItem();
+                                              sms.Img = "sms.png";
+                                              sms.Txt = input;
+                                              break;
+                                        // Ligne nous donnant la conso internet
+    								 case 49 : 
+                                              consoInternet = new Forfait { Curent = input , Type = "internet", Img = "globe.png"};
+                                        break;
+                                        // Ligne nous donnant le forfait total internet
+    								case 62 : consoInternet.Total = input;							
+                                        break;
+
+                                    //    Ligne nous donnant le forfait Hors forfait
+    								case 74 : 
+                                              horsForfait = new NormalItem();
+                                              horsForfait.Img = "hf.png";
+                                              // Second space-separated token followed by a euro sign.
+                                              horsForfait.Txt = input.Split(' ')[1] + " €";
+                                        break;
+                                    
+                                case 81 : 
+    									      // Fourth space-separated token of the line.
+    									      svch.Facture = "Prochaine facture : " + input.Split(' ')[3];
+    							    break;
+
+                            }
+                    }
+                }
             }
-
-            treeView.EndInit();
+            finally
+            {
+                // The cleaned file is closed and the tree view initialised even when a line
+                // has fewer tokens than its case reads.
+                if (re != null) re.Close();
+                treeView.EndInit();
+            }
         }//end of ReadFile
 
         /// <summary>

@@ -767,12 +767,12 @@ namespace FileExplorer
 		public override void OnDetach(int index)
 		{
 			// Keeps the parent's Files in step with its items: the entry at index is removed, and
-			// FileOffset drops by one when index is at or past it.
+			// FileOffset drops by one when index is before it, among the folders.
 			FileItem parentItem = this.ParentItem as FileItem;
 
 			if (parentItem != null)
 			{
-				if (index >= parentItem.FileOffset)
+				if (index < parentItem.FileOffset)
 					parentItem.FileOffset--;
 
 				parentItem.Files.RemoveAt(index);

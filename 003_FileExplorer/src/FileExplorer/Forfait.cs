@@ -80,7 +80,8 @@ namespace FileExplorer
             Bridezo.OpenGL.Texture tex = new Bridezo.OpenGL.Texture();
 
             pngStream = Assembly.GetCallingAssembly().GetManifestResourceStream("Demo.Images." + Img);
-            tex.LoadFromStream(pngStream);                
+            using (pngStream)
+                tex.LoadFromStream(pngStream);
             turkey.Image = tex;
             grid.Controls.Add(0, turkey);
 

@@ -75,7 +75,8 @@ namespace FileExplorer {
             // "Demo.Images." plus Img. For example, Img "icon.png" reads "Demo.Images.icon.png".
             // GetManifestResourceStream returns null when no resource has that exact name.
             str = Assembly.GetCallingAssembly().GetManifestResourceStream( "Demo.Images." + Img );
-            t.LoadFromStream( str );
+            using ( str )
+                t.LoadFromStream( str );
             pb.Image = t;
             grid.Controls.Add( 0, pb );
 

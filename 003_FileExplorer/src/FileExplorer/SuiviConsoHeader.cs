@@ -93,7 +93,8 @@ namespace FileExplorer
 			// Img is used as the resource name after the Demo.Images. prefix. If no embedded
 			// resource has that name, the stream is null.
 			stream = Assembly.GetCallingAssembly().GetManifestResourceStream("Demo.Images."+this.Img);
-			image.LoadFromStream(stream);
+			using (stream)
+				image.LoadFromStream(stream);
 			imgButton = new ImageButton { Color = System.Drawing.Color.White, Image = image, PressedImage = image, Size = new System.Drawing.Size(32, 32), Margin = new Margin(0, 6, 10, 6) };
 			imgButton.Click += new EventHandler((sender, e) => { GoToWebSite(); } );
 			grid.Controls.Add(2, imgButton);			
