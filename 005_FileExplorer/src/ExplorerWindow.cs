@@ -368,8 +368,8 @@ namespace FileExplorer
             }
 
         /// <summary>
-        /// Set once the root has been listed, so OnShown lists the root only if OnScreenLoaded has
-        /// not already done so.
+        /// Set once the root has been listed, so whichever of OnShown and OnScreenLoaded runs
+        /// second does not list it again.
         /// </summary>
         private bool shown = false;
 
@@ -389,6 +389,8 @@ namespace FileExplorer
             // Unsubscribes first, so this handler runs only once.
             Screen.Loaded -= OnScreenLoaded;
 
+            if (shown)
+                return;
             shown = true;
             FileUtil.Populate(treeView, System.IO.Path.DirectorySeparatorChar.ToString());
         }

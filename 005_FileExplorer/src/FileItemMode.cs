@@ -3,7 +3,8 @@
  * ExplorerWindow assigns the tree view, and a menu command then toggles EditMode. SetEditMode
  * collects the file items on the current page and slides each item's Offset between 0 and
  * FileItem.DelBtnSize. Turning the mode on sets the flag at once, but turning it off sets it only
- * when the animation completes, and Animating stays true until then. TreeView must be set before
+ * when the animation completes, and Animating stays true until then; a page without a list view
+ * has nothing to slide, and there it is set at once either way. TreeView must be set before
  * EditMode changes, because SetEditMode reads TreeView.Page.
  */
 using System;
@@ -117,6 +118,8 @@ namespace FileExplorer
                         };
                 animation.InvokeAsync();
                 }
+            else
+                editMode = value;
             }
 
         private List<FileItem> items = new List<FileItem>();

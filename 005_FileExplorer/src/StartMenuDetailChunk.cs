@@ -101,10 +101,10 @@ namespace FileExplorer
                 if ( Image != null )
                     {
                     image.Visible = true;
-                    // Example: with Width 480, width is 472, then 472 - (84 - 4) = 392, and the
-                    // picture goes at x 396, centred vertically.
-                    width -= image.Size.Width - 4;
-                    image.Location = new Point( width + 4, ( Height - image.Size.Height ) / 2 );
+                    // Example: with Width 480, width is 472, then 472 - (84 + 4) = 384, so the
+                    // labels end at 392 and the picture goes at x 396, centred vertically.
+                    width -= image.Size.Width + 4;
+                    image.Location = new Point( x + width + 4, ( Height - image.Size.Height ) / 2 );
                     }
                 if ( !string.IsNullOrEmpty( Details ) )
                     {
