@@ -11,6 +11,7 @@ using Bridezo.Controls.Forms;
 using Bridezo.Navigation;
 using MAPIdotnet;
 using Microsoft.WindowsMobile.PocketOutlook;
+using OutlookHub.Controllers;
 using OutlookHub.Controls;
 using OutlookHub.Images;
 using OutlookHub.Models;
@@ -172,6 +173,10 @@ namespace Bridezo.Tests
             ContactPage page = OpenContacts( hub );
             Tap( TestScreen.Find<ToolbarButton>( page )[ 0 ] );
             Assert.Same( hub, Screen.Current.View );
+            // the page left behind no longer hears the contact menu's Delete
+            WaitFor( () => page.IsDisposed );
+            FieldInfo executed = typeof( Bridezo.Windows.Command ).GetField( "Executed", BindingFlags.NonPublic | BindingFlags.Instance );
+            Assert.DoesNotContain( page, ( (Delegate)executed.GetValue( OutlookCommands.DeleteContact ) ).GetInvocationList().Select( d => d.Target ) );
         }
 
         [Fact]
@@ -193,6 +198,24 @@ namespace Bridezo.Tests
                 Tap( TestScreen.Find<ToolbarButton>( page )[ 1 ] );
                 Rectangle cruz = ContactItem( page, "Cruz, Eva" ).Bounds;
                 Assert.InRange( cruz.Top, 0, TestScreen.Find<ListView>( page ).Single().Height - cruz.Height );
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable( "POCKETOUTLOOK_CONTACTS", null );
+                Directory.Delete( folder, true );
+            }
+        }
+
+        [Fact]
+        public void TheCheckButtonLeavesTheListWhereItIsWithoutAThirdContactInGroupC()
+        {
+            string folder = CopyContacts();
+            File.Delete( Path.Combine( folder, "eva.txt" ) );
+            try
+            {
+                ContactPage page = OpenContacts( Start() );
+                Tap( TestScreen.Find<ToolbarButton>( page )[ 1 ] );
+                Assert.Equal( 0, TestScreen.Find<ListView>( page ).Single().YOffset );
             }
             finally
             {

@@ -34,6 +34,7 @@ namespace OutlookHub.Pages
         private Dictionary<Contact, Texture> cachedPictures = new Dictionary<Contact, Texture>();
         private ListViewController<TitleDetailsImageItem, ContactData> controller;
         private ContextMenu itemMenu;
+        private OutlookSession session;
         private bool isShown;
 
         #region Public Properties
@@ -62,6 +63,8 @@ namespace OutlookHub.Pages
         {
             DisposeObject(itemMenu);
             DisposeObject(toolbar);
+            DisposeObject(session);
+            OutlookCommands.DeleteContact.Executed -= OnDeleteContact;
             base.Dispose(dispose);
 
             foreach (var texture in cachedPictures.Values)
@@ -153,20 +156,19 @@ namespace OutlookHub.Pages
         {
             List<ContactData> contacts = new List<ContactData>();
 
-            using(var session = new OutlookSession())
+            // the contacts are read on the session, which stays open until the page is disposed
+            session = new OutlookSession();
+            ContactFolder folder = session.Contacts;
+
+            foreach(Contact c in folder.Items)
             {
-                ContactFolder folder = session.Contacts;
-
-                foreach(Contact c in folder.Items)
+                ContactData contact = new ContactData
                 {
-                    ContactData contact = new ContactData
-                    {
-                        Contact = c,
-                        Details = GetContactDetails(c)
-                    };
+                    Contact = c,
+                    Details = GetContactDetails(c)
+                };
 
-                    contacts.Add(contact);
-                }
+                contacts.Add(contact);
             }
 
             return contacts;
@@ -344,7 +346,8 @@ namespace OutlookHub.Pages
             checkButton.Tap += (s, e) => 
             {
                 ListViewGroup group = listView.ItemsSource[3] as ListViewGroup;
-                group.BringItemIntoView(2, true);
+                if (group.Values.Count > 2)
+                    group.BringItemIntoView(2, true);
             };
 
             toolbar.Buttons.AddRange(new ButtonBase[] { backButton, checkButton });
