@@ -99,6 +99,17 @@ namespace Bridezo.Tests
         }
 
         [Fact]
+        public void HubWithoutSectionsTakesNoPan()
+        {
+            var page = new Page();
+            var hub = new Hub { Margin = Margin.Zero };
+            page.Controls.Add( hub );
+            TestScreen.Show( page );
+            Drag( 400, 280, 300 );
+            Assert.Equal( 0, hub.Offset );
+        }
+
+        [Fact]
         public void ListBoxAnimatorOpensAndClosesTheGap()
         {
             var list = new ListBoxBase { Margin = Margin.Zero };
@@ -120,6 +131,7 @@ namespace Bridezo.Tests
             Assert.Equal( 50, first.Y );
 
             Assert.True( animator.RemoveAnimated( second ) );
+            Assert.False( animator.RemoveAnimated( second ) );
             Wait( 700 );
             Assert.Equal( new[] { first }, list.Items );
             Assert.Equal( 0, first.Y );
@@ -204,6 +216,21 @@ namespace Bridezo.Tests
             {
                 tip.Hide( Bridezo.UI.TransitionMask.None );
             }
+        }
+
+        private class PartsProbe : Bridezo.Controls.Navigation.PickerCollection
+        {
+            public int Changes;
+            public PartsProbe() : base( new Bridezo.Controls.Navigation.PickerBase() ) { }
+            protected override void OnCollectionChanged() { Changes++; }
+        }
+
+        [Fact]
+        public void PickerPartsTellOfAReplacedPart()
+        {
+            var parts = new PartsProbe { new Label() };
+            parts[ 0 ] = new Label();
+            Assert.Equal( 2, parts.Changes );
         }
 
         [Fact]

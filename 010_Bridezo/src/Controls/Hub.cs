@@ -504,7 +504,7 @@ namespace Bridezo.Controls
 		{
 			OffsetProperty.StopAnimation(this);
 
-			if (e.Handled == false && e.HorizontalMotion)
+			if (e.Handled == false && e.HorizontalMotion && this.Sections.Count > 0)
 			{
 				e.Handled = true;
 				e.Value = new Point(this.xOffset, 0);

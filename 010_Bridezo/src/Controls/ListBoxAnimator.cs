@@ -229,8 +229,8 @@ namespace Bridezo.Controls
 				if( animation is InsertItemAnimation )
 				{
 					animation.Stop();
-					return false;
 				}
+				return false;
 			}
 			animation = new RemoveItemAnimation( this, index );
 			itemAnimations.Add( animation );

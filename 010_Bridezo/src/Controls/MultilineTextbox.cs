@@ -86,8 +86,8 @@ namespace Bridezo.Controls {
         public int MaxLines {
             get { return this.maxLines; }
             set {
-                if (value < 1) {
-                    value = 1;
+                if (value < 0) {
+                    value = 0;
                 }
                 if (value != this.maxLines) {
                     this.maxLines = value;

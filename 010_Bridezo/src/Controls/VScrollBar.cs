@@ -74,7 +74,7 @@ namespace Bridezo.Controls
                 gripHeight = w;
             }
             // Position 500 in the same setup puts the grip top at 151.
-            gripTop = Height * position / range + 1;
+            gripTop = Height * ( position - minimum ) / range + 1;
             w = ScrollbarWidth;
             int oldH = gripper.Height;
             gripper.Bounds = ScaledRect( Width - w, gripTop, w, gripHeight );
@@ -99,7 +99,7 @@ namespace Bridezo.Controls
                 range = 1;
             // Maps the touch's y offset within the bar onto the range. Height 300, range 1000 and
             // a tap at y 151 give 500.
-            int pos = ( p.Y - 1 ) * range / Height;
+            int pos = ( p.Y - 1 ) * range / Height + minimum;
             if ( pos < minimum )
                 pos = minimum;
             // The value is clamped so the visible page never runs past maximum.

@@ -19,7 +19,7 @@ namespace Bridezo.Controls.Classes
         Negative = 0x8000,
 
         Fade = FadeSrc + FadeDst,
-        ShiftUp = FadeDst + MoveDstDown,
+        ShiftUp = FadeDst + MoveDstUp,
         ShiftDown = FadeDst + MoveDstDown,
         ShiftToLeft = FadeDst + MoveDstToRight,
         ShiftToRight = FadeDst + MoveSrcToLeft,

@@ -21,6 +21,12 @@ namespace Bridezo.Controls.Navigation
 			this.OnCollectionChanged();
 		}
 
+		protected override void SetItem(int index, Control item)
+		{
+			base.SetItem(index, item);
+			this.OnCollectionChanged();
+		}
+
 		protected override void RemoveItem(int index)
 		{
 			base.RemoveItem(index);
