@@ -14,9 +14,9 @@ namespace Bridezo.Tests
         [Fact]
         public void CircleEaseAndItsModes()
         {
-            Assert.Equal( 0.293f, CircleEase.In.Ease( 0.25f ), 3 );
-            Assert.Equal( 0.707f, CircleEase.Out.Ease( 0.75f ), 3 );
-            Assert.Equal( 0.146f, CircleEase.InOut.Ease( 0.125f ), 3 );
+            Assert.Equal( 0.032f, CircleEase.In.Ease( 0.25f ), 3 );
+            Assert.Equal( 0.968f, CircleEase.Out.Ease( 0.75f ), 3 );
+            Assert.Equal( 0.016f, CircleEase.InOut.Ease( 0.125f ), 3 );
             Assert.Equal( 1f, CircleEase.InOut.Ease( 1f ), 3 );
         }
 
@@ -56,6 +56,14 @@ namespace Bridezo.Tests
             Assert.Equal( stops[ 1 ].Color.Value, stops[ 4 ].Color.Value );
             Assert.Equal( ( (GlColor)Color.White ).Value, stops[ 2 ].Color.Value );
             Assert.NotEqual( stops[ 0 ].Color.Value, stops[ 1 ].Color.Value );
+        }
+
+        [Fact]
+        public void BubbleTilesFillTheShapeWhereverItStands()
+        {
+            var shape = new BubbleShape { TileCount = 3, ArrowPlacement = Placement.Hide, Bounds = new Rectangle( 50, 10, 300, 80 ) };
+            Assert.Equal( new Rectangle( 50, 10, 101, 80 ), shape.GetTileRect( 0 ) );
+            Assert.Equal( new Rectangle( 250, 10, 100, 80 ), shape.GetTileRect( 2 ) );
         }
 
         [Fact]

@@ -9,8 +9,8 @@ namespace Bridezo.Animations
     {
         protected override float EaseValue(float t)
         {
-            // At t 0 the value is 0 and at t 1 it is 1; t 0.25 gives 1 - sqrt(0.5), about 0.293.
-            return 1f - (float)Math.Sqrt(1.0 - Math.Sqrt(t));
+            // At t 0 the value is 0 and at t 1 it is 1; t 0.25 gives 1 - sqrt(0.9375), about 0.032.
+            return 1f - (float)Math.Sqrt(1.0 - t * t);
         }
 
         public static readonly CircleEase In = new CircleEase() { Mode = EasingMode.EaseIn };

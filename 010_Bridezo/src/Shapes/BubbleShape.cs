@@ -221,7 +221,7 @@ namespace Bridezo.Shapes
 			left += index * tileWidth;
 
 			if( index == numTiles - 1 )
-				tileWidth = width - left;
+				tileWidth = width - index * tileWidth;
 			else
 				tileWidth ++;
 

@@ -41,6 +41,7 @@ namespace Bridezo.Shapes
                 {
                     start = value;
                     InvalidateArrays();
+                    Invalidate();
                 }
             }
         }
@@ -54,6 +55,7 @@ namespace Bridezo.Shapes
                 {
                     end = value;
                     InvalidateArrays();
+                    Invalidate();
                 }
             }
         }
@@ -67,6 +69,7 @@ namespace Bridezo.Shapes
                 {
                     gradientStops = value;
                     InvalidateArrays();
+                    Invalidate();
                 }
             }
         }
@@ -158,7 +161,7 @@ namespace Bridezo.Shapes
                     }
                     else
                     {
-                        offset = (short)(((width * (s.Offset)) / scope) + abs);
+                        offset = (short)(((width * (s.Offset - this.start)) / scope) + abs);
                     }
                     fixed (short* ptrStart = &array[arrayIndex])
                     {
@@ -223,7 +226,7 @@ namespace Bridezo.Shapes
                     }
                     else
                     {
-                        offset = (short)(((height * (s.Offset)) / scope) + abs);
+                        offset = (short)(((height * (s.Offset - this.start)) / scope) + abs);
                     }
                     fixed (short* ptrStart = &array[arrayIndex])
                     {

@@ -13,9 +13,7 @@ namespace Bridezo.Shapes
 		public override void Render( Bridezo.Core.Renderer renderer )
 		{
 			gl.Disable( Capability.ScissorTest );
-			gl.Disable( Capability.ScissorBox );
 			base.Render( renderer );
-			gl.Enable( Capability.ScissorBox );
 			gl.Enable( Capability.ScissorTest );
 		}
 	}
