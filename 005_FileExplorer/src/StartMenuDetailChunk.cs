@@ -81,7 +81,10 @@ namespace FileExplorer
                     {
                     throw new ArgumentNullException( "ImageResourcePath" );
                     }
-                tex.LoadFromStream( stream );
+                using ( stream )
+                    {
+                    tex.LoadFromStream( stream );
+                    }
                 Image = tex;
                 }
             }

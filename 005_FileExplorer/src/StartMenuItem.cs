@@ -91,7 +91,8 @@ namespace FileExplorer
             if (s == null)
                 throw new System.ArgumentNullException("imageResourcePath");
 
-            element.LoadFromStream(s);
+            using (s)
+                element.LoadFromStream(s);
             Chunks[0].Image = element;
         }
 
