@@ -88,6 +88,18 @@ namespace Bridezo.Tests
             Wait( 600 );
         }
 
+        /// <summary>
+        /// Turns Edit Mode on and deletes the row with its delete button and Delete?.
+        /// </summary>
+        private void DeleteInEditMode( FileItem row )
+        {
+            Menu( "Edit Mode" );
+            TestScreen.Tap( TestScreen.Center( row ) );
+            TestScreen.Tap( TestScreen.Center( TestScreen.Find<ImageButton>( row ).Single() ) );
+            Wait( 400 );
+            TestScreen.Tap( TestScreen.Center( TestScreen.Find<Button>( row ).Single( b => b.Text == "Delete?" ) ) );
+        }
+
         [Fact]
         public void StartMenuOpensTheExplorerFromItsLens()
         {
@@ -272,11 +284,7 @@ namespace Bridezo.Tests
         {
             OpenSub();
             FileItem a = Row( "a.txt" );
-            Menu( "Edit Mode" );
-            TestScreen.Tap( TestScreen.Center( a ) );
-            TestScreen.Tap( TestScreen.Center( TestScreen.Find<ImageButton>( a ).Single() ) );
-            Wait( 400 );
-            TestScreen.Tap( TestScreen.Center( TestScreen.Find<Button>( a ).Single( b => b.Text == "Delete?" ) ) );
+            DeleteInEditMode( a );
             Assert.False( File.Exists( a.Path ) );
             Menu( "Edit Mode" );
             Menu( "Refresh" );
@@ -289,11 +297,7 @@ namespace Bridezo.Tests
             Directory.CreateDirectory( Path.Combine( folder, "sub", "d" ) );
             FileItem sub = OpenSub();
             FileItem a = Row( "a.txt" );
-            Menu( "Edit Mode" );
-            TestScreen.Tap( TestScreen.Center( a ) );
-            TestScreen.Tap( TestScreen.Center( TestScreen.Find<ImageButton>( a ).Single() ) );
-            Wait( 400 );
-            TestScreen.Tap( TestScreen.Center( TestScreen.Find<Button>( a ).Single( b => b.Text == "Delete?" ) ) );
+            DeleteInEditMode( a );
             Menu( "Edit Mode" );
             Menu( "Sort by", "Name" );
             Assert.Equal( new[] { "?Folders", "d", "?Files", "b.txt" }, sub.Files.Select( Path.GetFileName ).ToArray() );
