@@ -146,8 +146,8 @@ namespace OutlookHub.Pages
 
             listView.YOffset = yOffsetLoaded;
 
-            IntTransition tansition = new IntTransition { From=0, To=255, Delay=2, Duration=500, Tracking=TrackMode.Enter, EasingFunction=CircleEase.In};
-            ListBoxOpacityProperty.BeginAnimation(this, tansition);
+            IntTransition transition = new IntTransition { From=0, To=255, Delay=2, Duration=500, Tracking=TrackMode.Enter, EasingFunction=CircleEase.In};
+            ListBoxOpacityProperty.BeginAnimation(this, transition);
 
             CreateToolbar();
         }
