@@ -177,9 +177,9 @@ namespace OutlookHub.Pages
         private ListViewController<TitleDetailsImageItem, ContactData> CreateListViewController()
         {
             ListViewController<TitleDetailsImageItem, ContactData> controller = new ListViewController<TitleDetailsImageItem, ContactData>(listView);
-            controller.UpdateItem += generator_UpdateControl;
+            controller.UpdateItem += controller_UpdateItem;
             controller.InitializeItem += controller_InitializeItem;
-            controller.GetDescriptorFromValue += generator_GetDescriptorFromValue;
+            controller.GetDescriptorFromValue += controller_GetDescriptorFromValue;
 
             controller.ItemHeight = 120;
 
@@ -198,7 +198,7 @@ namespace OutlookHub.Pages
             e.Item.ContextMenu = itemMenu;
         }
 
-        private void generator_GetDescriptorFromValue(object sender, GroupDescriptorEventArgs<ContactData> e)
+        private void controller_GetDescriptorFromValue(object sender, GroupDescriptorEventArgs<ContactData> e)
         {
             ContactData contactData = e.Value;
             string name = contactData.Contact.FileAs;
@@ -211,7 +211,7 @@ namespace OutlookHub.Pages
             e.Descriptor = e.GroupDescriptors[groupIndex];
         }
 
-        private void generator_UpdateControl(object sender, ItemControlGeneratorEventArgs<TitleDetailsImageItem> e)
+        private void controller_UpdateItem(object sender, ItemControlGeneratorEventArgs<TitleDetailsImageItem> e)
         {
             TitleDetailsImageItem item = e.Item;
             item.TitleFont = FontPool.MediumRegularFont;
