@@ -326,7 +326,7 @@ namespace OutlookHub.Pages
 
         #endregion
 
-        #region Toobar
+        #region Toolbar
 
         private void CreateToolbar()
         {
