@@ -382,13 +382,11 @@ namespace OutlookHub.Pages
 
         public override object OnSaveViewState()
         {
-            var viewState = new bag()
+            return new bag()
             {
                 Manager = TransitionManager,
                 YOffset = listView.YOffset
             };
-
-            return viewState;
         }
 
         public override void OnLoadViewState(object viewState)
