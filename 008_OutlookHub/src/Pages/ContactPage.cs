@@ -185,8 +185,7 @@ namespace OutlookHub.Pages
 
             foreach (char letter in groupLetters)
             {
-                string s = letter.ToString();
-                controller.GroupDescriptors.Add(new ItemGroupDescriptor<ContactData>(s));
+                controller.GroupDescriptors.Add(new ItemGroupDescriptor<ContactData>(letter.ToString()));
             }
 
             return controller;
