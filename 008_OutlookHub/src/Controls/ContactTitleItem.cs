@@ -44,12 +44,12 @@ namespace OutlookHub.Controls
                 Margin = new Margin(null, 5, 5, null)
             };
 
-            var EMailStack = new StackPanel() { Orientation = StackPanelOrientation.Vertical, Margin = new Margin(0), Alignment = StackPanelAlignment.Far };
-            EMailStack.Controls.Add(label, details);
+            var textStack = new StackPanel() { Orientation = StackPanelOrientation.Vertical, Margin = new Margin(0), Alignment = StackPanelAlignment.Far };
+            textStack.Controls.Add(label, details);
 
             var stack = new AutoSizePanel() { Margin = new Margin(10, 10, 10, null) };
             Control = stack;
-            stack.Controls.Add(EMailStack, picture);
+            stack.Controls.Add(textStack, picture);
 
             AutoHeight = true;
             Background = PhoneColors.FromArgb(64, 255, 255, 255);
