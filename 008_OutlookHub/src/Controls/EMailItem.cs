@@ -73,17 +73,17 @@ namespace OutlookHub.Controls
             };
 
 
-            StackPanel stackPanel1 = new StackPanel { Margin=new Margin(null,0,0,0), Width = 100, Height = 140, Alignment=StackPanelAlignment.Far };
-            stackPanel1.Controls.Add(dateLabel, sizeLabel);
+            StackPanel dateStack = new StackPanel { Margin=new Margin(null,0,0,0), Width = 100, Height = 140, Alignment=StackPanelAlignment.Far };
+            dateStack.Controls.Add(dateLabel, sizeLabel);
 
-            StackPanel stackPanel = new StackPanel { Margin = new Margin(0, 0, 5,0), FillControlIndex = 1 };
-            stackPanel.Controls.Add(titleLabel, detailsLabel);
+            StackPanel textStack = new StackPanel { Margin = new Margin(0, 0, 5,0), FillControlIndex = 1 };
+            textStack.Controls.Add(titleLabel, detailsLabel);
 
             checkBox = new CheckBox { Margin = new Margin(false, true) { Left=5}, Width=0, Visible=false };
             checkBox.CheckedChanged += checkBox_CheckedChanged;
 
             StackPanel stackRoot = new StackPanel { Margin = Margin.Zero, FillControlIndex = 1, Orientation = StackPanelOrientation.Horizontal};
-            stackRoot.Controls.Add(checkBox, stackPanel, stackPanel1);
+            stackRoot.Controls.Add(checkBox, textStack, dateStack);
 
             AutoHeight = false;
             Height = 140;
