@@ -11,7 +11,7 @@ namespace OutlookHub.Models
         public Store(IMAPIMsgStore store)
         {
             Id = store.StoreID;
-            Name = ((IMAPIProp)store).DisplayName;
+            Name = store.DisplayName;
         }
 
         public IMAPIMsgStore MsgStore
