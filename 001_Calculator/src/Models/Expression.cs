@@ -10,7 +10,7 @@ namespace Calculator.Models
 			return Math.Log (x + Math.Sqrt (1 + x * x));
 		}
 
-		public static double ACoseH (double x)
+		public static double ACosH (double x)
 		{
 			return 2 * Math.Log (Math.Sqrt ((x + 1) / 2) + Math.Sqrt ((x - 1) / 2));
 		}
@@ -203,7 +203,7 @@ namespace Calculator.Models
 			case ExpressionOp.ASinH:
 				return MathUtil.ASinH (value);
 			case ExpressionOp.ACosH:
-				return MathUtil.ACoseH (value);
+				return MathUtil.ACosH (value);
 			case ExpressionOp.ATanH:
 				return MathUtil.ATanH (value);
 			case ExpressionOp.Sqrt:
