@@ -72,7 +72,7 @@ namespace Calculator
 				}
 			}
 			Controls.AddRange (formula, result, grid);
-			Show ();
+			ShowMachineState ();
 		}
 
 		Button CreateKey (string label)
@@ -89,12 +89,12 @@ namespace Calculator
 			key.Margin = new Margin (3);
 			key.Tap += delegate {
 				machine.AddToken (token);
-				Show ();
+				ShowMachineState ();
 			};
 			return key;
 		}
 
-		void Show ()
+		void ShowMachineState ()
 		{
 			formula.Text = machine.Formula;
 			result.Text = machine.Result;
