@@ -81,8 +81,8 @@ namespace Testing.Pages
             def.CreateAutoCells();
             grid = new Grid() { Margin = Margin.Zero, Definition = def };
 
-            string shortDatePattern = CultureInfo.CurrentUICulture.DateTimeFormat.LongDatePattern;
-            Trace.WriteLine(shortDatePattern);
+            string longDatePattern = CultureInfo.CurrentUICulture.DateTimeFormat.LongDatePattern;
+            Trace.WriteLine(longDatePattern);
             grid.AddControl(model.GetDayIndex(), dayPicker);
             grid.AddControl(model.GetMonthIndex(), monthPicker);
             grid.AddControl(model.GetYearIndex(), yearPicker);
