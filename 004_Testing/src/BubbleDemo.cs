@@ -225,7 +225,7 @@ namespace Testing
 
 		private static VisualStateManager CreateWindowManager()
 		{
-			var windowManager = new VisualStateManager(
+			return new VisualStateManager(
 				new VisualState(
 					"Dark",
 					new ColorTransition
@@ -295,7 +295,6 @@ namespace Testing
 					}
 				)
 			);
-			return windowManager;
 		}
 
 		private void CreateCustomVisibilityManager()
