@@ -329,12 +329,12 @@ namespace Testing.Browser
             }
             else
             {
-                int index2 = lazyItemPool.Count - 1;
+                int lastIndex = lazyItemPool.Count - 1;
                 FileItem fileItem;
-                if (index2 >= 0)
+                if (lastIndex >= 0)
                 {
-                    fileItem = lazyItemPool[index2];
-                    lazyItemPool.RemoveAt(index2);
+                    fileItem = lazyItemPool[lastIndex];
+                    lazyItemPool.RemoveAt(lastIndex);
                     fileItem.InitFromEntry(entry);
                 }
                 else
