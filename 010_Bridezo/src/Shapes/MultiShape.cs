@@ -2,7 +2,7 @@
  * Shape types that fix a texture, style and default color, plus composite shapes. MultiShape holds
  * a list of child shapes. It renders them in list order, preloads them before its own elements and
  * passes its Size down to each one. Its Color is read from and written to the first child only.
- * RectBorderFillShape and LenseShape stack a fill under a border, and LenseShape derives its fill
+ * RectBorderFillShape and LensShape stack a fill under a border, and LensShape derives its fill
  * alphas from one color. ShadowedBackgroundShape draws itself twice to produce a drop shadow.
  */
 using System.Collections.Generic;
@@ -270,7 +270,7 @@ namespace Bridezo.Shapes
             return Color.White;
         }
     }
-    public class LenseShape : MultiShape
+    public class LensShape : MultiShape
     {
         private GradientShape gradientShape;
         private RectBorderShape borderShape;
@@ -280,7 +280,7 @@ namespace Bridezo.Shapes
         /// </summary>
         private Color color = ColorUtil.FromArgb( 255, 200, 200, 255 );
 
-        public LenseShape()
+        public LensShape()
         {
             // The gradient fades from alpha 128 to alpha 32 of the lens color.
             gradientShape = new GradientShape()

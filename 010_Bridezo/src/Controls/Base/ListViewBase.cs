@@ -76,7 +76,7 @@ namespace Bridezo.Controls.Base
             lens = lensed.LensItem;
             lens.Height = item.Height * 2;
             if ( lens.Background == null )
-                lens.Background = new Shapes.LenseShape();
+                lens.Background = new Shapes.LensShape();
             items.Insert( items.IndexOf( item ) + 1, lens );
             lensed.AddedToLens();
         }
