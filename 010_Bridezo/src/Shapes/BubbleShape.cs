@@ -167,7 +167,7 @@ namespace Bridezo.Shapes
 				tileShapes = new BackgroundShape[ this.numTiles ];
 				for( int i = 0; i < numTiles; i++ )
 				{
-					Texture tex = GetTileShape( i );
+					Texture tex = GetTileTexture( i );
 
 					BackgroundShape shape = new BackgroundShape()
 					{
@@ -180,7 +180,7 @@ namespace Bridezo.Shapes
 			}
 		}
 
-		private Texture GetTileShape( int index )
+		private Texture GetTileTexture( int index )
 		{
 			if( numTiles == 1 )
 				return SysImages.Rounded;
