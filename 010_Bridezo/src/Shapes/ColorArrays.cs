@@ -10,8 +10,7 @@ namespace Bridezo.Shapes
 		public static int[] Create4QuadArray( Color color, int alpha, RenderStyle style )
 		{
 			Color[] colors = GetColors( style, color );
-			int[] pixels =  
-			new int[]
+			return new int[]
 			{
 				ColorUtil.AlphaSwapBRColor( colors[0], alpha ).ToArgb(), 
 				ColorUtil.AlphaSwapBRColor( colors[0], alpha ).ToArgb(), 
@@ -33,7 +32,6 @@ namespace Bridezo.Shapes
 				ColorUtil.AlphaSwapBRColor( colors[3], alpha ).ToArgb(), 
 				ColorUtil.AlphaSwapBRColor( colors[3], alpha ).ToArgb()
 			};
-			return pixels;
 		}
 
 		public static Color[] GetColors( RenderStyle style, Color color )
@@ -62,7 +60,7 @@ namespace Bridezo.Shapes
 			if( storedHeight == 0 )
 				storedHeight = int.MaxValue;
 
-			int ignoreHeight = ( null != texture ) ? ( (int)256 * texture.StorageSize.Height / storedHeight ) : (int)128;
+			int ignoreHeight = ( null != texture ) ? ( 256 * texture.StorageSize.Height / storedHeight ) : 128;
 
 			Color lerp1 = ColorUtil.InterpolateColor( colorDef[0], colorDef[1], ignoreHeight );
 			Color lerp2 = ColorUtil.InterpolateColor( colorDef[3], colorDef[2], ignoreHeight );
