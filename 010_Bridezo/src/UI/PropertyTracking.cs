@@ -18,7 +18,7 @@ namespace Bridezo.UI
 
     /// <summary>
     /// TrackMode determines how the PropertyTracking class behaves when it 
-    /// finds a compassion between the current property value and its stored 
+    /// finds a comparison between the current property value and its stored 
     /// default value.
     /// </summary>
     /// <remarks>
