@@ -7,9 +7,9 @@ namespace Bridezo.Windows.Styles
 	{
 		public static readonly MetroToggleButtonStyle Instance = new MetroToggleButtonStyle();
 
-		public override void Apply( Controls.Control display )
+		public override void Apply( Controls.Control control )
 		{
-			ToggleButton button = (ToggleButton)display;
+			ToggleButton button = (ToggleButton)control;
 
 			if( null == button.Background )
 				button.Background = System.Drawing.Color.Transparent;
