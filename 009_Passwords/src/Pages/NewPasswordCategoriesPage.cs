@@ -109,7 +109,7 @@ namespace Passwords.Pages
                 Password = p
             };
 
-            NavigateTo(editDetails, PageTransitionMode.ForwardInHistory | PageTransitionMode.RemoveFromStack);
+            NavigateTo(editDetails, PageTransitionMode.FowardInHistory | PageTransitionMode.RemoveFromStack);
             RemoveFromStack();
         }
 

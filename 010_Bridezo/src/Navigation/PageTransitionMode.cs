@@ -22,7 +22,7 @@ namespace Bridezo.Navigation
         Push = 0x200,
         Down = 0x400,
         Overlay = 0x800,
-        ForwardInHistory = 0x1000,
+        FowardInHistory = 0x1000,
         RemoveFromStack = 0x2000,
         Replace = 0x4000 | RemoveFromStack,
         ReplaceAndKeep = 0x8000,
