@@ -18,7 +18,7 @@ using Bridezo.Windows;
 namespace Bridezo.Shapes
 {
     /// <summary>
-    /// Silver, Metallic-style border for progress bars.
+    /// Silver, Metalic-style border for progress bars.
     /// </summary>
     public class ProgressBarShape : ColorShape
     {
@@ -32,7 +32,7 @@ namespace Bridezo.Shapes
         }
         protected override RenderStyle StyleCore
         {
-            get { return RenderStyle.Metallic; }
+            get { return RenderStyle.Metalic; }
         }
     }
 

@@ -6,7 +6,7 @@
  * over the shape; Edged keeps the texture's corners, a half texture each, and stretches the lines
  * between them; the gradient styles draw as Edged, in six rows that shade the color from top to
  * bottom, an upper and a lower gradient meeting in the middle (ColorArrays.GetColors, and for
- * Metallic ColorArrays.Create6QuadArray). Without a texture it is a plain rectangle of its color. While
+ * Metalic ColorArrays.Create6QuadArray). Without a texture it is a plain rectangle of its color. While
  * the renderer draws shadows, it is drawn in translucent black.
  */
 using System;
@@ -25,7 +25,7 @@ namespace Bridezo.Shapes
         Plastic,
         FlatChrome,
         Gradiented,
-        Metallic
+        Metalic
     }
 
     public abstract class Shape : IDisposable
@@ -230,7 +230,7 @@ namespace Bridezo.Shapes
                 case RenderStyle.Plastic:
                 case RenderStyle.FlatChrome:
                 case RenderStyle.Gradiented:
-                case RenderStyle.Metallic:
+                case RenderStyle.Metalic:
                     Grid( new float[] { 0, bx, w - bx, w }, new float[] { 0, by, h / 2, h / 2, h - by, h },
                         new float[] { 0, u / 2, u / 2, u }, new float[] { 0, v / 2, v / 2, v / 2, v / 2, v } );
                     break;
@@ -281,9 +281,9 @@ namespace Bridezo.Shapes
             int[] colors = null;
             if ( renderer.Shadowed )
                 color = Color.FromArgb( color.A / 2, Color.Black );
-            else if ( style == RenderStyle.Plastic || style == RenderStyle.FlatChrome || style == RenderStyle.Gradiented || style == RenderStyle.Metallic )
+            else if ( style == RenderStyle.Plastic || style == RenderStyle.FlatChrome || style == RenderStyle.Gradiented || style == RenderStyle.Metalic )
             {
-                int[] rows = style == RenderStyle.Metallic ? ColorArrays.Create6QuadArray( color, alpha, texture, Height ) : GradientRows( color, alpha, style, texture );
+                int[] rows = style == RenderStyle.Metalic ? ColorArrays.Create6QuadArray( color, alpha, texture, Height ) : GradientRows( color, alpha, style, texture );
                 colors = new int[ colorIndex.Length ];
                 for ( int i = 0; i < colors.Length; i++ )
                     colors[ i ] = rows[ colorIndex[ i ] ];
