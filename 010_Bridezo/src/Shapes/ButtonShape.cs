@@ -103,7 +103,7 @@ namespace Bridezo.Shapes
     /// <summary>
     /// Same texture and Plastic style as PlasticButtonShape, differing only in type.
     /// </summary>
-    public class MetalicButtonShape : ButtonShape
+    public class MetallicButtonShape : ButtonShape
     {
         /// <summary>
         /// Gets the texture.
