@@ -546,7 +546,7 @@ namespace FileExplorer
                                               // The whole line becomes the main plan's consumed value;
                                               // Total and Description are added by GetForfait at case
                                               // 27.
-                                              forfait.Add(new Forfait { Curent = input, Type = "voice", Img = "phone.png" });
+                                              forfait.Add(new Forfait { Current = input, Type = "voice", Img = "phone.png" });
                                               break;
                                 
                                      case 27 : GetForfait(input);                                 
@@ -560,7 +560,7 @@ namespace FileExplorer
                                               break;
                                         // Ligne nous donnant la conso internet
     								 case 49 : 
-                                              consoInternet = new Forfait { Curent = input , Type = "internet", Img = "globe.png"};
+                                              consoInternet = new Forfait { Current = input , Type = "internet", Img = "globe.png"};
                                         break;
                                         // Ligne nous donnant le forfait total internet
     								case 62 : consoInternet.Total = input;							
@@ -677,7 +677,7 @@ namespace FileExplorer
                         newforfait.Description = str2[0] + " " + str2[1];
                         // The option's consumed value is the fourth space-separated token of the
                         // cell.
-                        newforfait.Curent = s.Split(' ')[3];
+                        newforfait.Current = s.Split(' ')[3];
                         newforfait.Total = str2[1];
                         newforfait.Type = "voice";
                             forfait.Add(newforfait);

@@ -1,7 +1,7 @@
 /*
  * Tree view item showing one usage counter: an icon, the consumed amount in red, a progress bar of
  * consumed against total, the total and, for voice items, a description. Callers set Img, Type,
- * Total, Curent and, for voice items, Description, then call Display once to build the controls.
+ * Total, Current and, for voice items, Description, then call Display once to build the controls.
  * Voice values are read as hour-and-minute strings and converted to minutes; other types take the
  * second space-separated token as a whole number. Layout comes from a grid definition shared by
  * all instances.
@@ -41,7 +41,7 @@ namespace FileExplorer
         /// </summary>
         public string Type { get; set; }
         public string Total { get; set; }
-        public string Curent { get; set; }
+        public string Current { get; set; }
         public string Description { get; set; }
         public bool Populated { get; set; }
 
@@ -92,16 +92,16 @@ namespace FileExplorer
             if (Type.Equals("voice"))
             {
                 forfait = getTimeInMin(Total);
-                conso = getTimeInMin(Curent);
+                conso = getTimeInMin(Current);
                 label = new Label { Text = "Forfait " + Description, Font = FontSprite.Regular, LineMode = LineMode.TrimWidth, Margin = new Margin(0, 0, 0, 0), Alignment = Bridezo.OpenGL.Alignment.MiddleLeft, LineAlignment = Bridezo.OpenGL.Alignment.MiddleLeft, ScaleFactor = 0.75f, Alpha = 150 };
                 grid.Controls.Add(4, label);
             }
             else
             {
-                // Non-voice values take the second space-separated token, and Curent keeps only
+                // Non-voice values take the second space-separated token, and Current keeps only
                 // the part before a comma; "A 500 B" gives 500 and "A 12,5 B" gives 12.
                 forfait = int.Parse(Total.Split(' ')[1]);
-                conso = int.Parse(Curent.Split(' ')[1].Split(',')[0]);
+                conso = int.Parse(Current.Split(' ')[1].Split(',')[0]);
             }        
 
             // On affiche le temps total accordé
@@ -110,7 +110,7 @@ namespace FileExplorer
             grid.Controls.Add(3, label);
         
             // On affiche le temps consommé en rouge
-            label = new Label { Text = Curent, Font = FontSprite.Bold, LineMode = LineMode.TrimWidth, Margin = new Margin(4, 2, 10, 2), Alignment = Bridezo.OpenGL.Alignment.MiddleLeft, LineAlignment = Bridezo.OpenGL.Alignment.Center, ScaleFactor = 0.85f, Alpha = 150, TextColor = System.Drawing.Color.Red };
+            label = new Label { Text = Current, Font = FontSprite.Bold, LineMode = LineMode.TrimWidth, Margin = new Margin(4, 2, 10, 2), Alignment = Bridezo.OpenGL.Alignment.MiddleLeft, LineAlignment = Bridezo.OpenGL.Alignment.Center, ScaleFactor = 0.85f, Alpha = 150, TextColor = System.Drawing.Color.Red };
             grid.Controls.Add(1, label);
 
             ProgressBar progessBar = new ProgressBar
