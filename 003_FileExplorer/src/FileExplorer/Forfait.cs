@@ -113,7 +113,7 @@ namespace FileExplorer
             label = new Label { Text = Current, Font = FontSprite.Bold, LineMode = LineMode.TrimWidth, Margin = new Margin(4, 2, 10, 2), Alignment = Bridezo.OpenGL.Alignment.MiddleLeft, LineAlignment = Bridezo.OpenGL.Alignment.Center, ScaleFactor = 0.85f, Alpha = 150, TextColor = System.Drawing.Color.Red };
             grid.Controls.Add(1, label);
 
-            ProgressBar progessBar = new ProgressBar
+            ProgressBar progressBar = new ProgressBar
             {
                  Height =20,
                  Value = conso,
@@ -126,8 +126,8 @@ namespace FileExplorer
 
             // Only exact equality turns the bar red; otherwise it stays green.
             if (forfait == conso)
-                progessBar.Color = System.Drawing.Color.Red;
-            grid.Controls.Add(2, progessBar);
+                progressBar.Color = System.Drawing.Color.Red;
+            grid.Controls.Add(2, progressBar);
             
             this.HasItems = false;
             this.Size = new System.Drawing.Size(this.Width, ItemHeight);
