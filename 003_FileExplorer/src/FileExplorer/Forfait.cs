@@ -70,7 +70,7 @@ namespace FileExplorer
             this.HasItems = false;
             this.Controls.Add(grid);
 
-            PictureBox turkey = new PictureBox
+            PictureBox pictureBox = new PictureBox
             {
                 Margin = new Margin(10, 15, 10, 15),
                 Size = new System.Drawing.Size(48, 48),
@@ -82,8 +82,8 @@ namespace FileExplorer
             pngStream = Assembly.GetCallingAssembly().GetManifestResourceStream("Demo.Images." + Img);
             using (pngStream)
                 tex.LoadFromStream(pngStream);
-            turkey.Image = tex;
-            grid.Controls.Add(0, turkey);
+            pictureBox.Image = tex;
+            grid.Controls.Add(0, pictureBox);
 
             int forfait = 0;
             int conso = 0;
