@@ -176,9 +176,7 @@ namespace FileExplorer
                 minutes = arr[1].Split('m')[0];
                 heures = arr[0];
             }
-            int res = int.Parse(heures) * 60 + int.Parse(minutes);
-
-            return res;
+            return int.Parse(heures) * 60 + int.Parse(minutes);
         }
 
         /// <summary>
