@@ -462,7 +462,7 @@ namespace FileExplorer
                 string line = null;
                 while((line = Reader.ReadLine()) != null)
                 {
-                    line = ConvertWhpsToSingleSpaces(line);		//	On remplace les espaces multiples par un seul espace
+                    line = ConvertWhitespacesToSingleSpaces(line);		//	On remplace les espaces multiples par un seul espace
                     //If the line is empty, skip it; otherwise,
                     //print the line to the output file
                     if (line.Equals(string.Empty) || line.Length == 1) continue;
@@ -486,7 +486,7 @@ namespace FileExplorer
 		  	  /// and trailing runs shrink to one space instead of vanishing, so "\t  12  " becomes
 		  	  /// " 12 ".
 		  	  /// </summary>
-		  	  public string ConvertWhpsToSingleSpaces(string value)
+		  	  public string ConvertWhitespacesToSingleSpaces(string value)
 		  	  {
 		  	  		//	replaces all  whitespace  with a single space
 					value = Regex.Replace(value, @"\s+", " ");
