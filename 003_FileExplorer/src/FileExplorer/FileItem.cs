@@ -138,18 +138,18 @@ namespace FileExplorer
 		/// </summary>
 		public int FileOffset;
 
-		FileItemMode l;
+		FileItemMode modes;
 		public FileItemMode Modes
 		{
-			get { return l; }
+			get { return modes; }
 			private set
 			{
-				l = value;
+				modes = value;
 			}
 		}
 
 		/// <summary>
-		/// Reads the static FileItemMode.Modes, not the field l; GetState and OnClick take edit
+		/// Reads the static FileItemMode.Modes, not the field modes; GetState and OnClick take edit
 		/// mode from here.
 		/// </summary>
 		public FileItemMode Mode { get { return FileItemMode.Modes; } }
