@@ -89,7 +89,7 @@ namespace FileExplorer
 
 			grid.Controls.Add(1, label);
 			Stream stream = null;
-			Texture image = new Texture();;
+			Texture image = new Texture();
 			// Img is used as the resource name after the Demo.Images. prefix. If no embedded
 			// resource has that name, the stream is null.
 			stream = Assembly.GetCallingAssembly().GetManifestResourceStream("Demo.Images."+this.Img);
