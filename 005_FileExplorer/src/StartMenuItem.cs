@@ -1,9 +1,9 @@
 /*
  * A start menu list entry that draws a shadowed, ellipsized title and supplies a separate item for
- * the lense view. That lense item normally holds a slider of detail chunks, and the Chunks list is
+ * the lens view. That lens item normally holds a slider of detail chunks, and the Chunks list is
  * the slider's own list. The title-and-details constructor instead puts its single chunk straight
- * into the lense item. Every constructor chains to the parameterless one, so the title visual,
- * slider and lense item always exist before titles, chunks or images are set. Images come from
+ * into the lens item. Every constructor chains to the parameterless one, so the title visual,
+ * slider and lens item always exist before titles, chunks or images are set. Images come from
  * embedded resources and always go into the first chunk.
  */
 using System.Collections;
@@ -42,11 +42,11 @@ namespace FileExplorer
                              Margin = 0
                          };
 
-            this.lenseItem = new ListViewItem();
-            lenseItem.Controls.Add(slider);
+            this.lensItem = new ListViewItem();
+            lensItem.Controls.Add(slider);
             this.Height = ItemHeight;
             this.ShowBorderLine = false;
-            lenseItem.ShowBorderLine = false;
+            lensItem.ShowBorderLine = false;
 
         }
 
@@ -107,11 +107,11 @@ namespace FileExplorer
             };
             Chunks.Add(chunk);
           
-            // The slider is removed so the lense shows this one chunk directly, and a zero margin
+            // The slider is removed so the lens shows this one chunk directly, and a zero margin
             // lets it fill the item.
-            lenseItem.Controls.Clear();
+            lensItem.Controls.Clear();
             chunk.Margin = 0;
-            lenseItem.Controls.Add(chunk);
+            lensItem.Controls.Add(chunk);
 
         }
       
@@ -122,7 +122,7 @@ namespace FileExplorer
         public static FontSprite Font = new FontSprite(new Font(FontFamily.GenericSansSerif, 18, FontStyle.Regular));
 
         Slider<StartMenuDetailChunk> slider;
-        ListViewItem lenseItem;
+        ListViewItem lensItem;
 
 
 		StringVisual titleVisual;
@@ -200,12 +200,12 @@ namespace FileExplorer
 
         ItemBase ILensItem.LensItem
         {
-            get { return lenseItem; }
+            get { return lensItem; }
         }
 
         void ILensItem.AddedToLens()
         {
-            // The slider is rewound to its first chunk each time the item enters the lense.
+            // The slider is rewound to its first chunk each time the item enters the lens.
             slider.Offset = 0;
         }
 
