@@ -58,9 +58,9 @@ namespace FileExplorer
           
         }
 
-        public StartMenuItem(string title, string imageResourcepath, params StartMenuDetailChunk[] chunks) : this (title, chunks)
+        public StartMenuItem(string title, string imageResourcePath, params StartMenuDetailChunk[] chunks) : this (title, chunks)
         {
-            AddImage(imageResourcepath);
+            AddImage(imageResourcePath);
         }
 
         /// <summary>
