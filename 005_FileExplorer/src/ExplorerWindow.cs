@@ -14,12 +14,12 @@ using Bridezo.Controls;
 using Bridezo.OpenGL;
 using System.Drawing;
 
-using Oase = Bridezo.Controls.Base;
-using Oaso = Bridezo.Controls.Classes;
+using Base = Bridezo.Controls.Base;
+using Classes = Bridezo.Controls.Classes;
 
-using Ocl = Bridezo.Controls.Layouts;
-using SM = Bridezo.Animations;
-using Oai = Bridezo.Controls.Interfaces;
+using Layouts = Bridezo.Controls.Layouts;
+using Animations = Bridezo.Animations;
+using Interfaces = Bridezo.Controls.Interfaces;
 using System.Threading;
 
 namespace FileExplorer
@@ -34,11 +34,11 @@ namespace FileExplorer
         private MenuItem sortByItem;
         private Panel editPrefsPanel;
 
-        private Oaso.PageDescriptor editPrefs;
+        private Classes.PageDescriptor editPrefs;
         /// <summary>
         /// Holds the page shown before preferences opened; GoBackToNode restores it.
         /// </summary>
-        private Oai.IPage lastPage;
+        private Interfaces.IPage lastPage;
 
         #endregion
 
@@ -447,7 +447,7 @@ namespace FileExplorer
                     Checked = true
                     } );
                 // The page has no parent page and carries the OK button as its page button.
-                editPrefs = new Oaso.PageDescriptor()
+                editPrefs = new Classes.PageDescriptor()
                     {
                     Control = panel,
                     Title = "Preferences",
