@@ -327,7 +327,7 @@ namespace FileExplorer
                 Thread.CurrentThread.Priority = ThreadPriority.Normal;
 
                 thread.Start();
-                // Between waits, Screen.Progess keeps the busy indicator moving; Join then makes
+                // Between waits, Screen.Progress keeps the busy indicator moving; Join then makes
                 // sure the worker has ended before the event is closed.
                 while ( !resetEvent.WaitOne( 40, false ) )
                     {
