@@ -16,8 +16,8 @@ namespace GVVVM
         Label lblTitle;
         Label lblStatus;
         BackgroundDecorator background;
-        Button b1;
-        Button b2;
+        Button btnPlay;
+        Button btnStop;
         VoiceMail voiceMail;
         Connection  gvconn;
 
@@ -71,37 +71,37 @@ namespace GVVVM
             Controls.Add(lblStatus);
 
             //Set the buttons
-            b1 = new Button();
-            b1.Text = "Play";
-            b1.Color = Color.Blue;
-            b1.Location = new Point(Screen.Width / 6, Screen.Height / 6);
-            b1.Size = new Size(Screen.Width / 3, Screen.Height / 10);
+            btnPlay = new Button();
+            btnPlay.Text = "Play";
+            btnPlay.Color = Color.Blue;
+            btnPlay.Location = new Point(Screen.Width / 6, Screen.Height / 6);
+            btnPlay.Size = new Size(Screen.Width / 3, Screen.Height / 10);
 
-            b2 = new Button();
-            b2.Text = "Stop";
-            b2.Color = Color.Blue;
-            b2.Location = new Point((Screen.Width / 6) * 3, Screen.Height / 6);
-            b2.Size = new Size(Screen.Width / 3, Screen.Height / 10);
+            btnStop = new Button();
+            btnStop.Text = "Stop";
+            btnStop.Color = Color.Blue;
+            btnStop.Location = new Point((Screen.Width / 6) * 3, Screen.Height / 6);
+            btnStop.Size = new Size(Screen.Width / 3, Screen.Height / 10);
 
             if (voiceMail.IsDownloaded)
             {
-                b1.Enabled = true;
-                b2.Enabled = true;
+                btnPlay.Enabled = true;
+                btnStop.Enabled = true;
             }
             else
             {
-                b1.Enabled = false;
-                b2.Enabled = false;
+                btnPlay.Enabled = false;
+                btnStop.Enabled = false;
             }
 
             //Call the Play() and Stop() methods in the VoiceMail.
-            b1.Click += new EventHandler(b1_Click);
-            b2.Click += new EventHandler(b2_Click);
+            btnPlay.Click += new EventHandler(btnPlay_Click);
+            btnStop.Click += new EventHandler(btnStop_Click);
 
 
 
-            Controls.Add(b1);
-            Controls.Add(b2);
+            Controls.Add(btnPlay);
+            Controls.Add(btnStop);
 
             // The download starts once the controls that its completion updates exist.
             if (!voiceMail.IsDownloaded)
@@ -112,12 +112,12 @@ namespace GVVVM
         }
 
 
-        void b1_Click(object sender, EventArgs e)
+        void btnPlay_Click(object sender, EventArgs e)
         {
             voiceMail.Play();
         }
 
-        void b2_Click(object sender, EventArgs e)
+        void btnStop_Click(object sender, EventArgs e)
         {
             voiceMail.Stop();
         }
@@ -129,8 +129,8 @@ namespace GVVVM
 
             try
             {
-                this.b1.Enabled = true;
-                this.b2.Enabled = true;
+                this.btnPlay.Enabled = true;
+                this.btnStop.Enabled = true;
             }
             catch { }
 
