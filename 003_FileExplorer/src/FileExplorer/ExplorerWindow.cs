@@ -462,7 +462,7 @@ namespace FileExplorer
                 string line = null;
                 while((line = Reader.ReadLine()) != null)
                 {
-                    line = ConvertWhpsToSingleSpaces(line);		//	On remplace les espaces multiples par un seul espace
+                    line = ConvertWhitespacesToSingleSpaces(line);		//	On remplace les espaces multiples par un seul espace
                     //If the line is empty, skip it; otherwise,
                     //print the line to the output file
                     if (line.Equals(string.Empty) || line.Length == 1) continue;
@@ -486,7 +486,7 @@ namespace FileExplorer
 		  	  /// and trailing runs shrink to one space instead of vanishing, so "\t  12  " becomes
 		  	  /// " 12 ".
 		  	  /// </summary>
-		  	  public string ConvertWhpsToSingleSpaces(string value)
+		  	  public string ConvertWhitespacesToSingleSpaces(string value)
 		  	  {
 		  	  		//	replaces all  whitespace  with a single space
 					value = Regex.Replace(value, @"\s+", " ");
@@ -546,7 +546,7 @@ namespace FileExplorer
                                               // The whole line becomes the main plan's consumed value;
                                               // Total and Description are added by GetForfait at case
                                               // 27.
-                                              forfait.Add(new Forfait { Curent = input, Type = "voice", Img = "phone.png" });
+                                              forfait.Add(new Forfait { Current = input, Type = "voice", Img = "phone.png" });
                                               break;
                                 
                                      case 27 : GetForfait(input);                                 
@@ -560,7 +560,7 @@ namespace FileExplorer
                                               break;
                                         // Ligne nous donnant la conso internet
     								 case 49 : 
-                                              consoInternet = new Forfait { Curent = input , Type = "internet", Img = "globe.png"};
+                                              consoInternet = new Forfait { Current = input , Type = "internet", Img = "globe.png"};
                                         break;
                                         // Ligne nous donnant le forfait total internet
     								case 62 : consoInternet.Total = input;							
@@ -677,7 +677,7 @@ namespace FileExplorer
                         newforfait.Description = str2[0] + " " + str2[1];
                         // The option's consumed value is the fourth space-separated token of the
                         // cell.
-                        newforfait.Curent = s.Split(' ')[3];
+                        newforfait.Current = s.Split(' ')[3];
                         newforfait.Total = str2[1];
                         newforfait.Type = "voice";
                             forfait.Add(newforfait);
