@@ -25,7 +25,7 @@ namespace Bridezo.Controls
 		const double motionThreshold = 32;
 		/// <summary>
 		/// Milliseconds, because Duration is a difference of Environment.TickCount values;
-		/// IsTooTongPressed is true once Duration exceeds it.
+		/// IsTooLongPressed is true once Duration exceeds it.
 		/// </summary>
 		const int tooLongPressedThreshold = 2200;
 
@@ -195,12 +195,12 @@ namespace Bridezo.Controls
 		internal bool PanMode { get { return panMode; } set { panMode = value; } }
 
 		/// <summary>
-		/// Gets a value indicating whether this instance is too tong pressed.
+		/// Gets a value indicating whether this instance is too long pressed.
 		/// </summary>
 		/// <value>
-		/// 	<c>true</c> if this instance is too tong pressed; otherwise, <c>false</c>.
+		/// 	<c>true</c> if this instance is too long pressed; otherwise, <c>false</c>.
 		/// </value>
-		internal bool IsTooTongPressed { get { return Duration > tooLongPressedThreshold; } }
+		internal bool IsTooLongPressed { get { return Duration > tooLongPressedThreshold; } }
 
 		/// <summary>
 		/// Detects the motion.

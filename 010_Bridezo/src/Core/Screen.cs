@@ -394,7 +394,7 @@ namespace Bridezo.Core
             if ( touchTarget == null )
                 return;
             touchTarget.OnTouchUp( touch );
-            if ( touch.IsMotionDetected || touch.IsLongPressed || touch.IsTooTongPressed )
+            if ( touch.IsMotionDetected || touch.IsLongPressed || touch.IsTooLongPressed )
                 return;
             TapEventArgs tap = new TapEventArgs();
             Control before = focused;
