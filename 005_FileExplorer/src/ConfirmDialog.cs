@@ -56,7 +56,7 @@ namespace FileExplorer
                                 Margin = new Margin(16, 68, 16, 84),
                                 TextColor = Color.White,
                                 Color = Color.Black,
-                                Gradianted = false,
+                                Gradiented = false,
                                 Control = label
                             };
 

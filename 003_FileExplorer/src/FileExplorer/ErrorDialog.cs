@@ -53,7 +53,7 @@ namespace FileExplorer
 			// The label is added only through this decorator. The top margin of 68 clears the
 			// 48-high title box and its 16 margin. The bottom margin of 84 clears the 64-high OK
 			// button and its 16 margin.
-			Controls.Add(new TextureDecorator { Margin = new Margin(16, 68, 16, 84), TextColor = System.Drawing.Color.White, Color = System.Drawing.Color.Black, Gradianted = false, Control = label });
+			Controls.Add(new TextureDecorator { Margin = new Margin(16, 68, 16, 84), TextColor = System.Drawing.Color.White, Color = System.Drawing.Color.Black, Gradiented = false, Control = label });
 		}
 
 		public string Message { get { return label.Text; } set { label.Text = value; } }

@@ -214,7 +214,7 @@ namespace FileExplorer
 					 TextureDecorator wrapper = new TextureDecorator
 					 {
 						 Color = System.Drawing.Color.LightGray,
-						 Gradianted = false,
+						 Gradiented = false,
 						 TextColor = System.Drawing.Color.Black,
 						 Control = label
 						 , Margin = new Margin(4, 2, 4, 0)

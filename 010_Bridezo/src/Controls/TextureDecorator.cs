@@ -14,7 +14,7 @@ namespace Bridezo.Controls
     }
 
     /// <summary>
-    /// A panel filled with its color, in a gradient unless Gradianted is off, around one control.
+    /// A panel filled with its color, in a gradient unless Gradiented is off, around one control.
     /// </summary>
     public class TextureDecorator : BackgroundDecorator
     {
@@ -22,10 +22,10 @@ namespace Bridezo.Controls
 
         public TextureDecorator()
         {
-            Gradianted = true;
+            Gradiented = true;
         }
 
-        public bool Gradianted { get; set; }
+        public bool Gradiented { get; set; }
 
         public Control Control
         {
@@ -42,7 +42,7 @@ namespace Bridezo.Controls
 
         protected override Shape CreateDefaultBackground()
         {
-            return Gradianted ? new BackgroundShape() { Style = RenderStyle.Gradiented } : base.CreateDefaultBackground();
+            return Gradiented ? new BackgroundShape() { Style = RenderStyle.Gradiented } : base.CreateDefaultBackground();
         }
     }
 }
