@@ -65,8 +65,7 @@ namespace Bridezo.Controls {
 
         protected System.Drawing.Point Cursor {
             get {
-                Point cur = GetCursorFromIndex(this.SelectionAnchor);
-                return cur;
+                return GetCursorFromIndex(this.SelectionAnchor);
             }
         }
 
