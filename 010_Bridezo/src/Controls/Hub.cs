@@ -649,7 +649,7 @@ namespace Bridezo.Controls
 			{
 				e.Handled = true;
 
-				if (e.Velocity >= 0.2f)
+				if (e.Velocity >= TouchEventArgs.LongFlickVelocity)
 				{
 					if (e.Direction == PanDirection.Left)
 					{
