@@ -7,7 +7,7 @@ namespace Bridezo.Controls.Toolbars
         public ToolbarMenuButton()
         {
             Content = "...";
-            Size = new System.Drawing.Size(80, 80);
+            Size = new System.Drawing.Size(ToolbarBase.ToolbarSize, ToolbarBase.ToolbarSize);
             ControlFlags &= ~ControlFlags.StretchHorizontal;
             StyleName = "ToolbarMenuButton";
         }
