@@ -115,7 +115,7 @@ namespace Bridezo.Controls.Textboxes
 				}
 				// A read-only box shows only Copy, giving width 100; an editable one shows all
 				// three, giving 300.
-				Width = 100 * Items.Count;
+				Width = Bubble.ButtonWidth * Items.Count;
 			}
 		}
 	}
