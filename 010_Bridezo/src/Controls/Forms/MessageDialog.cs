@@ -119,10 +119,10 @@ namespace Bridezo.Controls.Forms
 			// start.
 			message.Alignment = lines.Count > 1 ? Alignment.Top : Alignment.Center;
 			int th = lines.Count * font.CharHeight;
-			int th2 = message.Margin.Height;
+			int marginHeight = message.Margin.Height;
 			// With 3 lines of 20 px and a margin height of 128, the height is min(h, 60 + 128 +
 			// 80) = 268. Very long text is capped at the screen height less 32.
-			int height = System.Math.Min( h, th + th2 + 80 );
+			int height = System.Math.Min( h, th + marginHeight + 80 );
 			Size = new Size( w, height );
 		}
 
