@@ -67,7 +67,7 @@ namespace Testing.Pages
         {
             SetTransition(300, TransitionMask.FadeIn | TransitionMask.SlideUp, TransitionMask.FadeOut | TransitionMask.SlideDown);
             Title = "CHOOSE DATE";
-            Styles.SetClass<Picker>(new PickerStyle() { ItemHeight = 140, Lense = Shape.Empty, IsCyclic = true, Mode = PickerMode.All, Margin = Margin.Zero, TextColor = PhoneColors.White });
+            Styles.SetClass<Picker>(new PickerStyle() { ItemHeight = 140, Lens = Shape.Empty, IsCyclic = true, Mode = PickerMode.All, Margin = Margin.Zero, TextColor = PhoneColors.White });
             model = new DatePickerModel();
             dayPicker = new Picker();
             monthPicker = new Picker() { Margin = new Margin(0, 0, 0, 0) };

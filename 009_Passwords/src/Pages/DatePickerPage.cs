@@ -95,7 +95,7 @@ namespace Passwords.Pages
 			this.Styles.SetClass<Picker>(new PickerStyle()
 			{
 				ItemHeight = 140,
-				Lense = Bridezo.Shapes.Shape.Empty,
+				Lens = Bridezo.Shapes.Shape.Empty,
 				IsCyclic = true,
 				Mode = PickerMode.Stretched,
 				Margin = Margin.Zero,

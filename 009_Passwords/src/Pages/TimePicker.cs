@@ -30,7 +30,7 @@ namespace Passwords.Pages
 			Title = "CHOOSE TIME";
 			this.Styles.SetClass<Picker>(new PickerStyle{
 				ItemHeight = 140,
-				Lense = Shape.Empty,
+				Lens = Shape.Empty,
 				IsCyclic = true,
 				Mode = PickerMode.Vertical,
 				Margin = Margin.Zero,

@@ -30,7 +30,7 @@ namespace Bridezo.Controls
     /// <summary>
     /// Shows the selected one of its values, as GetVirtualItem makes it, with the values before and
     /// after it above and below it, ItemHeight high each, around again when the picker is cyclic; a
-    /// vertical drag turns them and the value that stops in the middle, under the Lense, is
+    /// vertical drag turns them and the value that stops in the middle, under the Lens, is
     /// selected, and a tap selects the value tapped. Outside the All mode the values fill the
     /// picker's width, with no margin. An item that no longer shows is released to its pool.
     /// </summary>
@@ -41,7 +41,7 @@ namespace Bridezo.Controls
         private int selectedItemIndex = -1;
         private int itemHeight = 64;
         private int offset;
-        private Shape lense;
+        private Shape lens;
 
         public event EventHandler<PickerItemEventArgs> GetVirtualItem;
         public event EventHandler SelectedItemChanged;
@@ -67,14 +67,14 @@ namespace Bridezo.Controls
         /// <summary>
         /// The shape that marks the selected value, behind it.
         /// </summary>
-        public Shape Lense
+        public Shape Lens
         {
-            get { return lense; }
+            get { return lens; }
             set
             {
-                if ( lense != null )
-                    Shapes.Remove( lense );
-                lense = value;
+                if ( lens != null )
+                    Shapes.Remove( lens );
+                lens = value;
                 if ( value != null )
                     Shapes.AddLast( value );
                 Invalidate( InvalidationFlag.Layout );
@@ -182,8 +182,8 @@ namespace Bridezo.Controls
                 rows[ row ] = control;
                 Controls.Add( control );
             }
-            if ( lense != null )
-                lense.Bounds = new Rectangle( 0, ( Height - itemHeight ) / 2, Width, itemHeight );
+            if ( lens != null )
+                lens.Bounds = new Rectangle( 0, ( Height - itemHeight ) / 2, Width, itemHeight );
             base.OnLayout();
         }
 

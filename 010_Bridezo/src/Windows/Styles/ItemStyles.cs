@@ -93,7 +93,7 @@ namespace Bridezo.Windows.Styles
     public class PickerStyle : Style
     {
         public int ItemHeight { get; set; }
-        public Shape Lense { get; set; }
+        public Shape Lens { get; set; }
         public bool IsCyclic { get; set; }
         public PickerMode Mode { get; set; }
 
@@ -105,8 +105,8 @@ namespace Bridezo.Windows.Styles
                 return;
             if ( ItemHeight > 0 )
                 picker.ItemHeight = ItemHeight;
-            if ( Lense != null )
-                picker.Lense = Lense;
+            if ( Lens != null )
+                picker.Lens = Lens;
             picker.IsCyclic = IsCyclic;
             picker.Mode = Mode;
         }
