@@ -197,6 +197,6 @@ namespace Passwords.Biz
 			undo = Value;
 		}
 
-		private static readonly PasswordLabel titleLabel = new PasswordLabel(0, "Name", 1001, -1);
+		private static readonly PasswordLabel titleLabel = new PasswordLabel(0, "Name", (int)ItemType.Name, -1);
 	}
 }

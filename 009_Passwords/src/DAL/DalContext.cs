@@ -482,7 +482,7 @@ namespace Passwords.DAL
                         {
                             // Writing stops at the first item whose ValueType is 999 or more, so
                             // any items after it in the sequence are not stored either.
-                            if ((int)item.ValueType >= 999) break;
+                            if (item.ValueType >= ItemType.Internal) break;
                             // Parameters are addressed by position: index 1 is @lid and index 2 is
                             // @v, following the order in which they were added above.
                             itemsCommands.Parameters[1].Value = item.LabelId;
