@@ -71,11 +71,11 @@ namespace Bridezo.Tests
         [Fact]
         public void AChangedPasswordOpensTheDatabaseAndTheOldOneNoLonger()
         {
-            Assert.False( DalContext.ChangedPassword( "wrong", "new" ) );
-            Assert.True( DalContext.ChangedPassword( "master", "new" ) );
+            Assert.False( DalContext.ChangePassword( "wrong", "new" ) );
+            Assert.True( DalContext.ChangePassword( "master", "new" ) );
             Assert.False( DalContext.CheckPassword( "master" ) );
             Assert.NotEmpty( Context.Create( "new" ).Labels );
-            Assert.True( DalContext.ChangedPassword( "new", "say \"hi\"; now" ) );
+            Assert.True( DalContext.ChangePassword( "new", "say \"hi\"; now" ) );
             Assert.True( DalContext.CheckPassword( "say \"hi\"; now" ) );
         }
 

@@ -25,7 +25,7 @@ namespace Passwords.DAL
     {
         /// <summary>
         /// File name only; GetConnectionPath places it in the assembly's directory, and
-        /// ChangedPassword builds its temporary copy as this name plus ".tmp".
+        /// ChangePassword builds its temporary copy as this name plus ".tmp".
         /// </summary>
         const string DataBaseName ="Passwords.sdf";
 
@@ -94,7 +94,7 @@ namespace Passwords.DAL
         /// swaps files. Returns false and traces the error on any exception, leaving the outcome of
         /// any finished steps in place.
         /// </summary>
-        public static bool ChangedPassword(string oldPassword, string newPassword)
+        public static bool ChangePassword(string oldPassword, string newPassword)
         {
             try
             {
