@@ -698,18 +698,18 @@ namespace Passwords.DAL
         {
 
             //delete them, build them add them
-            using (var itemsCommands = new SqlCeCommand("delete from PasswordCategory where CategoryId=@id", Connection))
+            using (var passwordsCommand = new SqlCeCommand("delete from PasswordCategory where CategoryId=@id", Connection))
             {
-                itemsCommands.Parameters.AddWithValue("@id", category.Id);
+                passwordsCommand.Parameters.AddWithValue("@id", category.Id);
 
-                itemsCommands.ExecuteNonQuery();
+                passwordsCommand.ExecuteNonQuery();
 
             }
-            using (var categoryCommands = new SqlCeCommand("delete from CategoryLabel where CategoryId=@id", Connection))
+            using (var labelsCommand = new SqlCeCommand("delete from CategoryLabel where CategoryId=@id", Connection))
             {
 
-                categoryCommands.Parameters.AddWithValue("@id", category.Id);
-                categoryCommands.ExecuteNonQuery();
+                labelsCommand.Parameters.AddWithValue("@id", category.Id);
+                labelsCommand.ExecuteNonQuery();
 
             }
 
