@@ -101,11 +101,11 @@ namespace Passwords.Pages
             }
             );
 
-            MenuItem addCategoryItem = t.AddMenuItem("Edit Categories");
-            addCategoryItem.Tap += OnEditCategories;
+            MenuItem editCategoriesItem = t.AddMenuItem("Edit Categories");
+            editCategoriesItem.Tap += OnEditCategories;
 
-            MenuItem addLabelItem = t.AddMenuItem("Edit Labels");
-            addLabelItem.Tap += new EventHandler<TapEventArgs>(OnEditLabels);
+            MenuItem editLabelsItem = t.AddMenuItem("Edit Labels");
+            editLabelsItem.Tap += new EventHandler<TapEventArgs>(OnEditLabels);
 
             MenuItem syncItem = t.AddMenuItem("Sync with Server");
             syncItem.Enabled = false;
