@@ -47,11 +47,11 @@ namespace Passwords.Biz
 
         public static String DateToString(this DateTime date)
         {
-            String dataPattern = CultureInfo.CurrentUICulture.DateTimeFormat.ShortDatePattern;
-            if (dataPattern.IndexOf("yyyy", StringComparison.OrdinalIgnoreCase) < 0)
-                dataPattern = dataPattern.Replace("yy", "yyyy");
+            String datePattern = CultureInfo.CurrentUICulture.DateTimeFormat.ShortDatePattern;
+            if (datePattern.IndexOf("yyyy", StringComparison.OrdinalIgnoreCase) < 0)
+                datePattern = datePattern.Replace("yy", "yyyy");
 
-            return date.ToString(dataPattern);
+            return date.ToString(datePattern);
         }
 
         public static DateTime StringToMonthYear(this String value)
