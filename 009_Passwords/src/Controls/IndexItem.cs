@@ -43,8 +43,8 @@ using Bridezo.Windows;
 
         private static Stack<IndexItem> items = new Stack<IndexItem>();
 
-        private Label l1;
-        private Label l2;
+        private Label indexLabel;
+        private Label nameLabel;
         private int index;
 
         public IndexItem()
@@ -57,7 +57,7 @@ using Bridezo.Windows;
                 Margin = Margin.Zero
             };
 
-            l1 = new Label()
+            indexLabel = new Label()
             {
                 Size = new Size(72, 72),
                 Margin = new Margin() { VerticalCentered = true, Left = 4 },
@@ -68,7 +68,7 @@ using Bridezo.Windows;
                 Opacity=240
             };
 
-            l2 = new Label()
+            nameLabel = new Label()
             {
                 Margin = new Margin(84, 4, 20, 4),
                 Alignment = Alignment.Left,
@@ -76,7 +76,7 @@ using Bridezo.Windows;
                 Font = FontCache.BigRegularFont,
             };
 
-            p.Controls.Add(l1,l2);
+            p.Controls.Add(indexLabel,nameLabel);
 
             this.Control = p;
 
@@ -85,20 +85,20 @@ using Bridezo.Windows;
 
         public Bridezo.OpenGL.FontSprite Font
         {
-            get { return l2.Font; }
-            set { l2.Font = value; }
+            get { return nameLabel.Font; }
+            set { nameLabel.Font = value; }
         }
 
         public int Index
         {
             get { return index; }
-            set { index = value; l1.Text = index.ToString(); }
+            set { index = value; indexLabel.Text = index.ToString(); }
         }
 
         public string Name
         {
-            get { return l2.Text; }
-            set { l2.Text = value; }
+            get { return nameLabel.Text; }
+            set { nameLabel.Text = value; }
         }
 
         protected override void Release()
