@@ -23,8 +23,8 @@ namespace Passwords.Controls {
 
             this.detailsShape.Visible = false;
 
-            int detY = (this.Height - this.imageShape.Height) / 2;
-            this.imageShape.Location = ScaledPoint(textRect.X, detY);
+            int imageY = (this.Height - this.imageShape.Height) / 2;
+            this.imageShape.Location = ScaledPoint(textRect.X, imageY);
 
             int imgWidth = this.Image != null ? this.imageShape.Width + padding.LeftZero : 0;
             int width = Math.Max(0, textRect.Width - imgWidth);
