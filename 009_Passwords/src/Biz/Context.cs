@@ -254,9 +254,6 @@ namespace Passwords.Biz
         /// <returns></returns>
         public IList<PasswordItem> GetEditItems(Password password)
         {
-            var cIds = from c in password.Categories
-                       select c.Id;
-
             var lIds = from cl in categoryLabels
                        where password.Categories.Any(c => c.Id == cl.CategoryId)
                        select cl.LabelId;
@@ -266,11 +263,9 @@ namespace Passwords.Biz
                            !password.Items.Any(i => i.LabelId == l.Id)
                      select new PasswordItem(password, l);
 
-            var q = (from pi in i1.Union(password.Items)
-                     orderby pi.DisplayIndex, pi.Name
-                     select pi).ToList();
-
-            return q;
+            return (from pi in i1.Union(password.Items)
+                    orderby pi.DisplayIndex, pi.Name
+                    select pi).ToList();
         }
 
         #endregion
@@ -283,14 +278,12 @@ namespace Passwords.Biz
         /// <returns></returns>
         public IEnumerable<CategorizedPassword> GetCategorizedPasswords()
         {
-            var q = from c in categories
-                    from p in c.Passwords
-                    orderby c.Name, p.Name
-                    select new { c, p }
-                        into a
-                        select new CategorizedPassword(a.c, a.p);
-
-            return q;
+            return from c in categories
+                   from p in c.Passwords
+                   orderby c.Name, p.Name
+                   select new { c, p }
+                       into a
+                       select new CategorizedPassword(a.c, a.p);
         }
 
         #region Static methods
