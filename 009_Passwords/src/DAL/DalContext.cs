@@ -150,11 +150,9 @@ namespace Passwords.DAL
         static string CreateConnectionString(string password, string databaseName)
         {
         
-            string connectionstring = 
+            return
                 "Data Source =" + GetConnectionPath(databaseName)
                 + "; Password=\"" + password.Replace("\"", "\"\"") + "\"";
-
-            return connectionstring;
         }
 
         static SqlCeConnection CreateConnection(string password)

@@ -182,8 +182,7 @@ namespace Passwords.Pages
 
 		private void OnEditPassword(object sender, CommandEventArgs e)
 		{
-			Password pass = password;
-			EditDetailsPage editDetailsPage = new EditDetailsPage { Password = pass };
+			EditDetailsPage editDetailsPage = new EditDetailsPage { Password = password };
 			NavigateTo(editDetailsPage, PageTransitions.DetailsEditFlip);
 		}
 

@@ -111,8 +111,7 @@ namespace Passwords.Pages
 				labels = labels.Except(borrowed);
 			}
 			this.azController.DataSource = from l in labels orderby l.Name, l.DisplayIndex select l;
-			var labels2 = from l in labels orderby l.DisplayIndex select l;
-			this.indexController.DataSource = labels2;
+			this.indexController.DataSource = from l in labels orderby l.DisplayIndex select l;
 		}
 
 		private void SetControllerIndex()

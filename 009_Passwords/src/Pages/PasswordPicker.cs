@@ -216,13 +216,11 @@ namespace Passwords.Pages
 
         public override object OnSaveViewState()
         {
-            Bag bag = new Bag()
+            return new Bag()
             {
                 Item = this.PasswordItem,
                 index = this.dropDown.SelectedItemIndex
             };
-            
-            return bag;
         }
     }
 }

@@ -197,13 +197,11 @@ namespace Passwords.Pages
                 return Biz.Context.Current.Passwords.ToList();
             }
 
-            var p =
+            return
                 from pass in Biz.Context.Current.Passwords
                 where pass.Name.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0
                 orderby pass.Name
                 select pass;
-
-            return p;
         }
 
         private void OnEditPassword(object sender, Bridezo.Controls.CommandEventArgs e)
