@@ -40,7 +40,7 @@ namespace Passwords
 
 		static void OnChangeFave( object sender, Bridezo.Controls.CommandEventArgs e )
 		{
-			Password password = AppController.CurrentPassword as Password;
+			Password password = AppController.CurrentPassword;
 			if( password != null )
 			{
 				password.IsFavorite = !password.IsFavorite;
@@ -57,7 +57,7 @@ namespace Passwords
 
 		static void OnSavePassword( object sender, Bridezo.Controls.CommandEventArgs e )
 		{
-			Password password = AppController.CurrentPassword as Password;
+			Password password = AppController.CurrentPassword;
 
 			try
 			{
@@ -74,7 +74,7 @@ namespace Passwords
 
 		static void OnDeletePassword( object sender, Bridezo.Controls.CommandEventArgs e )
 		{
-			Password password = AppController.CurrentPassword as Password;
+			Password password = AppController.CurrentPassword;
 			if( password != null )
 			{
 				Bridezo.Controls.Forms.MessageDialog.Show("Delete password?",
