@@ -25,7 +25,7 @@ namespace Passwords.DAL
     {
         /// <summary>
         /// File name only; GetConnectionPath places it in the assembly's directory, and
-        /// ChangedPassword builds its temporary copy as this name plus ".tmp".
+        /// ChangePassword builds its temporary copy as this name plus ".tmp".
         /// </summary>
         const string DataBaseName ="Passwords.sdf";
 
@@ -94,7 +94,7 @@ namespace Passwords.DAL
         /// swaps files. Returns false and traces the error on any exception, leaving the outcome of
         /// any finished steps in place.
         /// </summary>
-        public static bool ChangedPassword(string oldPassword, string newPassword)
+        public static bool ChangePassword(string oldPassword, string newPassword)
         {
             try
             {
@@ -150,11 +150,9 @@ namespace Passwords.DAL
         static string CreateConnectionString(string password, string databaseName)
         {
         
-            string connectionstring = 
+            return
                 "Data Source =" + GetConnectionPath(databaseName)
                 + "; Password=\"" + password.Replace("\"", "\"\"") + "\"";
-
-            return connectionstring;
         }
 
         static SqlCeConnection CreateConnection(string password)
@@ -482,7 +480,7 @@ namespace Passwords.DAL
                         {
                             // Writing stops at the first item whose ValueType is 999 or more, so
                             // any items after it in the sequence are not stored either.
-                            if ((int)item.ValueType >= 999) break;
+                            if (item.ValueType >= ItemType.Internal) break;
                             // Parameters are addressed by position: index 1 is @lid and index 2 is
                             // @v, following the order in which they were added above.
                             itemsCommands.Parameters[1].Value = item.LabelId;
@@ -698,18 +696,18 @@ namespace Passwords.DAL
         {
 
             //delete them, build them add them
-            using (var itemsCommands = new SqlCeCommand("delete from PasswordCategory where CategoryId=@id", Connection))
+            using (var passwordsCommand = new SqlCeCommand("delete from PasswordCategory where CategoryId=@id", Connection))
             {
-                itemsCommands.Parameters.AddWithValue("@id", category.Id);
+                passwordsCommand.Parameters.AddWithValue("@id", category.Id);
 
-                itemsCommands.ExecuteNonQuery();
+                passwordsCommand.ExecuteNonQuery();
 
             }
-            using (var categoryCommands = new SqlCeCommand("delete from CategoryLabel where CategoryId=@id", Connection))
+            using (var labelsCommand = new SqlCeCommand("delete from CategoryLabel where CategoryId=@id", Connection))
             {
 
-                categoryCommands.Parameters.AddWithValue("@id", category.Id);
-                categoryCommands.ExecuteNonQuery();
+                labelsCommand.Parameters.AddWithValue("@id", category.Id);
+                labelsCommand.ExecuteNonQuery();
 
             }
 

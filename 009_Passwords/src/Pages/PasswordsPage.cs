@@ -101,11 +101,11 @@ namespace Passwords.Pages
             }
             );
 
-            MenuItem addCategoryItem = t.AddMenuItem("Edit Categories");
-            addCategoryItem.Tap += OnEditCategories;
+            MenuItem editCategoriesItem = t.AddMenuItem("Edit Categories");
+            editCategoriesItem.Tap += OnEditCategories;
 
-            MenuItem addLabelItem = t.AddMenuItem("Edit Labels");
-            addLabelItem.Tap += new EventHandler<TapEventArgs>(OnEditLabels);
+            MenuItem editLabelsItem = t.AddMenuItem("Edit Labels");
+            editLabelsItem.Tap += new EventHandler<TapEventArgs>(OnEditLabels);
 
             MenuItem syncItem = t.AddMenuItem("Sync with Server");
             syncItem.Enabled = false;
@@ -197,13 +197,11 @@ namespace Passwords.Pages
                 return Biz.Context.Current.Passwords.ToList();
             }
 
-            var p =
+            return
                 from pass in Biz.Context.Current.Passwords
                 where pass.Name.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0
                 orderby pass.Name
                 select pass;
-
-            return p;
         }
 
         private void OnEditPassword(object sender, Bridezo.Controls.CommandEventArgs e)
