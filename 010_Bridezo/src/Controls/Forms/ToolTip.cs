@@ -47,8 +47,8 @@ namespace Bridezo.Controls.Forms
 			Rectangle rect = AnchorBounds;
 			Point center = AnchorControl.PointToScreen( rect.Location );
 			center.X += rect.Width/2;
-			int arrowOffset = Width/2;
-			int arrowCenter = arrowOffset;
+			int middle = Width/2;
+			int arrowCenter = middle;
 			// Tries above the anchor first; the arrow sits at the bottom edge, hence
 			// Placement.Bottom.
 			int y = center.Y - Height;
@@ -87,7 +87,7 @@ namespace Bridezo.Controls.Forms
 
 			Location = new Point( x, y );
 			bubble.ArrowPlacement = placement;
-			bubble.ArrowOffset = arrowCenter - arrowOffset;
+			bubble.ArrowOffset = arrowCenter - middle;
 		}
 
 		protected override void OnLayout()
