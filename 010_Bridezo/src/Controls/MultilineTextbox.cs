@@ -451,9 +451,9 @@ namespace Bridezo.Controls {
             if (y >= this.lines.Count) {
                 y = this.lines.Count - 1;
             }
-            int lineIndex = 0;
+            int lineStart = 0;
             for (int i = 0; i < y; i++) {
-                lineIndex += this.lines[i].Length;
+                lineStart += this.lines[i].Length;
             }
             string text = this.lines.Count > 0 ? this.lines[y] : string.Empty;
             int lineLength = text.Length;
@@ -475,7 +475,7 @@ namespace Bridezo.Controls {
             if (charIndex > lineLength) {
                 charIndex = lineLength;
             }
-            return lineIndex + charIndex;
+            return lineStart + charIndex;
         }
         protected internal override void OnTouchDown(TouchEventArgs e) {
             this.touchPoint = e.Position;
