@@ -155,10 +155,10 @@ namespace Bridezo.Controls
             }
             int width = Math.Max( 0, rect.Right - x );
             int titleHeight = titleShape.Font.CharHeight;
-            bool details = !string.IsNullOrEmpty( Details );
-            int y = details ? rect.Y : ( Height - titleHeight ) / 2;
+            bool hasDetails = !string.IsNullOrEmpty( Details );
+            int y = hasDetails ? rect.Y : ( Height - titleHeight ) / 2;
             titleShape.Bounds = new Rectangle( x, y, width, titleHeight );
-            detailsShape.Visible = details;
+            detailsShape.Visible = hasDetails;
             detailsShape.Bounds = new Rectangle( x, y + titleHeight + 4, width, Math.Max( 0, rect.Bottom - y - titleHeight - 4 ) );
             int index = string.IsNullOrEmpty( highlight ) ? -1 : Title.IndexOf( highlight, StringComparison.OrdinalIgnoreCase );
             highlightShape.Visible = index >= 0;
