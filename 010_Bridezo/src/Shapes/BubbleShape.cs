@@ -261,7 +261,7 @@ namespace Bridezo.Shapes
 
 			int width = Width;
 			int height = Height - arrowShape.Height;
-			int arrowOffset = ArrowPlacement == Placement.Top ? 0 : height;
+			int arrowY = ArrowPlacement == Placement.Top ? 0 : height;
 
 			switch( ArrowPlacement )
 			{
@@ -281,7 +281,7 @@ namespace Bridezo.Shapes
 			arrowShape.Visible = ArrowPlacement != Placement.Hide;
 
 			int left = Location.X;
-			int top = Location.Y + arrowOffset;
+			int top = Location.Y + arrowY;
 
 			arrowShape.Location = new Point( left + ( width - arrowShape.Width ) / 2 + ArrowOffset, top );
 
