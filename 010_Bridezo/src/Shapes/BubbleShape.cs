@@ -167,15 +167,11 @@ namespace Bridezo.Shapes
 				tileShapes = new BackgroundShape[ this.numTiles ];
 				for( int i = 0; i < numTiles; i++ )
 				{
-					Texture tex = GetTileTexture( i );
-
-					BackgroundShape shape = new BackgroundShape()
+					tileShapes[ i ] = new BackgroundShape()
 					{
-						Texture = tex,
+						Texture = GetTileTexture( i ),
 						Style = this.RenderStyle
 					};
-
-					tileShapes[ i ] = shape;
 				}
 			}
 		}
