@@ -60,10 +60,10 @@ namespace Bridezo.Shapes
 			if( storedHeight == 0 )
 				storedHeight = int.MaxValue;
 
-			int ignoreHeight = ( null != texture ) ? ( 256 * texture.StorageSize.Height / storedHeight ) : 128;
+			int weight = ( null != texture ) ? ( 256 * texture.StorageSize.Height / storedHeight ) : 128;
 
-			Color lerp1 = ColorUtil.InterpolateColor( colorDef[0], colorDef[1], ignoreHeight );
-			Color lerp2 = ColorUtil.InterpolateColor( colorDef[3], colorDef[2], ignoreHeight );
+			Color lerp1 = ColorUtil.InterpolateColor( colorDef[0], colorDef[1], weight );
+			Color lerp2 = ColorUtil.InterpolateColor( colorDef[3], colorDef[2], weight );
 			return new int[]
 			{ 
 				ColorUtil.AlphaSwapBRColor( colorDef[0], alpha ).ToArgb(), 
