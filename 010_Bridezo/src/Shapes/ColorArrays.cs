@@ -45,7 +45,7 @@ namespace Bridezo.Shapes
 					return ColorUtil.CreateFlatChromeColors( color );
 
 				case RenderStyle.Gradiented:
-					return ColorUtil.CreateGradientColor( color );
+					return ColorUtil.CreateGradientColors( color );
 
 				default:
 					throw new NotSupportedException();

@@ -76,7 +76,7 @@ namespace Bridezo.Utils
             return Shades( color, 48, 0, 0, -48 );
         }
 
-        public static Color[] CreateGradientColor( Color color )
+        public static Color[] CreateGradientColors( Color color )
         {
             return Shades( color, 80, 40, 0, -40 );
         }
