@@ -47,12 +47,12 @@ namespace Bridezo.Shapes
         #region Private Methods
         private void InvalidateColor()
         {
-            GlColor color = (GlColor)ColorUtil.AlphaBlendColor(this.color, Color.Black, 128);
+            GlColor darkColor = (GlColor)ColorUtil.AlphaBlendColor(this.color, Color.Black, 128);
             GlColor baseColor = (GlColor)this.color;
             GradientStop[] stops = GradientStops;
             stops[0].Color = baseColor;
-            stops[1].Color = color;
-            stops[4].Color = color;
+            stops[1].Color = darkColor;
+            stops[4].Color = darkColor;
             stops[5].Color = baseColor;
             Invalidate();
         }
