@@ -167,15 +167,11 @@ namespace Bridezo.Shapes
 				tileShapes = new BackgroundShape[ this.numTiles ];
 				for( int i = 0; i < numTiles; i++ )
 				{
-					Texture tex = GetTileTexture( i );
-
-					BackgroundShape shape = new BackgroundShape()
+					tileShapes[ i ] = new BackgroundShape()
 					{
-						Texture = tex,
+						Texture = GetTileTexture( i ),
 						Style = this.RenderStyle
 					};
-
-					tileShapes[ i ] = shape;
 				}
 			}
 		}
@@ -261,7 +257,7 @@ namespace Bridezo.Shapes
 
 			int width = Width;
 			int height = Height - arrowShape.Height;
-			int arrowOffset = ArrowPlacement == Placement.Top ? 0 : height;
+			int arrowY = ArrowPlacement == Placement.Top ? 0 : height;
 
 			switch( ArrowPlacement )
 			{
@@ -281,7 +277,7 @@ namespace Bridezo.Shapes
 			arrowShape.Visible = ArrowPlacement != Placement.Hide;
 
 			int left = Location.X;
-			int top = Location.Y + arrowOffset;
+			int top = Location.Y + arrowY;
 
 			arrowShape.Location = new Point( left + ( width - arrowShape.Width ) / 2 + ArrowOffset, top );
 
