@@ -45,8 +45,7 @@ namespace Bridezo.Controls
 		protected override Shape CreateDefaultBackground()
 		{
 			// The background is a ContextMenuShape, which draws itself with a drop shadow.
-			Color color = Bridezo.Controls.SysColors.DialogColor;
-			return new ContextMenuShape() { Color = color };
+			return new ContextMenuShape() { Color = Bridezo.Controls.SysColors.DialogColor };
 		}
 
 		protected override Shape CreateDefaultChrome()
