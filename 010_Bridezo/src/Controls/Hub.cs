@@ -574,8 +574,7 @@ namespace Bridezo.Controls
 				return;
 			}
 
-			int width = this.Width;
-			int halfWidth = width / 2;
+			int halfWidth = this.Width / 2;
 			int left = absoluteXOffset - halfWidth;
 			int right = absoluteXOffset + halfWidth;
 
