@@ -193,8 +193,7 @@ namespace Bridezo.Controls
 
 		public bool RemoveAnimated( int index )
 		{
-			ItemBase item = items[ index ];
-			return RemoveAnimated( index, item );
+			return RemoveAnimated( index, items[ index ] );
 		}
 
 		public void AddAnimated( ItemBase item )
