@@ -181,7 +181,7 @@ namespace Calculator.Models
 			case ExpressionOp.None:
 				return value;
 			case ExpressionOp.Faculty:
-				return Faculty (value);
+				return Factorial (value);
 			case ExpressionOp.Sin:
 				return Math.Sin (value);
 			case ExpressionOp.Cos:
@@ -227,7 +227,7 @@ namespace Calculator.Models
 			return 0;
 		}
 
-		double Faculty (double value)
+		double Factorial (double value)
 		{
 			double result = 1;
 			int intVal = (int)value;
