@@ -303,7 +303,7 @@ namespace Calculator
 			if (Result.Contains ("E")) {
 				NegateExponent ();
 			} else {
-				NegateMantisse ();
+				NegateMantissa ();
 			}
 			Unary = new Expression (ResultValue);
 			UpdateFormula ();
@@ -313,7 +313,7 @@ namespace Calculator
 		{
 			var indexOfE = Result.IndexOf ('E');
 			var exponent = Result.Substring (indexOfE + 1);
-			var mantisse = Result.Substring (0, indexOfE + 1);
+			var mantissa = Result.Substring (0, indexOfE + 1);
 			if (exponent.Length > 0) {
 				switch (exponent [0]) {
 				case '-':
@@ -326,13 +326,13 @@ namespace Calculator
 					exponent = "-" + exponent;
 					break;
 				}
-				Result = mantisse + exponent;
+				Result = mantissa + exponent;
 				return;
 			}
 			Result += "-";
 		}
 
-		void NegateMantisse ()
+		void NegateMantissa ()
 		{
 			if (Result.Length == 0) {
 				Result = "-0";
