@@ -264,43 +264,43 @@ namespace Calculator.Models
 				case ExpressionOp.Cube:
 					return "(" + Right.ToString () + ")³";
 				case ExpressionOp.Sqrt:
-					return Unstring ("√");
+					return UnaryString ("√");
 				case ExpressionOp.Sin:
-					return Unstring ("sin");
+					return UnaryString ("sin");
 				case ExpressionOp.Cos:
-					return Unstring ("cos");
+					return UnaryString ("cos");
 				case ExpressionOp.Tan:
-					return Unstring ("tan");
+					return UnaryString ("tan");
 				case ExpressionOp.SinH:
-					return Unstring ("sinh");
+					return UnaryString ("sinh");
 				case ExpressionOp.CosH:
-					return Unstring ("cosh");
+					return UnaryString ("cosh");
 				case ExpressionOp.TanH:
-					return Unstring ("tanh");
+					return UnaryString ("tanh");
 				case ExpressionOp.ASin:
-					return Unstring ("asin");
+					return UnaryString ("asin");
 				case ExpressionOp.ACos:
-					return Unstring ("acos");
+					return UnaryString ("acos");
 				case ExpressionOp.ATan:
-					return Unstring ("atan");
+					return UnaryString ("atan");
 				case ExpressionOp.ASinH:
-					return Unstring ("asinh");
+					return UnaryString ("asinh");
 				case ExpressionOp.ACosH:
-					return Unstring ("acosh");
+					return UnaryString ("acosh");
 				case ExpressionOp.ATanH:
-					return Unstring ("atanh");
+					return UnaryString ("atanh");
 				case ExpressionOp.Ln:
-					return Unstring ("ln");
+					return UnaryString ("ln");
 				case ExpressionOp.Log:
-					return Unstring ("log");
+					return UnaryString ("log");
 				case ExpressionOp.Exp:
-					return Unstring ("exp");
+					return UnaryString ("exp");
 				case ExpressionOp.Faculty:
 					return "(" + Right.ToString () + ")!";
 				case ExpressionOp.OpenBracket:
 					return BracketString ();
 				case ExpressionOp.Bracket:
-					return Unstring ("");
+					return UnaryString ("");
 				}
 			} catch (Exception) {
 				return "ERROR";
@@ -314,7 +314,7 @@ namespace Calculator.Models
 			return "(" + right;
 		}
 
-		string Unstring (string op)
+		string UnaryString (string op)
 		{
 			if (Right != null)
 				return op + "(" + Right.ToString () + ")";
