@@ -321,13 +321,13 @@ namespace Calculator.Models
 			return "";
 		}
 
-		string BinString (string conc)
+		string BinString (string op)
 		{
 			var sb = new StringBuilder ();
 			if (Left != null)
 				sb.Append (Left.ToString ());
 			sb.Append (" ");
-			sb.Append (conc);
+			sb.Append (op);
 			if (Right != null) {
 				sb.Append (" ");
 				sb.Append (Right.ToString ());
