@@ -50,8 +50,8 @@ namespace Testing.Pages
             };
 
 
-            dropDownBox.GetVirtualItem += cv_GetVirtualItem;
-            dropDownBox2.GetVirtualItem += cv_GetVirtualItem;
+            dropDownBox.GetVirtualItem += dropDownBox_GetVirtualItem;
+            dropDownBox2.GetVirtualItem += dropDownBox_GetVirtualItem;
 
             stack.Controls.Add(lblInfo);
             stack.Controls.Add(textBox);
@@ -65,7 +65,7 @@ namespace Testing.Pages
             dropDownBox2.ItemsSource = yesNoUnknown;
         }
 
-        void cv_GetVirtualItem(object sender, ItemEventArgs e)
+        void dropDownBox_GetVirtualItem(object sender, ItemEventArgs e)
         {
             e.Item = new TextItem()
             {
