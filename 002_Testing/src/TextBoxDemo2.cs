@@ -66,8 +66,8 @@ namespace Testing
             var toolbar = Toolbar as Toolbar;
             var btnPlus = new ToolbarButton() { Content = ImagePool.Plus, Visible = true };
             btnPlus.Tap += delegate { textBox.Text = "Textbox"; };
-            var addBtn = new Button() { Size = new Size(120, 64), Content = "Select", Color = PhoneColors.FromArgb(0xFF, 0x18, 0x18, 0x18) };
-            toolbar.Buttons.Add(addBtn);
+            var selectBtn = new Button() { Size = new Size(120, 64), Content = "Select", Color = PhoneColors.FromArgb(0xFF, 0x18, 0x18, 0x18) };
+            toolbar.Buttons.Add(selectBtn);
             toolbar.Buttons.Add(btnPlus);
             toolbar.IsMenuButtonVisible = true;
 
