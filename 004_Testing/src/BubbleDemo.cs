@@ -299,7 +299,7 @@ namespace Testing
 
 		private void CreateCustomVisibilityManager()
 		{
-			var transitionManager = new VisualStateManager(
+			TransitionManager = new VisualStateManager(
 				new VisualState(
 					"Shown",
 					new FloatTransition
@@ -359,8 +359,6 @@ namespace Testing
 					}
 				)
 			);
-
-			TransitionManager = transitionManager;
 		}
 
 		protected override Bridezo.Shapes.Shape CreateDefaultBackground()
