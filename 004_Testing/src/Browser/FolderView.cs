@@ -289,14 +289,14 @@ namespace Testing.Browser
         {
             editToolbar = new Toolbar();
 
-            ToolbarButton button1 = new ToolbarButton(Bridezo.Images.SysImages.Copy, FileCommands.CopyCommand);
-            ToolbarButton button2 = new ToolbarButton(Bridezo.Images.SysImages.RecycleBin, FileCommands.DeleteCommand);
-            ToolbarButton button3 = new ToolbarButton(Bridezo.Images.SysImages.Cut, FileCommands.CutCommand);
+            ToolbarButton copyButton = new ToolbarButton(Bridezo.Images.SysImages.Copy, FileCommands.CopyCommand);
+            ToolbarButton deleteButton = new ToolbarButton(Bridezo.Images.SysImages.RecycleBin, FileCommands.DeleteCommand);
+            ToolbarButton cutButton = new ToolbarButton(Bridezo.Images.SysImages.Cut, FileCommands.CutCommand);
 
             editToolbar.Buttons.AddRange(
-                button1,
-                button3,
-                button2
+                copyButton,
+                cutButton,
+                deleteButton
             );
 
             editToolbar.IsMenuButtonVisible = true;
