@@ -164,8 +164,7 @@ namespace OutlookHub.Models
 				{
 					// Reading CurrentFolder may open the store, so a failure there is also caught
 					// below.
-					var f = new Folder(CurrentFolder);
-					return GetFolderMessages(f);
+					return GetFolderMessages(new Folder(CurrentFolder));
 				}
 				catch (Exception ex) {
                     MessageDialog.Show("ERROR", "Could not get mail messages.\n"+ex.ToString());
