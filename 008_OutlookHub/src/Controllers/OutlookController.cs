@@ -14,9 +14,9 @@ namespace OutlookHub.Controllers
 
         private void OnDeleteContact(object sender, CommandEventArgs e)
         {
-            var arg = e.Object as ContactData;
-            if (arg != null)
-                arg.Contact.Delete();
+            var contact = e.Object as ContactData;
+            if (contact != null)
+                contact.Contact.Delete();
         }
     }
 }
