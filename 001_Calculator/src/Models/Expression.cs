@@ -181,7 +181,7 @@ namespace Calculator.Models
 			case ExpressionOp.None:
 				return value;
 			case ExpressionOp.Faculty:
-				return Faculty (value);
+				return Factorial (value);
 			case ExpressionOp.Sin:
 				return Math.Sin (value);
 			case ExpressionOp.Cos:
@@ -227,7 +227,7 @@ namespace Calculator.Models
 			return 0;
 		}
 
-		double Faculty (double value)
+		double Factorial (double value)
 		{
 			double result = 1;
 			int intVal = (int)value;
@@ -264,43 +264,43 @@ namespace Calculator.Models
 				case ExpressionOp.Cube:
 					return "(" + Right.ToString () + ")³";
 				case ExpressionOp.Sqrt:
-					return Unstring ("√");
+					return UnaryString ("√");
 				case ExpressionOp.Sin:
-					return Unstring ("sin");
+					return UnaryString ("sin");
 				case ExpressionOp.Cos:
-					return Unstring ("cos");
+					return UnaryString ("cos");
 				case ExpressionOp.Tan:
-					return Unstring ("tan");
+					return UnaryString ("tan");
 				case ExpressionOp.SinH:
-					return Unstring ("sinh");
+					return UnaryString ("sinh");
 				case ExpressionOp.CosH:
-					return Unstring ("cosh");
+					return UnaryString ("cosh");
 				case ExpressionOp.TanH:
-					return Unstring ("tanh");
+					return UnaryString ("tanh");
 				case ExpressionOp.ASin:
-					return Unstring ("asin");
+					return UnaryString ("asin");
 				case ExpressionOp.ACos:
-					return Unstring ("acos");
+					return UnaryString ("acos");
 				case ExpressionOp.ATan:
-					return Unstring ("atan");
+					return UnaryString ("atan");
 				case ExpressionOp.ASinH:
-					return Unstring ("asinh");
+					return UnaryString ("asinh");
 				case ExpressionOp.ACosH:
-					return Unstring ("acosh");
+					return UnaryString ("acosh");
 				case ExpressionOp.ATanH:
-					return Unstring ("atanh");
+					return UnaryString ("atanh");
 				case ExpressionOp.Ln:
-					return Unstring ("ln");
+					return UnaryString ("ln");
 				case ExpressionOp.Log:
-					return Unstring ("log");
+					return UnaryString ("log");
 				case ExpressionOp.Exp:
-					return Unstring ("exp");
+					return UnaryString ("exp");
 				case ExpressionOp.Faculty:
 					return "(" + Right.ToString () + ")!";
 				case ExpressionOp.OpenBracket:
 					return BracketString ();
 				case ExpressionOp.Bracket:
-					return Unstring ("");
+					return UnaryString ("");
 				}
 			} catch (Exception) {
 				return "ERROR";
@@ -314,20 +314,20 @@ namespace Calculator.Models
 			return "(" + right;
 		}
 
-		string Unstring (string op)
+		string UnaryString (string op)
 		{
 			if (Right != null)
 				return op + "(" + Right.ToString () + ")";
 			return "";
 		}
 
-		string BinString (string conc)
+		string BinString (string op)
 		{
 			var sb = new StringBuilder ();
 			if (Left != null)
 				sb.Append (Left.ToString ());
 			sb.Append (" ");
-			sb.Append (conc);
+			sb.Append (op);
 			if (Right != null) {
 				sb.Append (" ");
 				sb.Append (Right.ToString ());
