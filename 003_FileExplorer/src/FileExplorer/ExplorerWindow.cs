@@ -1,7 +1,7 @@
 /*
  * Downloads the subscriber's usage page over HTTP, cleans it into a text file with one line per
  * source line, and turns lines at fixed positions into tree view items; it also shows an About
- * page. OnShown calls PopulateContacts, which runs GetHtml, FormatOneFile, ReadFile and
+ * page. OnShown calls PopulateUsage, which runs GetHtml, FormatOneFile, ReadFile and
  * insertItems in that order, and each step reads what the previous one left on disk under _path or
  * in the item fields. ReadFile fills svch, forfait, sms, consoInternet, horsForfait and report,
  * and insertItems adds whichever of them are non-null to the tree. EditPreferences and
@@ -257,7 +257,7 @@ namespace FileExplorer
 
          treeView.Header.Color = System.Drawing.Color.Black;
          treeView.Title = "Suivi conso BT";
-         // The WaitItem stays the only item until PopulateContacts clears the list.
+         // The WaitItem stays the only item until PopulateUsage clears the list.
          treeView.Items.Add(new WaitItem());
          this.Controls.Add (treeView);
 		 }
@@ -280,9 +280,9 @@ namespace FileExplorer
 		{
 			base.OnShown ();
 			shown = true;
-			// PopulateContacts runs inline, so OnShown returns only after downloading, parsing and
+			// PopulateUsage runs inline, so OnShown returns only after downloading, parsing and
 			// filling the tree have finished or failed.
-			PopulateContacts ();
+			PopulateUsage ();
 		}
 
       private Boolean shown = false;
@@ -357,9 +357,9 @@ namespace FileExplorer
 	     private void GetHtml()
 	     {
                           // Any failure in the request, the read or the file write is caught here.
-                          // The error box is shown and PopulateContacts then continues with
+                          // The error box is shown and PopulateUsage then continues with
                           // whatever raw file is left: an earlier run's, or this one's as far as it
-                          // was read. If there is none, FormatOneFile throws and PopulateContacts
+                          // was read. If there is none, FormatOneFile throws and PopulateUsage
                           // shows its own error box.
                           HttpWebResponse webResponse = null;
                           StreamWriter sw = null;
@@ -455,7 +455,7 @@ namespace FileExplorer
                 //for the output file
                 Reader = new StreamReader(_path + infile);
                 // Opened in append mode, so outfile must not already exist; DeleteFiles removes it
-                // at the end of every PopulateContacts run.
+                // at the end of every PopulateUsage run.
                 Writer = new StreamWriter(_path + outfile, true);
 
                 //Read the file line by line
@@ -476,7 +476,7 @@ namespace FileExplorer
                 //Close up
                 if (Reader != null) Reader.Close();
                 // Both files are closed even when reading or writing throws, and the exception
-                // still propagates to PopulateContacts.
+                // still propagates to PopulateUsage.
                 if (Writer != null) Writer.Close();
             }
         }
@@ -722,7 +722,7 @@ namespace FileExplorer
       /// from cleaning or parsing shows an error box, and the cleaned file is deleted whether or
       /// not the steps succeed.
       /// </summary>
-      private void PopulateContacts ()
+      private void PopulateUsage ()
 		{
           treeView.BeginInit ();
           treeView.Items.Clear ();
@@ -749,7 +749,7 @@ namespace FileExplorer
 			}//end kill all conformed files
             
           
-		}//end of Populate contact list
+		}//end of PopulateUsage
 
     }
 }
