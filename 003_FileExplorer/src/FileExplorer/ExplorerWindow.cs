@@ -4,7 +4,7 @@
  * page. OnShown calls PopulateUsage, which runs GetHtml, FormatOneFile, ReadFile and
  * insertItems in that order, and each step reads what the previous one left on disk under _path or
  * in the item fields. ReadFile fills svch, forfait, sms, consoInternet, horsForfait and report,
- * and insertItems adds whichever of them are non-null to the tree. EditPreferences and
+ * and insertItems adds whichever of them are non-null to the tree. ShowAbout and
  * GoBackToNode swap the tree view's page and share lastPage to return to where the user was.
  */
 using System;
@@ -47,11 +47,11 @@ namespace FileExplorer
 		 /// </summary>
 		 private SuiviConsoHeader svch;
 		 
-		 private Panel editPrefsPanel;
+		 private Panel aboutPanel;
      /// <summary>
-     /// About page descriptor, built on the first EditPreferences call and reused afterwards.
+     /// About page descriptor, built on the first ShowAbout call and reused afterwards.
      /// </summary>
-     private PageDescriptor editPrefs;
+     private PageDescriptor aboutPage;
      /// <summary>
      /// Page that was showing before the About page opened; GoBackToNode restores it.
      /// </summary>
@@ -100,9 +100,9 @@ namespace FileExplorer
                     Style = RenderStyle.Textured,
                     Color = System.Drawing.Color.FromArgb(48, 48, 48),                   
                 };
-                // Both this button and setinfbutton open the About page; EditPreferences never
+                // Both this button and setinfbutton open the About page; ShowAbout never
                 // reads its string argument.
-                btn.Click += (s,e) => EditPreferences("pouet");
+                btn.Click += (s,e) => ShowAbout("pouet");
                 btn.Size = new System.Drawing.Size(80, 54);
 
                 System.IO.Stream stream = null;
@@ -122,7 +122,7 @@ namespace FileExplorer
                     Size = new System.Drawing.Size(32, 32),
                     Margin = new Margin(0),
                 };
-                setinfbutton.Click += (s, e) => EditPreferences("pouet");
+                setinfbutton.Click += (s, e) => ShowAbout("pouet");
 
                 treeView.Button = btn;
                 // OnScreenLoaded unsubscribes itself, so it runs only once.
@@ -152,22 +152,22 @@ namespace FileExplorer
 		/// Pass-thru method used by action event in visual layout
 		/// </summary>
 		/// <param name="str">String.</param>
-		public void EditPreferences(String str)
+		public void ShowAbout(String str)
 		{
 			//Create page container
-			if(editPrefsPanel == null)
+			if(aboutPanel == null)
 			{
 
 				// The panel, grid, label and page descriptor are built only on the first call;
-				// later calls reuse editPrefs unchanged.
-				editPrefsPanel = new Panel()
+				// later calls reuse aboutPage unchanged.
+				aboutPanel = new Panel()
 				{
 					//Panel doesn't handle fore-color for text and shit like that so 
 					//we have to stipulate it here.
 					TextColor = System.Drawing.Color.Black
 				};
 
-				Panel panel = editPrefsPanel;
+				Panel panel = aboutPanel;
 				{
 					
 					Grid grid = new Grid();
@@ -231,7 +231,7 @@ namespace FileExplorer
 					// OK returns to the page saved in lastPage.
 					epExit.Click += (s, e) => GoBackToNode();
 
-					editPrefs = new PageDescriptor () {
+					aboutPage = new PageDescriptor () {
 						 Control = panel, 
 						 Title = "About",
 						 ParentPage = null, 
@@ -247,7 +247,7 @@ namespace FileExplorer
 			lastPage = treeView.Page;
 
 			//Set the page and do loading animations
-			treeView.Page = editPrefs;
+			treeView.Page = aboutPage;
 		}
 		
 		private void CreateTreeView()
