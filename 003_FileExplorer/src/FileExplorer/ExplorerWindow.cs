@@ -489,8 +489,7 @@ namespace FileExplorer
 		  	  public string ConvertWhitespacesToSingleSpaces(string value)
 		  	  {
 		  	  		//	replaces all  whitespace  with a single space
-					value = Regex.Replace(value, @"\s+", " ");
-					return value;
+					return Regex.Replace(value, @"\s+", " ");
 		  	  }
 	  
 		    /// <summary>
