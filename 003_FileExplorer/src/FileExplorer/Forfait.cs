@@ -205,9 +205,7 @@ namespace FileExplorer
                     
                     Random random = new Random();
 
-                    int randomNumber = random.Next(0, Numbers.Length);
-
-                    return (Numbers[randomNumber]);
+                    return (Numbers[random.Next(0, Numbers.Length)]);
         }
     }
 }
