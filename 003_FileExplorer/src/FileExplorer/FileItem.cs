@@ -129,7 +129,7 @@ namespace FileExplorer
 		TextBox textBox;
 		ImageButton delBtn;
 		Button btn;
-		ScrollPanel p;
+		ScrollPanel detailPanel;
 		Button confirmDelBtn;
 
 		/// <summary>
@@ -219,16 +219,16 @@ namespace FileExplorer
 			}
 		}
 
-		ToolTipBase t;
+		ToolTipBase toolTip;
 		public ToolTipBase ToolTip
 		{
 			get
 			{
-				return t;
+				return toolTip;
 			}
 			private set
 			{
-				t = value;
+				toolTip = value;
 			}
 		}
 
@@ -535,10 +535,10 @@ namespace FileExplorer
 		void CreateDetailView()
 		{
 			// Built once and kept as the item's Control, so later clicks reuse the same panel.
-			if (p == null)
+			if (detailPanel == null)
 			{
-				p = new ScrollPanel();
-				this.Control = p;
+				detailPanel = new ScrollPanel();
+				this.Control = detailPanel;
 
 				int margin = 16;
 				// Controls span the row width less 16 on each side, so a width of 480 gives 448.
@@ -555,7 +555,7 @@ namespace FileExplorer
 
 				var textBox = new TextBox() { Text = System.IO.Path.GetFileName(Path) };
 				textBox.Bounds = new Rectangle(margin, 24, buttonWidth, 54);
-				p.Controls.Add(textBox);
+				detailPanel.Controls.Add(textBox);
 
 				btn = new ChromeButton()
 				{
@@ -564,7 +564,7 @@ namespace FileExplorer
 				btn.Bounds = new Rectangle(margin, 88, buttonWidth, 64);
 				btn.Color = Color.Green;
 				btn.Click += (s, e) => { Execute(); };
-				p.Controls.Add(btn);
+				detailPanel.Controls.Add(btn);
 
 				btn = new ChromeButton()
 				{
@@ -573,7 +573,7 @@ namespace FileExplorer
 				btn.Color = Color.DarkRed;
 				btn.Bounds = new Rectangle(margin, 164, buttonWidth, 64);
 				btn.Click += (s, e) => { ConfirmDelete(); };
-				p.Controls.Add(btn);
+				detailPanel.Controls.Add(btn);
 
 				// Starts at 45 with ' %' appended to its display text; the button below moves it
 				// to 50.
@@ -586,13 +586,13 @@ namespace FileExplorer
 					Color = Color.Orange,
 				};
 				bar.GetDisplayText += (s, e) => { e.Text += " %"; };
-				p.Controls.Add(bar);
+				detailPanel.Controls.Add(bar);
 
 				btn = new ChromeButton { Text = "50 %", Color = Color.Black };
 				btn.Bounds = new Rectangle(margin, 300, buttonWidth, 64);
 				btn.Click += (s, e) => { bar.ChangeTo(50); };
 
-				p.Controls.Add(btn);
+				detailPanel.Controls.Add(btn);
 			}
 		}
 		void ConfirmDelete()
