@@ -194,8 +194,7 @@ namespace FileExplorer
                 mi.Checked = item == mi;
                 }
 
-            int index = sortByItem.Items.IndexOf( item );
-            SortFolder( index );
+            SortFolder( sortByItem.Items.IndexOf( item ) );
             }
 
         /// <summary>
