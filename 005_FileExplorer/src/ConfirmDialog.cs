@@ -62,7 +62,7 @@ namespace FileExplorer
 
             Controls.Add(txtDeco);
 
-            var yes = new DialogButton()
+            var ok = new DialogButton()
                         {
                             Text = "OK",
                             Color = Color.Green,
@@ -70,7 +70,7 @@ namespace FileExplorer
                             Margin = new Margin(null, null, 16, 16),
                             Result = DialogResult.OK
                         };
-            Controls.Add(yes);
+            Controls.Add(ok);
 
             // The right margin of 186 places Cancel just left of OK, which spans 16 to 176 from
             // the right edge, leaving a gap of 10.
