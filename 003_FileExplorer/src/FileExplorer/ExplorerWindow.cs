@@ -1,10 +1,10 @@
 /*
  * Downloads the subscriber's usage page over HTTP, cleans it into a text file with one line per
  * source line, and turns lines at fixed positions into tree view items; it also shows an About
- * page. OnShown calls PopulateContacts, which runs GetHtml, FormatOneFile, ReadFile and
+ * page. OnShown calls PopulateUsage, which runs GetHtml, FormatOneFile, ReadFile and
  * insertItems in that order, and each step reads what the previous one left on disk under _path or
  * in the item fields. ReadFile fills svch, forfait, sms, consoInternet, horsForfait and report,
- * and insertItems adds whichever of them are non-null to the tree. EditPreferences and
+ * and insertItems adds whichever of them are non-null to the tree. ShowAbout and
  * GoBackToNode swap the tree view's page and share lastPage to return to where the user was.
  */
 using System;
@@ -47,11 +47,11 @@ namespace FileExplorer
 		 /// </summary>
 		 private SuiviConsoHeader svch;
 		 
-		 private Panel editPrefsPanel;
+		 private Panel aboutPanel;
      /// <summary>
-     /// About page descriptor, built on the first EditPreferences call and reused afterwards.
+     /// About page descriptor, built on the first ShowAbout call and reused afterwards.
      /// </summary>
-     private PageDescriptor editPrefs;
+     private PageDescriptor aboutPage;
      /// <summary>
      /// Page that was showing before the About page opened; GoBackToNode restores it.
      /// </summary>
@@ -100,9 +100,9 @@ namespace FileExplorer
                     Style = RenderStyle.Textured,
                     Color = System.Drawing.Color.FromArgb(48, 48, 48),                   
                 };
-                // Both this button and setinfbutton open the About page; EditPreferences never
+                // Both this button and setinfbutton open the About page; ShowAbout never
                 // reads its string argument.
-                btn.Click += (s,e) => EditPreferences("pouet");
+                btn.Click += (s,e) => ShowAbout("pouet");
                 btn.Size = new System.Drawing.Size(80, 54);
 
                 System.IO.Stream stream = null;
@@ -122,7 +122,7 @@ namespace FileExplorer
                     Size = new System.Drawing.Size(32, 32),
                     Margin = new Margin(0),
                 };
-                setinfbutton.Click += (s, e) => EditPreferences("pouet");
+                setinfbutton.Click += (s, e) => ShowAbout("pouet");
 
                 treeView.Button = btn;
                 // OnScreenLoaded unsubscribes itself, so it runs only once.
@@ -152,22 +152,22 @@ namespace FileExplorer
 		/// Pass-thru method used by action event in visual layout
 		/// </summary>
 		/// <param name="str">String.</param>
-		public void EditPreferences(String str)
+		public void ShowAbout(String str)
 		{
 			//Create page container
-			if(editPrefsPanel == null)
+			if(aboutPanel == null)
 			{
 
 				// The panel, grid, label and page descriptor are built only on the first call;
-				// later calls reuse editPrefs unchanged.
-				editPrefsPanel = new Panel()
+				// later calls reuse aboutPage unchanged.
+				aboutPanel = new Panel()
 				{
 					//Panel doesn't handle fore-color for text and shit like that so 
 					//we have to stipulate it here.
 					TextColor = System.Drawing.Color.Black
 				};
 
-				Panel panel = editPrefsPanel;
+				Panel panel = aboutPanel;
 				{
 					
 					Grid grid = new Grid();
@@ -231,7 +231,7 @@ namespace FileExplorer
 					// OK returns to the page saved in lastPage.
 					epExit.Click += (s, e) => GoBackToNode();
 
-					editPrefs = new PageDescriptor () {
+					aboutPage = new PageDescriptor () {
 						 Control = panel, 
 						 Title = "About",
 						 ParentPage = null, 
@@ -247,7 +247,7 @@ namespace FileExplorer
 			lastPage = treeView.Page;
 
 			//Set the page and do loading animations
-			treeView.Page = editPrefs;
+			treeView.Page = aboutPage;
 		}
 		
 		private void CreateTreeView()
@@ -257,7 +257,7 @@ namespace FileExplorer
 
          treeView.Header.Color = System.Drawing.Color.Black;
          treeView.Title = "Suivi conso BT";
-         // The WaitItem stays the only item until PopulateContacts clears the list.
+         // The WaitItem stays the only item until PopulateUsage clears the list.
          treeView.Items.Add(new WaitItem());
          this.Controls.Add (treeView);
 		 }
@@ -280,9 +280,9 @@ namespace FileExplorer
 		{
 			base.OnShown ();
 			shown = true;
-			// PopulateContacts runs inline, so OnShown returns only after downloading, parsing and
+			// PopulateUsage runs inline, so OnShown returns only after downloading, parsing and
 			// filling the tree have finished or failed.
-			PopulateContacts ();
+			PopulateUsage ();
 		}
 
       private Boolean shown = false;
@@ -357,9 +357,9 @@ namespace FileExplorer
 	     private void GetHtml()
 	     {
                           // Any failure in the request, the read or the file write is caught here.
-                          // The error box is shown and PopulateContacts then continues with
+                          // The error box is shown and PopulateUsage then continues with
                           // whatever raw file is left: an earlier run's, or this one's as far as it
-                          // was read. If there is none, FormatOneFile throws and PopulateContacts
+                          // was read. If there is none, FormatOneFile throws and PopulateUsage
                           // shows its own error box.
                           HttpWebResponse webResponse = null;
                           StreamWriter sw = null;
@@ -455,7 +455,7 @@ namespace FileExplorer
                 //for the output file
                 Reader = new StreamReader(_path + infile);
                 // Opened in append mode, so outfile must not already exist; DeleteFiles removes it
-                // at the end of every PopulateContacts run.
+                // at the end of every PopulateUsage run.
                 Writer = new StreamWriter(_path + outfile, true);
 
                 //Read the file line by line
@@ -476,7 +476,7 @@ namespace FileExplorer
                 //Close up
                 if (Reader != null) Reader.Close();
                 // Both files are closed even when reading or writing throws, and the exception
-                // still propagates to PopulateContacts.
+                // still propagates to PopulateUsage.
                 if (Writer != null) Writer.Close();
             }
         }
@@ -489,8 +489,7 @@ namespace FileExplorer
 		  	  public string ConvertWhitespacesToSingleSpaces(string value)
 		  	  {
 		  	  		//	replaces all  whitespace  with a single space
-					value = Regex.Replace(value, @"\s+", " ");
-					return value;
+					return Regex.Replace(value, @"\s+", " ");
 		  	  }
 	  
 		    /// <summary>
@@ -722,7 +721,7 @@ namespace FileExplorer
       /// from cleaning or parsing shows an error box, and the cleaned file is deleted whether or
       /// not the steps succeed.
       /// </summary>
-      private void PopulateContacts ()
+      private void PopulateUsage ()
 		{
           treeView.BeginInit ();
           treeView.Items.Clear ();
@@ -749,7 +748,7 @@ namespace FileExplorer
 			}//end kill all conformed files
             
           
-		}//end of Populate contact list
+		}//end of PopulateUsage
 
     }
 }
