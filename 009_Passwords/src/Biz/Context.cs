@@ -460,11 +460,11 @@ namespace Passwords.Biz
         }
 
         /// <summary>
-        /// Gets the associated passwords.
+        /// Gets the associated password count.
         /// </summary>
         /// <param name="label">The label.</param>
         /// <returns></returns>
-        internal int GetAssociatedPasswords(PasswordLabel label)
+        internal int GetAssociatedPasswordCount(PasswordLabel label)
         {
             if (label == null)
                 throw new ArgumentNullException("label");

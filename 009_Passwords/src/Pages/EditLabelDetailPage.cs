@@ -36,7 +36,7 @@ namespace Passwords.Pages
 				Leave();
 			};
 			toolbar.AddButton(SysImages.RecycleBin).Tap += (s, e) =>
-				MessageDialog.Show("Delete label?", label.Name + " is used by " + Context.Current.GetAssociatedPasswords(label) + " passwords; their fields of it will be deleted.",
+				MessageDialog.Show("Delete label?", label.Name + " is used by " + Context.Current.GetAssociatedPasswordCount(label) + " passwords; their fields of it will be deleted.",
 					"Delete", "Cancel", () =>
 					{
 						Context.Current.Delete(label);
