@@ -63,15 +63,13 @@ namespace Passwords.Controllers
             Thread.CurrentThread.Priority = ThreadPriority.BelowNormal;
             Thread.Sleep(0);
             string password = o as string;
-            bool result = Context.CheckPassword(password);
-            if (result)
+            if (Context.CheckPassword(password))
             {
                 Context.Create(password);
                 Bridezo.Debug.DebuggerWindow.Monitor = true;
                 View.Invoke(() =>
                 {
-                    var next = new PasswordsPage();
-                    View.NavigateTo(next, PageTransitionMode.FromRight);
+                    View.NavigateTo(new PasswordsPage(), PageTransitionMode.FromRight);
                 });
             }
             else
