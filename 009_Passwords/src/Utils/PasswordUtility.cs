@@ -53,15 +53,14 @@ namespace Passwords.Utils
 
     private static bool containsNumbers(string str)
     {
-        Regex r = new Regex("[\\d]");
-        return r.IsMatch(str);
+        return new Regex("[\\d]").IsMatch(str);
     }
-    private static bool containsLowerCaseChars(string str) { Regex r = new Regex("[a-z]"); return r.IsMatch(str); }
-    private static bool containsUpperCaseChars(string str) { Regex r = new Regex("[A-Z]"); return r.IsMatch(str); }
+    private static bool containsLowerCaseChars(string str) { return new Regex("[a-z]").IsMatch(str); }
+    private static bool containsUpperCaseChars(string str) { return new Regex("[A-Z]").IsMatch(str); }
     /// <summary>
     /// Counts any non-word character, underscore or bar as punctuation.
     /// </summary>
-    private static bool containsPunctuation(string str) { Regex r = new Regex("[\\W|_]"); return r.IsMatch(str); }
+    private static bool containsPunctuation(string str) { return new Regex("[\\W|_]").IsMatch(str); }
 
     private static string alnum = "0123456789abcdefghijklmnopqrstuvwxyz";
     private static string numeric = "0123456789";
