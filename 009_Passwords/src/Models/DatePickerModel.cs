@@ -22,8 +22,7 @@ namespace Passwords.Models
             List<PickerData> l = new List<PickerData>();
             for (int i = 1900; i < 2100; i++)
             {
-                var dd = new PickerData("", i.ToString(), i);
-                l.Add(dd);
+                l.Add(new PickerData("", i.ToString(), i));
             }
 
             this.Years = l;
@@ -36,8 +35,7 @@ namespace Passwords.Models
             List<PickerData> l = new List<PickerData>();
             for (int i = 1; i <= 12; i++)
             {
-                var dd = new PickerData(names[i - 1], i.ToString(), i);
-                l.Add(dd);
+                l.Add(new PickerData(names[i - 1], i.ToString(), i));
             }
 
             this.Months = l;
