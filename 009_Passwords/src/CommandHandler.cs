@@ -18,10 +18,9 @@ namespace Passwords
     }
     public void RegisterCommand(Command command, EventHandler<CommandEventArgs> handler)
     {
-      int id = command.Id;
       // Registering the same command again replaces its earlier handler instead of adding a second
       // one.
-      handlers[id] = handler;
+      handlers[command.Id] = handler;
     }
 
     void OnCommand(object sender, CommandEventArgs e)
