@@ -68,7 +68,7 @@ namespace Passwords.Pages
 			controller.InitializeItem += controller_InitializeItem;
 
             itemContextMenu = new ContextMenu();
-            itemContextMenu.AddItem("Delete").Tap += CategoryPickerPage_Tap;
+            itemContextMenu.AddItem("Delete").Tap += OnDeleteCategory;
 			
 			Toolbar tb = new Toolbar();
 			tb.AddButton(SysImages.Back, BackCommand);
@@ -86,7 +86,7 @@ namespace Passwords.Pages
             controller.RemoveValue(e.Category);
         }
 
-        void CategoryPickerPage_Tap(object sender, TapEventArgs e)
+        void OnDeleteCategory(object sender, TapEventArgs e)
         {
             Item item = itemContextMenu.AnchorControl as Item;
             if (item != null)
