@@ -130,7 +130,7 @@ namespace Passwords.Pages
 			toolbar.AddButton(SysImages.RecycleBin).Tap += new EventHandler<TapEventArgs>(OnDeleteCategory);
 			toolbar.AddButton(SysImages.Cancel, Page.BackCommand);
 
-			toolbar.AddMenuItem("Uncheck all labels").Tap += new EventHandler<TapEventArgs>(EditCategoryPage_Tap);
+			toolbar.AddMenuItem("Uncheck all labels").Tap += new EventHandler<TapEventArgs>(OnUncheckAllLabels);
 			toolbar.AddMenuItem("Create new label").Enabled = false;
 			SetControllerIndex();
 		}
@@ -140,7 +140,7 @@ namespace Passwords.Pages
 			IsSaveEnabled = !string.IsNullOrEmpty(textBox.Text);
 		}
 
-		void EditCategoryPage_Tap(object sender, TapEventArgs e)
+		void OnUncheckAllLabels(object sender, TapEventArgs e)
 		{
 			foreach (var c in checkedLabels) c.IsChecked = false;
 			azController.BindItems();
