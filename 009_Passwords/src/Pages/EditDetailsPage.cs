@@ -126,7 +126,7 @@ namespace Passwords.Pages
 				this.GetFaveItem(e);
 				return;
 			}
-			this.GetPasswordItem(e);
+			this.GetEmptyItem(e);
 		}
 
 		private void GetFaveItem(ItemEventArgs e)
@@ -163,7 +163,7 @@ namespace Passwords.Pages
 			item.ImageBackground = SysImages.Circle;
 			e.Item = item;
 		}
-		private void GetPasswordItem(ItemEventArgs e)
+		private void GetEmptyItem(ItemEventArgs e)
 		{
 			var item = new ContainerItem { AutoHeight = true, Height = 1};
 			e.Item = item;
