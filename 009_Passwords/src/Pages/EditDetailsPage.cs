@@ -165,8 +165,7 @@ namespace Passwords.Pages
 		}
 		private void GetEmptyItem(ItemEventArgs e)
 		{
-			var item = new ContainerItem { AutoHeight = true, Height = 1};
-			e.Item = item;
+			e.Item = new ContainerItem { AutoHeight = true, Height = 1};
 		}
 
 		private void GetPasswordItem(ItemEventArgs e, PasswordItem data)

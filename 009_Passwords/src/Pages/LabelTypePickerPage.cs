@@ -69,8 +69,7 @@ namespace Passwords.Pages
 
 		private void OnLabelChanged(PasswordLabel value)
 		{
-			var selectedIndex = (value != null) ? Array.IndexOf(orderedTypes, value.ValueType) : -1;
-			this.listview.SelectedItemIndex = selectedIndex;
+			this.listview.SelectedItemIndex = (value != null) ? Array.IndexOf(orderedTypes, value.ValueType) : -1;
 		}
 		
 		protected override void OnShown()

@@ -51,8 +51,7 @@ namespace Passwords.Pages
 
 		void OnItemChanged( Biz.PasswordItem item )
 		{
-			int pos = values.IndexOf( item.Value.Length );
-			listView.SelectedItemIndex = pos;
+			listView.SelectedItemIndex = values.IndexOf( item.Value.Length );
 		}
 
 		protected override void OnShowing()

@@ -141,8 +141,7 @@ namespace Passwords.Pages
         private void dropDown_GetVirtualItem(object sender, ItemEventArgs e)
         {
             PasswordType pt = (PasswordType)e.Value;
-            TextItem item = new TextItem(pt.ToString());
-            e.Item = item;
+            e.Item = new TextItem(pt.ToString());
         }
 
         private void OnGeneratePassword(object sender, TapEventArgs e)
@@ -197,9 +196,7 @@ namespace Passwords.Pages
 
         protected override void OnPasswordItemChanged(PasswordItem item)
         {
-            string text = item != null ? item.Value : string.Empty;
-
-            this.passwordBox.Text = text;
+            this.passwordBox.Text = item != null ? item.Value : string.Empty;
             base.OnPasswordItemChanged(item);
         }
 
