@@ -43,7 +43,7 @@ namespace Passwords.Pages
             PasswordCommands.Password.Executed -= new EventHandler<CommandEventArgs>(Password_Executed);
             PasswordCommands.EditPassword.Executed -= new EventHandler<CommandEventArgs>(OnEditPassword);
             PasswordCommands.FilterPasswords.Executed -= new EventHandler<CommandEventArgs>(OnFilterChanged);
-            PasswordCommands.ChangeFave.Executed -= new EventHandler<CommandEventArgs>(OnAddFave);
+            PasswordCommands.ChangeFave.Executed -= new EventHandler<CommandEventArgs>(OnChangeFave);
         }
 
         protected override void OnHiding()
@@ -87,7 +87,7 @@ namespace Passwords.Pages
             PasswordCommands.Password.Executed += new EventHandler<CommandEventArgs>(Password_Executed);
             PasswordCommands.EditPassword.Executed += new EventHandler<CommandEventArgs>(OnEditPassword);
             PasswordCommands.FilterPasswords.Executed += new EventHandler<CommandEventArgs>(OnFilterChanged);
-            PasswordCommands.ChangeFave.Executed += new EventHandler<CommandEventArgs>(OnAddFave);
+            PasswordCommands.ChangeFave.Executed += new EventHandler<CommandEventArgs>(OnChangeFave);
 
             Toolbar t = new Toolbar();
 
@@ -130,7 +130,7 @@ namespace Passwords.Pages
             mainPage.NavigateTo(page, PageTransitions.RotateLeft);
         }
 
-        private void OnAddFave(object sender, CommandEventArgs e)
+        private void OnChangeFave(object sender, CommandEventArgs e)
         {
             // simply force a rebind
             controller.AllPasswordsController.BindItems();
