@@ -206,10 +206,10 @@ namespace Passwords.Pages
 
         private void OnEditPassword(object sender, Bridezo.Controls.CommandEventArgs e)
         {
-            Passwords.Biz.Password item = e.Object as Biz.Password;
+            Passwords.Biz.Password password = e.Object as Biz.Password;
             var page = new EditDetailsPage()
             {
-                Password = item,
+                Password = password,
             };
 
             NavigateTo(page, PageTransitions.RotateLeft);
@@ -217,10 +217,10 @@ namespace Passwords.Pages
 
         private void Password_Executed(object sender, CommandEventArgs e)
         {
-            Passwords.Biz.Password item = e.Object as Biz.Password;
+            Passwords.Biz.Password password = e.Object as Biz.Password;
             var page = new DetailsPage()
             {
-                Password = item,
+                Password = password,
             };
 
             NavigateTo(page, PageTransitions.PasswordsDetailsFlip);
