@@ -76,8 +76,8 @@ namespace Passwords.Pages
 
 		void Item_Tap( object sender, Bridezo.Controls.TapEventArgs e )
 		{
-			TextItem button = sender as TextItem;
-			int value = ( int )button.DataValue;
+			TextItem textItem = sender as TextItem;
+			int value = ( int )textItem.DataValue;
 
 			if( Item != null )
 			{
