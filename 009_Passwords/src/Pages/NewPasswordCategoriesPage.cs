@@ -34,7 +34,7 @@ namespace Passwords.Pages
             }
         }
 
-        protected int SelectedCategories
+        protected int SelectedCategoryCount
         {
             get
             {
@@ -139,7 +139,7 @@ namespace Passwords.Pages
             {
                 var categorySel = item.DataValue as CategorySelection;
                 categorySel.IsSelected = item.IsSelected;
-                toolbar.Buttons[0].Enabled = SelectedCategories > 0;
+                toolbar.Buttons[0].Enabled = SelectedCategoryCount > 0;
             }
         }
 
