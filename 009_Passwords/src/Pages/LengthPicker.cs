@@ -51,8 +51,7 @@ namespace Passwords.Pages
 
 		void OnItemChanged( Biz.PasswordItem item )
 		{
-			int pos = values.IndexOf( item.Value.Length );
-			listView.SelectedItemIndex = pos;
+			listView.SelectedItemIndex = values.IndexOf( item.Value.Length );
 		}
 
 		protected override void OnShowing()
@@ -77,8 +76,8 @@ namespace Passwords.Pages
 
 		void Item_Tap( object sender, Bridezo.Controls.TapEventArgs e )
 		{
-			TextItem button = sender as TextItem;
-			int value = ( int )button.DataValue;
+			TextItem textItem = sender as TextItem;
+			int value = ( int )textItem.DataValue;
 
 			if( Item != null )
 			{
